@@ -1,0 +1,18 @@
+namespace Apocalypse.Bootstrap
+{
+    /// <summary>
+    /// Loads one of the scenes listed in Scene.
+    /// </summary>
+    public interface ISceneLoader
+    {
+        void Load(Scene scene);
+    }
+    
+    public enum Scene
+    {
+        SplashScreen,
+        GameLobby,
+        Battle,
+        LoadingBattle
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using Apocalypse.Services;
+using Apocalypse.Services.CommServices.Services;
+
+namespace Apocalypse.GameMenu.UI.Notifications
+{
+    /// <summary>
+    /// Base type for notification payloads; UIInviteNotification.Customize picks what to show by
+    /// the concrete type.
+    /// </summary>
+    public class UINotificationData
+    {
+    }
+
+    class UIInviteToBattleNotificationData : UINotificationData
+    {
+        public string WhoInvites;
+        public string GameMode;
+        public DateTime NotificationTime;
+    }
+
+    class UIPlayersFailedBattleNotificationData : UINotificationData {
+        public string[] PlayerNames;
+    }
+}

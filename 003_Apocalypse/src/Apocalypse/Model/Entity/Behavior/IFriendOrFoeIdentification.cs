@@ -1,0 +1,10 @@
+namespace Apocalypse.Model.Entity.Behavior
+{
+    /// <summary>
+    /// Decides whether an entity is hostile.
+    /// </summary>
+    public interface IFriendOrFoeIdentification
+    {
+        bool IsEnemy(GameEntity entity);
+    }
+}

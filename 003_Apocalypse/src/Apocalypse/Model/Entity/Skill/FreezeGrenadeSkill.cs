@@ -1,0 +1,12 @@
+namespace Apocalypse.Model.Entity.Skill
+{
+	/// <summary>
+	/// Behaviour comes from UnitSkill; the type itself tells skills apart.
+	/// </summary>
+	public class FreezeGrenadeSkill : UnitSkill
+	{
+		public FreezeGrenadeSkill()
+		{
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace Apocalypse.Model.Entity.Skill
+{
+	/// <summary>
+	/// Marked as a raycast skill through IRaycastSkill; everything else comes from UnitSkill.
+	/// </summary>
+	public class HarpoonSkill : UnitSkill, IRaycastSkill
+	{
+		public HarpoonSkill()
+		{
+		}
+	}
+}

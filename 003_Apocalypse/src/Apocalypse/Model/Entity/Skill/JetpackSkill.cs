@@ -1,0 +1,13 @@
+namespace Apocalypse.Model.Entity.Skill
+{
+	/// <summary>
+	/// Behaviour comes from UnitSkill; the type itself tells skills apart.
+	/// </summary>
+	public class JetpackSkill : UnitSkill
+	{
+		public JetpackSkill()
+		{
+
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Apocalypse.Model.Entity.Skill
+{
+	public class VacuumGrenadeSkill : UnitSkill
+	{
+		public VacuumGrenadeSkill()
+		{
+		}
+	}
+}

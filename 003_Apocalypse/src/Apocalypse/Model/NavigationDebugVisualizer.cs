@@ -1,0 +1,10 @@
+namespace Apocalypse.Model
+{
+    /// <summary>
+    /// Has no members yet.
+    /// </summary>
+    public class NavigationDebugVisualizer
+    {
+        
+    }
+}

@@ -1,0 +1,11 @@
+namespace Apocalypse.Reports
+{
+	
+	/// <summary>
+	/// Has no members.
+	/// </summary>
+	public class GamePlayMetricsReporter
+	{
+	}
+	
+}

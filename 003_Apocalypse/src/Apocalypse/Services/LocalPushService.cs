@@ -1,0 +1,9 @@
+namespace Apocalypse.Services
+{
+    /// <summary>
+    /// Empty type with no members.
+    /// </summary>
+    public class LocalPushService
+    {
+    }
+}

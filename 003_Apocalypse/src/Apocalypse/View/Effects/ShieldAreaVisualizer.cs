@@ -1,0 +1,18 @@
+using Apocalypse.Model;
+using UnityEngine;
+using Zenject;
+using Apocalypse.Model.Entity.Skill;
+using Apocalypse.Services.Configuration;
+using UniRx;
+
+namespace Apocalypse.View.Effects
+{
+  public class ShieldAreaVisualizer : CircleActionVisualizer<ShieldSkill>
+  {
+    [Inject]
+    public ShieldAreaVisualizer(ShieldSkill skill)
+      : base(skill, "Shield", skill.GetInitialPosition(), skill.CastRadius)
+    {
+    }
+  }
+}

@@ -1,0 +1,8 @@
+using Apocalypse.View.Profiler;
+
+/// <summary>
+/// Has no members of its own.
+/// </summary>
+public class ClientSyncTestTransform : ProfiledMonoBehaviour
+{
+}
