@@ -184,19 +184,19 @@ public sealed partial class PacketSerializer : TypeModel
 		// therefore takes the full 10 bytes, while zero takes none because it is skipped.
 		if (num != 0)
 		{
-			ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
 			ProtoWriter.WriteInt32(num, writer);
 		}
 		int num2 = value.Y;
 		if (num2 != 0)
 		{
-			ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
 			ProtoWriter.WriteInt32(num2, writer);
 		}
 		int num3 = value.Z;
 		if (num3 != 0)
 		{
-			ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer);
 			ProtoWriter.WriteInt32(num3, writer);
 		}
 	}

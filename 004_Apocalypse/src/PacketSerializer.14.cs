@@ -3,14 +3,8 @@ using Apocalypse.NetClient.Models;
 using Apocalypse.NetClient.Models.Config;
 using Apocalypse.NetClient.Models.Data;
 using Apocalypse.NetClient.Models.Game;
-using Apocalypse.NetClient.Models.Items;
-using Apocalypse.NetClient.Models.Loot;
-using Apocalypse.NetClient.Models.Network;
-using Apocalypse.NetClient.Models.Players;
 using Apocalypse.NetClient.Models.Registry;
 using Apocalypse.NetClient.Models.Settings;
-using Apocalypse.NetClient.Models.Stats;
-using Apocalypse.NetClient.Models.Tutorial;
 using ProtoBuf;
 using ProtoBuf.Meta;
 

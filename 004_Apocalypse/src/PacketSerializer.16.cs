@@ -21,42 +21,42 @@ if(c.GetType()!=typeof(global::Apocalypse.NetClient.Models.Settings.LevelGenerat
 	// wrapper runs once and only scopes each block.
 	do
 		if ((num = c.BuildingExtraDoorPerWallCount) != 0) {
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num, d);
 		}
 	while(       false);
 	int num2; 
 	do
 		if ((num2 = c.BuildingMaxBuildingArea) != 0) {
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num2, d);
 		}
 	while(       false);
 	int num3; 
 	do
 		if ((num3 = c.BuildingMaxDoorCount) != 0) {
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num3, d);
 		}
 	while(       false);
 	int num4; 
 	do
 		if ((num4 = c.BuildingMaxWindowSize) != 0) {
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num4, d);
 		}
 	while(       false);
 	int num5; 
 	do
 		if ((num5 = c.BuildingMinBuildingArea) != 0) {
-			ProtoWriter.WriteFieldHeader(5, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(5, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num5, d);
 		}
 	while(       false);
 	int num6; 
 	do
 		if ((num6 = c.BuildingMinDoorCount) != 0) {
-			ProtoWriter.WriteFieldHeader(6, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(6, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num6, d);
 		}
 	while(       false);
@@ -75,7 +75,7 @@ if(c.GetType()!=typeof(global::Apocalypse.NetClient.Models.Settings.LevelGenerat
 	int num8; 
 	do
 		if ((num8 = c.BuildingMinRoomVolume) != 0) {
-			ProtoWriter.WriteFieldHeader(8, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(8, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num8, d);
 		}
 	while(       false);
@@ -96,14 +96,14 @@ if(c.GetType()!=typeof(global::Apocalypse.NetClient.Models.Settings.LevelGenerat
 	int num11; 
 	do
 		if ((num11 = c.BuildingSpacing) != 0) {
-			ProtoWriter.WriteFieldHeader(11, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(11, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num11, d);
 		}
 	while(       false);
 	int num12; 
 	do
 		if ((num12 = c.BuildingWindowPerWallCount) != 0) {
-			ProtoWriter.WriteFieldHeader(12, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(12, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num12, d);
 		}
 	while(       false);
@@ -117,42 +117,42 @@ if(c.GetType()!=typeof(global::Apocalypse.NetClient.Models.Settings.LevelGenerat
 	bool num14; 
 	do
 		if ((num14 = c.DebugDontGenerateThickWalls)) {
-			ProtoWriter.WriteFieldHeader(14, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(14, WireType.Variant, d);
 			ProtoWriter.WriteBoolean(num14, d);
 		}
 	while(       false);
 	bool num15; 
 	do
 		if ((num15 = c.DebugDontRemoveDoors)) {
-			ProtoWriter.WriteFieldHeader(15, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(15, WireType.Variant, d);
 			ProtoWriter.WriteBoolean(num15, d);
 		}
 	while(       false);
 	bool num16; 
 	do
 		if ((num16 = c.DebugNoEndians)) {
-			ProtoWriter.WriteFieldHeader(16, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(16, WireType.Variant, d);
 			ProtoWriter.WriteBoolean(num16, d);
 		}
 	while(       false);
 	bool num17; 
 	do
 		if ((num17 = c.DebugNoRooms)) {
-			ProtoWriter.WriteFieldHeader(17, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(17, WireType.Variant, d);
 			ProtoWriter.WriteBoolean(num17, d);
 		}
 	while(       false);
 	bool num18; 
 	do
 		if ((num18 = c.DebugSingleBuilding)) {
-			ProtoWriter.WriteFieldHeader(18, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(18, WireType.Variant, d);
 			ProtoWriter.WriteBoolean(num18, d);
 		}
 	while(       false);
 	bool num19; 
 	do
 		if ((num19 = c.DebugSinglePage)) {
-			ProtoWriter.WriteFieldHeader(19, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(19, WireType.Variant, d);
 			ProtoWriter.WriteBoolean(num19, d);
 		}
 	while(       false);
@@ -175,14 +175,14 @@ if(c.GetType()!=typeof(global::Apocalypse.NetClient.Models.Settings.LevelGenerat
 	int num21; 
 	do
 		if ((num21 = c.HouseBlockMinSize) != 0) {
-			ProtoWriter.WriteFieldHeader(22, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(22, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num21, d);
 		}
 	while(       false);
 	int num22; 
 	do
 		if ((num22 = c.HouseBlockSpacing) != 0) {
-			ProtoWriter.WriteFieldHeader(23, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(23, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num22, d);
 		}
 	while(       false);
@@ -196,21 +196,21 @@ if(c.GetType()!=typeof(global::Apocalypse.NetClient.Models.Settings.LevelGenerat
 	int num24; 
 	do
 		if ((num24 = c.MaxCustomChunkWhitespace) != 0) {
-			ProtoWriter.WriteFieldHeader(25, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(25, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num24, d);
 		}
 	while(       false);
 	int num25; 
 	do
 		if ((num25 = c.MaxPageSize) != 0) {
-			ProtoWriter.WriteFieldHeader(26, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(26, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num25, d);
 		}
 	while(       false);
 	int num26; 
 	do
 		if ((num26 = c.MaxPowerupPerPage) != 0) {
-			ProtoWriter.WriteFieldHeader(27, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(27, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num26, d);
 		}
 	while(       false);
@@ -231,14 +231,14 @@ if(c.GetType()!=typeof(global::Apocalypse.NetClient.Models.Settings.LevelGenerat
 	int num29; 
 	do
 		if ((num29 = c.PageHeight) != 0) {
-			ProtoWriter.WriteFieldHeader(30, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(30, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num29, d);
 		}
 	while(       false);
 	int num30; 
 	do
 		if ((num30 = c.PageWidth) != 0) {
-			ProtoWriter.WriteFieldHeader(31, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(31, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num30, d);
 		}
 	while(       false);
@@ -259,14 +259,14 @@ if(c.GetType()!=typeof(global::Apocalypse.NetClient.Models.Settings.LevelGenerat
 	int num33; 
 	do
 		if ((num33 = c.RoadPavementSize) != 0) {
-			ProtoWriter.WriteFieldHeader(34, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(34, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num33, d);
 		}
 	while(       false);
 	int num34; 
 	do
 		if ((num34 = c.RoadSize) != 0) {
-			ProtoWriter.WriteFieldHeader(35, WireType.Varint, d);
+			ProtoWriter.WriteFieldHeader(35, WireType.Variant, d);
 			ProtoWriter.WriteInt32(num34, d);
 		}
 	while(       false);

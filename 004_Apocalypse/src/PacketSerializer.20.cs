@@ -300,13 +300,13 @@ public sealed partial class PacketSerializer : ProtoBuf.Meta.TypeModel
             // format. A new member must be added here and in the reader, or writing it throws.
             switch (__state)
             {
-                case Apocalypse.Services.Network.ActivatableMechanismState.AppearDelay:
+                case Apocalypse.Services.Network.ActivatableMechanismState.NonActivated:
                     ProtoBuf.ProtoWriter.WriteInt32(0, d);
                     break;
-                case Apocalypse.Services.Network.ActivatableMechanismState.Activating:
+                case Apocalypse.Services.Network.ActivatableMechanismState.IsBeingActivated:
                     ProtoBuf.ProtoWriter.WriteInt32(1, d);
                     break;
-                case Apocalypse.Services.Network.ActivatableMechanismState.Deactivating:
+                case Apocalypse.Services.Network.ActivatableMechanismState.IsActivated:
                     ProtoBuf.ProtoWriter.WriteInt32(2, d);
                     break;
                 default:
@@ -376,13 +376,13 @@ public sealed partial class PacketSerializer : ProtoBuf.Meta.TypeModel
                         switch (__raw)
                         {
                             case 0:
-                                __tmp2 = Apocalypse.Services.Network.ActivatableMechanismState.AppearDelay;
+                                __tmp2 = Apocalypse.Services.Network.ActivatableMechanismState.NonActivated;
                                 break;
                             case 1:
-                                __tmp2 = Apocalypse.Services.Network.ActivatableMechanismState.Activating;
+                                __tmp2 = Apocalypse.Services.Network.ActivatableMechanismState.IsBeingActivated;
                                 break;
                             case 2:
-                                __tmp2 = Apocalypse.Services.Network.ActivatableMechanismState.Deactivating;
+                                __tmp2 = Apocalypse.Services.Network.ActivatableMechanismState.IsActivated;
                                 break;
                             default:
                                 d.ThrowEnumException(typeof(Apocalypse.Services.Network.ActivatableMechanismState), __raw);

@@ -240,7 +240,7 @@ public sealed partial class PacketSerializer : TypeModel {
         // A zero Index is not written. The reader then leaves Index at whatever the target already
         // held, not necessarily 0.
         if(z0 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Varint, d);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Variant, d);
             ProtoBuf.ProtoWriter.WriteInt32(z0, d);
         }
         global::Apocalypse.NetClient.Models.Data.Float3 z1 = c.StartPoint;
@@ -303,7 +303,7 @@ public sealed partial class PacketSerializer : TypeModel {
         }
         int z10 = c.RaycastTypeIndex;
         if(z10 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(9, WireType.Varint, d);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(9, WireType.Variant, d);
             ProtoBuf.ProtoWriter.WriteInt32(z10, d);
         }
     }
@@ -579,7 +579,7 @@ public sealed partial class PacketSerializer : TypeModel {
         if(c.GetType() != typeof(global::Apocalypse.NetClient.Api.Player.PlayerProfileResponse)) TypeModel.ThrowUnexpectedSubtype(typeof(global::Apocalypse.NetClient.Api.Player.PlayerProfileResponse), c.GetType());
         uint z0 = c.RequestMessageId;
         if(z0 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Varint, d);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Variant, d);
             // The uint is written as a varint, so small identifiers take fewer bytes.
             ProtoBuf.ProtoWriter.WriteUInt32(z0, d);
         }
@@ -647,7 +647,7 @@ public sealed partial class PacketSerializer : TypeModel {
         if(c.GetType() != typeof(global::Apocalypse.NetClient.Api.Player.UpdatePlayerRequest)) TypeModel.ThrowUnexpectedSubtype(typeof(global::Apocalypse.NetClient.Api.Player.UpdatePlayerRequest), c.GetType());
         uint z0 = c.MessageId;
         if(z0 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Varint, d);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Variant, d);
             ProtoBuf.ProtoWriter.WriteUInt32(z0, d);
         }
         global::Apocalypse.NetClient.Models.Game.PlayerProfile z1 = c.Profile;

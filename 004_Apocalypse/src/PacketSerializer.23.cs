@@ -399,7 +399,7 @@ public sealed partial class PacketSerializer : TypeModel
             // enumeration order. That order is not guaranteed to be stable.
             ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
             var tok = ProtoWriter.StartSubItem(null, writer);
-            WriteDictionaryStringStringEntry(pair, writer);
+            WriteKeyValuePair(pair, writer);
             ProtoWriter.EndSubItem(tok, writer);
         }
     }
@@ -446,7 +446,7 @@ public sealed partial class PacketSerializer : TypeModel
                 {
                     KeyValuePair<string, string> pair = new KeyValuePair<string, string>();
                     SubItemToken metricsTags_token = ProtoReader.StartSubItem(reader);
-                    pair = ReadDictionaryStringStringEntry(pair, reader);
+                    pair = ReadKeyValuePair(pair, reader);
                     ProtoReader.EndSubItem(metricsTags_token, reader);
                     ((ICollection<KeyValuePair<string, string>>)metricsTags).Add(pair);
                 } while (reader.TryReadFieldHeader(metricsTags_fieldNumber));
@@ -691,7 +691,7 @@ public sealed partial class PacketSerializer : TypeModel
         {
             ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
             var tok = ProtoWriter.StartSubItem(null, writer);
-            WriteDictionaryStringStringEntry(pair, writer);
+            WriteKeyValuePair(pair, writer);
             ProtoWriter.EndSubItem(tok, writer);
         }
     }

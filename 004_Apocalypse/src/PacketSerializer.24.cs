@@ -16,23 +16,23 @@ public sealed partial class PacketSerializer : TypeModel
     ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, d);
     switch((int)c)
     {
-      case 0: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.ViewMap, d); break;
-      case 1: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.ViewEntity, d); break;
-      case 2: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.PermanentBuff, d); break;
-      case 3: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.GlobalBuff, d); break;
-      case 4: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.TempoBuff, d); break;
-      case 5: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.StackableBuff, d); break;
-      case 6: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.Stun, d); break;
-      case 7: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.CleanBuffs, d); break;
-      case 8: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.StackableDebuff, d); break;
-      case 9: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.Repels, d); break;
-      case 10: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.Resurrect, d); break;
-      case 11: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.PrecastBuff, d); break;
-      case 12: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.SkillDebuff, d); break;
-      case 13: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.ViewSkill, d); break;
-      case 14: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.LinkedSkillsBuff, d); break;
-      case 15: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.Attract, d); break;
-      case 16: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.DurationBuff, d); break;
+      case 0: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.Damage, d); break;
+      case 1: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.NoReducableDamage, d); break;
+      case 2: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.ObstacleAreaDamage, d); break;
+      case 3: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.PushEffect, d); break;
+      case 4: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.MisidentificationEffect, d); break;
+      case 5: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.HealEffect, d); break;
+      case 6: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.ResurrectEffect, d); break;
+      case 7: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.ChangeSpeed, d); break;
+      case 8: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.TeleportEffect, d); break;
+      case 9: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.VisibleRadius, d); break;
+      case 10: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.LaunchDrone, d); break;
+      case 11: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.ExplodeDrone, d); break;
+      case 12: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.AttackRadius, d); break;
+      case 13: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.Invisible, d); break;
+      case 14: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.BuffProperty, d); break;
+      case 15: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.Vacuum, d); break;
+      case 16: ProtoBuf.ProtoWriter.WriteInt32((int)EffectType.Harpoon, d); break;
       // Only the values 0 to 16 listed above are accepted. A combined or unlisted value throws
       // instead of being written.
       default: ProtoBuf.ProtoWriter.ThrowEnumException(d, c); break;
@@ -45,23 +45,23 @@ public sealed partial class PacketSerializer : TypeModel
     int value = d.ReadInt32();
     switch (value)
     {
-      case 0: result = EffectType.ViewMap; break;
-      case 1: result = EffectType.ViewEntity; break;
-      case 2: result = EffectType.PermanentBuff; break;
-      case 3: result = EffectType.GlobalBuff; break;
-      case 4: result = EffectType.TempoBuff; break;
-      case 5: result = EffectType.StackableBuff; break;
-      case 6: result = EffectType.Stun; break;
-      case 7: result = EffectType.CleanBuffs; break;
-      case 8: result = EffectType.StackableDebuff; break;
-      case 9: result = EffectType.Repels; break;
-      case 10: result = EffectType.Resurrect; break;
-      case 11: result = EffectType.PrecastBuff; break;
-      case 12: result = EffectType.SkillDebuff; break;
-      case 13: result = EffectType.ViewSkill; break;
-      case 14: result = EffectType.LinkedSkillsBuff; break;
-      case 15: result = EffectType.Attract; break;
-      case 16: result = EffectType.DurationBuff; break;
+      case 0: result = EffectType.Damage; break;
+      case 1: result = EffectType.NoReducableDamage; break;
+      case 2: result = EffectType.ObstacleAreaDamage; break;
+      case 3: result = EffectType.PushEffect; break;
+      case 4: result = EffectType.MisidentificationEffect; break;
+      case 5: result = EffectType.HealEffect; break;
+      case 6: result = EffectType.ResurrectEffect; break;
+      case 7: result = EffectType.ChangeSpeed; break;
+      case 8: result = EffectType.TeleportEffect; break;
+      case 9: result = EffectType.VisibleRadius; break;
+      case 10: result = EffectType.LaunchDrone; break;
+      case 11: result = EffectType.ExplodeDrone; break;
+      case 12: result = EffectType.AttackRadius; break;
+      case 13: result = EffectType.Invisible; break;
+      case 14: result = EffectType.BuffProperty; break;
+      case 15: result = EffectType.Vacuum; break;
+      case 16: result = EffectType.Harpoon; break;
       // An unknown number from the stream throws rather than falling back to the default member,
       // so the sender may only use values this switch lists.
       default: d.ThrowEnumException(typeof(EffectType), value); break;
@@ -206,11 +206,11 @@ public sealed partial class PacketSerializer : TypeModel
     ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, d);
     switch((int)c)
     {
-      case 0: ProtoBuf.ProtoWriter.WriteInt32((int)PowerupType.Vigor, d); break;
-      case 1: ProtoBuf.ProtoWriter.WriteInt32((int)PowerupType.Conversion, d); break;
-      case 2: ProtoBuf.ProtoWriter.WriteInt32((int)PowerupType.EXP, d); break;
-      case 3: ProtoBuf.ProtoWriter.WriteInt32((int)PowerupType.EXPnAP, d); break;
-      case 4: ProtoBuf.ProtoWriter.WriteInt32((int)PowerupType.AP, d); break;
+      case 0: ProtoBuf.ProtoWriter.WriteInt32((int)PowerupType.Heal, d); break;
+      case 1: ProtoBuf.ProtoWriter.WriteInt32((int)PowerupType.Cooldown, d); break;
+      case 2: ProtoBuf.ProtoWriter.WriteInt32((int)PowerupType.BuffPowerup, d); break;
+      case 3: ProtoBuf.ProtoWriter.WriteInt32((int)PowerupType.Reload, d); break;
+      case 4: ProtoBuf.ProtoWriter.WriteInt32((int)PowerupType.Energy, d); break;
       // Only 0 to 4 are accepted. Other values throw.
       default: ProtoBuf.ProtoWriter.ThrowEnumException(d, c); break;
     }
@@ -222,11 +222,11 @@ public sealed partial class PacketSerializer : TypeModel
     int value = d.ReadInt32();
     switch (value)
     {
-      case 0: result = PowerupType.Vigor; break;
-      case 1: result = PowerupType.Conversion; break;
-      case 2: result = PowerupType.EXP; break;
-      case 3: result = PowerupType.EXPnAP; break;
-      case 4: result = PowerupType.AP; break;
+      case 0: result = PowerupType.Heal; break;
+      case 1: result = PowerupType.Cooldown; break;
+      case 2: result = PowerupType.BuffPowerup; break;
+      case 3: result = PowerupType.Reload; break;
+      case 4: result = PowerupType.Energy; break;
       // An unknown number throws instead of yielding the default member.
       default: d.ThrowEnumException(typeof(PowerupType), value); break;
     }
@@ -282,22 +282,22 @@ public sealed partial class PacketSerializer : TypeModel
     ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, d);
     switch((int)c)
     {
-      case 0: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Behavioral, d); break;
-      case 1: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Behavioral2, d); break;
-      case 2: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Movement, d); break;
-      case 3: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Launch, d); break;
-      case 4: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Launch2, d); break;
-      case 5: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Area, d); break;
-      case 6: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Area2, d); break;
-      case 7: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Area3, d); break;
-      case 8: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Persist, d); break;
-      case 9: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Persist2, d); break;
-      case 10: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Enchantment, d); break;
-      case 11: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Enchantment2, d); break;
-      case 12: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Curse, d); break;
-      case 13: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Buildable, d); break;
-      case 14: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Buildable2, d); break;
-      case 15: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.NPC, d); break;
+      case 0: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Grenade, d); break;
+      case 1: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Jetpack, d); break;
+      case 2: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Railgun, d); break;
+      case 3: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Misidentification, d); break;
+      case 4: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Heal, d); break;
+      case 5: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.FreezeGrenade, d); break;
+      case 6: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Resurrect, d); break;
+      case 7: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.FlashGrenade, d); break;
+      case 8: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.LaunchScoutDrone, d); break;
+      case 9: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.ExplodeDrone, d); break;
+      case 10: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.ContactMine, d); break;
+      case 11: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Stealth, d); break;
+      case 12: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.DeactivateStealth, d); break;
+      case 13: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.VacuumGrenade, d); break;
+      case 14: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Harpoon, d); break;
+      case 15: ProtoBuf.ProtoWriter.WriteInt32((int)SkillType.Shield, d); break;
       // Only 0 to 15 are accepted. Other values throw.
       default: ProtoBuf.ProtoWriter.ThrowEnumException(d, c); break;
     }
@@ -309,22 +309,22 @@ public sealed partial class PacketSerializer : TypeModel
     int value = d.ReadInt32();
     switch (value)
     {
-      case 0: result = SkillType.Behavioral; break;
-      case 1: result = SkillType.Behavioral2; break;
-      case 2: result = SkillType.Movement; break;
-      case 3: result = SkillType.Launch; break;
-      case 4: result = SkillType.Launch2; break;
-      case 5: result = SkillType.Area; break;
-      case 6: result = SkillType.Area2; break;
-      case 7: result = SkillType.Area3; break;
-      case 8: result = SkillType.Persist; break;
-      case 9: result = SkillType.Persist2; break;
-      case 10: result = SkillType.Enchantment; break;
-      case 11: result = SkillType.Enchantment2; break;
-      case 12: result = SkillType.Curse; break;
-      case 13: result = SkillType.Buildable; break;
-      case 14: result = SkillType.Buildable2; break;
-      case 15: result = SkillType.NPC; break;
+      case 0: result = SkillType.Grenade; break;
+      case 1: result = SkillType.Jetpack; break;
+      case 2: result = SkillType.Railgun; break;
+      case 3: result = SkillType.Misidentification; break;
+      case 4: result = SkillType.Heal; break;
+      case 5: result = SkillType.FreezeGrenade; break;
+      case 6: result = SkillType.Resurrect; break;
+      case 7: result = SkillType.FlashGrenade; break;
+      case 8: result = SkillType.LaunchScoutDrone; break;
+      case 9: result = SkillType.ExplodeDrone; break;
+      case 10: result = SkillType.ContactMine; break;
+      case 11: result = SkillType.Stealth; break;
+      case 12: result = SkillType.DeactivateStealth; break;
+      case 13: result = SkillType.VacuumGrenade; break;
+      case 14: result = SkillType.Harpoon; break;
+      case 15: result = SkillType.Shield; break;
       // An unknown number throws instead of yielding the default member.
       default: d.ThrowEnumException(typeof(SkillType), value); break;
     }

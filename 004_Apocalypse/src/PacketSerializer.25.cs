@@ -221,19 +221,19 @@ public sealed partial class PacketSerializer : TypeModel
         // 10 bytes plus the header.
         if(i1 != 0)
         {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, d);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, d);
             ProtoWriter.WriteInt32(i1, d);
         }
         int i2 = c.PlayerCount;
         if(i2 != 0)
         {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, d);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, d);
             ProtoWriter.WriteInt32(i2, d);
         }
         int i3 = c.Width;
         if(i3 != 0)
         {
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, d);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, d);
             ProtoWriter.WriteInt32(i3, d);
         }
     }
@@ -294,52 +294,52 @@ public sealed partial class PacketSerializer : TypeModel
         // absent and Parameter keeps whatever the instance already held.
         if(p1 != default(global::Apocalypse.Services.Network.ParameterType))
         {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, d);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, d);
             // Wire numbers are assigned per member name, not taken from the enum's underlying
             // values. Reordering or renumbering ParameterType leaves the format unchanged, as long
             // as this table and the one in ReadEnergyMod stay identical.
             switch(p1)
             {
-                case global::Apocalypse.Services.Network.ParameterType.Second:
+                case global::Apocalypse.Services.Network.ParameterType.Hitpoints:
                     ProtoWriter.WriteInt32(0, d);
                     break;
-                case global::Apocalypse.Services.Network.ParameterType.Senses:
+                case global::Apocalypse.Services.Network.ParameterType.WeaponDamage:
                     ProtoWriter.WriteInt32(1, d);
                     break;
-                case global::Apocalypse.Services.Network.ParameterType._5:
+                case global::Apocalypse.Services.Network.ParameterType.Shield:
                     ProtoWriter.WriteInt32(2, d);
                     break;
-                case global::Apocalypse.Services.Network.ParameterType.Addiction:
+                case global::Apocalypse.Services.Network.ParameterType.DamageReduction:
                     ProtoWriter.WriteInt32(3, d);
                     break;
-                case global::Apocalypse.Services.Network.ParameterType.Bloodlose:
+                case global::Apocalypse.Services.Network.ParameterType.Speed:
                     ProtoWriter.WriteInt32(4, d);
                     break;
-                case global::Apocalypse.Services.Network.ParameterType.Health:
+                case global::Apocalypse.Services.Network.ParameterType.WeaponReloadTicks:
                     ProtoWriter.WriteInt32(5, d);
                     break;
-                case global::Apocalypse.Services.Network.ParameterType.HealthMax:
+                case global::Apocalypse.Services.Network.ParameterType.WeaponAttackRange:
                     ProtoWriter.WriteInt32(6, d);
                     break;
-                case global::Apocalypse.Services.Network.ParameterType.Energy:
+                case global::Apocalypse.Services.Network.ParameterType.WeaponAttackCooldownTicks:
                     ProtoWriter.WriteInt32(7, d);
                     break;
-                case global::Apocalypse.Services.Network.ParameterType.EnergyMax:
+                case global::Apocalypse.Services.Network.ParameterType.WeaponClipSize:
                     ProtoWriter.WriteInt32(8, d);
                     break;
-                case global::Apocalypse.Services.Network.ParameterType.Agillity:
+                case global::Apocalypse.Services.Network.ParameterType.WeaponBulletCountInFireQueue:
                     ProtoWriter.WriteInt32(9, d);
                     break;
-                case global::Apocalypse.Services.Network.ParameterType.Endurance:
+                case global::Apocalypse.Services.Network.ParameterType.WeaponTimeoutBetweenFireQueues:
                     ProtoWriter.WriteInt32(10, d);
                     break;
-                case global::Apocalypse.Services.Network.ParameterType.Intelligence:
+                case global::Apocalypse.Services.Network.ParameterType.WeaponCritChance:
                     ProtoWriter.WriteInt32(11, d);
                     break;
-                case global::Apocalypse.Services.Network.ParameterType.Strength:
+                case global::Apocalypse.Services.Network.ParameterType.WeaponCritMultiplier:
                     ProtoWriter.WriteInt32(12, d);
                     break;
-                case global::Apocalypse.Services.Network.ParameterType.Mental:
+                case global::Apocalypse.Services.Network.ParameterType.DodgeChance:
                     ProtoWriter.WriteInt32(13, d);
                     break;
                 // A value not listed above, such as one cast from an out-of-range integer, throws
@@ -384,46 +384,46 @@ public sealed partial class PacketSerializer : TypeModel
                     switch(__value_f2)
                     {
                         case 0:
-                            f2 = global::Apocalypse.Services.Network.ParameterType.Second;
+                            f2 = global::Apocalypse.Services.Network.ParameterType.Hitpoints;
                             break;
                         case 1:
-                            f2 = global::Apocalypse.Services.Network.ParameterType.Senses;
+                            f2 = global::Apocalypse.Services.Network.ParameterType.WeaponDamage;
                             break;
                         case 2:
-                            f2 = global::Apocalypse.Services.Network.ParameterType._5;
+                            f2 = global::Apocalypse.Services.Network.ParameterType.Shield;
                             break;
                         case 3:
-                            f2 = global::Apocalypse.Services.Network.ParameterType.Addiction;
+                            f2 = global::Apocalypse.Services.Network.ParameterType.DamageReduction;
                             break;
                         case 4:
-                            f2 = global::Apocalypse.Services.Network.ParameterType.Bloodlose;
+                            f2 = global::Apocalypse.Services.Network.ParameterType.Speed;
                             break;
                         case 5:
-                            f2 = global::Apocalypse.Services.Network.ParameterType.Health;
+                            f2 = global::Apocalypse.Services.Network.ParameterType.WeaponReloadTicks;
                             break;
                         case 6:
-                            f2 = global::Apocalypse.Services.Network.ParameterType.HealthMax;
+                            f2 = global::Apocalypse.Services.Network.ParameterType.WeaponAttackRange;
                             break;
                         case 7:
-                            f2 = global::Apocalypse.Services.Network.ParameterType.Energy;
+                            f2 = global::Apocalypse.Services.Network.ParameterType.WeaponAttackCooldownTicks;
                             break;
                         case 8:
-                            f2 = global::Apocalypse.Services.Network.ParameterType.EnergyMax;
+                            f2 = global::Apocalypse.Services.Network.ParameterType.WeaponClipSize;
                             break;
                         case 9:
-                            f2 = global::Apocalypse.Services.Network.ParameterType.Agillity;
+                            f2 = global::Apocalypse.Services.Network.ParameterType.WeaponBulletCountInFireQueue;
                             break;
                         case 10:
-                            f2 = global::Apocalypse.Services.Network.ParameterType.Endurance;
+                            f2 = global::Apocalypse.Services.Network.ParameterType.WeaponTimeoutBetweenFireQueues;
                             break;
                         case 11:
-                            f2 = global::Apocalypse.Services.Network.ParameterType.Intelligence;
+                            f2 = global::Apocalypse.Services.Network.ParameterType.WeaponCritChance;
                             break;
                         case 12:
-                            f2 = global::Apocalypse.Services.Network.ParameterType.Strength;
+                            f2 = global::Apocalypse.Services.Network.ParameterType.WeaponCritMultiplier;
                             break;
                         case 13:
-                            f2 = global::Apocalypse.Services.Network.ParameterType.Mental;
+                            f2 = global::Apocalypse.Services.Network.ParameterType.DodgeChance;
                             break;
                         // Any wire number outside 0 to 13 aborts the whole read instead of storing
                         // an undefined enum value.
@@ -496,25 +496,25 @@ public sealed partial class PacketSerializer : TypeModel
         int i1 = c.Month;
         if(i1 != 0)
         {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, d);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, d);
             ProtoWriter.WriteInt32(i1, d);
         }
         int i2 = c.Day;
         if(i2 != 0)
         {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, d);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, d);
             ProtoWriter.WriteInt32(i2, d);
         }
         int i3 = c.Hour;
         if(i3 != 0)
         {
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, d);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, d);
             ProtoWriter.WriteInt32(i3, d);
         }
         int i4 = c.Minute;
         if(i4 != 0)
         {
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, d);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, d);
             ProtoWriter.WriteInt32(i4, d);
         }
         // Only a null AlertAction or AlertBody is omitted. Any other string is written unchanged.
@@ -581,16 +581,16 @@ public sealed partial class PacketSerializer : TypeModel
     {
         // Unlike the message writers, the field is always emitted, Disabled included. Each state
         // maps to a fixed wire number from 0 to 2, and any other value throws.
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, d);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, d);
         switch(c)
         {
-            case global::Apocalypse.Services.Network.ActivatableMechanismState.Disabled:
+            case global::Apocalypse.Services.Network.ActivatableMechanismState.NonActivated:
                 ProtoWriter.WriteInt32(0, d);
                 break;
-            case global::Apocalypse.Services.Network.ActivatableMechanismState.Activated:
+            case global::Apocalypse.Services.Network.ActivatableMechanismState.IsBeingActivated:
                 ProtoWriter.WriteInt32(1, d);
                 break;
-            case global::Apocalypse.Services.Network.ActivatableMechanismState.ActivationPending:
+            case global::Apocalypse.Services.Network.ActivatableMechanismState.IsActivated:
                 ProtoWriter.WriteInt32(2, d);
                 break;
             default:

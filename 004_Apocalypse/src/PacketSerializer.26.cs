@@ -16,9 +16,9 @@ public sealed partial class PacketSerializer : TypeModel
         int raw = reader.ReadInt32();
         switch (raw)
         {
-            case 0: result = global::Apocalypse.Services.Network.ActivatableMechanismState.Idle; break;
-            case 1: result = global::Apocalypse.Services.Network.ActivatableMechanismState.Activated; break;
-            case 2: result = global::Apocalypse.Services.Network.ActivatableMechanismState.NonActivated; break;
+            case 0: result = global::Apocalypse.Services.Network.ActivatableMechanismState.NonActivated; break;
+            case 1: result = global::Apocalypse.Services.Network.ActivatableMechanismState.IsBeingActivated; break;
+            case 2: result = global::Apocalypse.Services.Network.ActivatableMechanismState.IsActivated; break;
             // An out-of-range integer from the wire fails the whole read instead of producing an
             // undefined enum value.
             default: reader.ThrowEnumException(typeof(global::Apocalypse.Services.Network.ActivatableMechanismState), raw); break;

@@ -25,7 +25,7 @@ public sealed partial class PacketSerializer : TypeModel {
 	/// writer runs. A key with no case, meaning below 0 or above 184, writes nothing and throws
 	/// nothing, so the caller gets no sign that the object was skipped.
 	/// </summary>
-	protected internal void Serialize(int cacheRefId, object dataArg, ProtoWriter protoWriterArg) {
+	protected override void Serialize(int cacheRefId, object dataArg, ProtoWriter protoWriterArg) {
 		int num = cacheRefId;
 
 		// Keys are split into buckets of 128 by integer division, and the inner switch then
@@ -602,13 +602,13 @@ public sealed partial class PacketSerializer : TypeModel {
 						// KeyValuePair is a struct, so this cast unboxes. A null dataArg throws
 						// NullReferenceException. A boxed pair with other type arguments throws
 						// InvalidCastException, even if its key and value would fit.
-						WriteKeyValuePairATransportObject((KeyValuePair<string, ATransportObject>)dataArg, protoWriterArg);
+						WriteKeyValuePair((KeyValuePair<string, ATransportObject>)dataArg, protoWriterArg);
 						return;
 					case 182:
 						// Same unboxing rule as the case above. A KeyValuePair<string,
 						// ATransportObject> is a different type, so it cannot be passed under this
 						// key.
-						WriteKeyValuePairStringString((KeyValuePair<string, string>)dataArg, protoWriterArg);
+						WriteKeyValuePair((KeyValuePair<string, string>)dataArg, protoWriterArg);
 						return;
 				}
 				// Keys 185 to 255 end here without writing anything and without an error.

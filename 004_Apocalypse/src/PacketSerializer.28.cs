@@ -52,10 +52,10 @@ public sealed partial class PacketSerializer : TypeModel
     /// </summary>
     internal static object _181(object value, ProtoBuf.ProtoReader reader) {
         if (value != null) {
-            return b((System.Collections.Generic.KeyValuePair<string,Apocalypse.NetClient.Network.ATransportObject>) value, (ProtoBuf.ProtoReader) reader);
+            return ReadKeyValuePair((System.Collections.Generic.KeyValuePair<string,Apocalypse.NetClient.Network.ATransportObject>) value, (ProtoBuf.ProtoReader) reader);
         }
         // Here the read starts from the default pair: a null key and a null value.
-        return b(default (System.Collections.Generic.KeyValuePair<string,Apocalypse.NetClient.Network.ATransportObject>), (ProtoBuf.ProtoReader) reader);
+        return ReadKeyValuePair(default (System.Collections.Generic.KeyValuePair<string,Apocalypse.NetClient.Network.ATransportObject>), (ProtoBuf.ProtoReader) reader);
     }
     /// <summary>
     /// Read entry for key 182, a pair of strings. It calls the same method name as key 181, and the
@@ -64,10 +64,10 @@ public sealed partial class PacketSerializer : TypeModel
     /// </summary>
     internal static object _182(object value, ProtoBuf.ProtoReader reader) {
         if (value != null) {
-            return b((System.Collections.Generic.KeyValuePair<string,string>) value, (ProtoBuf.ProtoReader) reader);
+            return ReadKeyValuePair((System.Collections.Generic.KeyValuePair<string,string>) value, (ProtoBuf.ProtoReader) reader);
         }
         // As with key 181, the read starts from a pair whose key and value are both null.
-        return b(default (System.Collections.Generic.KeyValuePair<string,string>), (ProtoBuf.ProtoReader) reader);
+        return ReadKeyValuePair(default (System.Collections.Generic.KeyValuePair<string,string>), (ProtoBuf.ProtoReader) reader);
     }
     /// <summary>
     /// A public parameterless constructor lets the model be created directly and passed wherever a

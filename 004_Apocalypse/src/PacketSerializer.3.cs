@@ -177,7 +177,7 @@ partial class PacketSerializer
         // round-trips only if the receiving object's Seed starts at 0.
         if (value != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(value, dest);
         } else {} }
     }
@@ -239,13 +239,13 @@ partial class PacketSerializer
         // value arrives as "unset" and takes the receiver's existing value.
         if (value != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(value, dest);
         } else {} }
         { int value = instance.RandomValue;
         if (value != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(value, dest);
         } else {} }
         { var value = instance.PlayerId;
@@ -755,7 +755,7 @@ partial class PacketSerializer
         // varint, since WriteInt64 does not zigzag-encode.
         if (value != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt64(value, dest);
         } else {} }
     }
@@ -847,7 +847,7 @@ partial class PacketSerializer
         // with no index set.
         if (value != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(value, dest);
         } else {} }
     }

@@ -301,7 +301,7 @@ public sealed partial class PacketSerializer : TypeModel {
 
         int e = c.DelayTime;
         if (e != 0) {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, d);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, d);
             ProtoWriter.WriteInt32(e, d);
         }
         string f = c.EnemyId;
@@ -313,17 +313,17 @@ public sealed partial class PacketSerializer : TypeModel {
         }
         int g = c.MaxPlayerPower;
         if (g != 0) {
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, d);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, d);
             ProtoWriter.WriteInt32(g, d);
         }
         int h = c.MinPlayerPower;
         if (h != 0) {
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, d);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, d);
             ProtoWriter.WriteInt32(h, d);
         }
         int i = c.PowerCost;
         if (i != 0) {
-            ProtoWriter.WriteFieldHeader(5, WireType.Varint, d);
+            ProtoWriter.WriteFieldHeader(5, WireType.Variant, d);
             ProtoWriter.WriteInt32(i, d);
         }
         float j = c.UnitProbability;
@@ -412,7 +412,7 @@ public sealed partial class PacketSerializer : TypeModel {
         }
         int h = c.Level;
         if (h != 0) {
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, d);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, d);
             ProtoWriter.WriteInt32(h, d);
         }
         // Each element is written as its own field-4 entry, with no length prefix for the list.

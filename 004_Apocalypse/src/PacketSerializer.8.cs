@@ -11,14 +11,14 @@ public sealed partial class PacketSerializer : TypeModel
         if((object)c.GetType() != typeof(global::Apocalypse.NetClient.Models.Config.SkillEffectConfig)) ThrowUnexpectedSubtype(typeof(global::Apocalypse.NetClient.Models.Config.SkillEffectConfig), c.GetType());
         global::Apocalypse.NetClient.Models.Config.EntityMask Mask = c.Mask;
         if(Mask != 0) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, d);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, d);
             global::ProtoBuf.ProtoWriter.WriteInt32((int)Mask, d);
         }
         global::Apocalypse.NetClient.Models.Config.EffectType Type = c.Type;
         // Zero is the default and is omitted, so a reader that sees no field 2 leaves Type at its
         // default of 0.
         if(Type != 0) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, d);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, d);
             int typeValue = (int)Type;
             // Only 0 through 16 are written; any other value, such as a cast integer of 17, throws
             // instead of sending a kind the reader would reject.
@@ -63,7 +63,7 @@ public sealed partial class PacketSerializer : TypeModel
         }
         global::Apocalypse.NetClient.Models.Config.BuffPropertyType BuffPropertyType = c.BuffPropertyType;
         if(BuffPropertyType != 0) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(100, global::ProtoBuf.WireType.Varint, d);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(100, global::ProtoBuf.WireType.Variant, d);
             int buffValue = (int)BuffPropertyType;
             // Only 0 through 6 are accepted; anything else throws before the value is written.
             if(buffValue >= 0 && buffValue <= 6) global::ProtoBuf.ProtoWriter.WriteInt32(buffValue, d);
@@ -231,22 +231,22 @@ public sealed partial class PacketSerializer : TypeModel
         bool IsMovementBlocker = c.IsMovementBlocker;
         // Only true is written, so false and an absent field read back the same.
         if(IsMovementBlocker == true) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, d);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, d);
             global::ProtoBuf.ProtoWriter.WriteBoolean(IsMovementBlocker, d);
         }
         bool IsViewBlocker = c.IsViewBlocker;
         if(IsViewBlocker == true) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, d);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, d);
             global::ProtoBuf.ProtoWriter.WriteBoolean(IsViewBlocker, d);
         }
         int LimitAmount = c.LimitAmount;
         if(LimitAmount != 0) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Varint, d);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, d);
             global::ProtoBuf.ProtoWriter.WriteInt32(LimitAmount, d);
         }
         int LimitDistance = c.LimitDistance;
         if(LimitDistance != 0) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Varint, d);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Variant, d);
             global::ProtoBuf.ProtoWriter.WriteInt32(LimitDistance, d);
         }
         float ShieldValue = c.ShieldValue;

@@ -26,17 +26,17 @@ public sealed partial class PacketSerializer : TypeModel {
 	switch (@this.AreaOfEffect) {
 	// None is the default and writes nothing. The numbers 1 to 3 written below must stay in step
 	// with the mapping in ReadWeaponConfig.
-	case global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.None:
+	case global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.Ray:
 		break;
-	case global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.Circle:
+	case global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.Cone:
 		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
 		ProtoWriter.WriteInt32(1, writer);
 		break;
-	case global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.Sector:
+	case global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.CircleInPoint:
 		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
 		ProtoWriter.WriteInt32(2, writer);
 		break;
-	case global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.Ring:
+	case global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.RayReducingDamage:
 		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
 		ProtoWriter.WriteInt32(3, writer);
 		break;
@@ -83,12 +83,12 @@ public sealed partial class PacketSerializer : TypeModel {
 		ProtoWriter.WriteInt32(@this.BulletCountInFireQueue, writer);
 	}
 	// BulletDamageEntities
-	if (@this.BulletDamageEntities != global::Apocalypse.NetClient.Models.Config.EntityMask.None) {
+	if (@this.BulletDamageEntities != default(global::Apocalypse.NetClient.Models.Config.EntityMask)) {
 		ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Variant, writer);
 		ProtoWriter.WriteInt32((int)@this.BulletDamageEntities, writer);
 	}
 	// BulletFlyThroughEntities
-	if (@this.BulletFlyThroughEntities != global::Apocalypse.NetClient.Models.Config.EntityMask.None) {
+	if (@this.BulletFlyThroughEntities != default(global::Apocalypse.NetClient.Models.Config.EntityMask)) {
 		ProtoWriter.WriteFieldHeader(10, global::ProtoBuf.WireType.Variant, writer);
 		ProtoWriter.WriteInt32((int)@this.BulletFlyThroughEntities, writer);
 	}
@@ -191,10 +191,10 @@ public sealed partial class PacketSerializer : TypeModel {
 	int raw = reader.ReadInt32();
 	switch (raw) {
 		// These wire values mirror the write switch: 0 None, 1 Circle, 2 Sector, 3 Ring.
-		case 0: tmp = global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.None; break;
-		case 1: tmp = global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.Circle; break;
-		case 2: tmp = global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.Sector; break;
-		case 3: tmp = global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.Ring; break;
+		case 0: tmp = global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.Ray; break;
+		case 1: tmp = global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.Cone; break;
+		case 2: tmp = global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.CircleInPoint; break;
+		case 3: tmp = global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.RayReducingDamage; break;
 		// Any other number throws, so tmp always holds a value when .Value is read below.
 		default: reader.ThrowEnumException(typeof (global::Apocalypse.NetClient.Models.Config.AreaOfEffectType), raw); break;
 	}

@@ -19,7 +19,7 @@ public sealed partial class PacketSerializer : global::ProtoBuf.Meta.TypeModel {
 		// Zero is the default and is never written. A reader that finds no field 1 leaves
 		// MessageId at 0, so a real id of 0 cannot be told apart from an absent one.
 		if (f != default(uint)) {
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, d);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, d);
 			global::ProtoBuf.ProtoWriter.WriteUInt32(f, d);
 		}
 		global::Apocalypse.Services.Network.BattlePlayerData g;
@@ -128,7 +128,7 @@ public sealed partial class PacketSerializer : global::ProtoBuf.Meta.TypeModel {
 		uint f;
 		f = c.RequestMessageId;
 		if (f != default(uint)) {
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, d);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, d);
 			global::ProtoBuf.ProtoWriter.WriteUInt32(f, d);
 		}
 		global::Apocalypse.NetClient.Messages.Game.GameSessionStatePacket g;

@@ -19,7 +19,6 @@ using Apocalypse.Services.Network;
 
 public sealed partial class PacketSerializer : TypeModel
 {
-	private static readonly Dictionary<System.Type, int> knownTypes;
 
 	/// <summary>
 	/// Writes the subtype wrapper for AClientMessage. A ClientResetEvent goes out as field 100 with

@@ -233,23 +233,23 @@ public sealed partial class PacketSerializer : TypeModel
         {
             AreaOfEffect areaOfEffect = c.AreaOfEffect;
             // AOE_NONE is never written, so the branch writing 0 below can't be reached.
-            if (areaOfEffect != AreaOfEffect.AOE_NONE)
+            if (areaOfEffect != AreaOfEffect.Point)
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, d);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, d);
                 AreaOfEffect areaOfEffect2 = areaOfEffect;
-                if (areaOfEffect2 == AreaOfEffect.AOE_NONE)
+                if (areaOfEffect2 == AreaOfEffect.Point)
                 {
                     ProtoWriter.WriteInt32(0, d);
                 }
-                else if (areaOfEffect2 == AreaOfEffect.AOE_ENEMIES)
+                else if (areaOfEffect2 == AreaOfEffect.CircleAroundPoint)
                 {
                     ProtoWriter.WriteInt32(1, d);
                 }
-                else if (areaOfEffect2 == AreaOfEffect.AOE_ALLIES)
+                else if (areaOfEffect2 == AreaOfEffect.RayThrough)
                 {
                     ProtoWriter.WriteInt32(2, d);
                 }
-                else if (areaOfEffect2 == AreaOfEffect.AOE_EVERYONE)
+                else if (areaOfEffect2 == AreaOfEffect.Ray)
                 {
                     ProtoWriter.WriteInt32(3, d);
                 }
@@ -258,7 +258,7 @@ public sealed partial class PacketSerializer : TypeModel
                     // Any enum value not mapped above throws here before anything is written for
                     // it. The field header has already been emitted by then, so the writer is left
                     // mid-field.
-                    if (areaOfEffect2 != AreaOfEffect.AOE_ENEMIES_OR_PARENT)
+                    if (areaOfEffect2 != AreaOfEffect.RayAroundPoint)
                     {
                         ProtoWriter.ThrowEnumException(d, areaOfEffect);
                     }
@@ -307,9 +307,9 @@ public sealed partial class PacketSerializer : TypeModel
                 ProtoWriter.WriteSingle(effectRadius, d);
             }
             VisionFlags mask = c.Mask;
-            if (mask != VisionFlags.NONE)
+            if (mask != default(VisionFlags))
             {
-                ProtoWriter.WriteFieldHeader(7, WireType.Varint, d);
+                ProtoWriter.WriteFieldHeader(7, WireType.Variant, d);
                 // The mask is written as its raw integer, keeping any combination of flags. The
                 // reader casts it back without checks.
                 ProtoWriter.WriteInt32((int)mask, d);
@@ -329,67 +329,67 @@ public sealed partial class PacketSerializer : TypeModel
             SkillType type = c.Type;
             // ZERO is omitted, and the wire numbers 1 to 15 below must match ReadSkillConfig's
             // switch exactly.
-            if (type != SkillType.ZERO)
+            if (type != SkillType.Grenade)
             {
-                ProtoWriter.WriteFieldHeader(10, WireType.Varint, d);
+                ProtoWriter.WriteFieldHeader(10, WireType.Variant, d);
                 SkillType skillType = type;
-                if (skillType == SkillType.ZERO)
+                if (skillType == SkillType.Grenade)
                 {
                     ProtoWriter.WriteInt32(0, d);
                 }
-                else if (skillType == SkillType.Abilities)
+                else if (skillType == SkillType.Jetpack)
                 {
                     ProtoWriter.WriteInt32(1, d);
                 }
-                else if (skillType == SkillType.Add_Tower_Abilities)
+                else if (skillType == SkillType.Railgun)
                 {
                     ProtoWriter.WriteInt32(2, d);
                 }
-                else if (skillType == SkillType.Die)
+                else if (skillType == SkillType.Misidentification)
                 {
                     ProtoWriter.WriteInt32(3, d);
                 }
-                else if (skillType == SkillType.Kill_Creep)
+                else if (skillType == SkillType.Heal)
                 {
                     ProtoWriter.WriteInt32(4, d);
                 }
-                else if (skillType == SkillType.Adamantite)
+                else if (skillType == SkillType.FreezeGrenade)
                 {
                     ProtoWriter.WriteInt32(5, d);
                 }
-                else if (skillType == SkillType.Teleport)
+                else if (skillType == SkillType.Resurrect)
                 {
                     ProtoWriter.WriteInt32(6, d);
                 }
-                else if (skillType == SkillType.Mithril)
+                else if (skillType == SkillType.FlashGrenade)
                 {
                     ProtoWriter.WriteInt32(7, d);
                 }
-                else if (skillType == SkillType.Activation)
+                else if (skillType == SkillType.LaunchScoutDrone)
                 {
                     ProtoWriter.WriteInt32(8, d);
                 }
-                else if (skillType == SkillType.Active_Skills)
+                else if (skillType == SkillType.ExplodeDrone)
                 {
                     ProtoWriter.WriteInt32(9, d);
                 }
-                else if (skillType == SkillType.Passive_Skills)
+                else if (skillType == SkillType.ContactMine)
                 {
                     ProtoWriter.WriteInt32(10, d);
                 }
-                else if (skillType == SkillType.References)
+                else if (skillType == SkillType.Stealth)
                 {
                     ProtoWriter.WriteInt32(11, d);
                 }
-                else if (skillType == SkillType.Applying_Enhancements)
+                else if (skillType == SkillType.DeactivateStealth)
                 {
                     ProtoWriter.WriteInt32(12, d);
                 }
-                else if (skillType == SkillType.Switching_Units)
+                else if (skillType == SkillType.VacuumGrenade)
                 {
                     ProtoWriter.WriteInt32(13, d);
                 }
-                else if (skillType == SkillType.Abilities_from_Sources)
+                else if (skillType == SkillType.Harpoon)
                 {
                     ProtoWriter.WriteInt32(14, d);
                 }
@@ -397,7 +397,7 @@ public sealed partial class PacketSerializer : TypeModel
                 {
                     // Any SkillType outside the listed members throws after the field 10 header is
                     // written.
-                    if (skillType != SkillType.Use_Weapon)
+                    if (skillType != SkillType.Shield)
                     {
                         ProtoWriter.ThrowEnumException(d, type);
                     }
@@ -425,7 +425,7 @@ public sealed partial class PacketSerializer : TypeModel
             // absent one.
             if (unitCanApplyWhenRunning)
             {
-                ProtoWriter.WriteFieldHeader(14, WireType.Varint, d);
+                ProtoWriter.WriteFieldHeader(14, WireType.Variant, d);
                 ProtoWriter.WriteBoolean(unitCanApplyWhenRunning, d);
             }
             float startCooldown = c.StartCooldown;
@@ -443,7 +443,7 @@ public sealed partial class PacketSerializer : TypeModel
             bool isToFindFreeNodeForTargetPosition = c.IsToFindFreeNodeForTargetPosition;
             if (isToFindFreeNodeForTargetPosition)
             {
-                ProtoWriter.WriteFieldHeader(17, WireType.Varint, d);
+                ProtoWriter.WriteFieldHeader(17, WireType.Variant, d);
                 ProtoWriter.WriteBoolean(isToFindFreeNodeForTargetPosition, d);
             }
             // Field numbers 11, 18 and 19 are never written, and field 20 is last. The return only
@@ -451,7 +451,7 @@ public sealed partial class PacketSerializer : TypeModel
             bool isAutomaticTargetting = c.IsAutomaticTargetting;
             if (isAutomaticTargetting)
             {
-                ProtoWriter.WriteFieldHeader(20, WireType.Varint, d);
+                ProtoWriter.WriteFieldHeader(20, WireType.Variant, d);
                 ProtoWriter.WriteBoolean(isAutomaticTargetting, d);
                 return;
             }
@@ -470,8 +470,8 @@ public sealed partial class PacketSerializer : TypeModel
     /// </summary>
     private static SkillConfig ReadSkillConfig(SkillConfig c, ProtoReader d)
     {
-        AreaOfEffect areaOfEffect = AreaOfEffect.AOE_NONE;
-        SkillType skillType = SkillType.ZERO;
+        AreaOfEffect areaOfEffect = AreaOfEffect.Point;
+        SkillType skillType = SkillType.Grenade;
         int field;
         while ((field = d.ReadFieldHeader()) > 0)
         {
@@ -491,19 +491,19 @@ public sealed partial class PacketSerializer : TypeModel
                     switch (areaOfEffectValue)
                     {
                         case 0:
-                            areaOfEffect = AreaOfEffect.AOE_NONE;
+                            areaOfEffect = AreaOfEffect.Point;
                             break;
                         case 1:
-                            areaOfEffect = AreaOfEffect.AOE_ENEMIES;
+                            areaOfEffect = AreaOfEffect.CircleAroundPoint;
                             break;
                         case 2:
-                            areaOfEffect = AreaOfEffect.AOE_ALLIES;
+                            areaOfEffect = AreaOfEffect.RayThrough;
                             break;
                         case 3:
-                            areaOfEffect = AreaOfEffect.AOE_EVERYONE;
+                            areaOfEffect = AreaOfEffect.Ray;
                             break;
                         case 4:
-                            areaOfEffect = AreaOfEffect.AOE_ENEMIES_OR_PARENT;
+                            areaOfEffect = AreaOfEffect.RayAroundPoint;
                             break;
                         default:
                             d.ThrowEnumException(typeof(AreaOfEffect), areaOfEffectValue);
@@ -659,52 +659,52 @@ public sealed partial class PacketSerializer : TypeModel
                     switch (skillTypeValue)
                     {
                         case 0:
-                            skillType = SkillType.ZERO;
+                            skillType = SkillType.Grenade;
                             break;
                         case 1:
-                            skillType = SkillType.Abilities;
+                            skillType = SkillType.Jetpack;
                             break;
                         case 2:
-                            skillType = SkillType.Add_Tower_Abilities;
+                            skillType = SkillType.Railgun;
                             break;
                         case 3:
-                            skillType = SkillType.Die;
+                            skillType = SkillType.Misidentification;
                             break;
                         case 4:
-                            skillType = SkillType.Kill_Creep;
+                            skillType = SkillType.Heal;
                             break;
                         case 5:
-                            skillType = SkillType.Adamantite;
+                            skillType = SkillType.FreezeGrenade;
                             break;
                         case 6:
-                            skillType = SkillType.Teleport;
+                            skillType = SkillType.Resurrect;
                             break;
                         case 7:
-                            skillType = SkillType.Mithril;
+                            skillType = SkillType.FlashGrenade;
                             break;
                         case 8:
-                            skillType = SkillType.Activation;
+                            skillType = SkillType.LaunchScoutDrone;
                             break;
                         case 9:
-                            skillType = SkillType.Active_Skills;
+                            skillType = SkillType.ExplodeDrone;
                             break;
                         case 10:
-                            skillType = SkillType.Passive_Skills;
+                            skillType = SkillType.ContactMine;
                             break;
                         case 11:
-                            skillType = SkillType.References;
+                            skillType = SkillType.Stealth;
                             break;
                         case 12:
-                            skillType = SkillType.Applying_Enhancements;
+                            skillType = SkillType.DeactivateStealth;
                             break;
                         case 13:
-                            skillType = SkillType.Switching_Units;
+                            skillType = SkillType.VacuumGrenade;
                             break;
                         case 14:
-                            skillType = SkillType.Abilities_from_Sources;
+                            skillType = SkillType.Harpoon;
                             break;
                         case 15:
-                            skillType = SkillType.Use_Weapon;
+                            skillType = SkillType.Shield;
                             break;
                         default:
                             d.ThrowEnumException(typeof(SkillType), skillTypeValue);

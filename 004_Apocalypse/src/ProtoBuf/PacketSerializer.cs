@@ -1,4 +1,3 @@
-namespace ProtoBuf {
   using global::System;
   
   public sealed partial class PacketSerializer : global::ProtoBuf.Meta.TypeModel {
@@ -512,14 +511,14 @@ namespace ProtoBuf {
       }
       var tmpMessageId = instance.MessageId;
       if (tmpMessageId != default) {
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
         // MessageId is a uint written as a plain varint, so values of 2^31 and above still take at
         // most five bytes.
         global::ProtoBuf.ProtoWriter.WriteUInt32(tmpMessageId, dest);
       }
       var tmpNonce = instance.Nonce;
       if (tmpNonce != default) {
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
         // The nonce is written as a plain, not zigzag, varint, so a negative nonce takes ten bytes
         // on the wire. ReadPingMessage reads it back with ReadInt32, and the two must stay paired.
         global::ProtoBuf.ProtoWriter.WriteInt32(tmpNonce, dest);
@@ -574,12 +573,12 @@ namespace ProtoBuf {
       // can carry the id of the ping it answers. Zero is omitted just as it is in the ping.
       var tmpRequestMessageId = instance.RequestMessageId;
       if (tmpRequestMessageId != default) {
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteUInt32(tmpRequestMessageId, dest);
       }
       var tmpNonce = instance.Nonce;
       if (tmpNonce != default) {
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteInt32(tmpNonce, dest);
       }
     }
@@ -624,4 +623,3 @@ namespace ProtoBuf {
       return instance;
     }
   }
-}

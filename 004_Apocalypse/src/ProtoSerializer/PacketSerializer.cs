@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using ProtoBuf;
 using ProtoBuf.Meta;
-namespace ProtoSerializer
-{
     public sealed partial class PacketSerializer : ProtoBuf.Meta.TypeModel
     {
         /// <summary>
@@ -86,7 +84,7 @@ namespace ProtoSerializer
                             var r0 = combine0;
                             var r1 = new global::System.Collections.Generic.KeyValuePair<string, string>();
                             token0 = global::ProtoBuf.ProtoReader.StartSubItem(d);
-                            var r2 = (global::System.Collections.Generic.KeyValuePair<string, string>) PacketSerializer.ReadKeyValuePairOfStringString((global::System.Collections.Generic.KeyValuePair<string, string>)r1, d);
+                            var r2 = (global::System.Collections.Generic.KeyValuePair<string, string>) PacketSerializer.ReadKeyValuePair((global::System.Collections.Generic.KeyValuePair<string, string>)r1, d);
                             global::ProtoBuf.ProtoReader.EndSubItem(token0, d);
                             ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<string, string>>)r0).Add(r2);
                         } while (d.TryReadFieldHeader(baseFieldNumber0));
@@ -296,11 +294,11 @@ namespace ProtoSerializer
                 global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, d);
                 switch(val1)
                 {
-                    case global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType.Weekly:
+                    case global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType.Absolute:
                             global::ProtoBuf.ProtoWriter.WriteInt32((int)0, d);
                             break;
 
-                    case global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType.Levelsnapshot:
+                    case global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType.Relative:
                             global::ProtoBuf.ProtoWriter.WriteInt32((int)1, d);
                             break;
 
@@ -360,11 +358,11 @@ namespace ProtoSerializer
                         switch(raw)
                         {
                             case (int)0:
-                                ctx0000/* tmp */ = global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType.Weekly;
+                                ctx0000/* tmp */ = global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType.Absolute;
                                 break;
 
                             case (int)1:
-                                ctx0000/* tmp */ = global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType.Levelsnapshot;
+                                ctx0000/* tmp */ = global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType.Relative;
                                 break;
 
                             default:
@@ -455,11 +453,11 @@ namespace ProtoSerializer
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, d);
             switch(c)
             {
-                case global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType.Weekly:
+                case global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType.Absolute:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)0, d);
                         break;
 
-                case global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType.Levelsnapshot:
+                case global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType.Relative:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)1, d);
                         break;
 
@@ -480,11 +478,11 @@ namespace ProtoSerializer
             switch(raw)
             {
                 case (int)0:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType.Weekly;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType.Absolute;
                     break;
 
                 case (int)1:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType.Levelsnapshot;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType.Relative;
                     break;
 
                 default:
@@ -665,23 +663,23 @@ namespace ProtoSerializer
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, d);
             switch(c)
             {
-                case global::Apocalypse.NetClient.Models.Config.AreaOfEffect.None:
+                case global::Apocalypse.NetClient.Models.Config.AreaOfEffect.Point:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)0, d);
                         break;
 
-                case global::Apocalypse.NetClient.Models.Config.AreaOfEffect.Danger:
+                case global::Apocalypse.NetClient.Models.Config.AreaOfEffect.CircleAroundPoint:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)1, d);
                         break;
 
-                case global::Apocalypse.NetClient.Models.Config.AreaOfEffect.Deadly:
+                case global::Apocalypse.NetClient.Models.Config.AreaOfEffect.RayThrough:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)2, d);
                         break;
 
-                case global::Apocalypse.NetClient.Models.Config.AreaOfEffect.Worst:
+                case global::Apocalypse.NetClient.Models.Config.AreaOfEffect.Ray:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)3, d);
                         break;
 
-                case global::Apocalypse.NetClient.Models.Config.AreaOfEffect.Safe:
+                case global::Apocalypse.NetClient.Models.Config.AreaOfEffect.RayAroundPoint:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)4, d);
                         break;
 
@@ -702,23 +700,23 @@ namespace ProtoSerializer
             switch(raw)
             {
                 case (int)0:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffect.None;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffect.Point;
                     break;
 
                 case (int)1:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffect.Danger;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffect.CircleAroundPoint;
                     break;
 
                 case (int)2:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffect.Deadly;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffect.RayThrough;
                     break;
 
                 case (int)3:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffect.Worst;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffect.Ray;
                     break;
 
                 case (int)4:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffect.Safe;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffect.RayAroundPoint;
                     break;
 
                 default:
@@ -738,19 +736,19 @@ namespace ProtoSerializer
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, d);
             switch(c)
             {
-                case global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.DangerOnly:
+                case global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.Ray:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)0, d);
                         break;
 
-                case global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.DeadlyOnly:
+                case global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.Cone:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)1, d);
                         break;
 
-                case global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.Both:
+                case global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.CircleInPoint:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)2, d);
                         break;
 
-                case global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.WorstOnly:
+                case global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.RayReducingDamage:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)3, d);
                         break;
 
@@ -767,19 +765,19 @@ namespace ProtoSerializer
             switch(raw)
             {
                 case (int)0:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.DangerOnly;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.Ray;
                     break;
 
                 case (int)1:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.DeadlyOnly;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.Cone;
                     break;
 
                 case (int)2:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.Both;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.CircleInPoint;
                     break;
 
                 case (int)3:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.WorstOnly;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.AreaOfEffectType.RayReducingDamage;
                     break;
 
                 default:
@@ -803,27 +801,27 @@ namespace ProtoSerializer
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)0, d);
                         break;
 
-                case global::Apocalypse.NetClient.Models.Config.BuffPropertyType.Damage:
+                case global::Apocalypse.NetClient.Models.Config.BuffPropertyType.UnitSpeed:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)1, d);
                         break;
 
-                case global::Apocalypse.NetClient.Models.Config.BuffPropertyType.DamageReceived:
+                case global::Apocalypse.NetClient.Models.Config.BuffPropertyType.VisibleRange:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)2, d);
                         break;
 
-                case global::Apocalypse.NetClient.Models.Config.BuffPropertyType.RateOfFire:
+                case global::Apocalypse.NetClient.Models.Config.BuffPropertyType.AttackRadius:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)3, d);
                         break;
 
-                case global::Apocalypse.NetClient.Models.Config.BuffPropertyType.MovementSpeed:
+                case global::Apocalypse.NetClient.Models.Config.BuffPropertyType.WarmupTime:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)4, d);
                         break;
 
-                case global::Apocalypse.NetClient.Models.Config.BuffPropertyType.ReloadSpeed:
+                case global::Apocalypse.NetClient.Models.Config.BuffPropertyType.CritChance:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)5, d);
                         break;
 
-                case global::Apocalypse.NetClient.Models.Config.BuffPropertyType.Health:
+                case global::Apocalypse.NetClient.Models.Config.BuffPropertyType.WeaponDamage:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)6, d);
                         break;
 
@@ -844,27 +842,27 @@ namespace ProtoSerializer
                     break;
 
                 case (int)1:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.BuffPropertyType.Damage;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.BuffPropertyType.UnitSpeed;
                     break;
 
                 case (int)2:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.BuffPropertyType.DamageReceived;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.BuffPropertyType.VisibleRange;
                     break;
 
                 case (int)3:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.BuffPropertyType.RateOfFire;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.BuffPropertyType.AttackRadius;
                     break;
 
                 case (int)4:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.BuffPropertyType.MovementSpeed;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.BuffPropertyType.WarmupTime;
                     break;
 
                 case (int)5:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.BuffPropertyType.ReloadSpeed;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.BuffPropertyType.CritChance;
                     break;
 
                 case (int)6:
-                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.BuffPropertyType.Health;
+                    ctx0000/* tmp */ = global::Apocalypse.NetClient.Models.Config.BuffPropertyType.WeaponDamage;
                     break;
 
                 default:
@@ -876,4 +874,3 @@ namespace ProtoSerializer
         }
 
     }
-}

@@ -1,6 +1,5 @@
 using System;
 using Apocalypse.NetClient.Models.Data;
-using Apocalypse.NetClient.Models.Messages;
 using ProtoBuf;
 
 namespace Apocalypse.Services.Network

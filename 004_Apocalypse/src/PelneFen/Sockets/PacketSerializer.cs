@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using ProtoBuf.Meta;
 using ProtoBuf;
 using Apocalypse.Services.Network;
-using Apocalypse.Services.Network.RequestModels;
-using Apocalypse.Services.Network.ResponseModels;
-namespace PelneFen.Sockets
-{
 
 
 	///<summary>A stand-alone serialization model for protobuf-net</summary>
@@ -298,20 +294,20 @@ namespace PelneFen.Sockets
 						ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, d);
 						switch (c)
 						{
-						    case Apocalypse.Services.Network.ParameterType.String: ProtoBuf.ProtoWriter.WriteInt32(0, d); break;
-						    case Apocalypse.Services.Network.ParameterType.Boolean: ProtoBuf.ProtoWriter.WriteInt32(1, d); break;
-						    case Apocalypse.Services.Network.ParameterType.Integer: ProtoBuf.ProtoWriter.WriteInt32(2, d); break;
-						    case Apocalypse.Services.Network.ParameterType.Double: ProtoBuf.ProtoWriter.WriteInt32(3, d); break;
-						    case Apocalypse.Services.Network.ParameterType.Unit: ProtoBuf.ProtoWriter.WriteInt32(4, d); break;
-						    case Apocalypse.Services.Network.ParameterType.Entity: ProtoBuf.ProtoWriter.WriteInt32(5, d); break;
-						    case Apocalypse.Services.Network.ParameterType.Tactic: ProtoBuf.ProtoWriter.WriteInt32(6, d); break;
-						    case Apocalypse.Services.Network.ParameterType.Skill: ProtoBuf.ProtoWriter.WriteInt32(7, d); break;
-						    case Apocalypse.Services.Network.ParameterType.Modificator: ProtoBuf.ProtoWriter.WriteInt32(8, d); break;
-						    case Apocalypse.Services.Network.ParameterType.GameObject: ProtoBuf.ProtoWriter.WriteInt32(9, d); break;
-						    case Apocalypse.Services.Network.ParameterType.Pair: ProtoBuf.ProtoWriter.WriteInt32(10, d); break;
-						    case Apocalypse.Services.Network.ParameterType.Faction: ProtoBuf.ProtoWriter.WriteInt32(11, d); break;
-						    case Apocalypse.Services.Network.ParameterType.Effect: ProtoBuf.ProtoWriter.WriteInt32(12, d); break;
-						    case Apocalypse.Services.Network.ParameterType.Action: ProtoBuf.ProtoWriter.WriteInt32(13, d); break;
+						    case Apocalypse.Services.Network.ParameterType.Hitpoints: ProtoBuf.ProtoWriter.WriteInt32(0, d); break;
+						    case Apocalypse.Services.Network.ParameterType.WeaponDamage: ProtoBuf.ProtoWriter.WriteInt32(1, d); break;
+						    case Apocalypse.Services.Network.ParameterType.Shield: ProtoBuf.ProtoWriter.WriteInt32(2, d); break;
+						    case Apocalypse.Services.Network.ParameterType.DamageReduction: ProtoBuf.ProtoWriter.WriteInt32(3, d); break;
+						    case Apocalypse.Services.Network.ParameterType.Speed: ProtoBuf.ProtoWriter.WriteInt32(4, d); break;
+						    case Apocalypse.Services.Network.ParameterType.WeaponReloadTicks: ProtoBuf.ProtoWriter.WriteInt32(5, d); break;
+						    case Apocalypse.Services.Network.ParameterType.WeaponAttackRange: ProtoBuf.ProtoWriter.WriteInt32(6, d); break;
+						    case Apocalypse.Services.Network.ParameterType.WeaponAttackCooldownTicks: ProtoBuf.ProtoWriter.WriteInt32(7, d); break;
+						    case Apocalypse.Services.Network.ParameterType.WeaponClipSize: ProtoBuf.ProtoWriter.WriteInt32(8, d); break;
+						    case Apocalypse.Services.Network.ParameterType.WeaponBulletCountInFireQueue: ProtoBuf.ProtoWriter.WriteInt32(9, d); break;
+						    case Apocalypse.Services.Network.ParameterType.WeaponTimeoutBetweenFireQueues: ProtoBuf.ProtoWriter.WriteInt32(10, d); break;
+						    case Apocalypse.Services.Network.ParameterType.WeaponCritChance: ProtoBuf.ProtoWriter.WriteInt32(11, d); break;
+						    case Apocalypse.Services.Network.ParameterType.WeaponCritMultiplier: ProtoBuf.ProtoWriter.WriteInt32(12, d); break;
+						    case Apocalypse.Services.Network.ParameterType.DodgeChance: ProtoBuf.ProtoWriter.WriteInt32(13, d); break;
 						    // Any value outside the listed members, such as an undefined cast
 						    // integer, throws rather than being sent.
 						    default: ProtoBuf.ProtoWriter.ThrowEnumException(d, c); break;
@@ -327,46 +323,46 @@ namespace PelneFen.Sockets
 						switch (value)
 						{
 						    case 0:
-						        r = Apocalypse.Services.Network.ParameterType.String;
+						        r = Apocalypse.Services.Network.ParameterType.Hitpoints;
 						        break;
 						    case 1:
-						        r = Apocalypse.Services.Network.ParameterType.Boolean;
+						        r = Apocalypse.Services.Network.ParameterType.WeaponDamage;
 						        break;
 						    case 2:
-						        r = Apocalypse.Services.Network.ParameterType.Integer;
+						        r = Apocalypse.Services.Network.ParameterType.Shield;
 						        break;
 						    case 3:
-						        r = Apocalypse.Services.Network.ParameterType.Double;
+						        r = Apocalypse.Services.Network.ParameterType.DamageReduction;
 						        break;
 						    case 4:
-						        r = Apocalypse.Services.Network.ParameterType.Unit;
+						        r = Apocalypse.Services.Network.ParameterType.Speed;
 						        break;
 						    case 5:
-						        r = Apocalypse.Services.Network.ParameterType.Entity;
+						        r = Apocalypse.Services.Network.ParameterType.WeaponReloadTicks;
 						        break;
 						    case 6:
-						        r = Apocalypse.Services.Network.ParameterType.Tactic;
+						        r = Apocalypse.Services.Network.ParameterType.WeaponAttackRange;
 						        break;
 						    case 7:
-						        r = Apocalypse.Services.Network.ParameterType.Skill;
+						        r = Apocalypse.Services.Network.ParameterType.WeaponAttackCooldownTicks;
 						        break;
 						    case 8:
-						        r = Apocalypse.Services.Network.ParameterType.Modificator;
+						        r = Apocalypse.Services.Network.ParameterType.WeaponClipSize;
 						        break;
 						    case 9:
-						        r = Apocalypse.Services.Network.ParameterType.GameObject;
+						        r = Apocalypse.Services.Network.ParameterType.WeaponBulletCountInFireQueue;
 						        break;
 						    case 10:
-						        r = Apocalypse.Services.Network.ParameterType.Pair;
+						        r = Apocalypse.Services.Network.ParameterType.WeaponTimeoutBetweenFireQueues;
 						        break;
 						    case 11:
-						        r = Apocalypse.Services.Network.ParameterType.Faction;
+						        r = Apocalypse.Services.Network.ParameterType.WeaponCritChance;
 						        break;
 						    case 12:
-						        r = Apocalypse.Services.Network.ParameterType.Effect;
+						        r = Apocalypse.Services.Network.ParameterType.WeaponCritMultiplier;
 						        break;
 						    case 13:
-						        r = Apocalypse.Services.Network.ParameterType.Action;
+						        r = Apocalypse.Services.Network.ParameterType.DodgeChance;
 						        break;
 						// Unknown wire numbers throw, so a peer with newer enum members cannot be
 						// read silently as String (0).
@@ -594,4 +590,3 @@ namespace PelneFen.Sockets
 					}
 					
 	}
-}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using global::ProtoBuf;
 using global::ProtoBuf.Meta;
-namespace ProtoBuf.Meta {
     public sealed partial class PacketSerializer : TypeModel {
         private static void WriteFocusPointConfigRegistry(global::Apocalypse.NetClient.Models.Registry.FocusPointConfigRegistry registry, global::ProtoBuf.ProtoWriter writer) {
             if((object)registry.GetType() != (object)typeof(global::Apocalypse.NetClient.Models.Registry.FocusPointConfigRegistry))
@@ -659,4 +658,3 @@ namespace ProtoBuf.Meta {
             return registry;
         }
     }
-}

@@ -1,6 +1,6 @@
 namespace Apocalypse.NetClient.Models.Game {
-    using System;
-    using System.Collections.Generic;
+    using global::System;
+    using global::System.Collections.Generic;
     using ProtoBuf;
     using Apocalypse.Services.Network;
     
@@ -13,7 +13,7 @@ namespace Apocalypse.NetClient.Models.Game {
     public class GameMode : AGameData, IDataEntity {
         
         [ProtoMember(1)]
-        public System.Guid Id { get; set; }
+        public global::System.Guid Id { get; set; }
         
         [ProtoMember(2)]
         public string Name;
@@ -54,10 +54,10 @@ namespace Apocalypse.NetClient.Models.Game {
     [global::System.Serializable()]
     public class GameSession : AGameData, IDataEntity {
         [ProtoMember(1)]
-        public System.Guid Id { get; set; }
+        public global::System.Guid Id { get; set; }
 
         [ProtoMember(2)]
-        public System.Guid GameModeId;
+        public global::System.Guid GameModeId;
 
         [ProtoMember(3)]
         public List<BattlePlayerData> PlayerData = new List<BattlePlayerData>();
@@ -88,7 +88,7 @@ namespace Apocalypse.NetClient.Models.Game {
     [global::System.Serializable()]
     public class PlayerInfo : AGameData {
         [ProtoMember(1)]
-        public System.Guid Id { get; set; }
+        public global::System.Guid Id { get; set; }
 
         [ProtoMember(2)]
         public string Name;
@@ -117,7 +117,7 @@ namespace Apocalypse.NetClient.Models.Game {
     [global::System.Serializable()]
     public class PlayerProfile : AGameData, IDataEntity {
         [ProtoMember(1)]
-        public System.Guid Id { get; set; }
+        public global::System.Guid Id { get; set; }
 
         [ProtoMember(2)]
         public string Name;

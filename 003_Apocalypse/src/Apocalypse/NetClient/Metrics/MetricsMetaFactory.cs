@@ -13,7 +13,7 @@ namespace Apocalypse.NetClient.Metrics
         private readonly int _nameHash;
         private readonly int _keyHash;
 
-        public MetricsMetaFactory(string name, string[] keys)
+        public MetricsMetaFactory(string name, params string[] keys)
         {
             if (string.IsNullOrEmpty(name)) throw new ArgumentException("Name should not be empty");
             if (keys == null || keys.Length == 0) throw new ArgumentException("Keys should be present");

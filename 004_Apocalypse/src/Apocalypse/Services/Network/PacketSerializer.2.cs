@@ -9,7 +9,6 @@ using Apocalypse.NetClient.Api.Game;
 using Apocalypse.NetClient.Api.Leaderboard;
 using Apocalypse.NetClient.Api.Metrics;
 using Apocalypse.NetClient.Api.Player;
-using Apocalypse.NetClient.Api.System;
 
 using Apocalypse.NetClient.Messages.Game;
 
@@ -24,8 +23,6 @@ using Apocalypse.NetClient.Network;
 
 using Apocalypse.Services.Network;
 
-namespace Apocalypse.Services.Network
-{
 	public sealed partial class PacketSerializer : TypeModel
 	{
 		/// <summary>
@@ -34,7 +31,7 @@ namespace Apocalypse.Services.Network
 		/// Renumbering or reordering them makes existing keys decode with the wrong reader. New
 		/// types should therefore take fresh keys at the end rather than reuse or shift old ones.
 		/// </summary>
-		protected internal System.Object Deserialize(System.Int32 num, System.Object __value, ProtoBuf.ProtoReader __reader_param)
+		protected override System.Object Deserialize(System.Int32 num, System.Object __value, ProtoBuf.ProtoReader __reader_param)
 		{
 			// Each reference-type case casts __value straight to its target type. A null __value
 			// passes through unchanged as a null reference, which asks the reader to build a new
@@ -46,296 +43,296 @@ namespace Apocalypse.Services.Network
 					// The abstract-looking base types such as AClientMessage, AConfig, ADataType
 					// and AGameData keep their own keys as well. A base and its subtypes may each
 					// be read directly, so every one of them needs a distinct key.
-					return this.ReadAClientMessage((Apocalypse.NetClient.Api.Client.AClientMessage)__value, __reader_param);
+					return ReadAClientMessage((Apocalypse.NetClient.Api.Client.AClientMessage)__value, __reader_param);
 				case 1:
-					return this.ReadNetworkPacket((Apocalypse.Services.Network.NetworkPacket)__value, __reader_param);
+					return ReadNetworkPacket((Apocalypse.Services.Network.NetworkPacket)__value, __reader_param);
 				case 2:
-					return this.ReadBattleSessionPacket((Apocalypse.Services.Network.BattleSessionPacket)__value, __reader_param);
+					return ReadBattleSessionPacket((Apocalypse.Services.Network.BattleSessionPacket)__value, __reader_param);
 				case 3:
-					return this.ReadBattleCommandPacket((Apocalypse.Services.Network.BattleCommandPacket)__value, __reader_param);
+					return ReadBattleCommandPacket((Apocalypse.Services.Network.BattleCommandPacket)__value, __reader_param);
 				case 4:
-					return this.ReadBattlePlayerCommandPacket((Apocalypse.Services.Network.BattlePlayerCommandPacket)__value, __reader_param);
+					return ReadBattlePlayerCommandPacket((Apocalypse.Services.Network.BattlePlayerCommandPacket)__value, __reader_param);
 				case 5:
-					return this.ReadGotoOpenChestPacket((Apocalypse.Services.Network.GotoOpenChestPacket)__value, __reader_param);
+					return ReadGotoOpenChestPacket((Apocalypse.Services.Network.GotoOpenChestPacket)__value, __reader_param);
 				case 6:
-					return this.ReadRepairWallPacket((Apocalypse.Services.Network.RepairWallPacket)__value, __reader_param);
+					return ReadRepairWallPacket((Apocalypse.Services.Network.RepairWallPacket)__value, __reader_param);
 				case 7:
-					return this.ReadSkillCommandPacket((Apocalypse.Services.Network.SkillCommandPacket)__value, __reader_param);
+					return ReadSkillCommandPacket((Apocalypse.Services.Network.SkillCommandPacket)__value, __reader_param);
 				case 8:
-					return this.ReadPrototypeMoveCommandPacket((Apocalypse.Services.Network.PrototypeMoveCommandPacket)__value, __reader_param);
+					return ReadPrototypeMoveCommandPacket((Apocalypse.Services.Network.PrototypeMoveCommandPacket)__value, __reader_param);
 				case 9:
-					return this.ReadPrototypeUnitAttackCommandPacket((Apocalypse.Services.Network.PrototypeUnitAttackCommandPacket)__value, __reader_param);
+					return ReadPrototypeUnitAttackCommandPacket((Apocalypse.Services.Network.PrototypeUnitAttackCommandPacket)__value, __reader_param);
 				case 10:
-					return this.ReadChangeUnitWeaponPacket((Apocalypse.Services.Network.ChangeUnitWeaponPacket)__value, __reader_param);
+					return ReadChangeUnitWeaponPacket((Apocalypse.Services.Network.ChangeUnitWeaponPacket)__value, __reader_param);
 				case 11:
-					return this.ReadClearChestPacket((Apocalypse.Services.Network.ClearChestPacket)__value, __reader_param);
+					return ReadClearChestPacket((Apocalypse.Services.Network.ClearChestPacket)__value, __reader_param);
 				case 12:
-					return this.ReadRequestRandomSynchronizationPacket((Apocalypse.Services.Network.RequestRandomSynchronizationPacket)__value, __reader_param);
+					return ReadRequestRandomSynchronizationPacket((Apocalypse.Services.Network.RequestRandomSynchronizationPacket)__value, __reader_param);
 				case 13:
-					return this.ReadRandomSynchronizationResponsePacket((Apocalypse.Services.Network.RandomSynchronizationResponsePacket)__value, __reader_param);
+					return ReadRandomSynchronizationResponsePacket((Apocalypse.Services.Network.RandomSynchronizationResponsePacket)__value, __reader_param);
 				case 14:
-					return this.ReadVerifyClientRandomPacket((Apocalypse.Services.Network.VerifyClientRandomPacket)__value, __reader_param);
+					return ReadVerifyClientRandomPacket((Apocalypse.Services.Network.VerifyClientRandomPacket)__value, __reader_param);
 				case 15:
-					return this.ReadPlayerLeftBattleSessionPacket((Apocalypse.Services.Network.PlayerLeftBattleSessionPacket)__value, __reader_param);
+					return ReadPlayerLeftBattleSessionPacket((Apocalypse.Services.Network.PlayerLeftBattleSessionPacket)__value, __reader_param);
 				case 16:
-					return this.ReadTempMessagePacket((Apocalypse.Services.Network.TempMessagePacket)__value, __reader_param);
+					return ReadTempMessagePacket((Apocalypse.Services.Network.TempMessagePacket)__value, __reader_param);
 				case 17:
-					return this.ReadMatchmakingPacket((Apocalypse.Services.Network.MatchmakingPacket)__value, __reader_param);
+					return ReadMatchmakingPacket((Apocalypse.Services.Network.MatchmakingPacket)__value, __reader_param);
 				case 18:
-					return this.ReadSuccessfulMatchmakingPacket((Apocalypse.Services.Network.SuccessfulMatchmakingPacket)__value, __reader_param);
+					return ReadSuccessfulMatchmakingPacket((Apocalypse.Services.Network.SuccessfulMatchmakingPacket)__value, __reader_param);
 				case 19:
-					return this.ReadBattleInvitationPacket((Apocalypse.Services.Network.BattleInvitationPacket)__value, __reader_param);
+					return ReadBattleInvitationPacket((Apocalypse.Services.Network.BattleInvitationPacket)__value, __reader_param);
 				case 20:
-					return this.ReadTickPacket((Apocalypse.Services.Network.TickPacket)__value, __reader_param);
+					return ReadTickPacket((Apocalypse.Services.Network.TickPacket)__value, __reader_param);
 				case 21:
-					return this.ReadSynchronizeBattleStartPacket((Apocalypse.Services.Network.SynchronizeBattleStartPacket)__value, __reader_param);
+					return ReadSynchronizeBattleStartPacket((Apocalypse.Services.Network.SynchronizeBattleStartPacket)__value, __reader_param);
 				case 22:
-					return this.ReadReadyToStartBattlePacket((Apocalypse.Services.Network.ReadyToStartBattlePacket)__value, __reader_param);
+					return ReadReadyToStartBattlePacket((Apocalypse.Services.Network.ReadyToStartBattlePacket)__value, __reader_param);
 				case 23:
-					return this.ReadAllPlayersReadyToStartBattlePacket((Apocalypse.Services.Network.AllPlayersReadyToStartBattlePacket)__value, __reader_param);
+					return ReadAllPlayersReadyToStartBattlePacket((Apocalypse.Services.Network.AllPlayersReadyToStartBattlePacket)__value, __reader_param);
 				case 24:
-					return this.ReadBattleStartFailedPacket((Apocalypse.Services.Network.BattleStartFailedPacket)__value, __reader_param);
+					return ReadBattleStartFailedPacket((Apocalypse.Services.Network.BattleStartFailedPacket)__value, __reader_param);
 				case 25:
-					return this.ReadDumpBattleStatePacket((Apocalypse.Services.Network.DumpBattleStatePacket)__value, __reader_param);
+					return ReadDumpBattleStatePacket((Apocalypse.Services.Network.DumpBattleStatePacket)__value, __reader_param);
 				case 26:
-					return this.ReadStartDumpingSessionPacket((Apocalypse.Services.Network.StartDumpingSessionPacket)__value, __reader_param);
+					return ReadStartDumpingSessionPacket((Apocalypse.Services.Network.StartDumpingSessionPacket)__value, __reader_param);
 				case 27:
-					return this.ReadErrorStatesAreOutOfSyncPacket((Apocalypse.Services.Network.ErrorStatesAreOutOfSyncPacket)__value, __reader_param);
+					return ReadErrorStatesAreOutOfSyncPacket((Apocalypse.Services.Network.ErrorStatesAreOutOfSyncPacket)__value, __reader_param);
 				case 28:
-					return this.ReadDumpBattleRaycastPacket((Apocalypse.Services.Network.DumpBattleRaycastPacket)__value, __reader_param);
+					return ReadDumpBattleRaycastPacket((Apocalypse.Services.Network.DumpBattleRaycastPacket)__value, __reader_param);
 				case 29:
 					// This is the only case here whose type lives in the Messages.Game namespace.
 					// Its key is still an entry in the same flat sequence, so it follows the same
 					// numbering rule.
-					return this.ReadGameSessionStatePacket((Apocalypse.NetClient.Messages.Game.GameSessionStatePacket)__value, __reader_param);
+					return ReadGameSessionStatePacket((Apocalypse.NetClient.Messages.Game.GameSessionStatePacket)__value, __reader_param);
 				case 30:
-					return this.ReadAConfig((Apocalypse.NetClient.Models.Config.AConfig)__value, __reader_param);
+					return ReadAConfig((Apocalypse.NetClient.Models.Config.AConfig)__value, __reader_param);
 				case 31:
-					return this.ReadArmorConfig((Apocalypse.NetClient.Models.Config.ArmorConfig)__value, __reader_param);
+					return ReadArmorConfig((Apocalypse.NetClient.Models.Config.ArmorConfig)__value, __reader_param);
 				case 32:
-					return this.ReadEnemyWaveConfig((Apocalypse.NetClient.Models.Config.EnemyWaveConfig)__value, __reader_param);
+					return ReadEnemyWaveConfig((Apocalypse.NetClient.Models.Config.EnemyWaveConfig)__value, __reader_param);
 				case 33:
-					return this.ReadEntityUpgradeConfig((Apocalypse.NetClient.Models.Config.EntityUpgradeConfig)__value, __reader_param);
+					return ReadEntityUpgradeConfig((Apocalypse.NetClient.Models.Config.EntityUpgradeConfig)__value, __reader_param);
 				case 34:
-					return this.ReadEventConfig((Apocalypse.NetClient.Models.Config.EventConfig)__value, __reader_param);
+					return ReadEventConfig((Apocalypse.NetClient.Models.Config.EventConfig)__value, __reader_param);
 				case 35:
-					return this.ReadFocusPointConfig((Apocalypse.NetClient.Models.Config.FocusPointConfig)__value, __reader_param);
+					return ReadFocusPointConfig((Apocalypse.NetClient.Models.Config.FocusPointConfig)__value, __reader_param);
 				case 36:
-					return this.ReadHumanUnitConfig((Apocalypse.NetClient.Models.Config.HumanUnitConfig)__value, __reader_param);
+					return ReadHumanUnitConfig((Apocalypse.NetClient.Models.Config.HumanUnitConfig)__value, __reader_param);
 				case 37:
-					return this.ReadInventoryConfig((Apocalypse.NetClient.Models.Config.InventoryConfig)__value, __reader_param);
+					return ReadInventoryConfig((Apocalypse.NetClient.Models.Config.InventoryConfig)__value, __reader_param);
 				case 38:
-					return this.ReadModificationConfig((Apocalypse.NetClient.Models.Config.ModificationConfig)__value, __reader_param);
+					return ReadModificationConfig((Apocalypse.NetClient.Models.Config.ModificationConfig)__value, __reader_param);
 				case 39:
-					return this.ReadPowerupConfig((Apocalypse.NetClient.Models.Config.PowerupConfig)__value, __reader_param);
+					return ReadPowerupConfig((Apocalypse.NetClient.Models.Config.PowerupConfig)__value, __reader_param);
 				case 40:
-					return this.ReadRobotUnitConfig((Apocalypse.NetClient.Models.Config.RobotUnitConfig)__value, __reader_param);
+					return ReadRobotUnitConfig((Apocalypse.NetClient.Models.Config.RobotUnitConfig)__value, __reader_param);
 				case 41:
-					return this.ReadSkillConfig((Apocalypse.NetClient.Models.Config.SkillConfig)__value, __reader_param);
+					return ReadSkillConfig((Apocalypse.NetClient.Models.Config.SkillConfig)__value, __reader_param);
 				case 42:
-					return this.ReadSkillEffectConfig((Apocalypse.NetClient.Models.Config.SkillEffectConfig)__value, __reader_param);
+					return ReadSkillEffectConfig((Apocalypse.NetClient.Models.Config.SkillEffectConfig)__value, __reader_param);
 				case 43:
-					return this.ReadStructureConfig((Apocalypse.NetClient.Models.Config.StructureConfig)__value, __reader_param);
+					return ReadStructureConfig((Apocalypse.NetClient.Models.Config.StructureConfig)__value, __reader_param);
 				case 44:
-					return this.ReadWeaponConfig((Apocalypse.NetClient.Models.Config.WeaponConfig)__value, __reader_param);
+					return ReadWeaponConfig((Apocalypse.NetClient.Models.Config.WeaponConfig)__value, __reader_param);
 				case 45:
-					return this.ReadADataType((Apocalypse.NetClient.Models.Data.ADataType)__value, __reader_param);
+					return ReadADataType((Apocalypse.NetClient.Models.Data.ADataType)__value, __reader_param);
 				case 46:
 					// Int2, Float2, Int3, Float3 and PairFixed4X4 use the cast-and-call form like
 					// the reference types. Their null handling is therefore that of the cast, not
 					// the default-value fallback of the boxed helpers.
-					return this.ReadInt2((Apocalypse.NetClient.Models.Data.Int2)__value, __reader_param);
+					return ReadInt2((Apocalypse.NetClient.Models.Data.Int2)__value, __reader_param);
 				case 47:
-					return this.ReadFloat2((Apocalypse.NetClient.Models.Data.Float2)__value, __reader_param);
+					return ReadFloat2((Apocalypse.NetClient.Models.Data.Float2)__value, __reader_param);
 				case 48:
-					return this.ReadPairFixed4X4((Apocalypse.NetClient.Models.Data.PairFixed4X4)__value, __reader_param);
+					return ReadPairFixed4X4((Apocalypse.NetClient.Models.Data.PairFixed4X4)__value, __reader_param);
 				case 49:
-					return this.ReadInt3((Apocalypse.NetClient.Models.Data.Int3)__value, __reader_param);
+					return ReadInt3((Apocalypse.NetClient.Models.Data.Int3)__value, __reader_param);
 				case 50:
-					return this.ReadFloat3((Apocalypse.NetClient.Models.Data.Float3)__value, __reader_param);
+					return ReadFloat3((Apocalypse.NetClient.Models.Data.Float3)__value, __reader_param);
 				case 51:
-					return this.ReadAGameData((Apocalypse.NetClient.Models.Game.AGameData)__value, __reader_param);
+					return ReadAGameData((Apocalypse.NetClient.Models.Game.AGameData)__value, __reader_param);
 				case 52:
-					return this.ReadClientState((Apocalypse.Services.Network.ClientState)__value, __reader_param);
+					return ReadClientState((Apocalypse.Services.Network.ClientState)__value, __reader_param);
 				case 53:
-					return this.ReadDumpTickData((Apocalypse.Services.Network.DumpTickData)__value, __reader_param);
+					return ReadDumpTickData((Apocalypse.Services.Network.DumpTickData)__value, __reader_param);
 				case 54:
-					return this.ReadFloatTestData((Apocalypse.Services.Network.FloatTestData)__value, __reader_param);
+					return ReadFloatTestData((Apocalypse.Services.Network.FloatTestData)__value, __reader_param);
 				case 55:
-					return this.ReadNavigationGridData((Apocalypse.Services.Network.NavigationGridData)__value, __reader_param);
+					return ReadNavigationGridData((Apocalypse.Services.Network.NavigationGridData)__value, __reader_param);
 				case 56:
-					return this.ReadNavigationNodeData((Apocalypse.Services.Network.NavigationNodeData)__value, __reader_param);
+					return ReadNavigationNodeData((Apocalypse.Services.Network.NavigationNodeData)__value, __reader_param);
 				case 57:
-					return this.ReadObstacleTransportData((Apocalypse.Services.Network.ObstacleTransportData)__value, __reader_param);
+					return ReadObstacleTransportData((Apocalypse.Services.Network.ObstacleTransportData)__value, __reader_param);
 				case 58:
-					return this.ReadDestroyableGeometryTransportData((Apocalypse.Services.Network.DestroyableGeometryTransportData)__value, __reader_param);
+					return ReadDestroyableGeometryTransportData((Apocalypse.Services.Network.DestroyableGeometryTransportData)__value, __reader_param);
 				case 59:
-					return this.ReadPlayerProfile((Apocalypse.NetClient.Models.Game.PlayerProfile)__value, __reader_param);
+					return ReadPlayerProfile((Apocalypse.NetClient.Models.Game.PlayerProfile)__value, __reader_param);
 				case 60:
-					return this.ReadGameMode((Apocalypse.NetClient.Models.Game.GameMode)__value, __reader_param);
+					return ReadGameMode((Apocalypse.NetClient.Models.Game.GameMode)__value, __reader_param);
 				case 61:
-					return this.ReadGameSession((Apocalypse.NetClient.Models.Game.GameSession)__value, __reader_param);
+					return ReadGameSession((Apocalypse.NetClient.Models.Game.GameSession)__value, __reader_param);
 				case 62:
-					return this.ReadPlayerInfo((Apocalypse.NetClient.Models.Game.PlayerInfo)__value, __reader_param);
+					return ReadPlayerInfo((Apocalypse.NetClient.Models.Game.PlayerInfo)__value, __reader_param);
 				case 63:
-					return this.ReadAConfigRegistry((Apocalypse.NetClient.Models.Registry.AConfigRegistry)__value, __reader_param);
+					return ReadAConfigRegistry((Apocalypse.NetClient.Models.Registry.AConfigRegistry)__value, __reader_param);
 				case 64:
-					return this.ReadArmorConfigRegistry((Apocalypse.NetClient.Models.Registry.ArmorConfigRegistry)__value, __reader_param);
+					return ReadArmorConfigRegistry((Apocalypse.NetClient.Models.Registry.ArmorConfigRegistry)__value, __reader_param);
 				case 65:
-					return this.ReadEnemyWaveConfigRegistry((Apocalypse.NetClient.Models.Registry.EnemyWaveConfigRegistry)__value, __reader_param);
+					return ReadEnemyWaveConfigRegistry((Apocalypse.NetClient.Models.Registry.EnemyWaveConfigRegistry)__value, __reader_param);
 				case 66:
-					return this.ReadEntityUpgradeConfigRegistry((Apocalypse.NetClient.Models.Registry.EntityUpgradeConfigRegistry)__value, __reader_param);
+					return ReadEntityUpgradeConfigRegistry((Apocalypse.NetClient.Models.Registry.EntityUpgradeConfigRegistry)__value, __reader_param);
 				case 67:
-					return this.ReadEventConfigRegistry((Apocalypse.NetClient.Models.Registry.EventConfigRegistry)__value, __reader_param);
+					return ReadEventConfigRegistry((Apocalypse.NetClient.Models.Registry.EventConfigRegistry)__value, __reader_param);
 				case 68:
-					return this.ReadFocusPointConfigRegistry((Apocalypse.NetClient.Models.Registry.FocusPointConfigRegistry)__value, __reader_param);
+					return ReadFocusPointConfigRegistry((Apocalypse.NetClient.Models.Registry.FocusPointConfigRegistry)__value, __reader_param);
 				case 69:
-					return this.ReadHumanUnitConfigRegistry((Apocalypse.NetClient.Models.Registry.HumanUnitConfigRegistry)__value, __reader_param);
+					return ReadHumanUnitConfigRegistry((Apocalypse.NetClient.Models.Registry.HumanUnitConfigRegistry)__value, __reader_param);
 				case 70:
-					return this.ReadInventoryConfigRegistry((Apocalypse.NetClient.Models.Registry.InventoryConfigRegistry)__value, __reader_param);
+					return ReadInventoryConfigRegistry((Apocalypse.NetClient.Models.Registry.InventoryConfigRegistry)__value, __reader_param);
 				case 71:
-					return this.ReadModificationConfigRegistry((Apocalypse.NetClient.Models.Registry.ModificationConfigRegistry)__value, __reader_param);
+					return ReadModificationConfigRegistry((Apocalypse.NetClient.Models.Registry.ModificationConfigRegistry)__value, __reader_param);
 				case 72:
-					return this.ReadPowerupConfigRegistry((Apocalypse.NetClient.Models.Registry.PowerupConfigRegistry)__value, __reader_param);
+					return ReadPowerupConfigRegistry((Apocalypse.NetClient.Models.Registry.PowerupConfigRegistry)__value, __reader_param);
 				case 73:
-					return this.ReadRobotUnitConfigRegistry((Apocalypse.NetClient.Models.Registry.RobotUnitConfigRegistry)__value, __reader_param);
+					return ReadRobotUnitConfigRegistry((Apocalypse.NetClient.Models.Registry.RobotUnitConfigRegistry)__value, __reader_param);
 				case 74:
-					return this.ReadSkillConfigRegistry((Apocalypse.NetClient.Models.Registry.SkillConfigRegistry)__value, __reader_param);
+					return ReadSkillConfigRegistry((Apocalypse.NetClient.Models.Registry.SkillConfigRegistry)__value, __reader_param);
 				case 75:
-					return this.ReadSkillEffectConfigRegistry((Apocalypse.NetClient.Models.Registry.SkillEffectConfigRegistry)__value, __reader_param);
+					return ReadSkillEffectConfigRegistry((Apocalypse.NetClient.Models.Registry.SkillEffectConfigRegistry)__value, __reader_param);
 				case 76:
-					return this.ReadStructureConfigRegistry((Apocalypse.NetClient.Models.Registry.StructureConfigRegistry)__value, __reader_param);
+					return ReadStructureConfigRegistry((Apocalypse.NetClient.Models.Registry.StructureConfigRegistry)__value, __reader_param);
 				case 77:
-					return this.ReadWeaponConfigRegistry((Apocalypse.NetClient.Models.Registry.WeaponConfigRegistry)__value, __reader_param);
+					return ReadWeaponConfigRegistry((Apocalypse.NetClient.Models.Registry.WeaponConfigRegistry)__value, __reader_param);
 				case 78:
-					return this.ReadAKeyValueSettings((Apocalypse.NetClient.Models.Settings.AKeyValueSettings)__value, __reader_param);
+					return ReadAKeyValueSettings((Apocalypse.NetClient.Models.Settings.AKeyValueSettings)__value, __reader_param);
 				case 79:
-					return this.ReadCameraSettings((Apocalypse.NetClient.Models.Settings.CameraSettings)__value, __reader_param);
+					return ReadCameraSettings((Apocalypse.NetClient.Models.Settings.CameraSettings)__value, __reader_param);
 				case 80:
-					return this.ReadEnemyRobotSpawnSettings((Apocalypse.NetClient.Models.Settings.EnemyRobotSpawnSettings)__value, __reader_param);
+					return ReadEnemyRobotSpawnSettings((Apocalypse.NetClient.Models.Settings.EnemyRobotSpawnSettings)__value, __reader_param);
 				case 81:
-					return this.ReadGameSettings((Apocalypse.NetClient.Models.Settings.GameSettings)__value, __reader_param);
+					return ReadGameSettings((Apocalypse.NetClient.Models.Settings.GameSettings)__value, __reader_param);
 				case 82:
-					return this.ReadLevelGeneratorSettings((Apocalypse.NetClient.Models.Settings.LevelGeneratorSettings)__value, __reader_param);
+					return ReadLevelGeneratorSettings((Apocalypse.NetClient.Models.Settings.LevelGeneratorSettings)__value, __reader_param);
 				case 83:
-					return this.ReadLevelGeometrySettings((Apocalypse.NetClient.Models.Settings.LevelGeometrySettings)__value, __reader_param);
+					return ReadLevelGeometrySettings((Apocalypse.NetClient.Models.Settings.LevelGeometrySettings)__value, __reader_param);
 				case 84:
-					return this.ReadNetworkSettings((Apocalypse.NetClient.Models.Settings.NetworkSettings)__value, __reader_param);
+					return ReadNetworkSettings((Apocalypse.NetClient.Models.Settings.NetworkSettings)__value, __reader_param);
 				case 85:
-					return this.ReadPracticeModeSettings((Apocalypse.NetClient.Models.Settings.PracticeModeSettings)__value, __reader_param);
+					return ReadPracticeModeSettings((Apocalypse.NetClient.Models.Settings.PracticeModeSettings)__value, __reader_param);
 				case 86:
-					return this.ReadTutorialSettings((Apocalypse.NetClient.Models.Settings.TutorialSettings)__value, __reader_param);
+					return ReadTutorialSettings((Apocalypse.NetClient.Models.Settings.TutorialSettings)__value, __reader_param);
 				case 87:
-					return this.ReadActiveBotSettings((Apocalypse.NetClient.Models.Settings.ActiveBotSettings)__value, __reader_param);
+					return ReadActiveBotSettings((Apocalypse.NetClient.Models.Settings.ActiveBotSettings)__value, __reader_param);
 				case 88:
-					return this.ReadASystemMessage((Apocalypse.NetClient.Models.System.ASystemMessage)__value, __reader_param);
+					return ReadASystemMessage((Apocalypse.NetClient.Models.System.ASystemMessage)__value, __reader_param);
 				case 89:
-					return this.ReadHeartbeatMessage((Apocalypse.NetClient.Models.System.HeartbeatMessage)__value, __reader_param);
+					return ReadHeartbeatMessage((Apocalypse.NetClient.Models.System.HeartbeatMessage)__value, __reader_param);
 				case 90:
-					return this.ReadPingMessage((Apocalypse.NetClient.Models.System.PingMessage)__value, __reader_param);
+					return ReadPingMessage((Apocalypse.NetClient.Models.System.PingMessage)__value, __reader_param);
 				case 91:
-					return this.ReadPongMessage((Apocalypse.NetClient.Models.System.PongMessage)__value, __reader_param);
+					return ReadPongMessage((Apocalypse.NetClient.Models.System.PongMessage)__value, __reader_param);
 				case 92:
-					return this.ReadSystemMessageWrapper((Apocalypse.NetClient.Models.System.SystemMessageWrapper)__value, __reader_param);
+					return ReadSystemMessageWrapper((Apocalypse.NetClient.Models.System.SystemMessageWrapper)__value, __reader_param);
 				case 93:
-					return this.ReadAConfigurationMessage((Apocalypse.NetClient.Api.Configuration.AConfigurationMessage)__value, __reader_param);
+					return ReadAConfigurationMessage((Apocalypse.NetClient.Api.Configuration.AConfigurationMessage)__value, __reader_param);
 				case 94:
-					return this.ReadConfigurationRequest((Apocalypse.NetClient.Api.Configuration.ConfigurationRequest)__value, __reader_param);
+					return ReadConfigurationRequest((Apocalypse.NetClient.Api.Configuration.ConfigurationRequest)__value, __reader_param);
 				case 95:
-					return this.ReadConfigurationResponse((Apocalypse.NetClient.Api.Configuration.ConfigurationResponse)__value, __reader_param);
+					return ReadConfigurationResponse((Apocalypse.NetClient.Api.Configuration.ConfigurationResponse)__value, __reader_param);
 				case 96:
-					return this.ReadAGameMessage((Apocalypse.NetClient.Api.Game.AGameMessage)__value, __reader_param);
+					return ReadAGameMessage((Apocalypse.NetClient.Api.Game.AGameMessage)__value, __reader_param);
 				case 97:
-					return this.ReadGameModesRequest((Apocalypse.NetClient.Api.Game.GameModesRequest)__value, __reader_param);
+					return ReadGameModesRequest((Apocalypse.NetClient.Api.Game.GameModesRequest)__value, __reader_param);
 				case 98:
-					return this.ReadGameModesResponse((Apocalypse.NetClient.Api.Game.GameModesResponse)__value, __reader_param);
+					return ReadGameModesResponse((Apocalypse.NetClient.Api.Game.GameModesResponse)__value, __reader_param);
 				case 99:
-					return this.ReadFindGameRequest((Apocalypse.NetClient.Api.Game.FindGameRequest)__value, __reader_param);
+					return ReadFindGameRequest((Apocalypse.NetClient.Api.Game.FindGameRequest)__value, __reader_param);
 				case 100:
-					return this.ReadGameSessionResponse((Apocalypse.NetClient.Api.Game.GameSessionResponse)__value, __reader_param);
+					return ReadGameSessionResponse((Apocalypse.NetClient.Api.Game.GameSessionResponse)__value, __reader_param);
 				case 101:
-					return this.ReadSerializableModelData((Apocalypse.Services.Network.SerializableModelData)__value, __reader_param);
+					return ReadSerializableModelData((Apocalypse.Services.Network.SerializableModelData)__value, __reader_param);
 				case 102:
-					return this.ReadSimpleSerializableModel((Apocalypse.Services.Network.SimpleSerializableModel)__value, __reader_param);
+					return ReadSimpleSerializableModel((Apocalypse.Services.Network.SimpleSerializableModel)__value, __reader_param);
 				case 103:
-					return this.ReadInventorySlot((Apocalypse.Services.Network.InventorySlot)__value, __reader_param);
+					return ReadInventorySlot((Apocalypse.Services.Network.InventorySlot)__value, __reader_param);
 				case 104:
-					return this.ReadItem((Apocalypse.Services.Network.Item)__value, __reader_param);
+					return ReadItem((Apocalypse.Services.Network.Item)__value, __reader_param);
 				case 105:
-					return this.ReadModificatorItem((Apocalypse.Services.Network.ModificatorItem)__value, __reader_param);
+					return ReadModificatorItem((Apocalypse.Services.Network.ModificatorItem)__value, __reader_param);
 				case 106:
-					return this.ReadModification((Apocalypse.Services.Network.Modification)__value, __reader_param);
+					return ReadModification((Apocalypse.Services.Network.Modification)__value, __reader_param);
 				case 107:
-					return this.ReadArmor((Apocalypse.Services.Network.Armor)__value, __reader_param);
+					return ReadArmor((Apocalypse.Services.Network.Armor)__value, __reader_param);
 				case 108:
-					return this.ReadEntityUpgrade((Apocalypse.Services.Network.EntityUpgrade)__value, __reader_param);
+					return ReadEntityUpgrade((Apocalypse.Services.Network.EntityUpgrade)__value, __reader_param);
 				case 109:
-					return this.ReadGameEntityData((Apocalypse.Services.Network.GameEntityData)__value, __reader_param);
+					return ReadGameEntityData((Apocalypse.Services.Network.GameEntityData)__value, __reader_param);
 				case 110:
-					return this.ReadActivatableMechanismData((Apocalypse.Services.Network.ActivatableMechanismData)__value, __reader_param);
+					return ReadActivatableMechanismData((Apocalypse.Services.Network.ActivatableMechanismData)__value, __reader_param);
 				case 111:
-					return this.ReadActivatorContainerData((Apocalypse.Services.Network.ActivatorContainerData)__value, __reader_param);
+					return ReadActivatorContainerData((Apocalypse.Services.Network.ActivatorContainerData)__value, __reader_param);
 				case 112:
-					return this.ReadCropContainerData((Apocalypse.Services.Network.CropContainerData)__value, __reader_param);
+					return ReadCropContainerData((Apocalypse.Services.Network.CropContainerData)__value, __reader_param);
 				case 113:
-					return this.ReadPowerupPlaceData((Apocalypse.Services.Network.PowerupPlaceData)__value, __reader_param);
+					return ReadPowerupPlaceData((Apocalypse.Services.Network.PowerupPlaceData)__value, __reader_param);
 				case 114:
-					return this.ReadPowerupSpawnData((Apocalypse.Services.Network.PowerupSpawnData)__value, __reader_param);
+					return ReadPowerupSpawnData((Apocalypse.Services.Network.PowerupSpawnData)__value, __reader_param);
 				case 115:
-					return this.ReadUnitEntityData((Apocalypse.Services.Network.UnitEntityData)__value, __reader_param);
+					return ReadUnitEntityData((Apocalypse.Services.Network.UnitEntityData)__value, __reader_param);
 				case 116:
-					return this.ReadCoreUnitData((Apocalypse.Services.Network.CoreUnitData)__value, __reader_param);
+					return ReadCoreUnitData((Apocalypse.Services.Network.CoreUnitData)__value, __reader_param);
 				case 117:
-					return this.ReadRobotUnitData((Apocalypse.Services.Network.RobotUnitData)__value, __reader_param);
+					return ReadRobotUnitData((Apocalypse.Services.Network.RobotUnitData)__value, __reader_param);
 				case 118:
-					return this.ReadHumanUnitData((Apocalypse.Services.Network.HumanUnitData)__value, __reader_param);
+					return ReadHumanUnitData((Apocalypse.Services.Network.HumanUnitData)__value, __reader_param);
 				case 119:
-					return this.ReadPowerupTransportData((Apocalypse.Services.Network.PowerupTransportData)__value, __reader_param);
+					return ReadPowerupTransportData((Apocalypse.Services.Network.PowerupTransportData)__value, __reader_param);
 				case 120:
-					return this.ReadWeaponTransportData((Apocalypse.Services.Network.WeaponTransportData)__value, __reader_param);
+					return ReadWeaponTransportData((Apocalypse.Services.Network.WeaponTransportData)__value, __reader_param);
 				case 121:
-					return this.ReadSkillTransportData((Apocalypse.Services.Network.SkillTransportData)__value, __reader_param);
+					return ReadSkillTransportData((Apocalypse.Services.Network.SkillTransportData)__value, __reader_param);
 				case 122:
-					return this.ReadDumpRaycastData((Apocalypse.Services.Network.DumpRaycastData)__value, __reader_param);
+					return ReadDumpRaycastData((Apocalypse.Services.Network.DumpRaycastData)__value, __reader_param);
 				case 123:
-					return this.ReadAPlayerMessage((Apocalypse.NetClient.Api.Player.APlayerMessage)__value, __reader_param);
+					return ReadAPlayerMessage((Apocalypse.NetClient.Api.Player.APlayerMessage)__value, __reader_param);
 				case 124:
-					return this.ReadPlayerProfileResponse((Apocalypse.NetClient.Api.Player.PlayerProfileResponse)__value, __reader_param);
+					return ReadPlayerProfileResponse((Apocalypse.NetClient.Api.Player.PlayerProfileResponse)__value, __reader_param);
 				case 125:
-					return this.ReadUpdatePlayerRequest((Apocalypse.NetClient.Api.Player.UpdatePlayerRequest)__value, __reader_param);
+					return ReadUpdatePlayerRequest((Apocalypse.NetClient.Api.Player.UpdatePlayerRequest)__value, __reader_param);
 				case 126:
-					return this.ReadUpdatePushTokenRequest((Apocalypse.NetClient.Api.Player.UpdatePushTokenRequest)__value, __reader_param);
+					return ReadUpdatePushTokenRequest((Apocalypse.NetClient.Api.Player.UpdatePushTokenRequest)__value, __reader_param);
 				case 127:
-					return this.ReadCommExceptionWrapper((Apocalypse.NetClient.Api.CommExceptionWrapper)__value, __reader_param);
+					return ReadCommExceptionWrapper((Apocalypse.NetClient.Api.CommExceptionWrapper)__value, __reader_param);
 				case 128:
-					return this.ReadAMetricsMessage((Apocalypse.NetClient.Api.Metrics.AMetricsMessage)__value, __reader_param);
+					return ReadAMetricsMessage((Apocalypse.NetClient.Api.Metrics.AMetricsMessage)__value, __reader_param);
 				case 129:
-					return this.ReadMetricsDescriptor((Apocalypse.NetClient.Api.Metrics.MetricsDescriptor)__value, __reader_param);
+					return ReadMetricsDescriptor((Apocalypse.NetClient.Api.Metrics.MetricsDescriptor)__value, __reader_param);
 				case 130:
-					return this.ReadMetricsAggregatedValue((Apocalypse.NetClient.Api.Metrics.MetricsAggregatedValue)__value, __reader_param);
+					return ReadMetricsAggregatedValue((Apocalypse.NetClient.Api.Metrics.MetricsAggregatedValue)__value, __reader_param);
 				case 131:
-					return this.ReadMetricsReport((Apocalypse.NetClient.Api.Metrics.MetricsReport)__value, __reader_param);
+					return ReadMetricsReport((Apocalypse.NetClient.Api.Metrics.MetricsReport)__value, __reader_param);
 				case 132:
-					return this.ReadMetricsData((Apocalypse.NetClient.Api.Metrics.MetricsData)__value, __reader_param);
+					return ReadMetricsData((Apocalypse.NetClient.Api.Metrics.MetricsData)__value, __reader_param);
 				case 133:
-					return this.ReadClientResetEvent((Apocalypse.NetClient.Api.Client.ClientResetEvent)__value, __reader_param);
+					return ReadClientResetEvent((Apocalypse.NetClient.Api.Client.ClientResetEvent)__value, __reader_param);
 				case 134:
-					return this.ReadGetLeaderboardRequest((Apocalypse.NetClient.Api.Leaderboard.GetLeaderboardRequest)__value, __reader_param);
+					return ReadGetLeaderboardRequest((Apocalypse.NetClient.Api.Leaderboard.GetLeaderboardRequest)__value, __reader_param);
 				case 135:
-					return this.ReadLeaderboardResponse((Apocalypse.NetClient.Api.Leaderboard.LeaderboardResponse)__value, __reader_param);
+					return ReadLeaderboardResponse((Apocalypse.NetClient.Api.Leaderboard.LeaderboardResponse)__value, __reader_param);
 				case 136:
-					return this.ReadATransportObject((Apocalypse.NetClient.Network.ATransportObject)__value, __reader_param);
+					return ReadATransportObject((Apocalypse.NetClient.Network.ATransportObject)__value, __reader_param);
 				case 137:
-					return this.ReadALeaderboardMessage((Apocalypse.NetClient.Api.Leaderboard.ALeaderboardMessage)__value, __reader_param);
+					return ReadALeaderboardMessage((Apocalypse.NetClient.Api.Leaderboard.ALeaderboardMessage)__value, __reader_param);
 				case 138:
 					// Key 138 and the other value-type keys go through a static ReadBoxed helper
 					// instead of a direct cast. Casting a null object straight to a struct or enum
 					// would throw, as described at the helpers below.
 					return ReadBoxedLeaderboardType(__value, __reader_param);
 				case 139:
-					return this.ReadAddScoreRequest((Apocalypse.NetClient.Api.Player.AddScoreRequest)__value, __reader_param);
+					return ReadAddScoreRequest((Apocalypse.NetClient.Api.Player.AddScoreRequest)__value, __reader_param);
 				case 140:
-					return this.ReadActivateTriggers((Apocalypse.NetClient.Models.Config.ActivateTriggers)__value, __reader_param);
+					return ReadActivateTriggers((Apocalypse.NetClient.Models.Config.ActivateTriggers)__value, __reader_param);
 				case 141:
 					return ReadBoxedAreaOfEffect(__value, __reader_param);
 				case 142:
@@ -349,11 +346,11 @@ namespace Apocalypse.Services.Network
 				case 146:
 					return ReadBoxedGender(__value, __reader_param);
 				case 147:
-					return this.ReadGeometryBuffs((Apocalypse.NetClient.Models.Config.GeometryBuffs)__value, __reader_param);
+					return ReadGeometryBuffs((Apocalypse.NetClient.Models.Config.GeometryBuffs)__value, __reader_param);
 				case 148:
 					return ReadBoxedPowerupType(__value, __reader_param);
 				case 149:
-					return this.ReadSelectTargetWeight((Apocalypse.NetClient.Models.Config.SelectTargetWeight)__value, __reader_param);
+					return ReadSelectTargetWeight((Apocalypse.NetClient.Models.Config.SelectTargetWeight)__value, __reader_param);
 				case 150:
 					return ReadBoxedSkillType(__value, __reader_param);
 				case 151:
@@ -365,63 +362,63 @@ namespace Apocalypse.Services.Network
 				case 153:
 					return ReadBoxedFixed4X4(__value, __reader_param);
 				case 154:
-					return this.ReadClientNotSupportedError((Apocalypse.NetClient.Models.Game.ClientNotSupportedError)__value, __reader_param);
+					return ReadClientNotSupportedError((Apocalypse.NetClient.Models.Game.ClientNotSupportedError)__value, __reader_param);
 				case 155:
-					return this.ReadPlayerPushToken((Apocalypse.NetClient.Models.Game.PlayerPushToken)__value, __reader_param);
+					return ReadPlayerPushToken((Apocalypse.NetClient.Models.Game.PlayerPushToken)__value, __reader_param);
 				case 156:
-					return this.ReadWwwError((Apocalypse.NetClient.Models.Game.WwwError)__value, __reader_param);
+					return ReadWwwError((Apocalypse.NetClient.Models.Game.WwwError)__value, __reader_param);
 				case 157:
-					return this.ReadBotCommandDelayData((Apocalypse.NetClient.Models.Settings.BotCommandDelayData)__value, __reader_param);
+					return ReadBotCommandDelayData((Apocalypse.NetClient.Models.Settings.BotCommandDelayData)__value, __reader_param);
 				case 158:
-					return this.ReadBotGroup((Apocalypse.NetClient.Models.Settings.BotGroup)__value, __reader_param);
+					return ReadBotGroup((Apocalypse.NetClient.Models.Settings.BotGroup)__value, __reader_param);
 				case 159:
-					return this.ReadDynamicMapSize((Apocalypse.NetClient.Models.Settings.DynamicMapSize)__value, __reader_param);
+					return ReadDynamicMapSize((Apocalypse.NetClient.Models.Settings.DynamicMapSize)__value, __reader_param);
 				case 160:
-					return this.ReadEnergyMod((Apocalypse.NetClient.Models.Settings.EnergyMod)__value, __reader_param);
+					return ReadEnergyMod((Apocalypse.NetClient.Models.Settings.EnergyMod)__value, __reader_param);
 				case 161:
-					return this.ReadEnergyReduceOnApplySkill((Apocalypse.NetClient.Models.Settings.EnergyReduceOnApplySkill)__value, __reader_param);
+					return ReadEnergyReduceOnApplySkill((Apocalypse.NetClient.Models.Settings.EnergyReduceOnApplySkill)__value, __reader_param);
 				case 162:
-					return this.ReadNotification((Apocalypse.NetClient.Models.Settings.Notification)__value, __reader_param);
+					return ReadNotification((Apocalypse.NetClient.Models.Settings.Notification)__value, __reader_param);
 				case 163:
 					return ReadBoxedActivatableMechanismState(__value, __reader_param);
 				case 164:
-					return this.ReadBattleAlianceData((Apocalypse.Services.Network.BattleAlianceData)__value, __reader_param);
+					return ReadBattleAlianceData((Apocalypse.Services.Network.BattleAlianceData)__value, __reader_param);
 				case 165:
-					return this.ReadBattleContainerToActivate((Apocalypse.Services.Network.BattleContainerToActivate)__value, __reader_param);
+					return ReadBattleContainerToActivate((Apocalypse.Services.Network.BattleContainerToActivate)__value, __reader_param);
 				case 166:
-					return this.ReadBattleMapData((Apocalypse.Services.Network.BattleMapData)__value, __reader_param);
+					return ReadBattleMapData((Apocalypse.Services.Network.BattleMapData)__value, __reader_param);
 				case 167:
-					return this.ReadBattlePlayerAliances((Apocalypse.Services.Network.BattlePlayerAliances)__value, __reader_param);
+					return ReadBattlePlayerAliances((Apocalypse.Services.Network.BattlePlayerAliances)__value, __reader_param);
 				case 168:
-					return this.ReadBattlePlayerData((Apocalypse.Services.Network.BattlePlayerData)__value, __reader_param);
+					return ReadBattlePlayerData((Apocalypse.Services.Network.BattlePlayerData)__value, __reader_param);
 				case 169:
-					return this.ReadBattleUnitData((Apocalypse.Services.Network.BattleUnitData)__value, __reader_param);
+					return ReadBattleUnitData((Apocalypse.Services.Network.BattleUnitData)__value, __reader_param);
 				case 170:
 					return ReadBoxedCoordinates(__value, __reader_param);
 				case 171:
-					return this.ReadInventory((Apocalypse.Services.Network.Inventory)__value, __reader_param);
+					return ReadInventory((Apocalypse.Services.Network.Inventory)__value, __reader_param);
 				case 172:
-					return this.ReadModifiableEntity((Apocalypse.Services.Network.ModifiableEntity)__value, __reader_param);
+					return ReadModifiableEntity((Apocalypse.Services.Network.ModifiableEntity)__value, __reader_param);
 				case 173:
-					return this.ReadModifiableUnit((Apocalypse.Services.Network.ModifiableUnit)__value, __reader_param);
+					return ReadModifiableUnit((Apocalypse.Services.Network.ModifiableUnit)__value, __reader_param);
 				case 174:
-					return this.ReadModificationReference((Apocalypse.Services.Network.ModificationReference)__value, __reader_param);
+					return ReadModificationReference((Apocalypse.Services.Network.ModificationReference)__value, __reader_param);
 				case 175:
-					return this.ReadModifiedEntity((Apocalypse.Services.Network.ModifiedEntity)__value, __reader_param);
+					return ReadModifiedEntity((Apocalypse.Services.Network.ModifiedEntity)__value, __reader_param);
 				case 176:
-					return ReadBoxedCameraRotationAndZoomState(__value, __reader_param);
+					return _176(__value, __reader_param);
 				case 177:
-					return this.ReadPlayerModifications((Apocalypse.Services.Network.PlayerModifications)__value, __reader_param);
+					return ReadPlayerModifications((Apocalypse.Services.Network.PlayerModifications)__value, __reader_param);
 				case 178:
-					return this.ReadPlayerResources((Apocalypse.Services.Network.PlayerResources)__value, __reader_param);
+					return ReadPlayerResources((Apocalypse.Services.Network.PlayerResources)__value, __reader_param);
 				case 179:
-					return this.ReadPlayerState((Apocalypse.Services.Network.PlayerState)__value, __reader_param);
+					return ReadPlayerState((Apocalypse.Services.Network.PlayerState)__value, __reader_param);
 				case 180:
-					return this.ReadSlotInEntity((Apocalypse.Services.Network.SlotInEntity)__value, __reader_param);
+					return ReadSlotInEntity((Apocalypse.Services.Network.SlotInEntity)__value, __reader_param);
 				case 181:
-					return ReadBoxedTriggerState(__value, __reader_param);
+					return _181(__value, __reader_param);
 				case 182:
-					return ReadBoxedUnitState(__value, __reader_param);
+					return _182(__value, __reader_param);
 			}
 			// An unrecognised key falls through to null instead of throwing, so a caller must
 			// treat null as "no reader for this key", not as a decoded empty message. A reader in
@@ -604,4 +601,3 @@ namespace Apocalypse.Services.Network
 	
 	}
 	
-}

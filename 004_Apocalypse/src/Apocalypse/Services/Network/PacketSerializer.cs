@@ -1,5 +1,3 @@
-namespace Apocalypse.Services.Network
-{
     public sealed partial class PacketSerializer : ProtoBuf.Meta.TypeModel
     {
         /// <summary>
@@ -29,7 +27,7 @@ namespace Apocalypse.Services.Network
                 // The subtype writer emits only the fields nested inside field 100. For a
                 // BattleSessionPacket this nests again, adding the BattleSession subtype field
                 // inside this sub-item.
-                Apocalypse.Services.Network.PacketSerializer.WriteBattleSessionPacket(battleSession, writer);
+                PacketSerializer.WriteBattleSessionPacket(battleSession, writer);
                 ProtoBuf.ProtoWriter.EndSubItem(token, writer);
             }
             else
@@ -39,7 +37,7 @@ namespace Apocalypse.Services.Network
                 {
                     ProtoBuf.ProtoWriter.WriteFieldHeader(101, ProtoBuf.WireType.String, writer);
                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                    Apocalypse.Services.Network.PacketSerializer.WriteTempMessagePacket(tempMessage, writer);
+                    PacketSerializer.WriteTempMessagePacket(tempMessage, writer);
                     ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                 }
                 else
@@ -49,7 +47,7 @@ namespace Apocalypse.Services.Network
                     {
                         ProtoBuf.ProtoWriter.WriteFieldHeader(102, ProtoBuf.WireType.String, writer);
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                        Apocalypse.Services.Network.PacketSerializer.WriteMatchmakingPacket(matchmaking, writer);
+                        PacketSerializer.WriteMatchmakingPacket(matchmaking, writer);
                         ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                     }
                     else
@@ -59,7 +57,7 @@ namespace Apocalypse.Services.Network
                         {
                             ProtoBuf.ProtoWriter.WriteFieldHeader(103, ProtoBuf.WireType.String, writer);
                             ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                            Apocalypse.Services.Network.PacketSerializer.WriteBattleInvitationPacket(battleInvitation, writer);
+                            PacketSerializer.WriteBattleInvitationPacket(battleInvitation, writer);
                             ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                         }
                         else
@@ -69,7 +67,7 @@ namespace Apocalypse.Services.Network
                             {
                                 ProtoBuf.ProtoWriter.WriteFieldHeader(104, ProtoBuf.WireType.String, writer);
                                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                                Apocalypse.Services.Network.PacketSerializer.WriteTickPacket(tick, writer);
+                                PacketSerializer.WriteTickPacket(tick, writer);
                                 ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                             }
                             else
@@ -79,7 +77,7 @@ namespace Apocalypse.Services.Network
                                 {
                                     ProtoBuf.ProtoWriter.WriteFieldHeader(106, ProtoBuf.WireType.String, writer);
                                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                                    Apocalypse.Services.Network.PacketSerializer.WriteSynchronizeBattleStartPacket(synchronizeBattleStart, writer);
+                                    PacketSerializer.WriteSynchronizeBattleStartPacket(synchronizeBattleStart, writer);
                                     ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                                 }
                                 else
@@ -89,7 +87,7 @@ namespace Apocalypse.Services.Network
                                     {
                                         ProtoBuf.ProtoWriter.WriteFieldHeader(107, ProtoBuf.WireType.String, writer);
                                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                                        Apocalypse.Services.Network.PacketSerializer.WriteDumpBattleStatePacket(dumpBattleState, writer);
+                                        PacketSerializer.WriteDumpBattleStatePacket(dumpBattleState, writer);
                                         ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                                     }
                                     else
@@ -99,7 +97,7 @@ namespace Apocalypse.Services.Network
                                         {
                                             ProtoBuf.ProtoWriter.WriteFieldHeader(108, ProtoBuf.WireType.String, writer);
                                             ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                                            Apocalypse.Services.Network.PacketSerializer.WriteStartDumpingSessionPacket(startDumpingSession, writer);
+                                            PacketSerializer.WriteStartDumpingSessionPacket(startDumpingSession, writer);
                                             ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                                         }
                                         else
@@ -109,7 +107,7 @@ namespace Apocalypse.Services.Network
                                             {
                                                 ProtoBuf.ProtoWriter.WriteFieldHeader(109, ProtoBuf.WireType.String, writer);
                                                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                                                Apocalypse.Services.Network.PacketSerializer.WriteErrorStatesAreOutOfSyncPacket(errorStatesAreOutOfSync, writer);
+                                                PacketSerializer.WriteErrorStatesAreOutOfSyncPacket(errorStatesAreOutOfSync, writer);
                                                 ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                                             }
                                             else
@@ -119,7 +117,7 @@ namespace Apocalypse.Services.Network
                                                 {
                                                     ProtoBuf.ProtoWriter.WriteFieldHeader(110, ProtoBuf.WireType.String, writer);
                                                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                                                    Apocalypse.Services.Network.PacketSerializer.WriteDumpBattleRaycastPacket(dumpBattleRaycast, writer);
+                                                    PacketSerializer.WriteDumpBattleRaycastPacket(dumpBattleRaycast, writer);
                                                     ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                                                 }
                                                 else
@@ -132,7 +130,7 @@ namespace Apocalypse.Services.Network
                                                     {
                                                         ProtoBuf.ProtoWriter.WriteFieldHeader(111, ProtoBuf.WireType.String, writer);
                                                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                                                        Apocalypse.Services.Network.PacketSerializer.WriteGameSessionStatePacket(gameSessionState, writer);
+                                                        PacketSerializer.WriteGameSessionStatePacket(gameSessionState, writer);
                                                         ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                                                     }
                                                     else
@@ -197,7 +195,7 @@ namespace Apocalypse.Services.Network
                     // StartSubItem limits reading to the length-prefixed payload of this field, so
                     // the typed reader stops at its end and not at the end of the outer message.
                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                    var result = Apocalypse.Services.Network.PacketSerializer.ReadBattleSessionPacket(target, reader);
+                    var result = PacketSerializer.ReadBattleSessionPacket(target, reader);
                     ProtoBuf.ProtoReader.EndSubItem(token, reader);
                     // The typed reader may create or replace the instance, so its result must be
                     // stored back.
@@ -216,7 +214,7 @@ namespace Apocalypse.Services.Network
 
                         var target = (Apocalypse.Services.Network.TempMessagePacket)value;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                        var result = Apocalypse.Services.Network.PacketSerializer.ReadTempMessagePacket(target, reader);
+                        var result = PacketSerializer.ReadTempMessagePacket(target, reader);
                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         value = result;
                     }
@@ -233,7 +231,7 @@ namespace Apocalypse.Services.Network
 
                             var target = (Apocalypse.Services.Network.MatchmakingPacket)value;
                             ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                            var result = Apocalypse.Services.Network.PacketSerializer.ReadMatchmakingPacket(target, reader);
+                            var result = PacketSerializer.ReadMatchmakingPacket(target, reader);
                             ProtoBuf.ProtoReader.EndSubItem(token, reader);
                             value = result;
                         }
@@ -250,7 +248,7 @@ namespace Apocalypse.Services.Network
 
                                 var target = (Apocalypse.Services.Network.BattleInvitationPacket)value;
                                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                                var result = Apocalypse.Services.Network.PacketSerializer.ReadBattleInvitationPacket(target, reader);
+                                var result = PacketSerializer.ReadBattleInvitationPacket(target, reader);
                                 ProtoBuf.ProtoReader.EndSubItem(token, reader);
                                 value = result;
                             }
@@ -267,7 +265,7 @@ namespace Apocalypse.Services.Network
 
                                     var target = (Apocalypse.Services.Network.TickPacket)value;
                                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                                    var result = Apocalypse.Services.Network.PacketSerializer.ReadTickPacket(target, reader);
+                                    var result = PacketSerializer.ReadTickPacket(target, reader);
                                     ProtoBuf.ProtoReader.EndSubItem(token, reader);
                                     value = result;
                                 }
@@ -284,7 +282,7 @@ namespace Apocalypse.Services.Network
 
                                         var target = (Apocalypse.Services.Network.SynchronizeBattleStartPacket)value;
                                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                                        var result = Apocalypse.Services.Network.PacketSerializer.ReadSynchronizeBattleStartPacket(target, reader);
+                                        var result = PacketSerializer.ReadSynchronizeBattleStartPacket(target, reader);
                                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                                         value = result;
                                     }
@@ -301,7 +299,7 @@ namespace Apocalypse.Services.Network
 
                                             var target = (Apocalypse.Services.Network.DumpBattleStatePacket)value;
                                             ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                                            var result = Apocalypse.Services.Network.PacketSerializer.ReadDumpBattleStatePacket(target, reader);
+                                            var result = PacketSerializer.ReadDumpBattleStatePacket(target, reader);
                                             ProtoBuf.ProtoReader.EndSubItem(token, reader);
                                             value = result;
                                         }
@@ -318,7 +316,7 @@ namespace Apocalypse.Services.Network
 
                                                 var target = (Apocalypse.Services.Network.StartDumpingSessionPacket)value;
                                                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                                                var result = Apocalypse.Services.Network.PacketSerializer.ReadStartDumpingSessionPacket(target, reader);
+                                                var result = PacketSerializer.ReadStartDumpingSessionPacket(target, reader);
                                                 ProtoBuf.ProtoReader.EndSubItem(token, reader);
                                                 value = result;
                                             }
@@ -335,7 +333,7 @@ namespace Apocalypse.Services.Network
 
                                                     var target = (Apocalypse.Services.Network.ErrorStatesAreOutOfSyncPacket)value;
                                                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                                                    var result = Apocalypse.Services.Network.PacketSerializer.ReadErrorStatesAreOutOfSyncPacket(target, reader);
+                                                    var result = PacketSerializer.ReadErrorStatesAreOutOfSyncPacket(target, reader);
                                                     ProtoBuf.ProtoReader.EndSubItem(token, reader);
                                                     value = result;
                                                 }
@@ -352,7 +350,7 @@ namespace Apocalypse.Services.Network
 
                                                         var target = (Apocalypse.Services.Network.DumpBattleRaycastPacket)value;
                                                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                                                        var result = Apocalypse.Services.Network.PacketSerializer.ReadDumpBattleRaycastPacket(target, reader);
+                                                        var result = PacketSerializer.ReadDumpBattleRaycastPacket(target, reader);
                                                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                                                         value = result;
                                                     }
@@ -372,7 +370,7 @@ namespace Apocalypse.Services.Network
 
                                                             var target = (Apocalypse.NetClient.Messages.Game.GameSessionStatePacket)value;
                                                             ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                                                            var result = Apocalypse.Services.Network.PacketSerializer.ReadGameSessionStatePacket(target, reader);
+                                                            var result = PacketSerializer.ReadGameSessionStatePacket(target, reader);
                                                             ProtoBuf.ProtoReader.EndSubItem(token, reader);
                                                             value = result;
                                                         }
@@ -432,7 +430,7 @@ namespace Apocalypse.Services.Network
             {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(101, ProtoBuf.WireType.String, writer);
                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                Apocalypse.Services.Network.PacketSerializer.WriteBattleCommandPacket(battleCommand, writer);
+                PacketSerializer.WriteBattleCommandPacket(battleCommand, writer);
                 ProtoBuf.ProtoWriter.EndSubItem(token, writer);
             }
             else
@@ -442,7 +440,7 @@ namespace Apocalypse.Services.Network
                 {
                     ProtoBuf.ProtoWriter.WriteFieldHeader(102, ProtoBuf.WireType.String, writer);
                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                    Apocalypse.Services.Network.PacketSerializer.WriteRequestRandomSynchronizationPacket(requestRandomSynchronization, writer);
+                    PacketSerializer.WriteRequestRandomSynchronizationPacket(requestRandomSynchronization, writer);
                     ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                 }
                 else
@@ -452,7 +450,7 @@ namespace Apocalypse.Services.Network
                     {
                         ProtoBuf.ProtoWriter.WriteFieldHeader(103, ProtoBuf.WireType.String, writer);
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                        Apocalypse.Services.Network.PacketSerializer.WriteRandomSynchronizationResponsePacket(randomSynchronizationResponse, writer);
+                        PacketSerializer.WriteRandomSynchronizationResponsePacket(randomSynchronizationResponse, writer);
                         ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                     }
                     else
@@ -462,7 +460,7 @@ namespace Apocalypse.Services.Network
                         {
                             ProtoBuf.ProtoWriter.WriteFieldHeader(104, ProtoBuf.WireType.String, writer);
                             ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                            Apocalypse.Services.Network.PacketSerializer.WriteVerifyClientRandomPacket(verifyClientRandom, writer);
+                            PacketSerializer.WriteVerifyClientRandomPacket(verifyClientRandom, writer);
                             ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                         }
                         else
@@ -472,7 +470,7 @@ namespace Apocalypse.Services.Network
                             {
                                 ProtoBuf.ProtoWriter.WriteFieldHeader(105, ProtoBuf.WireType.String, writer);
                                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                                Apocalypse.Services.Network.PacketSerializer.WritePlayerLeftBattleSessionPacket(playerLeftBattleSession, writer);
+                                PacketSerializer.WritePlayerLeftBattleSessionPacket(playerLeftBattleSession, writer);
                                 ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                             }
                             else
@@ -516,7 +514,7 @@ namespace Apocalypse.Services.Network
                     // or just replaced.
                     var target = (Apocalypse.Services.Network.BattleCommandPacket)value;
                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                    var result = Apocalypse.Services.Network.PacketSerializer.ReadBattleCommandPacket(target, reader);
+                    var result = PacketSerializer.ReadBattleCommandPacket(target, reader);
                     ProtoBuf.ProtoReader.EndSubItem(token, reader);
                     value = result;
                 }
@@ -533,7 +531,7 @@ namespace Apocalypse.Services.Network
 
                         var target = (Apocalypse.Services.Network.RequestRandomSynchronizationPacket)value;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                        var result = Apocalypse.Services.Network.PacketSerializer.ReadRequestRandomSynchronizationPacket(target, reader);
+                        var result = PacketSerializer.ReadRequestRandomSynchronizationPacket(target, reader);
                         ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         value = result;
                     }
@@ -550,7 +548,7 @@ namespace Apocalypse.Services.Network
 
                             var target = (Apocalypse.Services.Network.RandomSynchronizationResponsePacket)value;
                             ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                            var result = Apocalypse.Services.Network.PacketSerializer.ReadRandomSynchronizationResponsePacket(target, reader);
+                            var result = PacketSerializer.ReadRandomSynchronizationResponsePacket(target, reader);
                             ProtoBuf.ProtoReader.EndSubItem(token, reader);
                             value = result;
                         }
@@ -567,7 +565,7 @@ namespace Apocalypse.Services.Network
 
                                 var target = (Apocalypse.Services.Network.VerifyClientRandomPacket)value;
                                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                                var result = Apocalypse.Services.Network.PacketSerializer.ReadVerifyClientRandomPacket(target, reader);
+                                var result = PacketSerializer.ReadVerifyClientRandomPacket(target, reader);
                                 ProtoBuf.ProtoReader.EndSubItem(token, reader);
                                 value = result;
                             }
@@ -584,7 +582,7 @@ namespace Apocalypse.Services.Network
 
                                     var target = (Apocalypse.Services.Network.PlayerLeftBattleSessionPacket)value;
                                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-                                    var result = Apocalypse.Services.Network.PacketSerializer.ReadPlayerLeftBattleSessionPacket(target, reader);
+                                    var result = PacketSerializer.ReadPlayerLeftBattleSessionPacket(target, reader);
                                     ProtoBuf.ProtoReader.EndSubItem(token, reader);
                                     value = result;
                                 }
@@ -620,4 +618,3 @@ namespace Apocalypse.Services.Network
             return value;
         }
     }
-}

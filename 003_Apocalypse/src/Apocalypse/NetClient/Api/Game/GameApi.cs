@@ -82,7 +82,7 @@ namespace Apocalypse.NetClient.Api.Game {
             // Uses the init subchannel, sv/games/{gameId}/init. The matchmaking packet is
             // forwarded unchanged.
             var channel = Channels.ServerGameSessionInitChannel(matchmaking.GameId);
-            commClient.Send(new CommChannel(channel, QosLevel.AtLeastOnce), matchmaking, recordMsgs: true);
+            commClient.Send(new CommChannel(channel, QosLevel.AtLeastOnce), matchmaking);
         }
 
         /// <summary>

@@ -3,8 +3,6 @@ using ProtoBuf.Meta;
 using System;
 
 #pragma warning disable CS1591, CS0612, CS3021, IDE1006
-namespace Apocalypse.NetClient.Common.Serialization
-{
     public sealed partial class PacketSerializer : TypeModel
     {
         private static void WriteEventConfig(Apocalypse.NetClient.Models.Config.EventConfig c, global::ProtoBuf.ProtoWriter d)
@@ -91,7 +89,7 @@ namespace Apocalypse.NetClient.Common.Serialization
             var z = c.HitPoints;
             if (z != default(int))
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, d);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, d);
                 global::ProtoBuf.ProtoWriter.WriteInt32(z, d);
             }
             ;
@@ -138,7 +136,7 @@ namespace Apocalypse.NetClient.Common.Serialization
             var af = c.TempHitPointsInNetworkGame;
             if (af != default(int))
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Varint, d);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Variant, d);
                 global::ProtoBuf.ProtoWriter.WriteInt32(af, d);
             }
             ;
@@ -306,7 +304,7 @@ namespace Apocalypse.NetClient.Common.Serialization
             // makes the writer throw rather than send a number the reader would reject.
             if (z != default(global::Apocalypse.NetClient.Models.Config.Gender))
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, d);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, d);
                 switch (z)
                 {
                     case global::Apocalypse.NetClient.Models.Config.Gender.Male:
@@ -324,7 +322,7 @@ namespace Apocalypse.NetClient.Common.Serialization
             var aa = c.HitPoints;
             if (aa != default(int))
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, d);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, d);
                 global::ProtoBuf.ProtoWriter.WriteInt32(aa, d);
             }
             ;
@@ -333,7 +331,7 @@ namespace Apocalypse.NetClient.Common.Serialization
             var ab = c.PlayerCanTake;
             if (ab != default(bool))
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, d);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, d);
                 global::ProtoBuf.ProtoWriter.WriteBoolean(ab, d);
             }
             ;
@@ -602,5 +600,4 @@ namespace Apocalypse.NetClient.Common.Serialization
             return c;
         }
     }
-}
 #pragma warning restore CS1591, CS0612, CS3021, IDE1006

@@ -1,6 +1,4 @@
 #pragma warning disable CS1591, CS0612, CS3021, IDE1006
-namespace Apocalypse.NetClient.Models.Packets
-{
     public sealed partial class PacketSerializer : global::ProtoBuf.Meta.TypeModel
     {
         /// <summary>
@@ -603,6 +601,5 @@ namespace Apocalypse.NetClient.Models.Packets
         }
 
     }
-}
 
 #pragma warning restore CS1591, CS0612, CS3021, IDE1006

@@ -4,8 +4,6 @@ using ProtoBuf.Meta;
 using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.NetClient.Models.Data;
 
-namespace Apocalypse.NetClient.Models.Serializer
-{
     public sealed partial class PacketSerializer : ProtoBuf.Meta.TypeModel
     {
         /// <summary>
@@ -612,4 +610,3 @@ namespace Apocalypse.NetClient.Models.Serializer
             }
         }
     }
-}

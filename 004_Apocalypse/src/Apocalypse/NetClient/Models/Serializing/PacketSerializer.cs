@@ -1,7 +1,6 @@
-namespace Apocalypse.NetClient.Models.Serializing {
     using Apocalypse.NetClient.Models.Game;
     using Apocalypse.Services.Network;
-    using NetClient.Models.Registry;
+    using Apocalypse.NetClient.Models.Registry;
     using ProtoBuf;
     using ProtoBuf.Meta;
     using System;
@@ -589,4 +588,3 @@ namespace Apocalypse.NetClient.Models.Serializing {
             }
         }
     }
-}
