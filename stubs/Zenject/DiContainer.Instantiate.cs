@@ -25,7 +25,7 @@ namespace Zenject
             public readonly List<MethodInfo> Methods = new List<MethodInfo>();
         }
 
-        private static readonly Dictionary<Type, InjectTypeInfo> TypeInfos = new Dictionary<Type, InjectTypeInfo>();
+        private static readonly Dictionary<Type, InjectTypeInfo> _typeInfos = new Dictionary<Type, InjectTypeInfo>();
 
         private readonly List<KeyValuePair<Type, int>> _initOrder = new List<KeyValuePair<Type, int>>();
         private List<IInitializable> _initializables = new List<IInitializable>();
@@ -255,9 +255,9 @@ namespace Zenject
 
         private static InjectTypeInfo GetInfo(Type type)
         {
-            lock (TypeInfos)
+            lock (_typeInfos)
             {
-                if (TypeInfos.TryGetValue(type, out InjectTypeInfo info))
+                if (_typeInfos.TryGetValue(type, out InjectTypeInfo info))
                 {
                     return info;
                 }
@@ -294,7 +294,7 @@ namespace Zenject
                 {
                     info.Methods.AddRange(t.GetMethods(declared).Where(m => m.IsDefined(typeof(InjectAttribute))));
                 }
-                TypeInfos[type] = info;
+                _typeInfos[type] = info;
                 return info;
             }
         }

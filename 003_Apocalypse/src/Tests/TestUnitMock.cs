@@ -10,7 +10,6 @@ using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.Model.Entity.Skill;
 using Apocalypse.Model.Spatial;
-using Apocalypse.NetClient.Constants;
 using Apocalypse.NetClient.Models.Config;
 using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.Navigation;

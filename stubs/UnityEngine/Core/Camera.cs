@@ -4,7 +4,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-
     public partial class Camera : Behaviour
     {
         // The first enabled camera tagged "MainCamera".
@@ -15,9 +14,8 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
         public int cullingMask { get; set; } = -1;
-        public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-                public int pixelWidth => (int)(Screen.width * rect.width);
-        public int pixelHeight => (int)(Screen.height * rect.height);
+        public int pixelWidth => Screen.width;
+        public int pixelHeight => Screen.height;
         public float aspect => pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f;
 
         public void SetReplacementShader(Shader shader, string replacementTag)

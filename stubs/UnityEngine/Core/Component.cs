@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Component and Behaviour.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -312,10 +312,6 @@ namespace UnityEngine
             switch (obj)
             {
                 case GameObject go:
-                    if (go.activeInHierarchy)
-                    {
-                        Propagate(go, false);
-                    }
                     go.transform.parent?._children.Remove(go.transform);
                     DestroyTree(go);
                     break;
@@ -409,11 +405,11 @@ namespace UnityEngine
             if (parent != null)
             {
                 root.transform.Attach(parent, -1);
-                if (worldStays)
-                {
-                    root.transform.position = source.transform.position;
-                    root.transform.rotation = source.transform.rotation;
-                }
+            }
+            if (source.transform.parent != null && parent == null || worldStays)
+            {
+                root.transform.position = source.transform.position;
+                root.transform.rotation = source.transform.rotation;
             }
             if (position.HasValue)
             {
@@ -458,8 +454,10 @@ namespace UnityEngine
 
         private static bool IsEngineType(Type t) => t.Assembly == typeof(Object).Assembly;
 
+        private static bool HasDefaultConstructor(Type t) => t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+
         private static bool IsSerializableClass(Type t) =>
-            t.IsClass && !t.IsAbstract && !typeof(Delegate).IsAssignableFrom(t) && !typeof(Object).IsAssignableFrom(t)
+            t.IsClass && !t.IsAbstract && !typeof(Delegate).IsAssignableFrom(t) && !typeof(Object).IsAssignableFrom(t) && HasDefaultConstructor(t)
             && (IsEngineType(t) || (t.IsDefined(typeof(SerializableAttribute), false) && !(t.Namespace ?? "").StartsWith("System")));
 
         private static bool IsListType(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
@@ -551,7 +549,10 @@ namespace UnityEngine
                 IList list = (IList)Activator.CreateInstance(t);
                 foreach (object item in (IList)value)
                 {
-                    list.Add(TryCopy(item, map, depth + 1, out object c) ? c : null);
+                    if (TryCopy(item, map, depth + 1, out object c))
+                    {
+                        list.Add(c);
+                    }
                 }
                 copy = list;
                 return true;
@@ -616,7 +617,7 @@ namespace UnityEngine
             {
                 return Activator.CreateInstance(t);
             }
-            if (IsSerializableClass(t) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            if (IsSerializableClass(t))
             {
                 object made = Activator.CreateInstance(t, true);
                 FillPlaceholders(made, owner);
@@ -646,7 +647,7 @@ namespace UnityEngine
                 }
                 return t == typeof(GameObject) ? go : (object)go.AddComponent(t);
             }
-            if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            if (HasDefaultConstructor(t))
             {
                 Object made = (Object)Activator.CreateInstance(t, true);
                 made.name = name;

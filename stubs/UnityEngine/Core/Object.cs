@@ -8,7 +8,7 @@ namespace UnityEngine
     public partial class Object
     {
         private static int _nextId;
-        [NonSerialized] private readonly int _id = ++_nextId;
+        [NonSerialized] private readonly int _id = System.Threading.Interlocked.Increment(ref _nextId);
         [NonSerialized] internal bool _destroyed;
         [NonSerialized] private string _name = "";
 

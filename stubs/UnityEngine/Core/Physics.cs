@@ -222,6 +222,11 @@ namespace UnityEngine
         }
     }
 
+    // No mesh is kept, so rays pass through it.
+    public partial class MeshCollider : Collider
+    {
+    }
+
     public partial class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
@@ -309,7 +314,6 @@ namespace UnityEngine
 
     public partial class Collider2D : Behaviour
     {
-
         public Vector2 offset { get; set; }
 
         public Bounds bounds
@@ -367,6 +371,13 @@ namespace UnityEngine
             r = radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
             return true;
         }
+    }
+
+    public partial class PolygonCollider2D : Collider2D
+    {
+        public Vector2[] points { get; set; } = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
+
+        internal override Vector2[] LocalPolygon() => points.Select(p => p + offset).ToArray();
     }
 
     public partial class EdgeCollider2D : Collider2D

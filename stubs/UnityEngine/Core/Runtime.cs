@@ -97,7 +97,6 @@ namespace UnityEngine
 
     public static partial class Application
     {
-
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
         public static event LogCallback logMessageReceived;

@@ -12,7 +12,6 @@ using Apocalypse.Services;
 using Apocalypse.Services.LevelGen.Generators;
 using Apocalypse.Setup.Settings;
 using Apocalypse.Utils;
-using Apocalypse.View.Flamethrowing;
 using Light2D.Core;
 using UniRx;
 using UnityEngine;

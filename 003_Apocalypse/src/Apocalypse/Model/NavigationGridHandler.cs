@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
 using Apocalypse.Services;
-using Apocalypse.Services.Debug;
 using Apocalypse.Setup.Settings;
 using Apocalypse.Data;
 using Apocalypse.Navigation;

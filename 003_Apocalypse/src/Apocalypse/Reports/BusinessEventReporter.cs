@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Apocalypse.Bootstrap;
 using Apocalypse.GameMenu.UI;
-using Apocalypse.Metrics;
 using Apocalypse.Model.Entity;
 using Apocalypse.NetClient.Utils;
 using Apocalypse.Services;

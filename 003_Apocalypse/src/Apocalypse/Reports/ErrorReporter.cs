@@ -1,5 +1,4 @@
 using System;
-using Apocalypse.Metrics;
 using UnityEngine;
 
 namespace Apocalypse.Reports

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Apocalypse.Bootstrap;
-using Apocalypse.Metrics;
 using Apocalypse.Services;
 using Apocalypse.Settings;
 using Apocalypse.Signals;

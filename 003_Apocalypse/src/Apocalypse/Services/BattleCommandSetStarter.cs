@@ -1,5 +1,4 @@
 using Apocalypse.Model;
-using Apocalypse.Services.Workers;
 using Apocalypse.Commands;
 using Apocalypse.Commands.Game;
 using Zenject;

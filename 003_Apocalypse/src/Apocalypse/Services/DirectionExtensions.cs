@@ -1,6 +1,5 @@
 using System;
 using Apocalypse.Model.Entity;
-using Apocalypse.Services.Workers;
 using System.Collections.Generic;
 using UnityEngine;
 using Apocalypse.Data;

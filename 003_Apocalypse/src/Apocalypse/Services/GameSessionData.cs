@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Apocalypse.GameMenu.Service;
 using Apocalypse.GameMenu.UI;
-using Apocalypse.NetClient.Models.Constants;
 using Apocalypse.NetClient.Models.Game;
 using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.Services.Network;
-using Apocalypse.Utilities.GameMode;
 
 namespace Apocalypse.Services
 {

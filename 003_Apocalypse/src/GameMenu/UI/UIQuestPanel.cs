@@ -1,5 +1,4 @@
 using Apocalypse.View.Profiler;
-using UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;

@@ -97,6 +97,15 @@ namespace Apocalypse.NetClient.Models.Data
         }
 
         /// <summary>
+        /// The float factor is first taken to 4 digits, as new Fixed4X4(factor), so the product
+        /// stays deterministic.
+        /// </summary>
+        public static Fixed4X4 operator *(Fixed4X4 a, float factor)
+        {
+            return a * new Fixed4X4(factor);
+        }
+
+        /// <summary>
         /// Truncated towards zero to 4 digits, e.g. 1 / 3 gives 0.3333; dividing by zero throws.
         /// </summary>
         public static Fixed4X4 operator /(Fixed4X4 a, Fixed4X4 b)

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Apocalypse.Data.Shared;
 using Apocalypse.Data.Spatial;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;

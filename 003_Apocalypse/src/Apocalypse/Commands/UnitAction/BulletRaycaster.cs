@@ -9,7 +9,6 @@ using Apocalypse.Services.Network.Service;
 using Apocalypse.Utils;
 using Apocalypse.View.Entity;
 using JetBrains.Annotations;
-using Services.Logger;
 using UnityEngine;
 
 namespace Apocalypse.Commands.UnitAction

@@ -7,7 +7,6 @@ using Apocalypse.Model.Spatial;
 using Apocalypse.Navigation;
 using Apocalypse.NetClient.Models.Config;
 using Apocalypse.Services;
-using My.Framework.Enumeration;
 using UnityEngine;
 
 namespace Apocalypse.Commands.UnitAction

@@ -4,10 +4,8 @@ using Apocalypse.Model.Spatial;
 using Apocalypse.Signals.GeometryDamagedSignal;
 using Apocalypse.Signals.IsDodgedSignal;
 using Apocalypse.Signals.IsGettingHitSignal;
-using Fixer.ExternalTools.signals.Runtime;
 using Apocalypse.Services.Common;
 using JetBrains.Annotations;
-using Services.Logger;
 
 namespace Apocalypse.Commands.UnitAction
 {

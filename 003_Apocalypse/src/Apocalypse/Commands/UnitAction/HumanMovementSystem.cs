@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Apocalypse.Common;
 using Apocalypse.Data.Spatial;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;

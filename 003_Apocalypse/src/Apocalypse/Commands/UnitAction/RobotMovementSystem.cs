@@ -7,7 +7,6 @@ using Apocalypse.Model.Spatial;
 using Apocalypse.Navigation;
 using Apocalypse.Navigation.Core;
 using Apocalypse.NetClient.Models.Data;
-using Apocalypse.NetClient.Models.Entities;
 using Apocalypse.Setup.Settings;
 using Apocalypse.Utils;
 using Apocalypse.View.Entity;

@@ -2,7 +2,6 @@ using Apocalypse.Commands.UnitAction.Infrastructure;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.Model.Spatial;
-using Apocalypse.NetClient.Models.Commands.UnitActions;
 using Apocalypse.NetClient.Models.Data;
 using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.Services.Entity;

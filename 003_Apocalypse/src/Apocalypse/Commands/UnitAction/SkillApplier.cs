@@ -1,9 +1,7 @@
-using Apocalypse.Data.Services;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.Model.Entity.Skill;
 using Apocalypse.Services.Entity;
-using Apocalypse.Services.LevelSetup;
 using Apocalypse.Signals;
 using Zenject;
 

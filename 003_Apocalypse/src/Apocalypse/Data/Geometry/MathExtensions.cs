@@ -108,7 +108,7 @@ namespace Apocalypse.Data.Geometry
       return WorldPosition.IsInRange(proj, ac, r);
     }
 
-    public static IEnumerable<WorldPosition> EnumerateLinePoints(WorldPosition a, WorldPosition b, float stepSize)
+    public static IEnumerable<WorldPosition> EnumerateLinePoints(this WorldPosition a, WorldPosition b, float stepSize)
     {
       var len = WorldPosition.Distance(a, b);
       // Step is a fraction of t. For a length of 10 and a stepSize of 2 it is 0.2, which yields
@@ -121,7 +121,7 @@ namespace Apocalypse.Data.Geometry
       }
     }
 
-    public static IEnumerable<Tuple<WorldPosition, WorldPosition>> SplitLineToSegments(WorldPosition a, WorldPosition b,
+    public static IEnumerable<Tuple<WorldPosition, WorldPosition>> SplitLineToSegments(this WorldPosition a, WorldPosition b,
                                                                                        float stepSize, Predicate<WorldPosition> predicate,
                                                                                        float minLength = 0, float maxLength = 0)
     {
@@ -178,7 +178,7 @@ namespace Apocalypse.Data.Geometry
       return (Mathf.Exp(value) - 1f) / ( Mathf.Exp(1f) - 1f);
     }
 
-    public static float HeadingTo(Vector3 from, Vector3 to)
+    public static float HeadingTo(this Vector3 from, Vector3 to)
     {
       var d = (to - from).normalized;
       // A heading of 0 points along +Z and 90 along +X, so the result is in -180..180. FromHeading
@@ -186,7 +186,7 @@ namespace Apocalypse.Data.Geometry
       return Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg;
     }
 
-    public static float GetHeading(Vector3 directionNormalized)
+    public static float GetHeading(this Vector3 directionNormalized)
     {
       return Mathf.Atan2(directionNormalized.x, directionNormalized.z) * Mathf.Rad2Deg;
     }
@@ -203,7 +203,7 @@ namespace Apocalypse.Data.Geometry
       return Quaternion.AngleAxis(heading + 90, Vector3.up);
     }
 
-    public static float HeadingTo(WorldPosition from, WorldPosition to)
+    public static float HeadingTo(this WorldPosition from, WorldPosition to)
     {
       var d = WorldPosition.GetNormalized(to - from);
       // For WorldPosition, Y plays the role of the Z axis in the Vector3 overload.

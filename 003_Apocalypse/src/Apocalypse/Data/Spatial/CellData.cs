@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Apocalypse.Map.Model;
 using Apocalypse.Model;
 
 namespace Apocalypse.Data.Spatial

@@ -2,7 +2,6 @@ using System;
 using Apocalypse.GameMenu.UI.Notifications;
 using Apocalypse.Services.UI;
 using Apocalypse.Signals;
-using Apocalypse.UI;
 using UnityEngine;
 
 namespace Apocalypse.GameMenu.Service

@@ -2,7 +2,6 @@ using System.Linq;
 using Apocalypse.GameMenu.UI.Notifications;
 using Apocalypse.NetClient.Models.Config;
 using Apocalypse.NetClient.Models.Registry;
-using Apocalypse.NetClient.Models.Rest;
 using Apocalypse.Services;
 using Apocalypse.Services.Network;
 using Apocalypse.Settings;

@@ -4,7 +4,6 @@ using System.Linq;
 using Apocalypse.Data;
 using Apocalypse.Data.Spatial;
 using Apocalypse.Model.Entity;
-using Apocalypse.PojoServices;
 using Apocalypse.TempCode;
 using Apocalypse.Utils;
 using JetBrains.Annotations;

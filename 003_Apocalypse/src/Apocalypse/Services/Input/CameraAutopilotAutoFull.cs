@@ -2,7 +2,6 @@ using System;
 using Apocalypse.Data.Geometry;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
-using Apocalypse.Models.Skill;
 using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.Services;
 using Apocalypse.Setup.Settings;

@@ -1,7 +1,6 @@
 using System;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
-using Apocalypse.Models.Skill;
 using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.Services;
 using Apocalypse.Setup.Settings;

@@ -1,6 +1,5 @@
 using Apocalypse.Data.Spatial;
 using Apocalypse.Model;
-using Apocalypse.Services.LevelSimulation;
 using Apocalypse.View.Utils;
 using UnityEngine;
 using Logger = Apocalypse.Utils.Singletons.Logger;

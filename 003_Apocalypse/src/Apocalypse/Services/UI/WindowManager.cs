@@ -1,8 +1,6 @@
 using System;
-using Apocalypse.Core.Navigation;
 using Apocalypse.GameMenu.UI;
 using Apocalypse.GameMenu.UI.Notifications;
-using Apocalypse.Input;
 using Apocalypse.Reports;
 using Apocalypse.View;
 using UnityEngine;

@@ -1,10 +1,8 @@
 using UniRx;
 using UniRx.Triggers;
 using UnityEngine;
-using Apocalypse.Services.ArbiterProvider;
 using Apocalypse.Model;
 using Apocalypse.Commands.Game;
-using Apocalypse.Commands.Time;
 using Apocalypse.Utils;
 
 namespace Apocalypse.View.Effects

@@ -1,5 +1,4 @@
 using Apocalypse.View.Profiler;
-using Apocalypse.Views;
 using UnityEngine;
 using UnityEngine.UI;
 

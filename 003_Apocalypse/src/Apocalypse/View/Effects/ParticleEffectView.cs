@@ -3,7 +3,6 @@ using Apocalypse.Data.Geometry;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.Utils;
-using Apocalypse.View.Drawable;
 using Apocalypse.View.Entity;
 using Apocalypse.View.Profiler;
 using Apocalypse.View.UI.Tween;

@@ -4,7 +4,6 @@ using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.Signals;
 using Apocalypse.Utils;
-using Apocalypse.View.Common;
 using Apocalypse.View.Entity;
 using Apocalypse.View.Utils;
 using UniRx;

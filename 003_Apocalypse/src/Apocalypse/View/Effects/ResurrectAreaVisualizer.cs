@@ -1,5 +1,4 @@
 using Apocalypse.Model.Entity.Skill;
-using Apocalypse.Model.Entity.Skill.Spawn;
 using Zenject;
 
 namespace Apocalypse.View.Effects

@@ -1,6 +1,5 @@
 using Apocalypse.Data.Geometry;
 using Apocalypse.Model.Entity.Skill;
-using Apocalypse.Model.Entity.Upgrade;
 using Apocalypse.Services;
 using Apocalypse.Services.Network.Service;
 using Apocalypse.View.Entity;

@@ -2,7 +2,6 @@ using Apocalypse.Model;
 using UnityEngine;
 using Zenject;
 using Apocalypse.Model.Entity.Skill;
-using Apocalypse.Services.Configuration;
 using UniRx;
 
 namespace Apocalypse.View.Effects

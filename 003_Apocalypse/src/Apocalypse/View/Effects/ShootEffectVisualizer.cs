@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Apocalypse.Model;
-using Apocalypse.Services.Gameplay;
 using Apocalypse.Utils;
 using UniRx;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using Apocalypse.Model.Entity;
 using Apocalypse.Model.Entity.Skill;
-using Apocalypse.Model.Entity.Upgrade;
 using Apocalypse.Services.Network.Service;
 using Apocalypse.Utils;
 using Apocalypse.View.UI.Tween;

@@ -1,9 +1,7 @@
 using System.Linq;
 using Apocalypse.Model.Entity;
 using Apocalypse.Model.Entity.Skill;
-using Apocalypse.Services.Configuration;
 using Apocalypse.Services.Entity;
-using Apocalypse.Services.Gameplay;
 using Apocalypse.Services.Input;
 using Apocalypse.Signals;
 using Apocalypse.View.Entity;

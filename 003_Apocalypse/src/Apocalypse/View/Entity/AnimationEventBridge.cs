@@ -1,5 +1,4 @@
 using Apocalypse.Model.Entity;
-using Apocalypse.Services.Gameplay;
 using UnityEngine;
 using Zenject;
 

@@ -1,4 +1,3 @@
-using Apocalypse.Motion.Entity;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.NetClient.Models.Data;

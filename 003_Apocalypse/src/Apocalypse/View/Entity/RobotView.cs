@@ -1,6 +1,5 @@
 using Apocalypse.Data;
 using Apocalypse.Model.Entity;
-using Apocalypse.Model.GameEvent;
 using Apocalypse.Signals;
 using Apocalypse.Utils;
 using UniRx;

@@ -4,7 +4,6 @@ using System.Linq;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.Model.Spatial;
-using Apocalypse.Services.Map;
 using Apocalypse.Utils;
 using Apocalypse.View.Profiler;
 using Apocalypse.View.Utils;

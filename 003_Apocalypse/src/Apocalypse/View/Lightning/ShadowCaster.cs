@@ -3,7 +3,6 @@ using Apocalypse.Model;
 using Apocalypse.Services;
 using Apocalypse.View.Profiler;
 using Apocalypse.View.Utils;
-using Apocalypse.View.Utils.Collections;
 using UnityEngine;
 
 namespace Apocalypse.View.Lightning

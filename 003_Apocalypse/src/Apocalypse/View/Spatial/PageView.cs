@@ -15,7 +15,6 @@ using Apocalypse.View.Lightning;
 using Apocalypse.View.Profiler;
 using Apocalypse.View.UI;
 using Apocalypse.View.Utils;
-using Apocalypse.View.Utils.MeshUtils;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Apocalypse.Model.Entity;
-using Apocalypse.Model.Records;
 using Apocalypse.NetClient.Models.Data;
 using Apocalypse.Utils;
 using Apocalypse.View.Profiler;

@@ -1,6 +1,5 @@
 using System;
 using Apocalypse.Model.Entity;
-using Apocalypse.Model.Records;
 using Apocalypse.Services;
 using Apocalypse.Services.Entity;
 using Apocalypse.View.Entity;

@@ -3,7 +3,6 @@ using Apocalypse.Commands.UnitAction.Infrastructure;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.Model.Entity.Skill;
-using Apocalypse.Model.Map;
 using Apocalypse.Signals;
 using Apocalypse.View.Effects;
 using Apocalypse.View.Profiler;

@@ -1,7 +1,5 @@
 using Apocalypse.Data.Spatial;
-using Apocalypse.Hexasquare;
 using Apocalypse.Model;
-using Apocalypse.Utils.Geometry;
 using UnityEngine;
 
 namespace Apocalypse.View.Utils

@@ -1,5 +1,4 @@
 using Apocalypse.GameMenu.Service;
-using Apocalypse.Services.CommServices.Services;
 using Apocalypse.Utils;
 using Apocalypse.View.Profiler;
 using JetBrains.Annotations;

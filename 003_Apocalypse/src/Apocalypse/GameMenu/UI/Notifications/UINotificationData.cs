@@ -1,6 +1,5 @@
 using System;
 using Apocalypse.Services;
-using Apocalypse.Services.CommServices.Services;
 
 namespace Apocalypse.GameMenu.UI.Notifications
 {

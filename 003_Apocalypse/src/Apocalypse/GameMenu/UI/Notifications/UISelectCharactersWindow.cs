@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Apocalypse.Commands.Settings.Models;
 using Apocalypse.Commands.UnitAction;
 using Apocalypse.GameMenu.Service;
 using Apocalypse.GameMenu.Service.Storage;
@@ -8,7 +7,6 @@ using Apocalypse.NetClient.Models.Config;
 using Apocalypse.Services.Network;
 using Apocalypse.Settings;
 using Apocalypse.Utils;
-using UI;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;

@@ -5,7 +5,6 @@ using Apocalypse.Services;
 using Apocalypse.Services.Network.Service;
 using Apocalypse.Settings;
 using Apocalypse.Utils;
-using UI;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using Apocalypse.View.Profiler;
 using Assets.Scripts.Services.LevelInit;
-using Assets.Scripts.UI.Components;
 using Apocalypse.Reports;
 using Apocalypse.Utils;
 using UniRx;
