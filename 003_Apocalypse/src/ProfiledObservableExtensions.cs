@@ -51,15 +51,6 @@ public static class ProfiledObservableExtensions
         return System.Reactive.Linq.Observable.ObserveOn(source, Scheduler.MainThread);
     }
 
-    /// <summary>
-    /// UniRx's AddTo for the subscriptions handed out here, reachable where UniRx is not imported:
-    /// disposed with the component's GameObject.
-    /// </summary>
-    public static IDisposable AddTo(this IDisposable disposable, Component component)
-    {
-        return DisposableExtensions.AddTo<IDisposable>(disposable, component);
-    }
-
     public static IDisposable SubscribeOnClick(this Button button, Action onClick)
     {
         return button.OnClickAsObservable().ProfiledSubscribe(_ => onClick(), "SubscribeOnClick." + button.name);

@@ -4,8 +4,10 @@ using Apocalypse.Services.UI;
 using Apocalypse.Signals;
 using Apocalypse.Utils;
 using Apocalypse.View.Effects;
+using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
+using Zenject;
 
 /// <summary>
 /// Modal that lets the player swap a unit's weapon, showing the new weapon's model, name and stat

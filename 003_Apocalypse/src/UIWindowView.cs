@@ -1,6 +1,7 @@
 using System;
 using Apocalypse.Utils;
 using Apocalypse.View.Profiler;
+using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -65,8 +65,3 @@ namespace Zenject
     }
 }
 
-// One first-commit file (UIChangeWeaponWindow.cs) uses [Inject] without importing Zenject; this global
-// alias of the attribute lets it compile and is read as Zenject.InjectAttribute.
-public class InjectAttribute : Zenject.InjectAttribute
-{
-}

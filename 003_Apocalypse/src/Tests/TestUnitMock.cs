@@ -27,6 +27,7 @@ using UnityEngine;
 using Zenject;
 using Data = Apocalypse.Signals.WeaponWarmupChangedSignal.Data;
 using Object = UnityEngine.Object;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Tests
 {

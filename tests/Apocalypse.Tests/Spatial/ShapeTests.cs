@@ -1,6 +1,3 @@
-// WorldPosition, WorldRect and WorldRange need the engine stand-in, so they are not in the main build
-// yet (issue 8): define WORLD_SHAPES_IN_BUILD, or drop the #if, once they are.
-#if WORLD_SHAPES_IN_BUILD
 using System.Linq;
 using Apocalypse.Model;
 using Xunit;
@@ -101,4 +98,3 @@ namespace Apocalypse.Tests.Spatial
         }
     }
 }
-#endif

@@ -5,6 +5,7 @@ using UniRx;
 using UniRx.Triggers;
 using UnityEngine.SceneManagement;
 using Zenject;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.Model
 {

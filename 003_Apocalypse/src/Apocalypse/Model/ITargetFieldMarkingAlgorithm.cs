@@ -1,4 +1,4 @@
-using PotentialField;
+using static Apocalypse.Model.PotentialField;
 
 namespace Apocalypse.Model
 {

@@ -3,6 +3,7 @@ using Apocalypse.NetClient.Models.Config;
 using UniRx;
 using UniRx.Triggers;
 using Zenject;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.Model
 {

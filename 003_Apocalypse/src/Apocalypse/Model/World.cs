@@ -10,6 +10,7 @@ using Apocalypse.Utils;
 using UniRx;
 using UnityEngine;
 using Formatter = Apocalypse.NetClient.Utils.Formatter;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.Model
 {

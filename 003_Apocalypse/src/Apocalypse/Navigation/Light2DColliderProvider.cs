@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Apocalypse.Model;
-using Apocalypse.Model.Spatial.ObstacleData;
+using static Apocalypse.Model.Spatial.ObstacleData;
 using Apocalypse.NetClient.Models.Config;
 using Light2D.Core;
 using Services.Utils;

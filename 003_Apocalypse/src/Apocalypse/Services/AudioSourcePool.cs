@@ -117,7 +117,7 @@ namespace Apocalypse.Services
                 _playbackComplete?.OnNext(this);
             }
 
-            public UniRx.IObservable<AudioSourceObject> PlaybackCompleteAsObservable()
+            public System.IObservable<AudioSourceObject> PlaybackCompleteAsObservable()
             {
                 // The subject is created lazily and reused across pool cycles until Dispose clears
                 // it.

@@ -14,6 +14,7 @@ using Apocalypse.View.UI;
 using UniRx;
 using UnityEngine;
 using Zenject;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.Services
 {

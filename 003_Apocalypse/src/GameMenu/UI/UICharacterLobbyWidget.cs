@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Apocalypse.NetClient.Models.Config;
 using Apocalypse.View.Profiler;
 using Apocalypse.View.UI.Components;
+using System;
 using UniRx;
 using UniRx.Triggers;
 using UnityEngine;

@@ -18,7 +18,7 @@ using Apocalypse.View.Effects;
 using Apocalypse.View.Entity;
 using Apocalypse.View.Profiler;
 using Apocalypse.View.UI;
-using Apocalypse.View.UI.UIObjectOutline;
+using static Apocalypse.View.UI.UIObjectOutline;
 using Apocalypse.View.Utils;
 using JetBrains.Annotations;
 using UnityEngine;

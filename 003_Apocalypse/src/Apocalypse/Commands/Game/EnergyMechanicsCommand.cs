@@ -8,6 +8,7 @@ using Apocalypse.Utils;
 using UniRx;
 using UnityEngine;
 using Zenject;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.Commands.Game
 {

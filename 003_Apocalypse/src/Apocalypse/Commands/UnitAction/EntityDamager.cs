@@ -7,7 +7,7 @@ using Apocalypse.NetClient.Models.Data;
 using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.Services;
 using Apocalypse.Services.Common;
-using Apocalypse.Signals.KillUnitSignal;
+using static Apocalypse.Signals.KillUnitSignal;
 using JetBrains.Annotations;
 using UnityEngine;
 

@@ -6,6 +6,7 @@ using Apocalypse.Model.Entity;
 using Apocalypse.Utils;
 using UniRx;
 using Zenject;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.Commands.UnitAction {
 	/// <summary>

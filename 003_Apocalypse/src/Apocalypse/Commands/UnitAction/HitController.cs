@@ -1,9 +1,9 @@
 using Apocalypse.Data;
 using Apocalypse.Model.Entity;
 using Apocalypse.Model.Spatial;
-using Apocalypse.Signals.GeometryDamagedSignal;
-using Apocalypse.Signals.IsDodgedSignal;
-using Apocalypse.Signals.IsGettingHitSignal;
+using static Apocalypse.Signals.GeometryDamagedSignal;
+using static Apocalypse.Signals.IsDodgedSignal;
+using static Apocalypse.Signals.IsGettingHitSignal;
 using Apocalypse.Services.Common;
 using JetBrains.Annotations;
 

@@ -11,6 +11,7 @@ using Apocalypse.Setup.Settings;
 using UniRx;
 using UnityEngine;
 using Zenject;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.Commands.UnitAction
 {

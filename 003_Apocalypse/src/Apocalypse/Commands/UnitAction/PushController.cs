@@ -8,6 +8,7 @@ using Apocalypse.Navigation;
 using Apocalypse.NetClient.Models.Settings;
 using UniRx;
 using UnityEngine;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.Commands.UnitAction
 {

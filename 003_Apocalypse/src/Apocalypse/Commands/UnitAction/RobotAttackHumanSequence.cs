@@ -6,6 +6,7 @@ using Zenject;
 using UniRx;
 using UnityEngine;
 using Apocalypse.View.Entity;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.Commands.UnitAction
 {

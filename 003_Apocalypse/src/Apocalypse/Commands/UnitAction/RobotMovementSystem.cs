@@ -13,6 +13,7 @@ using Apocalypse.View.Entity;
 using UniRx;
 using UnityEngine;
 using Zenject;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.Commands.UnitAction
 {

@@ -12,6 +12,7 @@ using Apocalypse.Utils;
 using UniRx;
 using Zenject;
 using EntityConstructionParams = Apocalypse.Model.Entity.ConstructionParams.EntityConstructionParams;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.Services.Entity
 {

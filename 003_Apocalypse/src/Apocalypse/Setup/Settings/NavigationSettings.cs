@@ -1,5 +1,5 @@
 using System;
-using Apocalypse.Model.PotentialField;
+using static Apocalypse.Model.PotentialField;
 using Apocalypse.Model.Spatial;
 using Apocalypse.Setup.Shared;
 

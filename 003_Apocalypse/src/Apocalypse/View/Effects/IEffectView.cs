@@ -1,5 +1,6 @@
 using Apocalypse.View.Entity;
 using Apocalypse.View.Utils;
+using System;
 using UniRx;
 
 namespace Apocalypse.View.Effects

@@ -7,7 +7,7 @@ using Apocalypse.Data;
 using Apocalypse.Services;
 using Apocalypse.Services.Entity;
 using Apocalypse.Settings;
-using Apocalypse.Signals.HitPointsChanged;
+using static Apocalypse.Signals.HitPointsChanged;
 using Apocalypse.Utils;
 using Apocalypse.View.Profiler;
 using Apocalypse.View.Utils;

@@ -3,6 +3,7 @@ using Apocalypse.Utils;
 using Apocalypse.View.Profiler;
 using UniRx;
 using UnityEngine;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.View.Entity
 {

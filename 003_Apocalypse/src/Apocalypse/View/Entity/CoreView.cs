@@ -2,7 +2,7 @@ using System;
 using Apocalypse.Model.Entity;
 using Apocalypse.Services;
 using Apocalypse.Services.Entity;
-using Apocalypse.Signals.CoreSelectedSignal;
+using static Apocalypse.Signals.CoreSelectedSignal;
 using Apocalypse.View.Utils;
 using UniRx;
 using UnityEngine;

@@ -1,5 +1,5 @@
 using Apocalypse.Model.Entity;
-using Apocalypse.Signals.CropContainerSelectedSignal;
+using static Apocalypse.Signals.CropContainerSelectedSignal;
 using Apocalypse.View.Profiler;
 using UniRx;
 using Zenject;

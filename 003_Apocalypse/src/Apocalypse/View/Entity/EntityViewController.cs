@@ -9,6 +9,7 @@ using Apocalypse.Utils;
 using UniRx;
 using UniRx.Triggers;
 using Zenject;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.View.Entity
 {

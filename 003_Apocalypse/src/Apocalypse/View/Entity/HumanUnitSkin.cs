@@ -12,6 +12,7 @@ using Apocalypse.View.Utils;
 using UnityEngine;
 using UniRx;
 using Zenject;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.View.Entity
 {

@@ -5,7 +5,7 @@ using Apocalypse.Data.Geometry;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.Model.Entity.Skill;
-using Apocalypse.Model.Weapon;
+using static Apocalypse.Model.Weapon;
 using Apocalypse.Signals;
 using Apocalypse.Utils;
 using Apocalypse.View.Profiler;

@@ -7,6 +7,7 @@ using Apocalypse.View.Profiler;
 using UniRx;
 using UnityEngine;
 using Zenject;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.View.Entity
 {

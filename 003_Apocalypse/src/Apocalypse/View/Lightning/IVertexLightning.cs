@@ -18,10 +18,10 @@ namespace Apocalypse.View.Lightning
         void ApplyColorToMesh(Mesh mesh, Func<Vector3, Vector3> localToWorld);
 
         /// <summary>
-        /// Fully qualified UniRx.IObservable avoids clashing with System.IObservable, as both
+        /// Fully qualified System.IObservable, the type UniRx works on, as both
         /// namespaces are imported.
         /// </summary>
-        UniRx.IObservable<Unit> OnRebakeAsObservable();
+        System.IObservable<Unit> OnRebakeAsObservable();
 
         void Resize(WorldRect rect);
 

@@ -5,6 +5,7 @@ using Apocalypse.NetClient.Models.Data;
 using Apocalypse.Utils;
 using Apocalypse.View.Profiler;
 using UniRx;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.View.UI
 {

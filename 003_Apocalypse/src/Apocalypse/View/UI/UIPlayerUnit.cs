@@ -7,6 +7,7 @@ namespace Apocalypse.View.UI
 	using UnityEngine.UI;
 	using Utils;
 	using View.Profiler;
+	using Unit = Apocalypse.Model.Entity.Unit;
 
 	/// <summary>
 	/// Stat labels for one human unit, re-bound through Setup.

@@ -10,6 +10,7 @@ using UniRx;
 using UnityEngine;
 using Zenject;
 using Object = UnityEngine.Object;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.View.UI
 {

@@ -1,5 +1,6 @@
 using Apocalypse.Data.Geometry;
 using Apocalypse.Utils;
+using System;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
