@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Camera, which renders nothing but does the screen, viewport and world maths.
+// Stand-in for the Unity engine: Camera, which renders nothing but does the screen, viewport and world maths; StaticBatchingUtility.
 using System;
 using System.Linq;
 
@@ -59,5 +59,13 @@ namespace UnityEngine
         }
 
         public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(ScreenToViewportPoint(position));
+    }
+
+    // Nothing is drawn, so there is nothing to batch.
+    public static class StaticBatchingUtility
+    {
+        public static void Combine(GameObject staticBatchRoot)
+        {
+        }
     }
 }

@@ -7,8 +7,6 @@ namespace UnityEngine
 {
     public partial class AsyncOperation : YieldInstruction
     {
-        internal Action _onActivate;
-
         public bool isDone { get; internal set; }
 
         public float progress { get; internal set; }
