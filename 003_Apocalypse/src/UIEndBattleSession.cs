@@ -155,7 +155,7 @@ public class UIEndBattleSession : ProfiledMonoBehaviour
             scoreLine.Item2.color = new Color(_scoreColor.r, _scoreColor.g, _scoreColor.b, 0.0f);
         }
 
-        if (_sessionData.GameMode == GameMode.PVE)
+        if (_sessionData.GameMode == GameSessionData.Mode.Practice)
         {
             _buttonText.text = "COMPLETED";
             _scoreTotal.gameObject.SetActive(false);

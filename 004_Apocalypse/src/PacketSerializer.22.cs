@@ -460,7 +460,7 @@ public sealed partial class PacketSerializer : TypeModel {
 
     /// <summary>
     /// Writes a player message as a single subtype envelope. Field 100 holds PlayerProfileResponse,
-    /// 101 holds UpdatePlayerRequest, and 102 holds UpdatePushTokenRequest. A plain APlayerMessage
+    /// 101 holds UpdatePlayerRequest, 102 holds UpdatePushTokenRequest, and 103 holds AddScoreRequest. A plain APlayerMessage
     /// writes nothing at all. These field numbers must match the cases in ReadAPlayerMessage.
     /// </summary>
     private static void WriteAPlayerMessage(global::Apocalypse.NetClient.Api.Player.APlayerMessage c, ProtoBuf.ProtoWriter d) {
@@ -490,6 +490,12 @@ public sealed partial class PacketSerializer : TypeModel {
                     ProtoBuf.SubItemToken token2 = ProtoBuf.ProtoWriter.StartSubItem(null, d);
                     WriteUpdatePushTokenRequest(s2, d);
                     ProtoBuf.ProtoWriter.EndSubItem(token2, d);
+                }
+                else if(c is global::Apocalypse.NetClient.Api.Player.AddScoreRequest) {
+                    ProtoBuf.ProtoWriter.WriteFieldHeader(103, WireType.String, d);
+                    ProtoBuf.SubItemToken token3 = ProtoBuf.ProtoWriter.StartSubItem(null, d);
+                    WriteAddScoreRequest((global::Apocalypse.NetClient.Api.Player.AddScoreRequest)c, d);
+                    ProtoBuf.ProtoWriter.EndSubItem(token3, d);
                 }
                 else {
                     // Any other derived type throws, so no unknown subtype is ever sent as an
@@ -552,6 +558,14 @@ public sealed partial class PacketSerializer : TypeModel {
                     z2 = ReadUpdatePushTokenRequest(z2, d);
                     ProtoBuf.ProtoReader.EndSubItem(token0, d);
                     c = z2;
+                    continue;
+                case 103:
+                    if(c != null && !(c is global::Apocalypse.NetClient.Api.Player.AddScoreRequest)) {
+                        c = (global::Apocalypse.NetClient.Api.Player.APlayerMessage)ProtoBuf.ProtoReader.Merge(d, c, new global::Apocalypse.NetClient.Api.Player.AddScoreRequest());
+                    }
+                    token0 = ProtoBuf.ProtoReader.StartSubItem(d);
+                    c = ReadAddScoreRequest((global::Apocalypse.NetClient.Api.Player.AddScoreRequest)c, d);
+                    ProtoBuf.ProtoReader.EndSubItem(token0, d);
                     continue;
                 default:
                     // An unknown field with no subtype seen so far yields a plain APlayerMessage.

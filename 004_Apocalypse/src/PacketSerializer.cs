@@ -242,6 +242,15 @@ public sealed partial class PacketSerializer : TypeModel
 			ProtoWriter.EndSubItem(subItemToken, d);
 			return;
 		}
+		var aLeaderboardMessage = c as Apocalypse.NetClient.Api.Leaderboard.ALeaderboardMessage;
+		if (aLeaderboardMessage != null)
+		{
+			ProtoWriter.WriteFieldHeader(115, WireType.String, d);
+			SubItemToken subItemToken = ProtoWriter.StartSubItem(null, d);
+			PacketSerializer.WriteALeaderboardMessage(aLeaderboardMessage, d);
+			ProtoWriter.EndSubItem(subItemToken, d);
+			return;
+		}
 		// Reached only when no known subtype matched. An exact ATransportObject writes no tag, and
 		// any other type throws instead of being sent without one.
 		System.Type type;
@@ -505,6 +514,18 @@ public sealed partial class PacketSerializer : TypeModel
 				AMetricsMessage aMetricsMessage2 = PacketSerializer.ReadAMetricsMessage(aMetricsMessage, d);
 				ProtoReader.EndSubItem(subItemToken, d);
 				c = aMetricsMessage2;
+			}
+			else if (fieldNumber == 115)
+			{
+				var aLeaderboardMessage = c as Apocalypse.NetClient.Api.Leaderboard.ALeaderboardMessage;
+				if (c != null && aLeaderboardMessage == null)
+				{
+					c = (ATransportObject)ProtoReader.Merge(d, c, new Apocalypse.NetClient.Api.Leaderboard.ALeaderboardMessage());
+					aLeaderboardMessage = (Apocalypse.NetClient.Api.Leaderboard.ALeaderboardMessage)c;
+				}
+				subItemToken = ProtoReader.StartSubItem(d);
+				c = PacketSerializer.ReadALeaderboardMessage(aLeaderboardMessage, d);
+				ProtoReader.EndSubItem(subItemToken, d);
 			}
 			else
 			{

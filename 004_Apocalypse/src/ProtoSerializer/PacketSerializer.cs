@@ -408,12 +408,32 @@ using ProtoBuf.Meta;
         }
 
         /// <summary>
-        /// Only the type check runs and the body stays empty. The caller still wraps it in field
-        /// 101, so the subtype survives the round trip.
+        /// RequestMessageId as field 1 and Type as field 2 when nonzero, then each player of Data
+        /// as field 3.
         /// </summary>
         private static void WriteLeaderboardResponse(global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardResponse c, global::ProtoBuf.ProtoWriter d)
         {
             if ((object)c.GetType() != (object)typeof(global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardResponse)) ThrowUnexpectedSubtype(typeof(global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardResponse), c.GetType());
+            if (c.RequestMessageId != 0)
+            {
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, d);
+                global::ProtoBuf.ProtoWriter.WriteUInt32(c.RequestMessageId, d);
+            }
+            if (c.Type != (global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType)0)
+            {
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, d);
+                global::ProtoBuf.ProtoWriter.WriteInt32((int)c.Type, d);
+            }
+            if (c.Data != null)
+            {
+                foreach (var player in c.Data)
+                {
+                    global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, d);
+                    var token = global::ProtoBuf.ProtoWriter.StartSubItem(player, d);
+                    WriteATransportObject(player, d);
+                    global::ProtoBuf.ProtoWriter.EndSubItem(token, d);
+                }
+            }
         }
         private static global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardResponse ReadLeaderboardResponse(global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardResponse c, global::ProtoBuf.ProtoReader d)
         {
@@ -422,6 +442,24 @@ using ProtoBuf.Meta;
             {
             switch(k)
             {
+                case 1:
+                case 2:
+                case 3:
+                        if (c == null)
+                        {
+                            c = new global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardResponse();
+                            global::ProtoBuf.ProtoReader.NoteObject(c, d);
+                        }
+                        if (k == 1) c.RequestMessageId = d.ReadUInt32();
+                        else if (k == 2) c.Type = (global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardType)d.ReadInt32();
+                        else
+                        {
+                            var token = global::ProtoBuf.ProtoReader.StartSubItem(d);
+                            var player = (global::Apocalypse.NetClient.Models.Game.PlayerInfo)ReadATransportObject(null, d);
+                            global::ProtoBuf.ProtoReader.EndSubItem(token, d);
+                            (c.Data ?? (c.Data = new List<global::Apocalypse.NetClient.Models.Game.PlayerInfo>())).Add(player);
+                        }
+                        continue;
 
                 default:
                         if (c == null)
@@ -494,11 +532,21 @@ using ProtoBuf.Meta;
         }
 
         /// <summary>
-        /// Like LeaderboardResponse, this writes nothing beyond the exact-type check.
+        /// MessageId as field 1 and ScoreInc as field 2, each only when nonzero.
         /// </summary>
         private static void WriteAddScoreRequest(global::Apocalypse.NetClient.Api.Player.AddScoreRequest c, global::ProtoBuf.ProtoWriter d)
         {
             if ((object)c.GetType() != (object)typeof(global::Apocalypse.NetClient.Api.Player.AddScoreRequest)) ThrowUnexpectedSubtype(typeof(global::Apocalypse.NetClient.Api.Player.AddScoreRequest), c.GetType());
+            if (c.MessageId != 0)
+            {
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, d);
+                global::ProtoBuf.ProtoWriter.WriteUInt32(c.MessageId, d);
+            }
+            if (c.ScoreInc != 0)
+            {
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, d);
+                global::ProtoBuf.ProtoWriter.WriteInt32(c.ScoreInc, d);
+            }
         }
         private static global::Apocalypse.NetClient.Api.Player.AddScoreRequest ReadAddScoreRequest(global::Apocalypse.NetClient.Api.Player.AddScoreRequest c, global::ProtoBuf.ProtoReader d)
         {
@@ -507,6 +555,15 @@ using ProtoBuf.Meta;
             {
             switch(k)
             {
+                case 1:
+                case 2:
+                        if (c == null)
+                        {
+                            c = new global::Apocalypse.NetClient.Api.Player.AddScoreRequest();
+                            global::ProtoBuf.ProtoReader.NoteObject(c, d);
+                        }
+                        if (k == 1) c.MessageId = d.ReadUInt32(); else c.ScoreInc = d.ReadInt32();
+                        continue;
 
                 default:
                         if (c == null)

@@ -640,7 +640,7 @@ namespace UnityEngine
                 // would be; any other becomes a child of the owner.
                 string lower = fieldName.ToLowerInvariant();
                 GameObject go = new GameObject(name, true);
-                if (owner != null && !lower.Contains("prefab") && !lower.Contains("template"))
+                if (owner != null && !EngineHost.ReferencesAreAssets && !lower.Contains("prefab") && !lower.Contains("template"))
                 {
                     go.transform.Attach(owner.transform, -1);
                     go._isAsset = false;

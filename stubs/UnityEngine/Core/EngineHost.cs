@@ -11,6 +11,10 @@ namespace UnityEngine
         // Seconds of game time one frame takes.
         public static float FrameDelta { get; set; } = 1f / 60f;
 
+        // While set, the placeholders made for a new component's empty references are assets outside the
+        // scene, as the prefab fields of an installer are in a scene file.
+        public static bool ReferencesAreAssets { get; set; }
+
         public static IEnumerable<GameObject> AllGameObjects => Engine.Objects.Where(g => !g._destroyed && !g.IsAsset);
 
         public static void RegisterScene(string name, Action build)

@@ -7,7 +7,7 @@ using System.Text;
 namespace Apocalypse.NetClient.Network
 {
     /// <summary>
-    /// Root of every wire type; include tags 100 to 114 must stay stable and unique.
+    /// Root of every wire type; include tags 100 to 115 must stay stable and unique.
     /// </summary>
     [Serializable]
     [ProtoBuf.ProtoContract]
@@ -26,6 +26,7 @@ namespace Apocalypse.NetClient.Network
     [ProtoBuf.ProtoInclude(112, typeof(Apocalypse.NetClient.Api.Client.AClientMessage))]
     [ProtoBuf.ProtoInclude(113, typeof(Apocalypse.NetClient.Api.CommExceptionWrapper))]
     [ProtoBuf.ProtoInclude(114, typeof(Apocalypse.NetClient.Api.Metrics.AMetricsMessage))]
+    [ProtoBuf.ProtoInclude(115, typeof(Apocalypse.NetClient.Api.Leaderboard.ALeaderboardMessage))]
     public abstract class ATransportObject
     {
         /// <summary>

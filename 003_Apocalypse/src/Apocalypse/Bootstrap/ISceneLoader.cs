@@ -10,6 +10,7 @@ namespace Apocalypse.Bootstrap
     
     public enum Scene
     {
+        Invalid = -1,
         SplashScreen,
         GameLobby,
         Battle,

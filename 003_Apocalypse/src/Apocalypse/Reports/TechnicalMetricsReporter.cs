@@ -75,9 +75,9 @@ namespace Apocalypse.Reports{
         }
 
         private string GetGameModeText(string gameModePrefix, Scene scene) {
-            // Login and lobby are not tied to a match, so no mode suffix is added, e.g.
+            // Login (the splash scene) and lobby are not tied to a match, so no mode suffix is added, e.g.
             // "TechExtended GameLobby".
-            if(scene == Scene.Login || scene == Scene.GameLobby) {
+            if(scene == Scene.SplashScreen || scene == Scene.GameLobby) {
                 return gameModePrefix + scene;
             }
 

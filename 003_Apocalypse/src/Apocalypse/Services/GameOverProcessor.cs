@@ -95,8 +95,8 @@ namespace Apocalypse.Services
 				                             _uiEndBattleSession.gameObject.SetActive(true);
 				                             _uiEndBattleSession.Setup(playerWinState, data.LiveAliances);
 			                             };
-			// Base destruction shows the end screen at once; any other reason waits 3 s.
-			if (data.Reason == BattleEndReason.BaseDestroyed)
+			// Base destruction (one alliance left) shows the end screen at once; any other reason waits 3 s.
+			if (data.Reason == BattleEndSignal.Reason.SingleAlianceRemained)
 			{
 				showEndBattleScreen();
 			}

@@ -1,10 +1,10 @@
-using static GameMenu.UI.UISettingsWindow;
 using Zenject;
 
 namespace Apocalypse.Signals
 {
+    using Data = global::GameMenu.UI.UISettingsWindow.Data;
     /// <summary>
-    /// Data comes from the settings window type through the static import.
+    /// Data is the settings window's Data type, named through the alias above.
     /// </summary>
     public class ShowSettingsWindowSignal : Signal<Data>
     {

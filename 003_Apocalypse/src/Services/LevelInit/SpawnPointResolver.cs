@@ -66,7 +66,7 @@ namespace Services.LevelInit
 
             // In practice mode, unitCount is ignored. The number of positions returned is fixed by
             // the player's slot index.
-            if (_sessionInfo.GameMode == BattleGameMode.Practice && !DebugData.IsDebugCoreMode)
+            if (_sessionInfo.GameMode == GameSessionData.Mode.Practice && !DebugData.IsDebugCoreMode)
                 return GetSpawnPositionInPracticeGameMode(playerId);
             
             // A null result means the map has no spawn data for this alliance and player slot.

@@ -3,6 +3,7 @@ using Apocalypse.NetClient.Models.Game;
 using ProtoBuf;
 
 namespace Apocalypse.NetClient.Api.Leaderboard {
+    [ProtoBuf.ProtoContract, System.Serializable]
     public class LeaderboardResponse : ALeaderboardMessage, Apocalypse.NetClient.Network.IResponseMessage {
         [ProtoBuf.ProtoMember(1)]
         public uint RequestMessageId { get; set; }

@@ -6,10 +6,10 @@ namespace Apocalypse.NetClient.Api.Player
     using ProtoBuf;
 
     /// <summary>
-    /// The subtype tags run from 100 to 0x66 (100 to 102). Keep them unchanged for wire
+    /// The subtype tags run from 100 to 0x67 (100 to 103). Keep them unchanged for wire
     /// compatibility.
     /// </summary>
-    [Serializable, ProtoContract, ProtoInclude(100, typeof(PlayerProfileResponse)), ProtoInclude(0x65, typeof(UpdatePlayerRequest)), ProtoInclude(0x66, typeof(UpdatePushTokenRequest))]
+    [Serializable, ProtoContract, ProtoInclude(100, typeof(PlayerProfileResponse)), ProtoInclude(0x65, typeof(UpdatePlayerRequest)), ProtoInclude(0x66, typeof(UpdatePushTokenRequest)), ProtoInclude(0x67, typeof(AddScoreRequest))]
     public class APlayerMessage : ATransportObject
     {
     }

@@ -1,5 +1,6 @@
 namespace Apocalypse.NetClient.Api.Player
 {
+    using System;
     using System.Diagnostics;
     using System.Runtime.CompilerServices;
     using Apocalypse.NetClient.Network;
@@ -8,6 +9,7 @@ namespace Apocalypse.NetClient.Api.Player
     /// <summary>
     /// This request adds ScoreInc to the player's score.
     /// </summary>
+    [Serializable, ProtoContract]
     public class AddScoreRequest : APlayerMessage, IRequestMessage
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]

@@ -11,6 +11,8 @@ namespace Apocalypse.NetClient.Models.Config
     public enum VisionFlags
     {
         Default=1,
-        Bullet=2
+        Bullet=2,
+        ArtefactBlocker=4, ViewBlocker=Default|Bullet, Full=Default|Bullet|ArtefactBlocker, Me=Full,
+        VisionPhysics=Default, BulletsPhysics=Bullet, FieldOfView=Default, Visibility=Default, Observer=Default, Obstacle=Default
     }
 }

@@ -239,7 +239,7 @@ namespace Apocalypse.Bootstrap.Core
 					_commSettings.MqttServerAddress,
 					_playerIdentifier.PlayerId,
 					_playerIdentifier.Profile.AccessToken,
-					timeAdjustingFactor: 1.0f
+					reconnectionDelay: 1.0f
 					);
 
 			_serverConnector.Connect(

@@ -63,7 +63,7 @@ namespace Apocalypse.Commands.Game
                 for (var i = 0; i < mechanisms.Length; i++)
                 {
                     var mechanism = mechanisms[i];
-                    if(mechanism.ActivatedState == ActivatableMechanismState.Activated)
+                    if(mechanism.ActivatedState == ActivatableMechanismState.IsActivated)
                         continue;
                     // Only mechanisms outside the SimpleFriendlyHuman alliance have their
                     // visibility driven by line of sight or triggers.
@@ -85,7 +85,7 @@ namespace Apocalypse.Commands.Game
                     else
                     {
                         mechanism.TicksToAppear = 0;
-                        if (mechanism.ActivatedState == ActivatableMechanismState.WaitingForActivation)
+                        if (mechanism.ActivatedState == ActivatableMechanismState.NonActivated)
                         {
                             var triggers = mechanism.ActivateTriggers;
                             var toActivate = CheckIsToActivate(mechanism, triggers);
@@ -96,7 +96,7 @@ namespace Apocalypse.Commands.Game
                                 // TicksToActivate ticks later. The mechanism becomes visible to
                                 // everyone as soon as activation starts.
                                 mechanism.StartActivatingTick = currentTick;
-                                mechanism.ActivatedState = ActivatableMechanismState.ActivationStarted;
+                                mechanism.ActivatedState = ActivatableMechanismState.IsBeingActivated;
                                 mechanism.IsVisibleForLocalPlayer.Value = true;
                             }
                             else if (isMechanismNotAlwaysVisible)
@@ -104,7 +104,7 @@ namespace Apocalypse.Commands.Game
                                 mechanism.IsVisibleForLocalPlayer.Value = false;
                             }
                         }
-                        else if (mechanism.ActivatedState == ActivatableMechanismState.ActivationStarted)
+                        else if (mechanism.ActivatedState == ActivatableMechanismState.IsBeingActivated)
                         {
                             // The countdown only updates on check steps, so activation can land up
                             // to five ticks late; using <= 0 makes sure a skipped zero still
@@ -113,7 +113,7 @@ namespace Apocalypse.Commands.Game
 
                             if (mechanism.TicksToActivate <= 0)
                             {
-                                mechanism.ActivatedState = ActivatableMechanismState.Activated;
+                                mechanism.ActivatedState = ActivatableMechanismState.IsActivated;
                                 mechanism.OnActivate();
                             }
                         }

@@ -70,7 +70,7 @@ namespace Apocalypse.Commands.Game
                     _localPlayerId = _gameSessionData.PlayerId;
                     _isInitialized = true;
                 }
-                return GameoverInDebugCoreMode() ? GameCommandStatus.Done : GameCommandStatus.InProgress;
+                return GameoverInDebugCoreMode() ? GameCommandStatus.Complete : GameCommandStatus.InProgress;
             }
 
             if (!_isInitialized)

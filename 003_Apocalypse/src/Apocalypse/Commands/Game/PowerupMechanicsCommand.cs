@@ -72,7 +72,7 @@ namespace Apocalypse.Commands.Game
 
         private void GenerateInitialPowerups(GameSessionData gameSessionData, PlayerSettings playerSettings)
         {
-            if (_levelGeneratorContext.SeedType == SeedType.Random)
+            if (_levelGeneratorContext.SeedType == WorldGeneratorType.Random)
             {
                 GenerateRandomPowerups(GetTotalHumanUnits(gameSessionData, playerSettings));
             }

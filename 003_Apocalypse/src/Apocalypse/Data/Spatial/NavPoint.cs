@@ -18,6 +18,9 @@ namespace Apocalypse.Data.Spatial
         Reserved2       = 1 << 6,
         Reserved3       = 1 << 7,
         LavaFloor       = 1 << 8,
+        DoorMoveBlocker = 1 << 9,
+        WallMoveBlocker = 1 << 10,
+        UnwalkableArea = MoveBlocker, MovementBlocker = MoveBlocker, BigObject = WallMoveBlocker, NoCollider = DoorMoveBlocker, CanNotSpawnUnitOptimized = PlacementBlocker,
     }
 
     public static class NavPointFlagsExt

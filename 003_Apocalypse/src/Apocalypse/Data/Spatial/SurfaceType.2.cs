@@ -11,6 +11,7 @@ namespace Apocalypse.Data.Spatial
         Gravel,
         Asphalt,
         Pavement,
-        Concrete
+        Concrete,
+        Unknown
     }
 }

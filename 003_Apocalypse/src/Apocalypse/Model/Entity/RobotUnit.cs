@@ -1,8 +1,8 @@
 using UniRx;
-using Config = Apocalypse.NetClient.Models.Config;
 
 namespace Apocalypse.Model.Entity
 {
+	using Config = Apocalypse.NetClient.Models.Config;
 	/// <summary>
 	/// Robot unit built from a config entry or copied from another robot unit; both paths end in
 	/// the private constructor.

@@ -50,6 +50,14 @@ namespace Apocalypse.NetClient.Metrics
             };
         }
 
+        /// <summary>
+        /// The tags as a key to value map.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<string, string> ToDictionary()
+        {
+            return Data.Collections.PairArraysToDictionary(_keys, _values);
+        }
+
         public bool Equals(MetricsMeta other)
         {
             return other != null && _hash == other._hash && _name == other._name &&

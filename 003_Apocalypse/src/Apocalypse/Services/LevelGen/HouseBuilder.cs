@@ -9,7 +9,7 @@ using Apocalypse.View.Utils;
 using UnityEngine;
 using UnityEngine.Diagnostics;
 using Zenject;
-using Plane = Apocalypse.Data.Spatial.Plane;
+using Plane = Apocalypse.Services.Plane;
 
 namespace Apocalypse.Services.LevelGen
 {
@@ -165,7 +165,7 @@ namespace Apocalypse.Services.LevelGen
 					}
 				}
 
-				shape.BuildEdgeVariationInRegion(FieldTypes.Exists);
+				EdgedTexturesUtil.BuildEdgeVariationInRegion(shape, FieldTypes.Exists);
 
 				return shape;
 			}
@@ -293,7 +293,7 @@ namespace Apocalypse.Services.LevelGen
 
 			if (roomShape != null)
 			{
-				roomShape.BuildEdgeVariationInRegion(FieldTypes.Exists);
+				EdgedTexturesUtil.BuildEdgeVariationInRegion(roomShape, FieldTypes.Exists);
 				roomShape.CopyTo(houseShape, houseShape.Origin - roomShape.Origin);
 			}
 
@@ -696,7 +696,7 @@ namespace Apocalypse.Services.LevelGen
 
 			// The ratio is 0.5, or 0.5 ± roomSplitVariation. The split plane depends on whether
 			// width exceeds height.
-			CellRegion[] regions = shape.Split(0.5f + rand.Next(-1, 2) * roomSplitVariation, shape.Width > shape.Height ? Plane.X : Plane.Y);
+			CellRegion[] regions = shape.Split(0.5f + rand.Next(-1, 2) * roomSplitVariation, shape.Width > shape.Height ? Plane.Vertical : Plane.Horizontal);
 			Room firstRoom = SplitToRoomsRecursive(regions[0], minRoomVolume, roomIndex, roomSplitVariation, rand);
 			// The second subtree is numbered from the index of the first subtree's root room.
 			Room secondRoom = SplitToRoomsRecursive(regions[1], minRoomVolume, firstRoom.Index, roomSplitVariation, rand);

@@ -2,7 +2,7 @@ using Apocalypse.Data.Spatial;
 using Apocalypse.Model;
 using Apocalypse.View.Utils;
 using UnityEngine;
-using Logger = Apocalypse.Utils.Singletons.Logger;
+using Logger = Apocalypse.Utils.Logger;
 
 namespace Apocalypse.Services.LevelGen
 {

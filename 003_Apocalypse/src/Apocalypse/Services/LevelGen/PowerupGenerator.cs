@@ -116,7 +116,7 @@ namespace Apocalypse.Services.LevelGen
 		{
 			// Spots are only generated when the seed type is Random; other seed types leave
 			// PowerupPoints unchanged.
-			if (_levelGeneratorContext.SeedType == Generators.LevelGeneratorContext.SpotSeedType.Random)
+			if (_levelGeneratorContext.SeedType == Generators.WorldGeneratorType.Random)
 			{
 				GenerateRandomSpots(level, worldRect);
 			}
@@ -187,16 +187,16 @@ namespace Apocalypse.Services.LevelGen
 		private class PowerupPlacementRules
 		{
 			/// <summary>
-			/// Cigarettes and Ammo share the reload rule, so they are placed under the same
+			/// Energy and Reload share the reload rule, so they are placed under the same
 			/// conditions.
 			/// </summary>
 			private static readonly Dictionary<PowerupType, IPowerupPlacementRule> Ruleset = new Dictionary<PowerupType, IPowerupPlacementRule>
 			{
-				{PowerupType.Health, new HealPlacementRule()},
+				{PowerupType.Heal, new HealPlacementRule()},
 				{PowerupType.Cooldown, new CooldownPlacementRule()},
-				{PowerupType.Buff, new BuffPlacementRule()},
-				{PowerupType.Cigarettes, new ReloadPlacementRule()},
-				{PowerupType.Ammo, new ReloadPlacementRule()},
+				{PowerupType.BuffPowerup, new BuffPlacementRule()},
+				{PowerupType.Energy, new ReloadPlacementRule()},
+				{PowerupType.Reload, new ReloadPlacementRule()},
 			};
 
 			public IPowerupPlacementRule GetPlacementRule(PowerupType rulesetId)

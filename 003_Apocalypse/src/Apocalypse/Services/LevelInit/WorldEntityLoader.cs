@@ -318,7 +318,7 @@ namespace Apocalypse.Services.LevelInit {
                 bool isBotHuman = !isLocalPlayerUnits && _session.TempHasActiveGameplayBots;
                 bool isPveEnemy = !isLocalPlayerUnits && DebugData.IsPlayAgainstBots;
                 bool shouldDefend = !isLocalPlayerUnits 
-                    && (_session.GameMode == GameMode.FromBeginning || DebugData.IsDebugNetworkGame );
+                    && (_session.GameMode == GameSessionData.Mode.Practice || DebugData.IsDebugNetworkGame );
                 if (isBotHuman) {
                     var unitAutopiolotSequence = _pvpBotAutopilotFactory.Create(unit);
                     _unitCommandProcessor.AddTeamAction(new SingleUnitInTeamAction(unitAutopiolotSequence));

@@ -10,14 +10,6 @@ using Zenject;
 
 namespace Apocalypse.View.Effects
 { 
-    /// <summary>
-    /// Contract the pool uses to learn when an instance may be freed.
-    /// </summary>
-    public interface IEffectView<in TData>
-    {
-        IObservable<Unit> OnEffectCompleteAsObservable();
-    }
-    
     public class EffectView : ProfiledMonoBehaviour
     {       
         [SerializeField]

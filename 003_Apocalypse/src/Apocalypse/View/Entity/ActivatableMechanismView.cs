@@ -46,10 +46,10 @@ namespace Apocalypse.View.Entity
 
     private void OnUpdate()
     {
-      if (_entity.ActivatedState == ActivatableMechanismState.Activated)
+      if (_entity.ActivatedState == ActivatableMechanismState.IsActivated)
       {
         // Fires the activate trigger only on the transition into Activated.
-        if (_lastState != ActivatableMechanismState.Activated)//dirty hack because on load entity is occuring twice
+        if (_lastState != ActivatableMechanismState.IsActivated)//dirty hack because on load entity is occuring twice
         {
           if (_animator != null)
           {

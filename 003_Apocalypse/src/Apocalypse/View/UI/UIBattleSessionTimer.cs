@@ -120,7 +120,7 @@ namespace Apocalypse.View.UI
 			// Disabling stops further updates so the final label is not overwritten.
 			enabled = false;
 			
-			if (data.Reason == BattleEndSignal.BattleEndReason.TimeOut)
+			if (data.Reason == BattleEndSignal.Reason.TimeExpired)
 			{
 				// On timeout the clock is forced to 00:00, because the rounded-up tick value can
 				// leave it at 00:01.

@@ -261,7 +261,7 @@ namespace Apocalypse.Services.LevelGen.Generators
 			}
 
 			public virtual IEnumerable<Direction> PossibleDirections(StructureData structure, System.Random random) =>
-				random.EnumerateRandom();
+				DirectionExtensions.EnumerateRandom(random);
 
 			public virtual void PostPlaceActions(StructureData structure, PageData page, StructureRepository structureRepository)
 			{

@@ -206,7 +206,7 @@ namespace Apocalypse.Services.LevelGen.Instance
 				var nextCell = new IntVector2(worldPoint.X + dirOffset.X, worldPoint.Y + dirOffset.Y);
 				SurfaceData floor = ParseFloor(GetMapPixel(nextCell.X, nextCell.Y));
 				// No wall is made toward a neighbour whose parsed floor type is Unknown.
-				if (floor.Type == FloorType.Unknown)
+				if (floor.Type == SurfaceType.Unknown)
 				{
 					continue;
 				}

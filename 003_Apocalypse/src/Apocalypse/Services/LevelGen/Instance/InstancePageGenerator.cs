@@ -4,7 +4,7 @@ using Apocalypse.Model;
 using Apocalypse.Services.LevelGen.Generators;
 using Apocalypse.View.Utils;
 using UnityEngine;
-using Logger = Apocalypse.Utils.Singletons.Logger;
+using Logger = Apocalypse.Utils.Logger;
 
 namespace Apocalypse.Services.LevelGen.Instance
 {

@@ -4,7 +4,7 @@ using Apocalypse.Data.Spatial;
 using Apocalypse.Model;
 using Apocalypse.Services.LevelInit;
 using Apocalypse.View.Utils;
-using Logger = Apocalypse.Utils.Singletons.Logger;
+using Logger = Apocalypse.Utils.Logger;
 
 namespace Apocalypse.Services.LevelGen.PlacementRules
 {

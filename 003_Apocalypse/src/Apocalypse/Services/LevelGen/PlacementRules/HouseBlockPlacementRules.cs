@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Apocalypse.Data.Spatial;
 using Apocalypse.Model;
 using Apocalypse.Services.LevelInit;
-using Logger = Apocalypse.Utils.Singletons.Logger;
+using Logger = Apocalypse.Utils.Logger;
 
 namespace Apocalypse.Services.LevelGen.PlacementRules
 {

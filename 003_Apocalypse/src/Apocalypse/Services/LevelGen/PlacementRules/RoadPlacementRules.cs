@@ -4,7 +4,7 @@ using Apocalypse.Data.Spatial;
 using Apocalypse.Model;
 using Apocalypse.Services.LevelInit;
 using Apocalypse.View.Utils;
-using Logger = Apocalypse.Utils.Singletons.Logger;
+using Logger = Apocalypse.Utils.Logger;
 
 namespace Apocalypse.Services.LevelGen.PlacementRules
 {
@@ -75,7 +75,7 @@ namespace Apocalypse.Services.LevelGen.PlacementRules
             /// </summary>
             public virtual bool CanPlace(StructureData structure, WorldPosition position, PageData page, LevelData level)
             {
-                structure.Orientation = page.WorldRect.FromRectPoint(position);
+                structure.Orientation = DirectionExtensions.FromRectPoint(page.WorldRect, position);
                 return StructureUtil.CanFitStructureToWorld(structure, page, level,
                     cell => cell.Floor.IsPavement() || cell.Floor.IsGrass() || cell.Floor.IsGround(), null, false);
             }

@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Apocalypse.ServerStandIn;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Apocalypse.Host
+{
+    /// <summary>
+    /// Unity's part of running the game: the server to talk to (the stand-in, in-process, unless an
+    /// address is given), the scenes, the player loop and a person's input as typed commands.
+    /// </summary>
+    public class GameHost : IDisposable
+    {
+        public const string Help = "commands: list | click NAME | type NAME TEXT | tap X Y | frames N | scene | quit";
+
+        private GameServer _server;
+
+        /// <summary>
+        /// Starts the game at its first scene; without addresses the server stand-in starts on free
+        /// loopback ports.
+        /// </summary>
+        public void Start(string mqttServerAddress = null, string httpServerAddress = null, Action<string> log = null)
+        {
+            if (mqttServerAddress == null)
+            {
+                _server = new GameServer(new GameServerSettings { MqttPort = 0, HttpPort = 0 });
+                _server.Start();
+                mqttServerAddress = _server.MqttAddress;
+                httpServerAddress = _server.HttpAddress;
+            }
+
+            if (log != null)
+            {
+                Application.logMessageReceived += (message, stackTrace, type) => log(type + ": " + message);
+            }
+
+            Scenes.Register(mqttServerAddress, httpServerAddress);
+            SceneManager.LoadScene("loading");
+            EngineHost.RunFrames(1);
+        }
+
+        /// <summary>
+        /// Runs frames until the condition holds, at most the given number; answers whether it held.
+        /// </summary>
+        public bool RunUntil(Func<bool> condition, int maxFrames)
+        {
+            for (var i = 0; i < maxFrames; i++)
+            {
+                if (condition())
+                {
+                    return true;
+                }
+                EngineHost.RunFrames(1);
+                // Answers from the server arrive on other threads; a frame leaves them a moment.
+                System.Threading.Thread.Sleep(1);
+            }
+            return condition();
+        }
+
+        /// <summary>
+        /// Carries out one typed command and answers what it printed; false once the command is quit.
+        /// </summary>
+        public bool Execute(string line, Action<string> print)
+        {
+            var words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                return true;
+            }
+
+            switch (words[0])
+            {
+                case "list":
+                    foreach (var entry in List())
+                    {
+                        print(entry);
+                    }
+                    break;
+                case "click":
+                    var target = Find<Selectable>(words.Length > 1 ? words[1] : "");
+                    if (target == null)
+                    {
+                        print("no such button");
+                        break;
+                    }
+                    ExecuteEvents.Execute(target.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+                    EngineHost.RunFrames(1);
+                    break;
+                case "type":
+                    var field = Find<InputField>(words.Length > 1 ? words[1] : "");
+                    if (field == null)
+                    {
+                        print("no such field");
+                        break;
+                    }
+                    field.text = words.Length > 2 ? words[2] : "";
+                    field.onEndEdit.Invoke(field.text);
+                    EngineHost.RunFrames(1);
+                    break;
+                case "tap":
+                    var position = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0f);
+                    EngineHost.SetMousePosition(position);
+                    EngineHost.SetMouseButton(0, true);
+                    EngineHost.RunFrames(1);
+                    EngineHost.SetMouseButton(0, false);
+                    EngineHost.RunFrames(1);
+                    break;
+                case "frames":
+                    RunUntil(() => false, int.Parse(words[1], CultureInfo.InvariantCulture));
+                    break;
+                case "scene":
+                    print(SceneManager.GetActiveScene().name);
+                    break;
+                case "quit":
+                    return false;
+                default:
+                    print(Help);
+                    break;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// What a person sees: the active buttons and fields that can be used, and the texts shown.
+        /// </summary>
+        public IEnumerable<string> List()
+        {
+            foreach (var go in EngineHost.AllGameObjects.Where(g => g.activeInHierarchy))
+            {
+                var selectable = go.GetComponent<Selectable>();
+                if (selectable != null && selectable.interactable)
+                {
+                    yield return (selectable is InputField ? "field  " : "button ") + go.name + (selectable is InputField input ? " = " + input.text : "");
+                }
+                var text = go.GetComponent<Text>();
+                if (text != null && !string.IsNullOrEmpty(text.text))
+                {
+                    yield return "text   " + go.name + ": " + text.text;
+                }
+            }
+        }
+
+        private static T Find<T>(string name) where T : Component
+        {
+            return EngineHost.AllGameObjects
+                .Where(g => g.activeInHierarchy && string.Equals(g.name, name, StringComparison.OrdinalIgnoreCase))
+                .Select(g => g.GetComponent<T>())
+                .FirstOrDefault(c => c != null && !(c is Selectable s && !s.interactable));
+        }
+
+        public void Dispose()
+        {
+            EngineHost.Quit();
+            if (_server != null)
+            {
+                _server.Dispose();
+            }
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using Apocalypse.Bootstrap;
+using Apocalypse.Bootstrap.Game;
+using Apocalypse.Bootstrap.Global;
+using Apocalypse.Bootstrap.Loading;
+using Apocalypse.Bootstrap.Menu;
+using Apocalypse.GameMenu.UI.Notifications;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Zenject;
+
+namespace Apocalypse.Host
+{
+    /// <summary>
+    /// The content of each scene the game loads by name, as the scene files held it: the contexts with
+    /// their installers and the MonoBehaviours that stand in the scene, and the wiring the editor did
+    /// that no code does. The installers' prefab fields are assets, so their placeholders stay out of
+    /// the scene.
+    /// </summary>
+    public static class Scenes
+    {
+        public static void Register(string mqttServerAddress, string httpServerAddress)
+        {
+            EngineHost.RegisterScene("loading", () => BuildLoading(mqttServerAddress, httpServerAddress));
+            EngineHost.RegisterScene("menu", () => BuildScene(() => new GameObject("MenuInit").AddComponent<MenuInit>(), typeof(MenuInstaller), typeof(MenuPrefabs)));
+            EngineHost.RegisterScene("nag", () => BuildScene(() => new GameObject("UINagView").AddComponent<UINagView>()));
+            EngineHost.RegisterScene("main", () => BuildScene(() => new GameObject("GameInit").AddComponent<GameInit>(), typeof(GameInstaller), typeof(GamePrefabs), typeof(InstanceInstaller)));
+        }
+
+        private static void BuildLoading(string mqttServerAddress, string httpServerAddress)
+        {
+            if (ProjectContext.Instance == null)
+            {
+                EngineHost.ReferencesAreAssets = true;
+                var global = new GameObject("ProjectInstallers");
+                var settings = global.AddComponent<LegacySettingsInstaller>();
+                settings.CommSettings.MqttServerAddress = mqttServerAddress;
+                settings.CommSettings.HttpServerAddress = httpServerAddress;
+                var installers = new MonoInstaller[] { global.AddComponent<GlobalInstaller>(), settings, global.AddComponent<GlobalPrefabs>() };
+                EngineHost.ReferencesAreAssets = false;
+                ProjectContext.Create(installers);
+            }
+
+            BuildScene(BuildLoadingContent);
+        }
+
+        private static void BuildLoadingContent()
+        {
+            var menuLoader = new GameObject("MenuLoader").AddComponent<MenuLoader>();
+            var controls = menuLoader.GetComponentsInChildren<Component>(true);
+            foreach (var control in controls)
+            {
+                if (control is InputField || control is Button || control is Text || control.name == "errorMessage")
+                {
+                    control.gameObject.SetActive(false);
+                }
+            }
+            menuLoader.GetComponentInChildren<Button>(true).onClick.AddListener(menuLoader.ConfirmUsername);
+            var errorMessage = menuLoader.transform.Find("errorMessage");
+            new GameObject("Text").AddComponent<Text>().transform.SetParent(errorMessage);
+            new GameObject("Link").AddComponent<Button>().transform.SetParent(errorMessage);
+
+            var panel = new GameObject("ChooseServerPanel").AddComponent<ChooseServerPanel>();
+            Object.DestroyImmediate(panel.MenuLoader.gameObject);
+            panel.MenuLoader = menuLoader;
+            panel.Apoc1Button.onClick.AddListener(panel.OnClickApoc1);
+            panel.Apoc2Button.onClick.AddListener(panel.OnClickApoc2);
+            panel.LocalServerButton.onClick.AddListener(panel.OnClickLocalServer);
+            foreach (var button in new[] { panel.Apoc1Button, panel.Apoc2Button, panel.LocalServerButton })
+            {
+                button.gameObject.SetActive(false);
+            }
+        }
+
+        /// <summary>
+        /// A scene context with the given installers, an event system and the scene's own content; the
+        /// context runs last, as Zenject's does when the scene has loaded.
+        /// </summary>
+        private static void BuildScene(System.Action content, params System.Type[] installerTypes)
+        {
+            var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+            EngineHost.ReferencesAreAssets = true;
+            foreach (var type in installerTypes)
+            {
+                context.Installers.Add((MonoInstaller) context.gameObject.AddComponent(type));
+            }
+            EngineHost.ReferencesAreAssets = false;
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+            content();
+            context.Run();
+        }
+    }
+}
