@@ -27,7 +27,7 @@ namespace Apocalypse.Model
                 // modifier.
                 if (_gameSettings.OverridePlayerStrength > 0)
                     return (int)_gameSettings.OverridePlayerStrength;
-                var rowPower = playerUnits.Sum(x => x.MaxHitPoints.ToInt());
+                var rowPower = playerUnits.Sum(x => Fixed4X4.ToInt(x.MaxHitPoints));
                 // Total max HP is scaled by 0.8 plus 0.1 per unit, then truncated. For example, 3
                 // units with 300 HP in total give 300 × 1.1 = 330.
                 var correctedPower = (int)(rowPower * (.8f + .1f * playerUnits.Count));

@@ -51,7 +51,7 @@ namespace Apocalypse.Services
             ClearUnitSpots();
 
             // Flushed once the level is fully generated and cleared.
-            _profileDataReporter.FlushData();
+            _profileDataReporter.FlushData(null);
         }
 
         private void ClearUnitSpots()

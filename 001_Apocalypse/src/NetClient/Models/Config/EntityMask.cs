@@ -13,6 +13,8 @@ namespace Apocalypse.NetClient.Models.Config
 		Friend = 1,
 		Enemy = 2,
 		Core = 4,
-		AreaGeometry = 8
+		AreaGeometry = 8,
+		// The names the game code uses for the same bits.
+		None = 0, FriendlyUnits = Friend, EnemyUnits = Enemy, CoreUnits = Core, Target = Friend | Enemy | Core, Ground = AreaGeometry, Structure = AreaGeometry
 	}
 }

@@ -27,10 +27,10 @@ namespace Apocalypse.Commands.UnitAction
         {
             switch (area)
             {
-                case AreaOfEffect.NoArea:
+                case AreaOfEffect.Point:
                     action(null, target);
                     break;
-                case AreaOfEffect.ExplosionEffect:
+                case AreaOfEffect.CircleAroundPoint:
                     action(null, target);
                     var entities = _affectedEntitySelector.GetEntitiesAround(target, radius);
                     foreach (var entity in entities)
@@ -39,14 +39,14 @@ namespace Apocalypse.Commands.UnitAction
                     }
                     break;
                 // Here radius serves as the ray length, not a circle radius.
-                case AreaOfEffect.ThroughEntities:
+                case AreaOfEffect.RayThrough:
                     var hitEntities = _affectedEntitySelector.RaycastToAllEntitiesOrToWall(actor.Position.Value.ToVector3(), target.ToVector3(), radius, true);
                     foreach (var entity in hitEntities)
                     {
                         action(entity, target);
                     }
                     break;
-                case AreaOfEffect.SingleEntityWithinTheWay:
+                case AreaOfEffect.Ray:
                     var hitEntity = _affectedEntitySelector.RaycastToFirstEntityOrWall(actor.Position.Value.ToVector3(), target.ToVector3(), radius, true);
                     if (hitEntity != null)
                     {
@@ -55,7 +55,7 @@ namespace Apocalypse.Commands.UnitAction
                         action(hitEntity, actor.Position.Value);
                     }
                     break;
-                case AreaOfEffect.MirrorCatSkill:
+                case AreaOfEffect.RayAroundPoint:
                     action(null, target);
                     var raycastEntities = _affectedEntitySelector.RaycastEntitiesAround(target, radius);
                     for (int i = 0; i < raycastEntities.Count; i++)

@@ -89,34 +89,34 @@ namespace Apocalypse.Commands.UnitAction
         {
             switch (parameterType)
             {
-                case ParameterType.Health:
+                case ParameterType.Hitpoints:
                     return 0;
-                case ParameterType.Dodge:
+                case ParameterType.DodgeChance:
                     return 0; 
-                case ParameterType.Damage:
+                case ParameterType.WeaponDamage:
                     // Damage uses the Middle value as its base.
                     return entityToModify.Damage.Middle;
                 case ParameterType.Shield:
                     return 0; 
                 case ParameterType.Speed:
                     return 0; 
-                case ParameterType.DamageReduce:
+                case ParameterType.DamageReduction:
                     return 0; 
-                case ParameterType.ReloadTime:
+                case ParameterType.WeaponReloadTicks:
                     return entityToModify.ReloadTicks;
-                case ParameterType.ShootDistance:
+                case ParameterType.WeaponAttackRange:
                     return entityToModify.AttackDistance.Value;
-                case ParameterType.ShootCooldown:
+                case ParameterType.WeaponAttackCooldownTicks:
                     return entityToModify.AttackCooldownTicks;
-                case ParameterType.ClipSize:
+                case ParameterType.WeaponClipSize:
                     return entityToModify.ClipSize;
-                case ParameterType.FireQueueBulletCount:
+                case ParameterType.WeaponBulletCountInFireQueue:
                     return entityToModify.BulletCountInFireQueue;
-                case ParameterType.TicksBetweenFireQueues:
+                case ParameterType.WeaponTimeoutBetweenFireQueues:
                     return entityToModify.TicksBetweenFireQueues;
-                case ParameterType.CritChance:
+                case ParameterType.WeaponCritChance:
                     return entityToModify.CritChance.Value;
-                case ParameterType.CritPower:
+                case ParameterType.WeaponCritMultiplier:
                     return entityToModify.CritMultiplier;
                 default:
                     // Thrown for any enum value that has no case, so a newly added ParameterType
@@ -133,19 +133,19 @@ namespace Apocalypse.Commands.UnitAction
         {
             switch (parameterType)
             {
-                case ParameterType.Health:
+                case ParameterType.Hitpoints:
                     return new PropertyModification 
                     { 
                         GetValue = unit => unit.MaxHitPoints.ToFloat(), 
                         SetValue = (unit, value) => unit.SetMaxHitPoints(value), 
                     };
-                case ParameterType.Dodge:
+                case ParameterType.DodgeChance:
                     return new PropertyModification 
                     { 
                         GetValue = unit => unit.Armor.Value.DodgeChance, 
                         SetValue = (unit, value) => unit.Armor.Value.DodgeChance = value, 
                     };
-                case ParameterType.Damage:
+                case ParameterType.WeaponDamage:
                     return new PropertyModification 
                     { 
                         GetValue = unit => unit.Weapon.Value.Damage.Middle, 
@@ -163,55 +163,55 @@ namespace Apocalypse.Commands.UnitAction
                         GetValue = unit => unit.MovementSpeed.BaseValue.ToFloat(), 
                         SetValue = (unit, value) => unit.MovementSpeed.BaseValue = new Fixed4X4(value),
                     };
-                case ParameterType.DamageReduce:
+                case ParameterType.DamageReduction:
                     return new PropertyModification 
                     { 
                         GetValue = unit => unit.Armor.Value.DamageReduction, 
                         SetValue = (unit, value) => unit.Armor.Value.DamageReduction = value, 
                     };
-                case ParameterType.ReloadTime:
+                case ParameterType.WeaponReloadTicks:
                     return new PropertyModification 
                     { 
                         GetValue = unit => unit.Weapon.Value.ReloadTicks, 
                         SetValue = (unit, value) => unit.Weapon.Value.ReloadTicks = (int)value,
                     };
-                case ParameterType.ShootDistance:
+                case ParameterType.WeaponAttackRange:
                     return new PropertyModification 
                     { 
                         GetValue = unit => unit.Weapon.Value.AttackDistance.Value, 
                         SetValue = (unit, value) => unit.Weapon.Value.AttackDistance.BaseValue = value, 
                     };
-                case ParameterType.ShootCooldown:
+                case ParameterType.WeaponAttackCooldownTicks:
                     return new PropertyModification 
                     { 
                         GetValue = unit => unit.Weapon.Value.AttackCooldownTicks, 
                         SetValue = (unit, value) => unit.Weapon.Value.AttackCooldownTicks = (int)value,
                     };
-                case ParameterType.ClipSize:
+                case ParameterType.WeaponClipSize:
                     return new PropertyModification 
                     { 
                         GetValue = unit => unit.Weapon.Value.ClipSize, 
                         SetValue = (unit, value) => unit.Weapon.Value.ClipSize = (int)value,
                     };
-                case ParameterType.FireQueueBulletCount:
+                case ParameterType.WeaponBulletCountInFireQueue:
                     return new PropertyModification 
                     { 
                         GetValue = unit => unit.Weapon.Value.BulletCountInFireQueue, 
                         SetValue = (unit, value) => unit.Weapon.Value.BulletCountInFireQueue = (int)value,
                     };
-                case ParameterType.TicksBetweenFireQueues:
+                case ParameterType.WeaponTimeoutBetweenFireQueues:
                     return new PropertyModification 
                     { 
                         GetValue = unit => unit.Weapon.Value.TicksBetweenFireQueues, 
                         SetValue = (unit, value) => unit.Weapon.Value.TicksBetweenFireQueues = (int)value,
                     };
-                case ParameterType.CritChance:
+                case ParameterType.WeaponCritChance:
                     return new PropertyModification 
                     { 
                         GetValue = unit => unit.Weapon.Value.CritChance.BaseValue, 
                         SetValue = (unit, value) => unit.Weapon.Value.CritChance.BaseValue = value,
                     };
-                case ParameterType.CritPower:
+                case ParameterType.WeaponCritMultiplier:
                     return new PropertyModification 
                     { 
                         GetValue = unit => unit.Weapon.Value.CritMultiplier, 

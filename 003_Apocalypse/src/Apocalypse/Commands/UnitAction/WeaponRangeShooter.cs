@@ -57,16 +57,16 @@ namespace Apocalypse.Commands.UnitAction
 			// stop-radius or distance-falloff steps.
 			switch (weapon.AreaOfEffect)
 			{
-				case AreaOfEffectType.None:
+				case AreaOfEffectType.Ray:
 					LaunchBullet (unit, shootVector, flyThroughEntities, damageEntitiesMask, 0f, maxDistance);
 					break;
 				case AreaOfEffectType.Cone:
 					LaunchCone (unit, weapon, shootVector, flyThroughEntities, damageEntitiesMask, maxDistance);
 					break;
-				case AreaOfEffectType.DamageRadiusWhenBulletStops:
+				case AreaOfEffectType.CircleInPoint:
 					LaunchBullet (unit, shootVector, flyThroughEntities, damageEntitiesMask, weapon.AreaOfEffectParameter1, maxDistance);
 					break;
-				case AreaOfEffectType.DamageRadiusWhenBulletStopsAndMovesWithSpeed:
+				case AreaOfEffectType.RayReducingDamage:
 					LaunchBullet (unit, shootVector, flyThroughEntities, damageEntitiesMask, 0f, maxDistance, weapon.AreaOfEffectParameter1);
 					break;
 				default:

@@ -191,12 +191,12 @@ namespace Apocalypse.Data.Geometry
       return Mathf.Atan2(directionNormalized.x, directionNormalized.z) * Mathf.Rad2Deg;
     }
 
-    public static Vector3 FromHeading(float heading)
+    public static Vector3 FromHeading(this float heading)
     {
       return new Vector3(Mathf.Sin(heading*Mathf.Deg2Rad), 0, Mathf.Cos(heading*Mathf.Deg2Rad));
     }
 
-    public static Quaternion RotationFromHeading(float heading)
+    public static Quaternion RotationFromHeading(this float heading)
     {
       // This adds 90 degrees to the heading, so the rotation is offset from the FromHeading
       // direction.
@@ -244,7 +244,7 @@ namespace Apocalypse.Data.Geometry
       return to > from ? angle : -angle;
     }
 
-    public static Vector3 GetBezierValue(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t)
+    public static Vector3 GetBezierValue(this Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t)
     {
       var u = 1 - t;
       var tt = t*t;
@@ -255,7 +255,7 @@ namespace Apocalypse.Data.Geometry
              p3 * (tt * t);
     }
 
-    public static Vector3 GetBezierValue(Vector3 p0, Vector3 p1, Vector3 p2, float t)
+    public static Vector3 GetBezierValue(this Vector3 p0, Vector3 p1, Vector3 p2, float t)
     {
       var u = 1 - t;
       return p0 * (u * u) +

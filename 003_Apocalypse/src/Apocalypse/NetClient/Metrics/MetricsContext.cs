@@ -24,6 +24,11 @@ namespace Apocalypse.NetClient.Metrics
             return new MetricsContext(Stopwatch.GetTimestamp());
         }
 
+        public long GetDurationMillis()
+        {
+            return GetDurationMicro() / 1000;
+        }
+
         public long GetDurationMicro()
         {
             if (_startTimestamp == 0) return 0;

@@ -1,3 +1,4 @@
+#pragma warning disable SYSLIB0011 // BinaryFormatter: see the System.Runtime.Serialization.Formatters note in DESIGN.md
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 

@@ -47,7 +47,7 @@ namespace Apocalypse.Services.LevelGen
 			// circle touches a structure on this page.
 			var points = region.EnumeratePoints(_levelGeneratorContext.PowerupFrequency).Where(worldPosition => StructureUtil.GetStructureAt(page, worldPosition, _levelGeometrySettings.PowerupRadius) == null).ToList();
 
-			var weightedList = new RandomWeightedList<PowerupConfig>();
+			var weightedList = new RandomWeightedList<PowerupConfig>(1f);
 			foreach (var powerupConfig in _powerupsRepository.GetConfigs())
 			{
 				weightedList.Add(powerupConfig, powerupConfig.Weight);

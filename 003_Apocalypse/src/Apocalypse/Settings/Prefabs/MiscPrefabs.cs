@@ -1,8 +1,6 @@
 using System;
-using Apocalypse.Model.Objectives;
 using Apocalypse.Navigation;
 using Apocalypse.View.Lightning;
-using Apocalypse.View.Objectives;
 using Zenject;
 using Object = UnityEngine.Object;
 using Apocalypse.Setup;

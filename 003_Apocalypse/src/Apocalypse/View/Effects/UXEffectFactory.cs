@@ -15,7 +15,7 @@ namespace Apocalypse.View.Effects
     {
         [Inject]
         public UxEffectFactory(DiContainer container, Apocalypse.Utils.ILogger logger, EffectRootView effectRootView) 
-            : base(container, "Effects/Ux", initialPoolSize: 0, logger: logger, instantiateChildTransform: effectRootView.UxEffects.transform)
+            : base(container, "Effects/Ux", maxPreloadAmount: 0, logger: logger, containerTransform: effectRootView.UxEffects.transform)
         {
         }
     }

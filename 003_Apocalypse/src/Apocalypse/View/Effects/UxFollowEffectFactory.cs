@@ -16,7 +16,7 @@ namespace Apocalypse.View.Effects
     {
         [Inject]
         public UxFollowEffectFactory(DiContainer container, Apocalypse.Utils.ILogger logger, EffectRootView effectRoot) 
-            : base(container, "Effects/Ux", initialPoolSize: 0, logger: logger, instantiateChildTransform: effectRoot.UxEffects.transform)
+            : base(container, "Effects/Ux", maxPreloadAmount: 0, logger: logger, containerTransform: effectRoot.UxEffects.transform)
         {
         }
     }

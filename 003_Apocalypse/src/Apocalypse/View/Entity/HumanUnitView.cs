@@ -86,7 +86,7 @@ namespace Apocalypse.View.Entity
             _humanUnitSkin = _skin as HumanUnitSkin2;
 
             Entity.IsVisibleForLocalPlayer.ObserveOnUpdate()
-                 .ProfiledSubscribe(isVisible => UpdateVisibilty(isVisible, instant: true), "HumanUnitView.IsVisibleForLocalPlayer")
+                 .ProfiledSubscribe(isVisible => UpdateVisibilty(isVisible, isFunctionalCheck: true), "HumanUnitView.IsVisibleForLocalPlayer")
                  .AddTo(_disposables);
 
             Entity.IsFunctional.ProfiledSubscribe(OnUpdateIsFunctional, "HumanUnitView.IsFunctional")

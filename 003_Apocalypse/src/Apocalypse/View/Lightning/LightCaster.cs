@@ -39,7 +39,7 @@ namespace Apocalypse.View.Lightning
 	        if (shape is WorldRect)
 	            GizmosUtility.DrawPointsInside((WorldRect) shape);
 	        
-	        foreach (var pos in shape.EnumeratePoints())
+	        foreach (var pos in shape.EnumeratePoints(1f))
 	        {
                 var color = LightColor;
                 // Gizmo alpha shows power, so weak lights draw faint.

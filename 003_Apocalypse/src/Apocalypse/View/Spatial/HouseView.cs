@@ -25,7 +25,7 @@ namespace Apocalypse.View.Spatial
 			var tileOriginOffset = TempCode.LevelGeometryConstants.TileOriginOffset;
 			// Raises the cube origin by half its thickness so the cube sits on the floor.
 			tileOriginOffset.y = wallThickness / 2;
-			foreach (var localCell in cellRegion.EnumerateCells())
+			foreach (var localCell in cellRegion.EnumerateCells(~0))
 			{
 				// Region cells are local, so the origin is added before converting to world space.
 				var cellWorldPosition = house.LocalToWorld(cellRegion.Origin + localCell);

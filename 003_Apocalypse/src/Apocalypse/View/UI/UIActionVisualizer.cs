@@ -10,6 +10,7 @@ using Apocalypse.View.Effects;
 using Apocalypse.View.Profiler;
 using UniRx;
 using Zenject;
+using Unit = Apocalypse.Model.Entity.Unit;
 
 namespace Apocalypse.View.UI
 {

@@ -98,7 +98,7 @@ namespace Apocalypse.View.UI
                 return FragColor.Self;
 
             // Any alliance other than SimpleFriendlyHuman is coloured as enemy.
-            return _unitAlianceManager.GetAliance(unit) == Aliance.SimpleFriendlyHuman ? FragColor.Friend : FragColor.Enemy;
+            return _unitAlianceManager.GetAliance(unit) == Aliance.SimpleFriendlyHuman ? FragColor.Friendly : FragColor.Enemy;
         }
 
         UIFragElement GetNewFragView()

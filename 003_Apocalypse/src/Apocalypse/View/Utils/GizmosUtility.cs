@@ -74,7 +74,7 @@ namespace Apocalypse.View.Utils
         {
         }
 
-        public static void DrawCross(Vector3 center, float size, Color color)
+        public static void DrawCross(Vector3 center, float size, Color color = default(Color))
         {
         }
 

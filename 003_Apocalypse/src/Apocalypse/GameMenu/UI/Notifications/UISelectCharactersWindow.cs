@@ -325,9 +325,9 @@ namespace Apocalypse.GameMenu.UI.Notifications
             var armor = _allArmor.Single(x => x.Id == unit.ArmorId);
             var mods = _playerModificationsStorage.GetModifications(unit.Id);
 
-            SetupCharacteristic(table.FindChild("Health"), unit.HitPoints, mods, ParameterType.MaxHp);
-            SetupCharacteristic(table.FindChild("ArmorDR"), armor.DamageReduction, mods, ParameterType.DR);
-            SetupCharacteristic(table.FindChild("ArmorShield"), armor.ShieldValue, mods, ParameterType.DefenscePoint);
+            SetupCharacteristic(table.FindChild("Health"), unit.HitPoints, mods, ParameterType.Hitpoints);
+            SetupCharacteristic(table.FindChild("ArmorDR"), armor.DamageReduction, mods, ParameterType.DamageReduction);
+            SetupCharacteristic(table.FindChild("ArmorShield"), armor.ShieldValue, mods, ParameterType.Shield);
             // Trims the weapon id for display, for example "Weapon_Heavy_Gun" becomes "Heavy Gun".
             SetupCharacteristic(table.FindChild("Weapon"), unit.WeaponId.Replace("Weapon_", string.Empty).Replace("_", " "));
             SetupCharacteristic(table.FindChild("Skills"), string.Join("\n", unit.SkillIds));

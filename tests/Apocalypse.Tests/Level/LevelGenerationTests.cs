@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using System.Linq;
+using Apocalypse.Data;
+using Apocalypse.Data.Spatial;
+using Apocalypse.NetClient.Models.Config;
+using Apocalypse.NetClient.Models.Registry;
+using Apocalypse.NetClient.Models.Settings;
+using Apocalypse.Services;
+using Apocalypse.Services.LevelGen;
+using Apocalypse.Services.LevelGen.Generators;
+using Apocalypse.Services.LevelInit;
+using Apocalypse.Settings.Prefabs;
+using UnityEngine;
+using Xunit;
+
+namespace Apocalypse.Tests.Level
+{
+    // DebugData is static game state, so these tests run one at a time.
+    [Collection("Level")]
+    public class LevelGenerationTests
+    {
+        private static LevelData Generate(string seed)
+        {
+            var container = LevelContainer.Build(seed);
+            var context = container.Resolve<LevelGeneratorContext>();
+            return container.Resolve<RandomPageGenerator>().GeneratePagesForArea(context.WorldRect);
+        }
+
+        [Fact]
+        public void SameSeedGivesSameLevelAndAnotherSeedAnotherOne()
+        {
+            var first = Generate("7");
+            var again = Generate("7");
+            var other = Generate("8");
+
+            Assert.NotEmpty(first.Pages);
+            Assert.Contains(first.Pages, page => page.Walls.Count > 0 && page.Houses.Any(house => house != null));
+            Assert.Equal(LevelContainer.Describe(first), LevelContainer.Describe(again));
+            Assert.NotEqual(LevelContainer.Describe(first), LevelContainer.Describe(other));
+        }
+
+        [Fact]
+        public void GeneratedHousesAreClosedAndJoined()
+        {
+            var level = Generate("11");
+            var houses = level.Pages.SelectMany(page => page.Houses).Where(house => house != null).ToList();
+            Assert.NotEmpty(houses);
+            foreach (var house in houses)
+            {
+                // The outer walls run round the house: each one meets a wall at both ends.
+                Assert.All(house.Walls, wall =>
+                {
+                    Assert.NotEqual(ConnectionType.None, wall.LeftConnectionType);
+                    Assert.NotEqual(ConnectionType.None, wall.RightConnectionType);
+                    Assert.True(wall.ConnectedWalls.Count(other => other.IsOutside) >= 2);
+                });
+                Assert.Contains(house.Walls, wall => wall.IsDoor);
+            }
+
+            // Every wall inside the active area stands on a house floor cell (trimming a page to
+            // the area keeps the walls beyond it).
+            foreach (var page in level.Pages)
+            {
+                Assert.All(page.Walls.Where(wall => page.GetCellAbsolute(wall.Position.ToWorldPosition()) != null),
+                    wall => Assert.True(page.GetCellAbsolute(wall.Position.ToWorldPosition()).Floor.IsHouseFloor()));
+            }
+        }
+    }
+}
