@@ -6,8 +6,6 @@ using Apocalypse.Bootstrap;
 using Apocalypse.Data.Spatial;
 using Apocalypse.Model;
 using Apocalypse.Model.Spatial;
-using Apocalypse.Services;
-using Apocalypse.Signals;
 using Apocalypse.NetClient.Models.Registry;
 using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.Services;
@@ -17,12 +15,13 @@ using Apocalypse.Services.LevelGen.Generators;
 using Apocalypse.Services.LevelInit;
 using Apocalypse.Settings.Prefabs;
 using Apocalypse.Setup.Registry;
+using Apocalypse.Signals;
 using Apocalypse.View.Entity;
 using Newtonsoft.Json.Linq;
-using UnityEngine;
-using Logger = Apocalypse.Utils.Logger;
 using Services.LevelInit;
+using UnityEngine;
 using Zenject;
+using Logger = Apocalypse.Utils.Logger;
 
 namespace Apocalypse.Tests.Level
 {
@@ -40,14 +39,13 @@ namespace Apocalypse.Tests.Level
             return Configs[typeof(T).FullName].ToObject<T>();
         }
 
-        public static DiContainer Build(string seed, Action<LevelGeneratorSettings> adjust = null)
+        public static DiContainer Build(string seed)
         {
             // Offline ("core") mode: the seed comes from the generator settings, the map size from
             // the game settings.
             DebugData.IsDebugCoreMode = true;
             var generatorSettings = Config<LevelGeneratorSettings>();
             generatorSettings.Seed = seed;
-            adjust?.Invoke(generatorSettings);
 
             var container = new DiContainer();
             container.Bind<LevelGeneratorSettings>().FromInstance(generatorSettings);

@@ -1,7 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
+using Apocalypse.Bootstrap;
 using Apocalypse.Data;
 using Apocalypse.Data.Spatial;
+using Apocalypse.Model;
+using Apocalypse.Model.Entity;
+using Apocalypse.Model.Entity.Skill;
+using Apocalypse.Model.Spatial;
 using Apocalypse.NetClient.Models.Config;
 using Apocalypse.NetClient.Models.Registry;
 using Apocalypse.NetClient.Models.Settings;
@@ -9,7 +14,10 @@ using Apocalypse.Services;
 using Apocalypse.Services.LevelGen;
 using Apocalypse.Services.LevelGen.Generators;
 using Apocalypse.Services.LevelInit;
+using Apocalypse.Services.Metrics;
 using Apocalypse.Settings.Prefabs;
+using Apocalypse.Setup.Settings;
+using Apocalypse.View.Utils;
 using UnityEngine;
 using Xunit;
 
@@ -64,6 +72,36 @@ namespace Apocalypse.Tests.Level
                 Assert.All(page.Walls.Where(wall => page.GetCellAbsolute(wall.Position.ToWorldPosition()) != null),
                     wall => Assert.True(page.GetCellAbsolute(wall.Position.ToWorldPosition()).Floor.IsHouseFloor()));
             }
+        }
+
+        [Fact]
+        public void WorldManagerBuildsAndPopulatesTheLevel()
+        {
+            var container = LevelContainer.Build("7");
+            // GameInstaller's level model: pages, tiles, walls, structures and powerup places.
+            container.Bind<NavigationSettings>().FromInstance(new NavigationSettings());
+            container.Bind<BuildingPrefabs>().FromInstance(ScriptableObject.CreateInstance<BuildingPrefabs>());
+            container.Bind<WallMeshGenerator>().AsSingle();
+            container.BindFactory<TileCoordinates, CellData, Tile, Tile.Factory>();
+            container.BindFactory<WallData, Wall, Wall.Factory>();
+            container.BindFactory<StructureData, Structure, Structure.Factory>();
+            container.BindFactory<IPowerup, WorldPosition, PowerupPlace, PowerupPlace.Factory>();
+            container.Bind<PowerupConfigRegistry>().FromInstance(LevelContainer.Config<PowerupConfigRegistry>());
+            InjectionUtils.ToSingleWithAllInterfaces<PropertySetterFactory>(container);
+            InjectionUtils.ToSingleWithAllInterfaces<PowerupRepository>(container);
+            InjectionUtils.ToSingleWithAllInterfaces<PowerupGenerator>(container);
+            InjectionUtils.ToSingleWithAllInterfaces<WorldBuilder>(container);
+            InjectionUtils.ToSingleWithAllInterfaces<WorldManager>(container);
+            container.Bind<IProfileDataReporter>().FromInstance(new GameObject("Metrics").AddComponent<ProfileDataReporter>());
+
+            container.Resolve<WorldManager>().Initialize();
+
+            var level = container.Resolve<World>().Level;
+            Assert.NotEmpty(level.Pages);
+            var obstacles = level.Pages.SelectMany(page => page.Obstacles).ToList();
+            Assert.Contains(obstacles, obstacle => obstacle.Flags.Match(NavPointFlags.WallMoveBlocker));
+            Assert.Contains(obstacles, obstacle => obstacle.Flags.Match(NavPointFlags.DoorMoveBlocker));
+            Assert.Equal(LevelContainer.Describe(level.LevelData), LevelContainer.Describe(Generate("7")));
         }
     }
 }

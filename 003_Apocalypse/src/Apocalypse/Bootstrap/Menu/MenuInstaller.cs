@@ -3,8 +3,6 @@ using Apocalypse.Commands.UnitAction;
 using Apocalypse.GameMenu.Service;
 using Apocalypse.GameMenu.Service.Storage;
 using Apocalypse.GameMenu.UI.Notifications;
-using Apocalypse.Input.Service;
-using Apocalypse.Model.Levels;
 using Apocalypse.NetClient;
 using Apocalypse.NetClient.Models.Game;
 using Apocalypse.Services;
