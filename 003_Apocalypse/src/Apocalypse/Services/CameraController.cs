@@ -58,7 +58,7 @@ namespace Apocalypse.Services
         private float _targetZoom;
 
         private WorldRect _currentViewportRect;
-        private Plane _groundPlane = new Plane(Vector3.up, Vector3.zero);
+        private UnityEngine.Plane _groundPlane = new UnityEngine.Plane(Vector3.up, Vector3.zero);
 
         private readonly Vector3[] _viewportPoints = new Vector3[]
         {

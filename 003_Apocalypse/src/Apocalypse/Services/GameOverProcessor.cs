@@ -74,7 +74,7 @@ namespace Apocalypse.Services
 			var playerWinState = _playerScoreCalculator.CalculateScore(data.LiveAliances);
 
 			_eventReporter.ReportEvent("EndBattle " + playerWinState.AlianceWinState, data.Reason.ToString(), playerWinState.LocalAlianceScore.Summary,
-										noAmplitude: false);
+										isHighLevel: true);
 			_eventReporter.ReportMetaEventAndSquad(playerWinState.AlianceWinState.ToString());
 			_eventReporter.ReportMetaEventSkipAmplitude(
 				"BattleDuration",

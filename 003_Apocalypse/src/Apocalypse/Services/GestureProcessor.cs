@@ -32,7 +32,7 @@ namespace Apocalypse.Services
         private readonly DoubleTapUnitSignal.Trigger _doubleTapUnitSignal;
         private readonly SelectNextUnitSignal.Trigger _selectNextUnitSignal;
         private readonly EntityRootView _entityRootView;
-        private readonly Plane _floorPlane;
+        private readonly UnityEngine.Plane _floorPlane;
         private readonly MoveCameraSignal.Trigger _moveCameraSignal;
         private readonly SelectObjectSignal.Trigger _selectObjectSignal;
         private readonly GestureSettings _settings;
@@ -77,7 +77,7 @@ namespace Apocalypse.Services
             _entityRootView = entityRootView;
             _actionTracker = actionTracker;
             _doubleTapUnitSignal = doubleTapUnitSignal;
-            _floorPlane = new Plane(Vector3.up, gameSettings.TileFloorPlane);
+            _floorPlane = new UnityEngine.Plane(Vector3.up, gameSettings.TileFloorPlane);
             // The per-frame subscription lives in _disposables, so Dispose stops all input
             // handling; without disposal OnUpdate keeps running every frame.
             Observable.EveryUpdate().ProfiledSubscribe(_ => OnUpdate(), "GestureProcessor.OnUpdate").AddTo(_disposables);
@@ -108,15 +108,15 @@ namespace Apocalypse.Services
 
         private void ConsumeEditorInput()
         {
-            var zoom = Input.GetAxis("Mouse ScrollWheel");
+            var zoom = UnityEngine.Input.GetAxis("Mouse ScrollWheel");
             // Scroll is fired only when it is non-zero, so idle frames send no zoom.
             if(Math.Abs(zoom) > float.Epsilon) 
                 _zoomSignal.Fire(zoom);
-            var ctrl1KeyDown = Input.GetKeyDown("1");
-            var ctrl2KeyDown = Input.GetKeyDown("2");
-            var ctrl3KeyDown = Input.GetKeyDown("3");
-            var ctrl4KeyDown = Input.GetKeyDown("4");
-            var ctrl5KeyDown = Input.GetKeyDown("5");
+            var ctrl1KeyDown = UnityEngine.Input.GetKeyDown("1");
+            var ctrl2KeyDown = UnityEngine.Input.GetKeyDown("2");
+            var ctrl3KeyDown = UnityEngine.Input.GetKeyDown("3");
+            var ctrl4KeyDown = UnityEngine.Input.GetKeyDown("4");
+            var ctrl5KeyDown = UnityEngine.Input.GetKeyDown("5");
             if (ctrl1KeyDown || ctrl2KeyDown || ctrl3KeyDown || ctrl4KeyDown || ctrl5KeyDown)
             {
                 var views = _entityRootView.GetViewList<ISelectableView>().Where(x =>
@@ -141,7 +141,7 @@ namespace Apocalypse.Services
                     FireActionTrigger(_selectObjectSignal, views[0]);
             }
 
-            if (Input.GetKeyDown(KeyCode.Tab) || Input.GetKeyDown(KeyCode.BackQuote))
+            if (UnityEngine.Input.GetKeyDown(KeyCode.Tab) || UnityEngine.Input.GetKeyDown(KeyCode.BackQuote))
             {
                 // The keyboard cycle selects the next unit without recentring the camera.
                 _selectNextUnitSignal.Fire(new SelectNextUnitSignal.Data {RecenterOnUnit = false });
@@ -152,7 +152,7 @@ namespace Apocalypse.Services
 
         private void ConsumeMobileInput()
         {
-            switch (Input.touchCount)
+            switch (UnityEngine.Input.touchCount)
             {
                 // Entering pinch mode is counted once, not on every frame with two touches. Zoom
                 // mode then holds until all fingers lift, so lifting one finger mid-pinch never
@@ -181,8 +181,8 @@ namespace Apocalypse.Services
 
         private void HandleTap()
         {
-            var inputPoint = Input.mousePosition;
-            if (Input.GetMouseButtonDown(0))
+            var inputPoint = UnityEngine.Input.mousePosition;
+            if (UnityEngine.Input.GetMouseButtonDown(0))
             {
                 if (IsUIElementClicked())
                 {
@@ -211,7 +211,7 @@ namespace Apocalypse.Services
                     if (pointedObject != null)
                     {
                         var entity = pointedObject.GetComponent<ISelectableView>().Entity;
-                        FireActionTrigger(_doubleTapUnitSignal, (Unit)entity);
+                        FireActionTrigger(_doubleTapUnitSignal, (Model.Entity.Unit)entity);
                     }
                     else    
                         FireActionTrigger(_doubleTapSignal, GetWorldPoint(inputPoint));
@@ -223,13 +223,13 @@ namespace Apocalypse.Services
                     _doubleTapClicks = _isDoubleTapEnabled ? 1 : 0;
                 }
             }
-            else if (Input.GetMouseButton(0))
+            else if (UnityEngine.Input.GetMouseButton(0))
             {
                 if (!_isTapConsumed)
                     return;
                 OnDrag(inputPoint, true);
             }
-            else if (Input.GetMouseButtonUp(0))
+            else if (UnityEngine.Input.GetMouseButtonUp(0))
             {
                 _releaseTapTime = Time.unscaledTime;
                 _lastInputPoint = inputPoint;
@@ -308,13 +308,13 @@ namespace Apocalypse.Services
         {
             // In the editor the pointer id -1 means the mouse; on device it uses the first touch,
             // which needs at least one touch to be present.
-            var fingerId = Application.isEditor ?  -1 : Input.touches[0].fingerId;
+            var fingerId = Application.isEditor ?  -1 : UnityEngine.Input.touches[0].fingerId;
             return EventSystem.current.IsPointerOverGameObject(fingerId);
         }
 
         private Transform GetPointedObject()
         {
-            var ray = _camera.ScreenPointToRay(Input.mousePosition);
+            var ray = _camera.ScreenPointToRay(UnityEngine.Input.mousePosition);
             // Only colliders on the SelectEntityView layer within 1000 units are hit. A hit counts
             // only for a visible Unit that is not already activated for orders, and for a
             // HumanUnit only while LifeCount is above zero.
@@ -325,7 +325,7 @@ namespace Apocalypse.Services
                 {
                     var entity = selectableView.Entity;
                     var isAlive = !(entity is HumanUnit) || ((HumanUnit) entity).LifeCount.Value > 0;
-                    if (entity is Unit && entity.IsVisibleForLocalPlayer.Value && isAlive)
+                    if (entity is Model.Entity.Unit && entity.IsVisibleForLocalPlayer.Value && isAlive)
                     {
                         return selectableView.transform;
                     }

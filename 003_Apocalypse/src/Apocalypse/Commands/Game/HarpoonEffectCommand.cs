@@ -93,7 +93,7 @@ namespace Apocalypse.Commands.Game
                 {
                     // Sets the actor's WarmupTime to 0 for _warmupEffectTime.
                     var warmupPropertyEffect = _propertySetterFactory.Create<float>(effectInfo.Actor, AffectedProperty.WarmupTime, 0f);
-                    _stateEffectStorage.AddStateEffect(effectInfo.Actor, warmupPropertyEffect, _warmupEffectTime);
+                    _stateEffectStorage.AddStateEffect(effectInfo.Actor, warmupPropertyEffect, _warmupEffectTime, new string[0]);
                 }
                 
                 _tempHarpoonVisualizations.Remove(effectInfo);

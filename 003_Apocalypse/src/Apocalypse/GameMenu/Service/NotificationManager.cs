@@ -83,7 +83,7 @@ namespace Apocalypse.GameMenu.Service
             DateTime localTime = receivedInvitation.NotificationTime.ToLocalTime();
             UIInviteToBattleNotificationData newNotification = new UIInviteToBattleNotificationData
             {
-                WhoInvites = receivedInvitation.WhoInvites.FormatId(),
+                WhoInvites = TempPlayerUtils.FormatId(receivedInvitation.WhoInvites),
                 GameMode = receivedInvitation.GameMode,
                 NotificationTime = localTime
             };
