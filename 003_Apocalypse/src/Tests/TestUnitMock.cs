@@ -70,7 +70,7 @@ namespace Tests
 		private HumanUnitSkin2 _humanUnitSkin;
 		private UIUnitHud.DisplayType _displayType = UIUnitHud.DisplayType.OwnUnit;
 		private Vector3? _movePoint;
-		private Plane _groundPlane = new Plane(Vector3.up, 0f);
+		private UnityEngine.Plane _groundPlane = new UnityEngine.Plane(Vector3.up, 0f);
 		private bool _attackUnit;
 
 

@@ -1,4 +1,3 @@
-#pragma warning disable SYSLIB0011 // BinaryFormatter: see the System.Runtime.Serialization.Formatters note in DESIGN.md
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 
