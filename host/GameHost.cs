@@ -22,9 +22,9 @@ namespace Apocalypse.Host
 
         /// <summary>
         /// Starts the game at its first scene; without addresses the server stand-in starts on free
-        /// loopback ports.
+        /// loopback ports. The engine stand-in prints the game's log.
         /// </summary>
-        public void Start(string mqttServerAddress = null, string httpServerAddress = null, Action<string> log = null)
+        public void Start(string mqttServerAddress = null, string httpServerAddress = null)
         {
             if (mqttServerAddress == null)
             {
@@ -32,11 +32,6 @@ namespace Apocalypse.Host
                 _server.Start();
                 mqttServerAddress = _server.MqttAddress;
                 httpServerAddress = _server.HttpAddress;
-            }
-
-            if (log != null)
-            {
-                Application.logMessageReceived += (message, stackTrace, type) => log(type + ": " + message);
             }
 
             Scenes.Register(mqttServerAddress, httpServerAddress);

@@ -20,7 +20,7 @@ namespace Apocalypse.Host
 
             using (var host = new GameHost())
             {
-                host.Start(mqtt, http, Console.WriteLine);
+                host.Start(mqtt, http);
                 Console.WriteLine(GameHost.Help);
                 string line;
                 while ((line = Console.ReadLine()) != null && host.Execute(line, Console.WriteLine))

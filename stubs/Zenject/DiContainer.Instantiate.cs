@@ -137,12 +137,13 @@ namespace Zenject
             {
                 throw new ZenjectException("Cannot instantiate a missing prefab for " + mainType);
             }
-            // The clone is made under an inactive holder, so its Awake waits until it has been injected.
-            GameObject holder = new GameObject("ZenjectHolder");
-            holder.SetActive(false);
+            // The clone is made as a scene load makes its objects: in place and active, but awake only
+            // once injected, so an [Inject] method may already start a coroutine.
+            bool wasSuspended = Engine.Suspended;
+            Engine.Suspended = true;
             try
             {
-                GameObject clone = (GameObject)Object.Instantiate(source, holder.transform);
+                GameObject clone = (GameObject)Object.Instantiate(source, GetParent(group), false);
                 if (name != null)
                 {
                     clone.name = name;
@@ -160,12 +161,15 @@ namespace Zenject
                     bool withArgs = argsForAll || ReferenceEquals(behaviour, main);
                     InjectMembers(behaviour, withArgs ? new List<TypeValue>(args) : new List<TypeValue>());
                 }
-                clone.transform.SetParent(GetParent(group), false);
                 return main;
             }
             finally
             {
-                Object.DestroyImmediate(holder);
+                Engine.Suspended = wasSuspended;
+                if (!wasSuspended)
+                {
+                    Engine.ActivateAll();
+                }
             }
         }
 

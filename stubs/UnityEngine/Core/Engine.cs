@@ -6,6 +6,9 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine.SceneManagement;
 
+// The dependency-injection stand-in builds prefab clones as a scene load does: awake only once injected.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Zenject")]
+
 namespace UnityEngine
 {
     internal static class Engine
