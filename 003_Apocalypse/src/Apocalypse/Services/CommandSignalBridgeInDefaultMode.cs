@@ -159,7 +159,7 @@ namespace Apocalypse.Services
                         SimpleProfiler.Track(Metrics.CharUnitTap);
                     }
                 }
-                else if (_unitAlianceManager.GetAliance(view.Entity) == EntityAliance.Opponent)
+                else if (_unitAlianceManager.GetAliance(view.Entity) != Aliance.SimpleFriendlyHuman)
                 {
                     // attack to enemy opponent case
                     var moveAttackSequence = _unitAttackSequence.Create(GetActiveUnit().Entity, (Unit)view.Entity);

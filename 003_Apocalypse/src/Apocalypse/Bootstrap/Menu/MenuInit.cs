@@ -53,7 +53,7 @@ namespace Apocalypse.Bootstrap.Menu
 		private void LoadPlayerData()
 		{
 			var playerState = EnsureCreated<PlayerStateStorage>();
-			playerState.Initialize();
+			playerState.Initialize(true);
 		}
 
 		private void InitUi()

@@ -94,7 +94,7 @@ namespace Apocalypse.Commands.Game
 
         private int GetTotalHumanUnits(GameSessionData gameSessionData, PlayerSettings playerSettings)
         {
-            if (DebugData.IsDebugCoreMode)
+            if (View.Entity.DebugData.IsDebugCoreMode)
             {
                 // In debug core mode, the count is the length of the default squad setting,
                 // falling back to one unit.

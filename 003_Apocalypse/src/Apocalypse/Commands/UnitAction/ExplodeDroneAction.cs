@@ -66,7 +66,7 @@ namespace Apocalypse.Commands.UnitAction
 			{
 				_hitController.Hit(Unit, entity, damage, hitsetting);
 			}
-			_skillEffectPlayer.PlaySkillEffect(Unit, Unit.Position.Value, DroneExplodeSkillId, unitPos, _radius);
+			_skillEffectPlayer.PlaySkillEffect(Unit, Unit.Position.Value, DroneExplodeSkillId, unitPos, _radius, null);
 
 			return ActionStatus.Complete;
 		}

@@ -290,7 +290,7 @@ namespace Apocalypse.Commands.UnitAction
         {
             var unitsCandidates = _world.HumanUnits
                 .Where(x => x.IsFunctional.Value &&
-                            _alianceManager.GetAliance(x) == Alliance.Enemy &&
+                            _alianceManager.GetAliance(x) == Aliance.SimpleEnemyHuman &&
                             WorldPosition.IsInRange(x.Position.Value, _unit.Position.Value, range))
                 .OrderBy(x => WorldPosition.DistanceSqr(x.Position.Value, _unit.Position.Value))
                 .ToArray();

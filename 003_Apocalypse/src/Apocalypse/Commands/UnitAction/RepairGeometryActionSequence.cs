@@ -81,7 +81,7 @@ namespace Apocalypse.Commands.UnitAction
 		{
 			_state = State.GotoWall;
 			DisposeCurrentAction();
-			_currentAction = _selfGuardedMoveFactory.Create(base.Unit, Geometry.GetRepairPosition(base.Unit.Position.Value), arg3: false);
+			_currentAction = _selfGuardedMoveFactory.Create(base.Unit, Geometry.GetRepairPosition(base.Unit.Position.Value), false);
 		}
 
 		private void GoToResourceSupply()
@@ -93,7 +93,7 @@ namespace Apocalypse.Commands.UnitAction
 			{
 				_state = State.GotoResource;
 				DisposeCurrentAction();
-				_currentAction = _selfGuardedMoveFactory.Create(base.Unit, _resourceSupply.Position.Value, arg3: false);
+				_currentAction = _selfGuardedMoveFactory.Create(base.Unit, _resourceSupply.Position.Value, false);
 			}
 			else
 			{

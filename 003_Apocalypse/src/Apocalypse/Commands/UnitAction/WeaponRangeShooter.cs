@@ -194,7 +194,7 @@ namespace Apocalypse.Commands.UnitAction
 			{
 				_hitController.Hit (unit, entity, new IntRange((int) unit.Damage.Value), settings);
 			}
-			if (damageEntitiesMask.IsDefined(EntityMask.Landscape))
+			if (damageEntitiesMask.IsDefined(EntityMask.Ground))
 			{
 				var data = new ExplosionData
 				{

@@ -29,6 +29,10 @@ namespace Apocalypse.Data.Spatial
 		public float Thickness;
 		public float Height = 1f;
 		public float DamageReduction;
+		/// <summary>
+		/// How much the wall darkens the lighting grid under it, 0..1; a full shadow by default.
+		/// </summary>
+		public float ShadowPower = 1f;
 		public string DamagedEventId;
 		public string DestroyedEventId;
 		public NavPointFlags Flags;

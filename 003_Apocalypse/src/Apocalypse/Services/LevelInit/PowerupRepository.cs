@@ -74,5 +74,12 @@ namespace Apocalypse.Services.LevelInit
             powerup.InstanceId = config.Id + " " + ++_index;
             return powerup;
         }
+
+        /// <summary>
+        /// Bound by GameInstaller as a battle singleton; nothing in the game calls it yet.
+        /// </summary>
+        public class Factory
+        {
+        }
     }
 }

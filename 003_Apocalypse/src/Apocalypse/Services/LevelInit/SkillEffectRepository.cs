@@ -50,22 +50,22 @@ namespace Apocalypse.Services.LevelInit
             // Every factory must be registered before the loop below runs, because each config is
             // resolved through this map right away.
             _factories = new Dictionary<EffectType, Func<SkillEffectConfig, SkillEffect>>();
-            _factories[EffectType.DamageEffect] = damageEffectFactory.Create;
-            _factories[EffectType.NoReducableDamageEffect] = noReducableDamageEffectFactory.Create;
-            _factories[EffectType.ObstacleAreaDamageEffect] = obstacleAreaDamageEffectFactory.Create;
+            _factories[EffectType.Damage] = damageEffectFactory.Create;
+            _factories[EffectType.NoReducableDamage] = noReducableDamageEffectFactory.Create;
+            _factories[EffectType.ObstacleAreaDamage] = obstacleAreaDamageEffectFactory.Create;
             _factories[EffectType.PushEffect] = pushEffectFactory.Create;
-            _factories[EffectType.Misidentification] = misidentificationEffectFactory.Create;
-            _factories[EffectType.Heal] = healEffectFactory.Create;
-            _factories[EffectType.Resurrect] = resurrectEffectFactory.Create;
-            _factories[EffectType.ChangeSpeedEffect] = changeSpeedEffectFactory.Create;
-            _factories[EffectType.ChangeVisibleRadiusEffect] = changeVisibleRadiusEffectFactory.Create;
-            _factories[EffectType.ChangeAttackRadiusEffect] = changeAttackRadiusEffectFactory.Create;
-            _factories[EffectType.Teleport] = teleportEffectFactory.Create;
-            _factories[EffectType.Drone] = launchDroneEffectFactory.Create;
+            _factories[EffectType.MisidentificationEffect] = misidentificationEffectFactory.Create;
+            _factories[EffectType.HealEffect] = healEffectFactory.Create;
+            _factories[EffectType.ResurrectEffect] = resurrectEffectFactory.Create;
+            _factories[EffectType.ChangeSpeed] = changeSpeedEffectFactory.Create;
+            _factories[EffectType.VisibleRadius] = changeVisibleRadiusEffectFactory.Create;
+            _factories[EffectType.AttackRadius] = changeAttackRadiusEffectFactory.Create;
+            _factories[EffectType.TeleportEffect] = teleportEffectFactory.Create;
+            _factories[EffectType.LaunchDrone] = launchDroneEffectFactory.Create;
             _factories[EffectType.ExplodeDrone] = explodeDroneEffectFactory.Create;
             _factories[EffectType.Invisible] = invisibleEffectFactory.Create;
             _factories[EffectType.BuffProperty] = changePropertyEffectFactory.Create;
-            _factories[EffectType.Vacuuming] = vacuumEffectEffectFactory.Create;
+            _factories[EffectType.Vacuum] = vacuumEffectEffectFactory.Create;
             _factories[EffectType.Harpoon] = harpoonEffectFactory.Create;
 
             // A duplicate Id in the registry overwrites the earlier effect with no error, so the

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
-using Apocalypse.Model.Entity.Activatable;
 using Apocalypse.Services;
 using Apocalypse.Signals;
 using Apocalypse.Utils;

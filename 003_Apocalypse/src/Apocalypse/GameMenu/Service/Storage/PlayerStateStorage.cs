@@ -72,7 +72,7 @@ namespace Apocalypse.GameMenu.Service.Storage
         {
             // Deep-cloned so that changes to the player state do not alter the shared
             // initial-state settings.
-            PlayerState initialState = _playerInitialStateSettings.PlayerState.DeepClone();
+            PlayerState initialState = ObjectUtils.DeepClone(_playerInitialStateSettings.PlayerState);
             initialState.Inventory = _inventoryRepository.GetInventory();
             return initialState;
         }

@@ -8,6 +8,7 @@ using Apocalypse.Services.Network;
 using Apocalypse.Settings;
 using Apocalypse.Utils;
 using UniRx;
+using UniRx.Triggers;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
