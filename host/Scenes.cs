@@ -22,9 +22,17 @@ namespace Apocalypse.Host
         public static void Register(string mqttServerAddress, string httpServerAddress)
         {
             EngineHost.RegisterScene("loading", () => BuildLoading(mqttServerAddress, httpServerAddress));
-            EngineHost.RegisterScene("menu", () => BuildScene(() => new GameObject("MenuInit").AddComponent<MenuInit>(), typeof(MenuInstaller), typeof(MenuPrefabs)));
-            EngineHost.RegisterScene("nag", () => BuildScene(() => new GameObject("UINagView").AddComponent<UINagView>()));
-            EngineHost.RegisterScene("main", () => BuildScene(() => new GameObject("GameInit").AddComponent<GameInit>(), typeof(GameInstaller), typeof(GamePrefabs), typeof(InstanceInstaller)));
+            EngineHost.RegisterScene("menu", () => BuildScene(context =>
+            {
+                AddWindowsRoot(context.GetComponent<MenuInstaller>().CanvasPrefab);
+                new GameObject("MenuInit").AddComponent<MenuInit>();
+            }, typeof(MenuInstaller), typeof(MenuPrefabs)));
+            EngineHost.RegisterScene("nag", () => BuildScene(context => new GameObject("UINagView").AddComponent<UINagView>()));
+            EngineHost.RegisterScene("main", () => BuildScene(context =>
+            {
+                AddWindowsRoot(context.GetComponent<GameInstaller>().CanvasPrefab);
+                new GameObject("GameInit").AddComponent<GameInit>();
+            }, typeof(GameInstaller), typeof(GamePrefabs), typeof(InstanceInstaller)));
         }
 
         private static void BuildLoading(string mqttServerAddress, string httpServerAddress)
@@ -44,7 +52,15 @@ namespace Apocalypse.Host
             BuildScene(BuildLoadingContent);
         }
 
-        private static void BuildLoadingContent()
+        /// <summary>
+        /// The canvas prefab's child that the window manager opens windows under.
+        /// </summary>
+        private static void AddWindowsRoot(Canvas canvasPrefab)
+        {
+            new GameObject("Windows").AddComponent<RectTransform>().SetParent(canvasPrefab.transform);
+        }
+
+        private static void BuildLoadingContent(SceneContext context)
         {
             var menuLoader = new GameObject("MenuLoader").AddComponent<MenuLoader>();
             var controls = menuLoader.GetComponentsInChildren<Component>(true);
@@ -76,7 +92,7 @@ namespace Apocalypse.Host
         /// A scene context with the given installers, an event system and the scene's own content; the
         /// context runs last, as Zenject's does when the scene has loaded.
         /// </summary>
-        private static void BuildScene(System.Action content, params System.Type[] installerTypes)
+        private static void BuildScene(System.Action<SceneContext> content, params System.Type[] installerTypes)
         {
             var context = new GameObject("SceneContext").AddComponent<SceneContext>();
             EngineHost.ReferencesAreAssets = true;
@@ -86,7 +102,7 @@ namespace Apocalypse.Host
             }
             EngineHost.ReferencesAreAssets = false;
             new GameObject("EventSystem").AddComponent<EventSystem>();
-            content();
+            content(context);
             context.Run();
         }
     }

@@ -182,7 +182,18 @@ namespace UnityEngine.SceneManagement
                 Engine.Suspended = false;
             }
             Engine.ActivateAll();
-            sceneLoaded?.Invoke(scene, mode);
+            // As the engine does, a listener that throws is logged and the others still hear of the load.
+            foreach (Action<Scene, LoadSceneMode> listener in sceneLoaded?.GetInvocationList() ?? new Delegate[0])
+            {
+                try
+                {
+                    listener(scene, mode);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
             op.Complete();
         }
     }

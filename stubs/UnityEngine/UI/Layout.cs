@@ -11,6 +11,10 @@ namespace UnityEngine.UI
         public TextAnchor childAlignment { get; set; }
     }
 
+    public class VerticalLayoutGroup : LayoutGroup
+    {
+    }
+
     [RequireComponent(typeof(RectTransform))]
     public class LayoutElement : UIBehaviour
     {
