@@ -90,30 +90,6 @@ public class DebugPanelViewport : MonoBehaviour
     private void Awake()
     {
         _main = this;
-        BuildViewport(transform.parent != null ? transform.parent : transform);
-    }
-
-    /// <summary>
-    /// The viewport the plugin builds beside itself at run time: a panel of categories and log
-    /// fields, and its controls.
-    /// </summary>
-    private static void BuildViewport(Transform parent)
-    {
-        Transform root = Child("ViewportDebugPanel", parent);
-        Transform panel = Child("Panel", root);
-        panel.gameObject.AddComponent<VerticalLayoutGroup>();
-        Child("Categories", panel).gameObject.AddComponent<VerticalLayoutGroup>();
-        Child("Fields", panel).gameObject.AddComponent<VerticalLayoutGroup>();
-        Transform controls = Child("Controls", root);
-        Child("Label", Child("ShowLog", controls).gameObject.AddComponent<Button>().transform).gameObject.AddComponent<Text>();
-        Child("IgnoreDefLog", controls).gameObject.AddComponent<Button>();
-    }
-
-    private static Transform Child(string name, Transform parent)
-    {
-        var child = new GameObject(name).AddComponent<RectTransform>();
-        child.SetParent(parent, false);
-        return child;
     }
 
     public static void RemoveField(string name)
