@@ -22,6 +22,30 @@ namespace Apocalypse.ServerStandIn
                 .WithDefaultEndpointPort(Port)
                 .Build();
             _server = new MqttServerFactory().CreateMqttServer(options);
+            _server.ClientSubscribedTopicAsync += ResendRetained;
+        }
+
+        /// <summary>
+        /// Hands a new subscriber the retained messages its filter matches once more: a message
+        /// retained while the subscription was on its way reaches it neither live nor retained.
+        /// </summary>
+        private async System.Threading.Tasks.Task ResendRetained(ClientSubscribedTopicEventArgs e)
+        {
+            var retained = await _server.GetRetainedMessagesAsync();
+            foreach (var session in await _server.GetSessionsAsync())
+            {
+                if (session.Id != e.ClientId)
+                {
+                    continue;
+                }
+                foreach (var message in retained)
+                {
+                    if (MQTTnet.MqttTopicFilterComparer.Compare(message.Topic, e.TopicFilter.Topic) == MQTTnet.MqttTopicFilterCompareResult.IsMatch)
+                    {
+                        session.TryEnqueueApplicationMessage(message, out _);
+                    }
+                }
+            }
         }
 
         public int Port { get; private set; }

@@ -48,7 +48,7 @@ namespace Apocalypse.Tests.Battle
             UnityEngine.EngineHost.RunFrames(1);
         }
 
-        [Fact(Skip = "Flaky: now and then one client never hears its matchmaking result (a race, to be found)")]
+        [Fact]
         public void TwoClientsStartInStepAndHearOfADrop()
         {
             var a = Matched(out var b);
@@ -70,7 +70,7 @@ namespace Apocalypse.Tests.Battle
             Assert.Equal(new[] { b.Connector.Client.PlayerId }, a.Left);
         }
 
-        [Fact(Skip = "Flaky: now and then one client never hears its matchmaking result (a race, to be found)")]
+        [Fact]
         public void ClientRandomsThatPartAreReportedAsDesync()
         {
             var a = Matched(out var b);
@@ -84,7 +84,7 @@ namespace Apocalypse.Tests.Battle
             Pump(() => a.Reports.Contains("Desync") && b.Reports.Contains("Desync"));
         }
 
-        [Fact(Skip = "Flaky: now and then one client never hears its matchmaking result (a race, to be found)")]
+        [Fact]
         public void StartFailsWhenAPlayerNeverGetsReady()
         {
             var a = Matched(out var b);
