@@ -130,20 +130,29 @@ namespace Apocalypse.Host
                 var selectable = go.GetComponent<Selectable>();
                 if (selectable != null && selectable.interactable)
                 {
-                    yield return (selectable is InputField ? "field  " : "button ") + go.name + (selectable is InputField input ? " = " + input.text : "");
+                    yield return (selectable is InputField ? "field  " : "button ") + Name(go) + (selectable is InputField input ? " = " + input.text : "");
                 }
                 var text = go.GetComponent<Text>();
                 if (text != null && !string.IsNullOrEmpty(text.text))
                 {
-                    yield return "text   " + go.name + ": " + text.text;
+                    yield return "text   " + Name(go) + ": " + text.text;
                 }
             }
+        }
+
+        /// <summary>
+        /// An object's name, led by its parent's where another active object has the same name.
+        /// </summary>
+        private static string Name(GameObject go)
+        {
+            var parent = go.transform.parent;
+            return parent == null || EngineHost.AllGameObjects.Count(g => g.activeInHierarchy && g.name == go.name) == 1 ? go.name : parent.name + "/" + go.name;
         }
 
         private static T Find<T>(string name) where T : Component
         {
             return EngineHost.AllGameObjects
-                .Where(g => g.activeInHierarchy && string.Equals(g.name, name, StringComparison.OrdinalIgnoreCase))
+                .Where(g => g.activeInHierarchy && (string.Equals(g.name, name, StringComparison.OrdinalIgnoreCase) || string.Equals(Name(g), name, StringComparison.OrdinalIgnoreCase)))
                 .Select(g => g.GetComponent<T>())
                 .FirstOrDefault(c => c != null && !(c is Selectable s && !s.interactable));
         }

@@ -4,6 +4,9 @@ using Apocalypse.Bootstrap.Global;
 using Apocalypse.Bootstrap.Loading;
 using Apocalypse.Bootstrap.Menu;
 using Apocalypse.GameMenu.UI.Notifications;
+using Apocalypse.NetClient.Models.Settings;
+using Apocalypse.Settings.Prefabs;
+using Apocalypse.Setup.Registry;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -25,6 +28,7 @@ namespace Apocalypse.Host
             EngineHost.RegisterScene("menu", () => BuildScene(context =>
             {
                 AddWindowsRoot(context.GetComponent<MenuInstaller>().CanvasPrefab);
+                Prefabs.FillMenu(context.GetComponent<MenuPrefabs>(), ProjectContext.Instance.Container.Resolve<GameSettings>().PlayerUnitCount);
                 new GameObject("MenuInit").AddComponent<MenuInit>();
             }, typeof(MenuInstaller), typeof(MenuPrefabs)));
             EngineHost.RegisterScene("nag", () => BuildScene(context => new GameObject("UINagView").AddComponent<UINagView>()));
@@ -44,7 +48,11 @@ namespace Apocalypse.Host
                 var settings = global.AddComponent<LegacySettingsInstaller>();
                 settings.CommSettings.MqttServerAddress = mqttServerAddress;
                 settings.CommSettings.HttpServerAddress = httpServerAddress;
-                var installers = new MonoInstaller[] { global.AddComponent<GlobalInstaller>(), settings, global.AddComponent<GlobalPrefabs>() };
+                // The assets the editor wired into the installers, kept as data under Resources.
+                settings.TileTextureRegistry = Resources.Load<TileTextureRegistry>("Registry/TileTextureRegistry");
+                var prefabs = global.AddComponent<GlobalPrefabs>();
+                prefabs.StructurePrefabs = Resources.Load<StructurePrefabs>("Prefabs/StructurePrefabs");
+                var installers = new MonoInstaller[] { global.AddComponent<GlobalInstaller>(), settings, prefabs };
                 EngineHost.ReferencesAreAssets = false;
                 ProjectContext.Create(installers);
             }

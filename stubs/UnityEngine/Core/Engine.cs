@@ -463,6 +463,8 @@ namespace UnityEngine
             t.IsClass && !t.IsAbstract && !typeof(Delegate).IsAssignableFrom(t) && !typeof(Object).IsAssignableFrom(t) && HasDefaultConstructor(t)
             && (IsEngineType(t) || (t.IsDefined(typeof(SerializableAttribute), false) && !(t.Namespace ?? "").StartsWith("System")));
 
+        private static bool IsSerializableStruct(Type t) => !t.IsPrimitive && !t.IsEnum && !IsEngineType(t) && t.IsDefined(typeof(SerializableAttribute), false);
+
         private static bool IsListType(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
 
         private static bool IsSerializableType(Type t)
@@ -520,8 +522,15 @@ namespace UnityEngine
         private static bool TryCopy(object value, Dictionary<object, object> map, int depth, out object copy)
         {
             copy = value;
-            if (value == null || value is string || value.GetType().IsValueType)
+            if (value == null || value is string || value.GetType().IsValueType && !IsSerializableStruct(value.GetType()))
             {
+                return true;
+            }
+            if (value.GetType().IsValueType)
+            {
+                // A serializable struct of the game's, such as a row of widgets: its references are mapped too.
+                copy = Activator.CreateInstance(value.GetType());
+                CopyFields(value, copy, map, depth + 1);
                 return true;
             }
             if (value is Object o)
@@ -640,10 +649,10 @@ namespace UnityEngine
             if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
             {
                 // A field that names a prefab or template gets an object outside the scene, as an asset
-                // would be; any other becomes a child of the owner.
+                // would be; any other becomes a child of the owner, also inside an asset.
                 string lower = fieldName.ToLowerInvariant();
                 GameObject go = new GameObject(name, true);
-                if (owner != null && !EngineHost.ReferencesAreAssets && !lower.Contains("prefab") && !lower.Contains("template"))
+                if (owner != null && (owner.IsAsset || !EngineHost.ReferencesAreAssets) && !lower.Contains("prefab") && !lower.Contains("template"))
                 {
                     go.transform.Attach(owner.transform, -1);
                     go._isAsset = false;

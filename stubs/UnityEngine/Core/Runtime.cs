@@ -75,7 +75,7 @@ namespace UnityEngine
         {
             string text = message == null ? "Null" : message.ToString();
             stackTrace = stackTrace ?? (type == LogType.Log ? "" : new StackTrace(2, true).ToString());
-            Console.Error.WriteLine(type == LogType.Log ? text : type + ": " + text);
+            Console.Error.WriteLine(type == LogType.Log ? text : type + ": " + text + (type == LogType.Exception ? "\n" + stackTrace : ""));
             Application.Raise(text, stackTrace, type);
         }
     }
