@@ -71,11 +71,15 @@ namespace UnityEngine
         {
         }
 
+        private static readonly HashSet<string> _printed = new HashSet<string>();
+
         private static void Write(LogType type, object message, string stackTrace)
         {
             string text = message == null ? "Null" : message.ToString();
             stackTrace = stackTrace ?? (type == LogType.Log ? "" : new StackTrace(2, true).ToString());
-            Console.Error.WriteLine(type == LogType.Log ? text : type + ": " + text + (type == LogType.Exception ? "\n" + stackTrace : ""));
+            // An exception's stack is printed the first time it is seen, as a collapsed console shows it.
+            bool withStack = type == LogType.Exception && _printed.Add(text + stackTrace);
+            Console.Error.WriteLine(type == LogType.Log ? text : type + ": " + text + (withStack ? "\n" + stackTrace : ""));
             Application.Raise(text, stackTrace, type);
         }
     }

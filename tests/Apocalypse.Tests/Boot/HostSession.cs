@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using System.Linq;
+using Apocalypse.Host;
+using Apocalypse.Model;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Zenject;
+
+namespace Apocalypse.Tests.Boot
+{
+    /// <summary>
+    /// The game started from the host as a person starts it, against the server stand-in: a new player
+    /// (own data folder) who gives a nickname and reaches the lobby, and from there a practice battle.
+    /// </summary>
+    internal static class HostSession
+    {
+        public static string Scene => SceneManager.GetActiveScene().name;
+
+        public static GameHost ToLobby()
+        {
+            Environment.SetEnvironmentVariable("APOCALYPSE_DATA_PATH", Path.Combine(Path.GetTempPath(), "apocalypse-test-" + Guid.NewGuid()));
+            var host = new GameHost();
+            host.Start();
+            Assert.True(host.RunUntil(() => Scene == "menu" || host.List().Any(x => x.StartsWith("button confirmNickname")), 3000));
+            host.Execute("type enterNickname Tester", _ => { });
+            host.Execute("click confirmNickname", _ => { });
+            Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 3000));
+            return host;
+        }
+
+        /// <summary>
+        /// Clicks the practice button and runs until the battle's ticks run; answers the battle scene's container.
+        /// </summary>
+        public static DiContainer ToPracticeBattle(GameHost host)
+        {
+            host.Execute("click practice/StartButton", _ => { });
+            DiContainer container = null;
+            Assert.True(host.RunUntil(() =>
+            {
+                var context = Scene == "main" ? UnityEngine.Object.FindObjectOfType<SceneContext>() : null;
+                container = context != null ? context.Container : null;
+                return container != null && container.Resolve<GameTime>().Tick > 0;
+            }, 3000));
+            return container;
+        }
+    }
+}
