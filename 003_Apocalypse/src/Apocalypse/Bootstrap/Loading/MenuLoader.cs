@@ -112,9 +112,9 @@ namespace Apocalypse.Bootstrap.Loading
         private void OnShowGameBlockingMessage(ShowGameBlockingMessageSignal.Data data)
         {
             _isGameBlocked = true;
-            var errorMessageText = _errorMessage.GetComponentInChildren<Text>();
+            var errorMessageText = _errorMessage.GetComponentInChildren<Text>(true);
             errorMessageText.text = data.Text;
-            var errorMessageButton = _errorMessage.GetComponentInChildren<Button>();
+            var errorMessageButton = _errorMessage.GetComponentInChildren<Button>(true);
             // A link button appears only when a URL is given. Each new message adds another click
             // subscription, and all of them stay until this object is destroyed.
             if (data.Url != null)
