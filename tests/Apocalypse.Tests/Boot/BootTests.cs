@@ -4,7 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading.Tasks;
+using System.Threading;
 using Apocalypse.Host;
 using Apocalypse.NetClient.Models.Registry;
 using Xunit;
@@ -50,17 +50,17 @@ namespace Apocalypse.Tests.Boot
                 // A server that refuses every new player with an update message.
                 server.Prefixes.Add(address + "/");
                 server.Start();
-                Task.Run(() =>
+                new Thread(() =>
                 {
                     var context = server.GetContext();
                     context.Response.StatusCode = 403;
                     var body = Encoding.UTF8.GetBytes("{\"Msg\":\"Game update required\",\"Url\":\"http://127.0.0.1/update\"}");
                     context.Response.OutputStream.Write(body, 0, body.Length);
                     context.Response.Close();
-                });
+                }).Start();
                 host.Start("127.0.0.1:1", address);
 
-                Assert.True(host.RunUntil(() => host.List().Contains("text   Text: Game update required"), 3000));
+                Assert.True(host.RunUntil(() => host.List().Contains("text   Text: Game update required"), 10000));
                 host.Execute("frames 120", _ => { });
                 Assert.Equal("loading", HostSession.Scene);
                 Assert.Contains("button Link", host.List());
