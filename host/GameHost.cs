@@ -28,7 +28,8 @@ namespace Apocalypse.Host
         {
             if (mqttServerAddress == null)
             {
-                _server = new GameServer(new GameServerSettings { MqttPort = 0, HttpPort = 0 });
+                // The stand-in keeps its players beside the game's data, so a returning player is known.
+                _server = new GameServer(new GameServerSettings { MqttPort = 0, HttpPort = 0, PlayersPath = System.IO.Path.Combine(Application.persistentDataPath, "server", "players.json") });
                 _server.Start();
                 mqttServerAddress = _server.MqttAddress;
                 httpServerAddress = _server.HttpAddress;

@@ -18,6 +18,8 @@ namespace Apocalypse.ServerStandIn
         public int HttpPort = 8080;
         public string ConfigsPath = Path.Combine(AppContext.BaseDirectory, "data", "configs.json");
         public int ReadyTimeoutSeconds = 60;
+        // The file the registered players are kept in across restarts; none keeps them in memory only.
+        public string PlayersPath;
 
         public static GameServerSettings FromArgs(string[] args)
         {
@@ -48,7 +50,7 @@ namespace Apocalypse.ServerStandIn
 
         public GameServer(GameServerSettings settings)
         {
-            var players = new PlayerStore();
+            var players = new PlayerStore(settings.PlayersPath);
             _broker = new MqttBroker(settings.MqttPort);
             _auth = new AuthEndpoints(settings.HttpPort, players);
             _service = new GameService(MqttAddress, LoadConfigs(settings.ConfigsPath), players, settings.ReadyTimeoutSeconds, new ConsoleLogger());

@@ -1,13 +1,25 @@
-// Stand-in for the game's server: the registered players' profiles, kept in memory.
+// Stand-in for the game's server: the registered players' profiles, kept in memory and, where a file is given, in it.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Apocalypse.NetClient.Models.Game;
+using Newtonsoft.Json;
 
 namespace Apocalypse.ServerStandIn
 {
     public class PlayerStore
     {
         private readonly Dictionary<Guid, PlayerProfile> _profiles = new Dictionary<Guid, PlayerProfile>();
+        private readonly string _path;
+
+        public PlayerStore(string path)
+        {
+            _path = path;
+            if (path != null && File.Exists(path))
+            {
+                _profiles = JsonConvert.DeserializeObject<Dictionary<Guid, PlayerProfile>>(File.ReadAllText(path));
+            }
+        }
 
         /// <summary>
         /// Gives the profile a new id and access token and keeps it.
@@ -19,6 +31,7 @@ namespace Apocalypse.ServerStandIn
             lock (_profiles)
             {
                 _profiles[profile.Id] = profile;
+                Save();
             }
 
             return profile;
@@ -65,9 +78,19 @@ namespace Apocalypse.ServerStandIn
                     profile.GooglePlayToken = changes.GooglePlayToken ?? profile.GooglePlayToken;
                     profile.AppleGameCenterToken = changes.AppleGameCenterToken ?? profile.AppleGameCenterToken;
                     profile.AvatarUrl = changes.AvatarUrl ?? profile.AvatarUrl;
+                    Save();
                 }
 
                 return profile;
+            }
+        }
+
+        private void Save()
+        {
+            if (_path != null)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(_path));
+                File.WriteAllText(_path, JsonConvert.SerializeObject(_profiles));
             }
         }
     }

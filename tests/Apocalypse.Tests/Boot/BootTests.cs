@@ -15,7 +15,7 @@ namespace Apocalypse.Tests.Boot
     public class BootTests
     {
         [Fact]
-        public void PlayerStartsTheGameAndReachesTheLobbyWithTheConfigs()
+        public void NewPlayerReachesTheLobbyWithTheConfigsAndReturnsStraightToIt()
         {
             Environment.SetEnvironmentVariable("APOCALYPSE_DATA_PATH", Path.Combine(Path.GetTempPath(), "apocalypse-boot-" + Guid.NewGuid()));
             using (var host = new GameHost())
@@ -33,6 +33,14 @@ namespace Apocalypse.Tests.Boot
                 Assert.True(host.RunUntil(() => HostSession.Scene == "menu", 3000));
                 var weapons = ProjectContext.Instance.Container.Resolve<WeaponConfigRegistry>();
                 Assert.Equal("Weapon_Rifle_normal", weapons.GetById("Weapon_Rifle_normal").Id);
+            }
+
+            // Returning, the player is verified and goes straight to the lobby.
+            using (var host = new GameHost())
+            {
+                host.Start();
+                Assert.True(host.RunUntil(() => HostSession.Scene == "menu" || host.List().Any(x => x.StartsWith("button confirmNickname")), 3000));
+                Assert.Equal("menu", HostSession.Scene);
             }
         }
 
