@@ -77,7 +77,7 @@ namespace Apocalypse.Host
                     }
                     break;
                 case "click":
-                    var target = Find<Selectable>(words.Length > 1 ? words[1] : "");
+                    var target = Find<Selectable>(string.Join(" ", words.Skip(1)));
                     if (target == null)
                     {
                         print("no such button");
@@ -153,6 +153,11 @@ namespace Apocalypse.Host
         {
             return EngineHost.AllGameObjects
                 .Where(g => g.activeInHierarchy && (string.Equals(g.name, name, StringComparison.OrdinalIgnoreCase) || string.Equals(Name(g), name, StringComparison.OrdinalIgnoreCase)))
+                .Select(g => g.GetComponent<T>())
+                .FirstOrDefault(c => c != null && !(c is Selectable s && !s.interactable))
+                // Rows a list clones from one template share a name: such a button is named by the text it shows.
+                ?? EngineHost.AllGameObjects
+                .Where(g => g.activeInHierarchy && g.GetComponentsInChildren<Text>().Any(t => string.Equals(t.text, name, StringComparison.OrdinalIgnoreCase)))
                 .Select(g => g.GetComponent<T>())
                 .FirstOrDefault(c => c != null && !(c is Selectable s && !s.interactable));
         }

@@ -4,7 +4,9 @@ using Apocalypse.Bootstrap.Global;
 using Apocalypse.Bootstrap.Loading;
 using Apocalypse.Bootstrap.Menu;
 using Apocalypse.GameMenu.UI.Notifications;
+using Apocalypse.NetClient.Models.Registry;
 using Apocalypse.NetClient.Models.Settings;
+using Apocalypse.Setup.Settings;
 using Apocalypse.Settings.Prefabs;
 using Apocalypse.Setup.Registry;
 using UnityEngine;
@@ -28,7 +30,13 @@ namespace Apocalypse.Host
             EngineHost.RegisterScene("menu", () => BuildScene(context =>
             {
                 AddWindowsRoot(context.GetComponent<MenuInstaller>().CanvasPrefab);
-                Prefabs.FillMenu(context.GetComponent<MenuPrefabs>(), ProjectContext.Instance.Container.Resolve<GameSettings>().PlayerUnitCount);
+                var global = ProjectContext.Instance.Container;
+                var units = global.Resolve<HumanUnitConfigRegistry>().Data.ToArray();
+                Prefabs.FillMenu(context.GetComponent<MenuPrefabs>(), global.Resolve<GameSettings>().PlayerUnitCount, units);
+                if (global.Resolve<PlayerInitialStateSettings>().PlayerState.PlayerModifications.ModifiableUnits == null)
+                {
+                    Prefabs.FillPlayerInitialState(global.Resolve<PlayerInitialStateSettings>(), units);
+                }
                 new GameObject("MenuInit").AddComponent<MenuInit>();
             }, typeof(MenuInstaller), typeof(MenuPrefabs)));
             EngineHost.RegisterScene("nag", () => BuildScene(context => new GameObject("UINagView").AddComponent<UINagView>()));

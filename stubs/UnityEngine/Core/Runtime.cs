@@ -140,15 +140,18 @@ namespace UnityEngine
     public static partial class PlayerPrefs
     {
         private static Dictionary<string, JsonElement> _values;
+        private static string _valuesPath;
 
         private static string FilePath => Path.Combine(Application.persistentDataPath, "playerprefs.json");
 
+        // Read again when the data folder changes: another player on this machine.
         private static Dictionary<string, JsonElement> Values
         {
             get
             {
-                if (_values == null)
+                if (_values == null || _valuesPath != FilePath)
                 {
+                    _valuesPath = FilePath;
                     _values = File.Exists(FilePath)
                         ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(FilePath))
                         : new Dictionary<string, JsonElement>();

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Apocalypse.GameMenu.Service;
+using Apocalypse.GameMenu.Service.Storage;
+using Apocalypse.Host;
+using Apocalypse.NetClient.Models.Settings;
+using Apocalypse.Services;
+using Apocalypse.Settings;
+using Apocalypse.Tests.Boot;
+using UnityEngine;
+using Xunit;
+using Zenject;
+
+namespace Apocalypse.Tests.Lobby
+{
+    /// <summary>
+    /// The lobby's jobs, each from the host's start by typed commands, through the menu scene's
+    /// classes as MenuInstaller joins them, against the server stand-in.
+    /// </summary>
+    public class LobbyTests
+    {
+        private static DiContainer Menu => UnityEngine.Object.FindObjectOfType<SceneContext>().Container;
+
+        private static T Global<T>() => ProjectContext.Instance.Container.Resolve<T>();
+
+        private static List<string> Do(GameHost host, params string[] commands)
+        {
+            var printed = new List<string>();
+            foreach (var command in commands)
+            {
+                host.Execute(command, printed.Add);
+            }
+            return printed;
+        }
+
+        [Fact]
+        public void SquadIsChosenInTheHeroesWindowAndKeptForTheNextStart()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                // Two of the four units are marked; a third replaces the one shown, and taking
+                // one off below two is refused.
+                Do(host, "click HeroesButton", "click Practice", "click Unit_Gunner", "click Unit_Scout");
+                Assert.Contains("text   unitName: Unit_Scout", host.List());
+                Do(host, "click startButton");
+
+                Assert.Equal(new[] { "Unit_Scout", "Unit_Gunner" }, Menu.Resolve<GameSessionSetup>().Units);
+                Assert.Equal(new[] { "Unit_Scout", "Unit_Gunner" }, Global<IPlayerSettings>().GetOrDefault(PlayerSettingKey.DefaultUnitsInSquad, new string[0]));
+            }
+        }
+
+        [Fact]
+        public void ModificationIsFittedAndUpgradePaidAndKeptAndASecondUpgradeIsRefused()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                Do(host, "click HeroesButton", "click Practice", "click selectModificationsButton", "click Mod_WeaponDamage_10", "click upgradeButton");
+
+                var storage = Menu.Resolve<PlayerStateStorage>();
+                storage.Initialize(true);
+                var state = storage.GetState();
+                var rifle = state.PlayerModifications.ModifiableUnits.Single(x => x.UnitId == "Unit_Rifleman").ModifiableEntities[0];
+                Assert.Equal(990, state.PlayerResources.Spares);
+                Assert.Equal(1, rifle.UpgradeLevel);
+                Assert.Equal("Mod_WeaponDamage_10", rifle.Slots[0].ModificatorId);
+
+                // No further level: the button is off and the signal is refused, nothing is spent.
+                Assert.DoesNotContain("button upgradeButton", host.List());
+                var upgrade = new UpgradeEntitySignal.Data { OwnerId = "Unit_Rifleman", EntityId = "Weapon_Rifle_normal" };
+                Assert.Throws<InvalidOperationException>(() => Menu.Resolve<UpgradeEntitySignal.Trigger>().Fire(upgrade));
+                Assert.Equal(990, storage.GetState().PlayerResources.Spares);
+            }
+        }
+
+        [Fact]
+        public void GameModeOpensAfterTheBattlesItRequires()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                Global<TutorialSettings>().RequiredPvp1X1BattlesBefore2X2 = 1;
+                Do(host, "click HeroesButton");
+                Assert.Contains("text   gameModeEntry(Clone)/Label: PvP 2x2\navaialable after\n1 battles 1x1", host.List());
+                Assert.Equal("no such button", Do(host, "click PvP 2x2").Single());
+
+                Global<IPlayerSettings>().Set(PlayerSettingKey.MaxPvp1X1Battles, 1);
+                Do(host, "click Practice", "click goBackButton", "click PvP 2x2");
+                Assert.Contains("text   caption: Select units", host.List());
+            }
+        }
+
+        [Fact]
+        public void PvpMatchmakingShowsItsProgressAndACancelLeavesTheLobbyUsable()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                Do(host, "click pvp_1v1/StartButton");
+                Assert.True(host.RunUntil(() => host.List().Contains("text   pvp_1v1/TimerTextLabel: 0 : 01"), 300));
+                Assert.Contains("text   pvp_1v1/QueueTextLabel: 1/2", host.List());
+                Assert.DoesNotContain("button Character1/SwitchButton", host.List());
+
+                Do(host, "click pvp_1v1/CancelButton", "frames 30");
+                Assert.Contains("button Character1/SwitchButton", host.List());
+                Do(host, "click practice/StartButton");
+                Assert.True(host.RunUntil(() => HostSession.Scene != "menu", 1500));
+                Assert.Equal(GameSessionData.Mode.Practice, Global<GameSessionData>().GameMode);
+            }
+        }
+
+        [Fact]
+        public void PvpFallsBackToBotsWhenNobodyComes()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                var tutorial = Global<TutorialSettings>();
+                tutorial.IsPracticeButtonEnabled = false;
+                tutorial.TimestampsToStartPvBotsAutomatically = new[] { 1f };
+                Do(host, "click pvp_1v1/StartButton");
+                Assert.True(host.RunUntil(() => HostSession.Scene != "menu", 1500));
+                Assert.Equal(GameSessionData.Mode.Pvp2X2, Global<GameSessionData>().GameMode);
+                Assert.True(Global<GameSessionData>().TempHasActiveGameplayBots);
+            }
+        }
+    }
+}
