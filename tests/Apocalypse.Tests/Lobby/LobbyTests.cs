@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Apocalypse.GameMenu.Service;
 using Apocalypse.GameMenu.Service.Storage;
 using Apocalypse.Host;
 using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.Services;
+using Apocalypse.ServerStandIn;
 using Apocalypse.Settings;
 using Apocalypse.Tests.Boot;
 using UnityEngine;
@@ -119,6 +122,68 @@ namespace Apocalypse.Tests.Lobby
                 Assert.True(host.RunUntil(() => HostSession.Scene != "menu", 1500));
                 Assert.Equal(GameSessionData.Mode.Pvp2X2, Global<GameSessionData>().GameMode);
                 Assert.True(Global<GameSessionData>().TempHasActiveGameplayBots);
+            }
+        }
+
+        [Fact]
+        public void OptionsAreStoredAsTheyAreSwitched()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                var music = Global<IPlayerSettings>().GetOrDefault(PlayerSettingKey.IsMusicOn, true);
+                Do(host, "click SettingsButton", "click MusicToggle", "click SingleClickSkillsToggle", "click CloseButton");
+
+                Assert.Equal(!music, Global<IPlayerSettings>().GetOrDefault(PlayerSettingKey.IsMusicOn, true));
+                Assert.True(Global<IPlayerSettings>().GetOrDefault(PlayerSettingKey.IsSingleClickSkills, false));
+                Assert.DoesNotContain("button CloseButton", host.List());
+            }
+        }
+
+        [Fact]
+        public void ProfileLeaderboardAndAchievementsAnswerASignedOutPlayer()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                var errors = new List<string>();
+                Application.LogCallback log = (text, stack, type) => { if (type != LogType.Log && type != LogType.Warning) errors.Add(text); };
+                Application.logMessageReceived += log;
+                try
+                {
+                    Assert.Contains("text   PlayerNameLabel: Tester", host.List());
+                    Do(host, "click LeaderboardButton", "click HeroesButton", "click leaderboardButton", "click achievementsButton", "frames 5");
+                }
+                finally
+                {
+                    Application.logMessageReceived -= log;
+                }
+
+                Assert.Empty(errors);
+                Assert.Contains("button achievementsButton", host.List());
+            }
+        }
+
+        [Fact]
+        public void TutorialPracticeStartsInsteadOfTheLobbyOnTheFirstStart()
+        {
+            // The server's configs with the tutorial's auto start on.
+            var configs = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "configs.json")));
+            configs["Apocalypse.NetClient.Models.Settings.TutorialSettings"]["AutoStartTutorial"] = true;
+            var settings = new GameServerSettings { MqttPort = 0, HttpPort = 0, ConfigsPath = Path.Combine(Path.GetTempPath(), "apocalypse-tutorial-" + Guid.NewGuid() + ".json") };
+            File.WriteAllText(settings.ConfigsPath, configs.ToJsonString());
+            Environment.SetEnvironmentVariable("APOCALYPSE_DATA_PATH", Path.Combine(Path.GetTempPath(), "apocalypse-test-" + Guid.NewGuid()));
+            using (var server = new GameServer(settings))
+            using (var host = new GameHost())
+            {
+                server.Start();
+                host.Start(server.MqttAddress, server.HttpAddress);
+                Assert.True(host.RunUntil(() => host.List().Any(x => x.StartsWith("button confirmNickname")), 3000));
+                Do(host, "type enterNickname Tester", "click confirmNickname");
+                Assert.True(host.RunUntil(() => HostSession.Scene == "menu", 3000));
+
+                Assert.DoesNotContain("button practice/StartButton", host.List());
+                Assert.True(host.RunUntil(() => HostSession.Scene != "menu", 1500));
+                Assert.Equal(GameSessionData.Mode.Practice, Global<GameSessionData>().GameMode);
+                Assert.Equal(new[] { "RPG", "Shotgun" }, Global<IPlayerSettings>().GetOrDefault(PlayerSettingKey.DefaultUnitsInSquad, new string[0]));
             }
         }
     }
