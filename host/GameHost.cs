@@ -99,10 +99,14 @@ namespace Apocalypse.Host
                     break;
                 case "tap":
                     var position = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0f);
+                    // A finger on a phone: the touch lasts from the press to the frame of the release.
                     EngineHost.SetMousePosition(position);
+                    EngineHost.SetTouches(new Touch { position = position });
                     EngineHost.SetMouseButton(0, true);
                     EngineHost.RunFrames(1);
                     EngineHost.SetMouseButton(0, false);
+                    EngineHost.RunFrames(1);
+                    EngineHost.SetTouches();
                     EngineHost.RunFrames(1);
                     break;
                 case "frames":

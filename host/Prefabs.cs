@@ -12,7 +12,7 @@ namespace Apocalypse.Host
     /// What the editor's window prefabs held and no code makes: the rows of widgets their arrays list.
     /// The rest of a prefab is the blank placeholders the engine stand-in makes.
     /// </summary>
-    public static class Prefabs
+    public static partial class Prefabs
     {
         /// <summary>
         /// The lobby: a battle button per game mode and a widget per squad slot.

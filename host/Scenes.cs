@@ -35,6 +35,7 @@ namespace Apocalypse.Host
             EngineHost.RegisterScene("main", () => BuildScene(context =>
             {
                 AddWindowsRoot(context.GetComponent<GameInstaller>().CanvasPrefab);
+                Prefabs.FillGame(context.GetComponent<GameInstaller>(), context.GetComponent<GamePrefabs>());
                 new GameObject("GameInit").AddComponent<GameInit>();
             }, typeof(GameInstaller), typeof(GamePrefabs), typeof(InstanceInstaller)));
         }

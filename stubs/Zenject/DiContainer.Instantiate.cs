@@ -137,10 +137,9 @@ namespace Zenject
             {
                 throw new ZenjectException("Cannot instantiate a missing prefab for " + mainType);
             }
-            // The clone is made as a scene load makes its objects: in place and active, but awake only
-            // once injected, so an [Inject] method may already start a coroutine.
+            // The clone is made as Zenject 4 makes it: instantiated in place and active, so it is awake
+            // before it is injected (an [Inject] method finds what Awake set up, as the game's views expect).
             bool wasSuspended = Engine.Suspended;
-            Engine.Suspended = true;
             try
             {
                 GameObject clone = (GameObject)Object.Instantiate(source, GetParent(group), false);

@@ -598,7 +598,16 @@ namespace UnityEngine
                         continue;
                     }
                     object value = f.GetValue(target);
-                    if (value is Object o ? !o : value == null)
+                    if (value != null && IsSerializableStruct(f.FieldType))
+                    {
+                        // A serializable struct (a skin of sprites…) gets its object references filled in place.
+                        foreach (FieldInfo sf in SerializedFields(f.FieldType).Where(x => typeof(Object).IsAssignableFrom(x.FieldType) && !(Object)x.GetValue(value)))
+                        {
+                            sf.SetValue(value, MakePlaceholder(sf.FieldType, sf.Name, owner));
+                        }
+                        f.SetValue(target, value);
+                    }
+                    else if (value is Object o ? !o : value == null)
                     {
                         object made = MakePlaceholder(f.FieldType, f.Name, owner);
                         if (made != null)

@@ -22,6 +22,9 @@ namespace UnityEngine
             SceneManager.Register(name, build);
         }
 
+        // An object outside the scene, as a prefab asset is; what is added to it is part of the asset.
+        public static GameObject CreateAsset(string name) => new GameObject(name, true);
+
         public static void RunFrames(int count)
         {
             for (int i = 0; i < count; i++)
