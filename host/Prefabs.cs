@@ -18,7 +18,7 @@ namespace Apocalypse.Host
     /// the named children the code looks up. The rest of a prefab is the blank placeholders the engine
     /// stand-in makes.
     /// </summary>
-    public static class Prefabs
+    public static partial class Prefabs
     {
         /// <summary>
         /// The lobby: a battle button per game mode and a widget per squad slot.
