@@ -77,7 +77,7 @@ namespace Apocalypse.Host
                     }
                     break;
                 case "click":
-                    var target = Find<Selectable>(words.Length > 1 ? words[1] : "");
+                    var target = (Component) Find<Selectable>(words.Length > 1 ? words[1] : "") ?? Find<IPointerClickHandler>(words.Length > 1 ? words[1] : "") as Component;
                     if (target == null)
                     {
                         print("no such button");
@@ -136,6 +136,11 @@ namespace Apocalypse.Host
                 {
                     yield return (selectable is InputField ? "field  " : "button ") + Name(go) + (selectable is InputField input ? " = " + input.text : "");
                 }
+                else if (selectable == null && go.GetComponent<IPointerClickHandler>() is Behaviour handler && handler.enabled)
+                {
+                    // A plain clickable area, such as the battle's next unit button.
+                    yield return "button " + Name(go);
+                }
                 var text = go.GetComponent<Text>();
                 if (text != null && !string.IsNullOrEmpty(text.text))
                 {
@@ -153,7 +158,7 @@ namespace Apocalypse.Host
             return parent == null || EngineHost.AllGameObjects.Count(g => g.activeInHierarchy && g.name == go.name) == 1 ? go.name : parent.name + "/" + go.name;
         }
 
-        private static T Find<T>(string name) where T : Component
+        private static T Find<T>(string name) where T : class
         {
             return EngineHost.AllGameObjects
                 .Where(g => g.activeInHierarchy && (string.Equals(g.name, name, StringComparison.OrdinalIgnoreCase) || string.Equals(Name(g), name, StringComparison.OrdinalIgnoreCase)))

@@ -46,6 +46,7 @@ namespace Apocalypse.Host
                 UIUnitHud.DisplayType.OwnUnit | UIUnitHud.DisplayType.OwnUnitSelected | UIUnitHud.DisplayType.EnemyUnit | UIUnitHud.DisplayType.AlliedUnit;
             ui.UiOptionsViewPrefab = EngineHost.CreateAsset("UiOptionsView").AddComponent<UIOptionsView>();
             ui.UiDebugViewPrefab = EngineHost.CreateAsset("UiDebugView").AddComponent<UIDebugView>();
+            Child<UINextUnitButton>(ui.UiControlsPrefab.transform, "NextUnitButton");
             foreach (var field in typeof(UiPrefabs).GetFields())
             {
                 UiTree(((Object) field.GetValue(ui) as Component)?.gameObject);

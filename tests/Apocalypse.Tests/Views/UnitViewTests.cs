@@ -17,9 +17,9 @@ namespace Apocalypse.Tests.Views
     /// </summary>
     public class UnitViewTests
     {
-        // Passes alone and beside the Boot, Views, Battle or Network tests; in the whole run the practice
-        // battle's first tick does not come (ToPracticeBattle times out), cause not yet found.
-        [Fact(Skip = "in the whole run the practice battle's first tick does not come")]
+        // Passes alone; in the whole run, now and then the practice battle's first tick never comes (the
+        // battle scene is loaded, GameTime.Tick stays 0: the battle's start, battle side).
+        [Fact(Skip = "now and then the practice battle's first tick never comes (battle side)")]
         public void UnitViewMovesAndItsHitPointBarDropsWithItsModel()
         {
             using (var host = HostSession.ToLobby())
