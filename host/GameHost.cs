@@ -78,7 +78,8 @@ namespace Apocalypse.Host
                     }
                     break;
                 case "click":
-                    var target = Find<Selectable>(string.Join(" ", words.Skip(1)));
+                    var name = string.Join(" ", words.Skip(1));
+                    var target = (Component) Find<Selectable>(name) ?? Find<IPointerClickHandler>(name) as Component;
                     if (target == null)
                     {
                         print("no such button");
@@ -137,6 +138,11 @@ namespace Apocalypse.Host
                 {
                     yield return (selectable is InputField ? "field  " : "button ") + Name(go) + (selectable is InputField input ? " = " + input.text : "");
                 }
+                else if (selectable == null && go.GetComponent<IPointerClickHandler>() is Behaviour handler && handler.enabled)
+                {
+                    // A plain clickable area, such as the battle's next unit button.
+                    yield return "button " + Name(go);
+                }
                 var text = go.GetComponent<Text>();
                 if (text != null && !string.IsNullOrEmpty(text.text))
                 {
@@ -154,7 +160,7 @@ namespace Apocalypse.Host
             return parent == null || EngineHost.AllGameObjects.Count(g => g.activeInHierarchy && g.name == go.name) == 1 ? go.name : parent.name + "/" + go.name;
         }
 
-        private static T Find<T>(string name) where T : Component
+        private static T Find<T>(string name) where T : class
         {
             return EngineHost.AllGameObjects
                 .Where(g => g.activeInHierarchy && (string.Equals(g.name, name, StringComparison.OrdinalIgnoreCase) || string.Equals(Name(g), name, StringComparison.OrdinalIgnoreCase)))
