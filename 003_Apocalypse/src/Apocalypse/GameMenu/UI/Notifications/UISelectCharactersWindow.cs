@@ -331,7 +331,7 @@ namespace Apocalypse.GameMenu.UI.Notifications
             SetupCharacteristic(table.FindChild("ArmorShield"), armor.ShieldValue, mods, ParameterType.Shield);
             // Trims the weapon id for display, for example "Weapon_Heavy_Gun" becomes "Heavy Gun".
             SetupCharacteristic(table.FindChild("Weapon"), unit.WeaponId.Replace("Weapon_", string.Empty).Replace("_", " "));
-            SetupCharacteristic(table.FindChild("Skills"), string.Join("\n", unit.SkillIds ?? new string[0]));
+            SetupCharacteristic(table.FindChild("Skills"), string.Join("\n", unit.SkillIds));
             SetupCharacteristic(table.FindChild("VisionRadius"), unit.VisibleRange);
             SetupCharacteristic(table.FindChild("MovementSpeed"), unit.MovementSpeed);
         }
