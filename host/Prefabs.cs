@@ -7,6 +7,7 @@ using Apocalypse.NetClient.Models.Config;
 using Apocalypse.Services.Network;
 using Apocalypse.Setup.Settings;
 using Apocalypse.View.UI.Components;
+using GameMenu;
 using GameMenu.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,7 +22,7 @@ namespace Apocalypse.Host
     public static class Prefabs
     {
         /// <summary>
-        /// The lobby: a battle button per game mode and a widget per squad slot.
+        /// The lobby: a battle button per game mode and a widget per squad slot with a model per skin.
         /// </summary>
         public static void FillMenu(MenuPrefabs prefabs, int squadSize, HumanUnitConfig[] units)
         {
@@ -41,6 +42,10 @@ namespace Apocalypse.Host
             for (var i = 0; i < squadSize; i++)
             {
                 characters[i] = Child<UICharacterLobbyWidget>(lobby.transform, "Character" + (i + 1));
+                foreach (var skin in units.Select(unit => unit.SkinId).Distinct())
+                {
+                    Set(Child<LobbyCharacterView>((Transform) Get(characters[i], "CharacterModelsContainer"), skin), "SkinName", skin);
+                }
             }
             Set(lobby, "CharacterWidgets", characters);
             // The heroes button is the lobby's way back to choosing a game mode and then the squad.
@@ -76,9 +81,9 @@ namespace Apocalypse.Host
             {
                 Child<Text>(Child((Transform) Get(squad, "_characteristicsTable"), row).transform, "ParameterValue");
             }
-            foreach (var unit in units)
+            foreach (var skin in units.Select(unit => unit.SkinId).Distinct())
             {
-                Child(((GameObject) Get(squad, "_modelPlace")).transform, unit.SkinId);
+                Child(((GameObject) Get(squad, "_modelPlace")).transform, skin);
             }
         }
 
