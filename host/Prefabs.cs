@@ -1,10 +1,13 @@
+using System.Collections.Generic;
 using System.Reflection;
 using System.Linq;
 using Apocalypse.Bootstrap.Menu;
 using Apocalypse.GameMenu.UI;
 using Apocalypse.GameMenu.UI.Notifications;
+using Apocalypse.Model.Config;
 using Apocalypse.NetClient.Models.Config;
 using Apocalypse.Services.Network;
+using Apocalypse.Setup.Registry;
 using Apocalypse.Setup.Settings;
 using Apocalypse.View.UI.Components;
 using GameMenu;
@@ -98,6 +101,18 @@ namespace Apocalypse.Host
                 UnitId = unit.Id,
                 ModifiableEntities = new[] { new ModifiableEntity { EntityId = unit.WeaponId, Slots = new[] { new SlotInEntity(), new SlotInEntity() } } }
             }).ToArray();
+        }
+
+        /// <summary>
+        /// The modificator items as the registry asset held them: an item per modification, of its id.
+        /// </summary>
+        public static void FillModificators(ModificatorConfigRegistry registry, ModificationConfig[] modifications)
+        {
+            ((List<ModificatorConfig>) Get(registry, "Data")).AddRange(modifications.Select(modification => new ModificatorConfig
+            {
+                Name = modification.Id,
+                Modifications = new[] { new ModificationReference { Id = modification.Id, Level = modification.Level } }
+            }));
         }
 
         private static T Child<T>(Transform parent, string name) where T : Component

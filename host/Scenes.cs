@@ -36,6 +36,7 @@ namespace Apocalypse.Host
                 if (global.Resolve<PlayerInitialStateSettings>().PlayerState.PlayerModifications.ModifiableUnits == null)
                 {
                     Prefabs.FillPlayerInitialState(global.Resolve<PlayerInitialStateSettings>(), units);
+                    Prefabs.FillModificators(global.Resolve<ModificatorConfigRegistry>(), global.Resolve<ModificationConfigRegistry>().Data.ToArray());
                 }
                 new GameObject("MenuInit").AddComponent<MenuInit>();
             }, typeof(MenuInstaller), typeof(MenuPrefabs)));

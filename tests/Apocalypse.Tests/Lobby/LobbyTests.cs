@@ -73,6 +73,10 @@ namespace Apocalypse.Tests.Lobby
                 var upgrade = new UpgradeEntitySignal.Data { OwnerId = "Unit_Rifleman", EntityId = "Weapon_Rifle_normal" };
                 Assert.Throws<InvalidOperationException>(() => Menu.Resolve<UpgradeEntitySignal.Trigger>().Fire(upgrade));
                 Assert.Equal(990, storage.GetState().PlayerResources.Spares);
+
+                // The squad window reckons the unit's parameters with the fitted item.
+                Do(host, "click goBackButton");
+                Assert.Contains("text   caption: Select units", host.List());
             }
         }
 
