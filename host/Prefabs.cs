@@ -1,12 +1,16 @@
+using System.Collections.Generic;
 using System.Reflection;
 using System.Linq;
 using Apocalypse.Bootstrap.Menu;
 using Apocalypse.GameMenu.UI;
 using Apocalypse.GameMenu.UI.Notifications;
+using Apocalypse.Model.Config;
 using Apocalypse.NetClient.Models.Config;
 using Apocalypse.Services.Network;
+using Apocalypse.Setup.Registry;
 using Apocalypse.Setup.Settings;
 using Apocalypse.View.UI.Components;
+using GameMenu;
 using GameMenu.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,7 +25,7 @@ namespace Apocalypse.Host
     public static partial class Prefabs
     {
         /// <summary>
-        /// The lobby: a battle button per game mode and a widget per squad slot.
+        /// The lobby: a battle button per game mode and a widget per squad slot with a model per skin.
         /// </summary>
         public static void FillMenu(MenuPrefabs prefabs, int squadSize, HumanUnitConfig[] units)
         {
@@ -41,6 +45,10 @@ namespace Apocalypse.Host
             for (var i = 0; i < squadSize; i++)
             {
                 characters[i] = Child<UICharacterLobbyWidget>(lobby.transform, "Character" + (i + 1));
+                foreach (var skin in units.Select(unit => unit.SkinId).Distinct())
+                {
+                    Set(Child<LobbyCharacterView>((Transform) Get(characters[i], "CharacterModelsContainer"), skin), "SkinName", skin);
+                }
             }
             Set(lobby, "CharacterWidgets", characters);
             // The heroes button is the lobby's way back to choosing a game mode and then the squad.
@@ -76,9 +84,9 @@ namespace Apocalypse.Host
             {
                 Child<Text>(Child((Transform) Get(squad, "_characteristicsTable"), row).transform, "ParameterValue");
             }
-            foreach (var unit in units)
+            foreach (var skin in units.Select(unit => unit.SkinId).Distinct())
             {
-                Child(((GameObject) Get(squad, "_modelPlace")).transform, unit.SkinId);
+                Child(((GameObject) Get(squad, "_modelPlace")).transform, skin);
             }
         }
 
@@ -93,6 +101,18 @@ namespace Apocalypse.Host
                 UnitId = unit.Id,
                 ModifiableEntities = new[] { new ModifiableEntity { EntityId = unit.WeaponId, Slots = new[] { new SlotInEntity(), new SlotInEntity() } } }
             }).ToArray();
+        }
+
+        /// <summary>
+        /// The modificator items as the registry asset held them: an item per modification, of its id.
+        /// </summary>
+        public static void FillModificators(ModificatorConfigRegistry registry, ModificationConfig[] modifications)
+        {
+            ((List<ModificatorConfig>) Get(registry, "Data")).AddRange(modifications.Select(modification => new ModificatorConfig
+            {
+                Name = modification.Id,
+                Modifications = new[] { new ModificationReference { Id = modification.Id, Level = modification.Level } }
+            }));
         }
 
         private static T Child<T>(Transform parent, string name) where T : Component
