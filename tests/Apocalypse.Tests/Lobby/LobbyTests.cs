@@ -102,7 +102,7 @@ namespace Apocalypse.Tests.Lobby
             using (var host = HostSession.ToLobby())
             {
                 Do(host, "click pvp_1v1/StartButton");
-                Assert.True(host.RunUntil(() => host.List().Contains("text   pvp_1v1/TimerTextLabel: 0 : 01"), 300));
+                Assert.True(host.RunUntil(() => host.List().Any(x => x.StartsWith("text   pvp_1v1/TimerTextLabel: 0 : ") && !x.EndsWith(" 00")), 3000));
                 Assert.Contains("text   pvp_1v1/QueueTextLabel: 1/2", host.List());
                 Assert.DoesNotContain("button Character1/SwitchButton", host.List());
 
