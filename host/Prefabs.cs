@@ -59,7 +59,7 @@ namespace Apocalypse.Host
             ((GameObject) Get(Get(quests, "ProgressSlider"), "DotPrefab")).AddComponent<Image>();
 
             var notificationButton = prefabs.UiNotificationButton;
-            notificationButton.gameObject.AddComponent<Button>().onClick.AddListener(notificationButton.OnClick);
+            EngineHost.AddPersistentListener(notificationButton.gameObject.AddComponent<Button>().onClick, notificationButton, "OnClick");
             var invitation = (UIInviteNotification) Get(prefabs.UiNotificationWindow, "_inviteNotification");
             invitation.gameObject.AddComponent<RectTransform>();
 

@@ -17,6 +17,12 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> AllGameObjects => Engine.Objects.Where(g => !g._destroyed && !g.IsAsset);
 
+        // Wires a method of the target to the event, as picking it in the editor's inspector does.
+        public static void AddPersistentListener(Events.UnityEventBase unityEvent, Object target, string method)
+        {
+            unityEvent.AddPersistent(target, method);
+        }
+
         public static void RegisterScene(string name, Action build)
         {
             SceneManager.Register(name, build);

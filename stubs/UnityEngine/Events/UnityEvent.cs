@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEvent and UnityAction, persistent-free events that really call their listeners.
+// Stand-in for the Unity engine: UnityEvent and UnityAction, events that really call their listeners and the persistent calls wired in a scene or prefab.
 using System;
 using System.Collections.Generic;
 
@@ -13,6 +13,20 @@ namespace UnityEngine.Events
         // Runtime listeners are not copied when an object is instantiated, as in Unity.
         [NonSerialized] private readonly List<Delegate> _listeners = new List<Delegate>();
 
+        // The calls the editor wires (EngineHost.AddPersistentListener): copied with the object, their targets mapped to the copy's.
+        private readonly List<PersistentCall> _persistentCalls = new List<PersistentCall>();
+
+        private class PersistentCall
+        {
+            public Object Target;
+            public string Method;
+        }
+
+        internal void AddPersistent(Object target, string method)
+        {
+            _persistentCalls.Add(new PersistentCall { Target = target, Method = method });
+        }
+
         protected void Add(Delegate listener)
         {
             _listeners.Add(listener);
@@ -26,6 +40,15 @@ namespace UnityEngine.Events
         protected Delegate[] Snapshot()
         {
             return _listeners.ToArray();
+        }
+
+        protected void InvokePersistent(object[] args)
+        {
+            foreach (PersistentCall call in _persistentCalls.ToArray())
+            {
+                var method = call.Target.GetType().GetMethod(call.Method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                method.Invoke(call.Target, method.GetParameters().Length == 0 ? null : args);
+            }
         }
     }
 
@@ -48,6 +71,7 @@ namespace UnityEngine.Events
             {
                 ((UnityAction)d)();
             }
+            InvokePersistent(null);
         }
     }
 
@@ -70,6 +94,7 @@ namespace UnityEngine.Events
             {
                 ((UnityAction<T0>)d)(arg0);
             }
+            InvokePersistent(new object[] { arg0 });
         }
     }
 }
