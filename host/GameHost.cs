@@ -16,7 +16,7 @@ namespace Apocalypse.Host
     /// </summary>
     public class GameHost : IDisposable
     {
-        public const string Help = "commands: list | click NAME | type NAME TEXT | tap X Y | frames N | scene | quit";
+        public const string Help = "commands: list | click NAME | type NAME TEXT | tap X Y | drag X1 Y1 X2 Y2 | frames N | scene | quit";
 
         private GameServer _server;
 
@@ -106,6 +106,22 @@ namespace Apocalypse.Host
                     EngineHost.SetTouches(new Touch { position = position });
                     EngineHost.SetMouseButton(0, true);
                     EngineHost.RunFrames(1);
+                    EngineHost.SetMouseButton(0, false);
+                    EngineHost.RunFrames(1);
+                    EngineHost.SetTouches();
+                    EngineHost.RunFrames(1);
+                    break;
+                case "drag":
+                    var points = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Skip(1).Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+                    // A finger pressed at the first point, moved to the second over ten frames, then lifted.
+                    EngineHost.SetMouseButton(0, true);
+                    for (var i = 0; i <= 10; i++)
+                    {
+                        var point = Vector3.Lerp(new Vector3(points[0], points[1], 0f), new Vector3(points[2], points[3], 0f), i / 10f);
+                        EngineHost.SetMousePosition(point);
+                        EngineHost.SetTouches(new Touch { position = point });
+                        EngineHost.RunFrames(1);
+                    }
                     EngineHost.SetMouseButton(0, false);
                     EngineHost.RunFrames(1);
                     EngineHost.SetTouches();

@@ -1,4 +1,6 @@
+using System.Linq;
 using System.Reflection;
+using Apocalypse.NetClient.Models.Registry;
 using Apocalypse.Bootstrap;
 using Apocalypse.Bootstrap.Game;
 using Apocalypse.Settings.Prefabs;
@@ -47,11 +49,54 @@ namespace Apocalypse.Host
             ui.UiOptionsViewPrefab = EngineHost.CreateAsset("UiOptionsView").AddComponent<UIOptionsView>();
             ui.UiDebugViewPrefab = EngineHost.CreateAsset("UiDebugView").AddComponent<UIDebugView>();
             Child<UINextUnitButton>(ui.UiControlsPrefab.transform, "NextUnitButton");
+            FillControls(ui.UiControlsPrefab.transform);
+            // The change weapon window compares the weapons line by line.
+            foreach (var row in new[] { "Damage", "Range", "FireRate", "PushChance" })
+            {
+                var line = Child((Transform) Get(ui.UiChangeWeaponWindowPrefab, "_comparsionTable"), row).transform;
+                Child<Text>(line, "ParameterValue");
+                Child<Text>(line, "Comparsion");
+            }
+            // The end screens' buttons lead back to the lobby, as the editor wired them.
+            var newGame = Child<Button>(ui.UiGameOverPrefab.transform, "NewGameButton");
+            EngineHost.AddPersistentListener(newGame.onClick, ui.UiGameOverPrefab, "ClickNewGame");
+            newGame = ((Image) Get(ui.UiEndBattleSessionPrefab, "_buttonImage")).gameObject.AddComponent<Button>();
+            newGame.name = "NewGameButton";
+            EngineHost.AddPersistentListener(newGame.onClick, ui.UiEndBattleSessionPrefab, "ClickNewGame");
             foreach (var field in typeof(UiPrefabs).GetFields())
             {
                 UiTree(((Object) field.GetValue(ui) as Component)?.gameObject);
             }
             UiTree(installer.MobAlertViewPrefab.gameObject);
+        }
+
+        /// <summary>
+        /// The unit panel (an icon per unit, its avatar by unit config id) and the skill panel (a slot per
+        /// skill, a button whose editor-wired click is a persistent call, a sprite per skill config id).
+        /// </summary>
+        private static void FillControls(Transform controls)
+        {
+            var global = ProjectContext.Instance.Container;
+            var units = Child<UIPlayerEntitySelectionPanel>(controls, "UnitPanel");
+            ((UISelectPlayerEntityIcon) Get(units, "_iconPrefab")).name = "UnitIcon";
+            Set((UISelectPlayerEntityIcon) Get(units, "_iconPrefab"), "_avatars", global.Resolve<HumanUnitConfigRegistry>().Data.Select(x => new UITwoSpriteBinding { Id = x.Id }).ToArray());
+            var skills = Child<UISkillPanel>(controls, "SkillPanel");
+            var button = (UIActivateSkillModeButton) Get(skills, "_buttonPrefab");
+            button.name = "SkillButton";
+            Set(button, "_sprites", global.Resolve<SkillConfigRegistry>().Data.Select(x => new UITwoSpriteBinding { Id = x.Id }).ToArray());
+            EngineHost.AddPersistentListener(button.gameObject.AddComponent<Button>().onClick, button, "Click");
+            for (var i = 0; i < 4; i++)
+            {
+                Child(((GameObject) Get(skills, "_buttonPanel")).transform, "Slot" + i).AddComponent<RectTransform>();
+            }
+            // The cancel area lies in the screen's bottom left corner.
+            var cancel = ((UiSkillCancelDragArea) Get(skills, "_skillCancelDragArea")).gameObject.AddComponent<RectTransform>();
+            cancel.pivot = Vector2.zero;
+            cancel.sizeDelta = new Vector2(200f, 200f);
+            var area = Child(cancel, "Area").AddComponent<RectTransform>();
+            area.anchorMin = area.pivot = Vector2.zero;
+            area.anchorMax = Vector2.one;
+            area.sizeDelta = Vector2.zero;
         }
 
         private static void UiTree(GameObject go)

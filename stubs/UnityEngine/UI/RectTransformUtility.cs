@@ -8,11 +8,13 @@ namespace UnityEngine
             return cam == null ? new Vector2(worldPoint.x, worldPoint.y) : (Vector2)cam.WorldToScreenPoint(worldPoint);
         }
 
-        // A null camera means a screen-space overlay canvas, where world units are screen pixels.
+        // A null camera means a screen-space overlay canvas, where world units are screen pixels; so does
+        // a rect on a canvas that renders with no camera of its own.
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
         {
             Vector3 world = screenPoint;
-            if (cam != null)
+            Canvas canvas = rect.GetComponentInParent<Canvas>();
+            if (cam != null && (canvas == null || canvas.worldCamera != null))
             {
                 Ray ray = cam.ScreenPointToRay(screenPoint);
                 Plane plane = new Plane(rect.rotation * Vector3.back, rect.position);
