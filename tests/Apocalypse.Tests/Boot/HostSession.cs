@@ -39,7 +39,8 @@ namespace Apocalypse.Tests.Boot
             DiContainer container = null;
             Assert.True(host.RunUntil(() =>
             {
-                var context = Scene == "main" ? UnityEngine.Object.FindObjectOfType<SceneContext>() : null;
+                // The battle scene is loaded additively beside "nag", as the engine does, so it is not the active one.
+                var context = UnityEngine.Object.FindObjectsOfType<SceneContext>().FirstOrDefault(x => x.gameObject.scene.name == "main");
                 container = context != null ? context.Container : null;
                 return container != null && container.Resolve<GameTime>().Tick > 0;
             }, 3000));
