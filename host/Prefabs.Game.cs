@@ -1,8 +1,12 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Apocalypse.NetClient.Models.Config;
 using Apocalypse.NetClient.Models.Registry;
 using Apocalypse.Bootstrap;
 using Apocalypse.Bootstrap.Game;
+using Apocalypse.Bootstrap.Global;
+using Apocalypse.Model.Config;
 using Apocalypse.Settings.Prefabs;
 using Apocalypse.Setup.Settings;
 using Apocalypse.View.Entity;
@@ -50,10 +54,19 @@ namespace Apocalypse.Host
             ui.UiDebugViewPrefab = EngineHost.CreateAsset("UiDebugView").AddComponent<UIDebugView>();
             Child<UINextUnitButton>(ui.UiControlsPrefab.transform, "NextUnitButton");
             FillControls(ui.UiControlsPrefab.transform);
-            // The change weapon window compares the weapons line by line.
+            // A weapon is shown by its model (a blank one), as the weapon model bindings name it.
+            var weaponModels = (List<ViewBindingConfig>) Get(Object.FindObjectOfType<LegacySettingsInstaller>().WeaponModelBindingRegistry, "Data");
+            if (weaponModels.Count == 0)
+            {
+                weaponModels.AddRange(ProjectContext.Instance.Container.Resolve<WeaponConfigRegistry>().Data.Select(x => new ViewBindingConfig { Name = x.Id, EntityId = x.Id, EffectId = "Entities/Weapons/" + x.Id }));
+            }
+            // The change weapon window compares the weapons line by line in its table (a rect transform, as
+            // the field then holds: adding one replaces the object's transform).
+            var table = ((Transform) Get(ui.UiChangeWeaponWindowPrefab, "_comparsionTable")).gameObject.AddComponent<RectTransform>();
+            Set(ui.UiChangeWeaponWindowPrefab, "_comparsionTable", table);
             foreach (var row in new[] { "Damage", "Range", "FireRate", "PushChance" })
             {
-                var line = Child((Transform) Get(ui.UiChangeWeaponWindowPrefab, "_comparsionTable"), row).transform;
+                var line = Child(table, row).transform;
                 Child<Text>(line, "ParameterValue");
                 Child<Text>(line, "Comparsion");
             }
@@ -63,6 +76,11 @@ namespace Apocalypse.Host
             newGame = ((Image) Get(ui.UiEndBattleSessionPrefab, "_buttonImage")).gameObject.AddComponent<Button>();
             newGame.name = "NewGameButton";
             EngineHost.AddPersistentListener(newGame.onClick, ui.UiEndBattleSessionPrefab, "ClickNewGame");
+            // A player's record shows an icon per unit of his squad, by unit config id.
+            foreach (var record in new[] { "_allyPlayerRecord", "_enemyPlayerRecord" })
+            {
+                ((UIEndBattlePlayerRecord) Get(ui.UiEndBattleSessionPrefab, record)).Sprites = Avatars(ProjectContext.Instance.Container.Resolve<HumanUnitConfigRegistry>().Data);
+            }
             foreach (var field in typeof(UiPrefabs).GetFields())
             {
                 UiTree(((Object) field.GetValue(ui) as Component)?.gameObject);
@@ -76,14 +94,13 @@ namespace Apocalypse.Host
         /// </summary>
         private static void FillControls(Transform controls)
         {
-            var global = ProjectContext.Instance.Container;
             var units = Child<UIPlayerEntitySelectionPanel>(controls, "UnitPanel");
             ((UISelectPlayerEntityIcon) Get(units, "_iconPrefab")).name = "UnitIcon";
-            Set((UISelectPlayerEntityIcon) Get(units, "_iconPrefab"), "_avatars", global.Resolve<HumanUnitConfigRegistry>().Data.Select(x => new UITwoSpriteBinding { Id = x.Id }).ToArray());
+            Set((UISelectPlayerEntityIcon) Get(units, "_iconPrefab"), "_avatars", Avatars(ProjectContext.Instance.Container.Resolve<HumanUnitConfigRegistry>().Data));
             var skills = Child<UISkillPanel>(controls, "SkillPanel");
             var button = (UIActivateSkillModeButton) Get(skills, "_buttonPrefab");
             button.name = "SkillButton";
-            Set(button, "_sprites", global.Resolve<SkillConfigRegistry>().Data.Select(x => new UITwoSpriteBinding { Id = x.Id }).ToArray());
+            Set(button, "_sprites", Avatars(ProjectContext.Instance.Container.Resolve<SkillConfigRegistry>().Data));
             EngineHost.AddPersistentListener(button.gameObject.AddComponent<Button>().onClick, button, "Click");
             for (var i = 0; i < 4; i++)
             {
@@ -97,6 +114,14 @@ namespace Apocalypse.Host
             area.anchorMin = area.pivot = Vector2.zero;
             area.anchorMax = Vector2.one;
             area.sizeDelta = Vector2.zero;
+        }
+
+        /// <summary>
+        /// A pair of blank sprites per config, by its id.
+        /// </summary>
+        private static UITwoSpriteBinding[] Avatars(IEnumerable<AConfig> configs)
+        {
+            return configs.Select(x => new UITwoSpriteBinding { Id = x.Id }).ToArray();
         }
 
         private static void UiTree(GameObject go)

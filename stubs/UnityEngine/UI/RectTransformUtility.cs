@@ -8,13 +8,12 @@ namespace UnityEngine
             return cam == null ? new Vector2(worldPoint.x, worldPoint.y) : (Vector2)cam.WorldToScreenPoint(worldPoint);
         }
 
-        // A null camera means a screen-space overlay canvas, where world units are screen pixels; so does
-        // a rect on a canvas that renders with no camera of its own.
+        // A null camera means a screen-space overlay canvas, where world units are screen pixels; the stand-in
+        // keeps every canvas so (a camera's canvas is not placed before its camera), so a rect on one is too.
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
         {
             Vector3 world = screenPoint;
-            Canvas canvas = rect.GetComponentInParent<Canvas>();
-            if (cam != null && (canvas == null || canvas.worldCamera != null))
+            if (cam != null && rect.GetComponentInParent<Canvas>() == null)
             {
                 Ray ray = cam.ScreenPointToRay(screenPoint);
                 Plane plane = new Plane(rect.rotation * Vector3.back, rect.position);

@@ -31,9 +31,9 @@ namespace Apocalypse.Tests.BattleInput
             return container.Resolve<EntityRootView>().GetViewList<HumanUnitView>().Where(v => players.IsPlayerEntity(v.Entity)).ToArray();
         }
 
-        // Waits for the practice battle to play on: its tick stops at once now (CheckGameOverCommand throws
-        // every tick), and the model leaves the player's units unseen and with no lives, so a tap finds none.
-        [Fact(Skip = "the practice battle's ticks stop at once (battle side)")]
+        // The model leaves the player's units unseen and with no lives, so a tap finds none, and a player's
+        // orders are not run yet (battle side).
+        [Fact(Skip = "the player's units are unseen with no lives, orders are not run (battle side)")]
         public void TapOnAUnitSelectsItAndATapOnTheGroundMovesIt()
         {
             using (var host = HostSession.ToLobby())

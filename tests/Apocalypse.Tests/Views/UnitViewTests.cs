@@ -17,9 +17,9 @@ namespace Apocalypse.Tests.Views
     /// </summary>
     public class UnitViewTests
     {
-        // Passes alone; in the whole run, now and then the practice battle's first tick never comes (the
-        // battle scene is loaded, GameTime.Tick stays 0: the battle's start, battle side).
-        [Fact(Skip = "now and then the practice battle's first tick never comes (battle side)")]
+        // Passes alone and with the other host tests; run after a PvpSessionTests test that starts a battle, the
+        // practice battle gets its matchmaking packets twice, never asks for the random sync, and GameTime.Tick stays 0.
+        [Fact(Skip = "after a pvp session test (Battle/PvpSessionTests) a practice battle never gets its first tick (battle side)")]
         public void UnitViewMovesAndItsHitPointBarDropsWithItsModel()
         {
             using (var host = HostSession.ToLobby())

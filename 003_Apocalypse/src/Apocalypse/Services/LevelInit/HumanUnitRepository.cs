@@ -68,6 +68,11 @@ namespace Apocalypse.Services.LevelInit
             unit.ActiveSkills = (config.SkillIds ?? new string[0]).Select(_skillRepository.GetById).ToArray();
             unit.AllSkillsIncludeTransformable = unit.ActiveSkills
                 .Concat(unit.ActiveSkills.Where(x => x.SkillToTransform != null).Select(x => x.SkillToTransform)).ToArray();
+            // Skill mode and the skill's action ask the skill for its caster.
+            foreach (var skill in unit.ActiveSkills)
+            {
+                skill.SetOwner(unit);
+            }
             return unit;
         }
     }

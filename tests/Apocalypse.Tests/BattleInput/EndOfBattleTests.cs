@@ -1,0 +1,34 @@
+using System.Linq;
+using Apocalypse.Model.Entity;
+using Apocalypse.Tests.Boot;
+using Xunit;
+
+namespace Apocalypse.Tests.BattleInput
+{
+    /// <summary>
+    /// The end of a practice battle started from the host: the end screen (UIEndBattleSession) shows the
+    /// result, and its button, as the editor wired it, leads back to the lobby.
+    /// </summary>
+    public class EndOfBattleTests
+    {
+        // Passes alone and with the other host tests; run after a PvpSessionTests test that starts a battle, the
+        // practice battle gets its matchmaking packets twice, never asks for the random sync, and GameTime.Tick stays 0.
+        [Fact(Skip = "after a pvp session test (Battle/PvpSessionTests) a practice battle never gets its first tick (battle side)")]
+        public void WhenThePlayersUnitsHaveNoLivesLeftTheEndScreenLeadsBackToTheLobby()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                var container = HostSession.ToPracticeBattle(host);
+                foreach (var view in TapOrderTests.PlayerUnits(container))
+                {
+                    ((HumanUnit) view.Entity).LifeCount.Value = 0;
+                }
+
+                Assert.True(host.RunUntil(() => host.List().Contains("button NewGameButton"), 1200));
+                Assert.Contains(host.List(), x => x.StartsWith("text   caption: "));
+                host.Execute("click NewGameButton", _ => { });
+                Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 1200));
+            }
+        }
+    }
+}
