@@ -26,6 +26,7 @@ namespace Apocalypse.Host
         /// </summary>
         public void Start(string mqttServerAddress = null, string httpServerAddress = null)
         {
+            EngineHost.Reset();
             if (mqttServerAddress == null)
             {
                 // The stand-in keeps its players beside the game's data, so a returning player is known.

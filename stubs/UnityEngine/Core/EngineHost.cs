@@ -89,6 +89,17 @@ namespace UnityEngine
             }
         }
 
+        // A fresh start of the engine in this process, as a new run of the player: no objects, no scene
+        // listeners of an earlier run, time as at start.
+        public static void Reset()
+        {
+            Quit();
+            Engine.ProcessDestroys();
+            SceneManager.Reset();
+            Time.fixedDeltaTime = 0.02f;
+            Time.timeScale = 1f;
+        }
+
         private static void RunFrame()
         {
             SceneManager.Pump();

@@ -91,6 +91,13 @@ namespace UnityEngine.SceneManagement
             return new Scene(handle);
         }
 
+        internal static void Reset()
+        {
+            sceneLoaded = null;
+            sceneUnloaded = null;
+            _pending.Clear();
+        }
+
         internal static void Register(string name, Action build)
         {
             _builders[name] = build;

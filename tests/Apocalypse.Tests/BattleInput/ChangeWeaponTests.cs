@@ -17,7 +17,7 @@ namespace Apocalypse.Tests.BattleInput
     {
         // Passes alone and with the other host tests; run after a PvpSessionTests test that starts a battle, the
         // practice battle gets its matchmaking packets twice, never asks for the random sync, and GameTime.Tick stays 0.
-        [Fact(Skip = "after a pvp session test (Battle/PvpSessionTests) a practice battle never gets its first tick (battle side)")]
+        [Fact]
         public void AChestsWeaponIsShownComparedAndTakenByTheYesButton()
         {
             using (var host = HostSession.ToLobby())
