@@ -1,0 +1,69 @@
+using System;
+using System.Linq;
+using Apocalypse.Commands.UnitAction;
+using Apocalypse.Commands.UnitAction.Infrastructure;
+using Apocalypse.Model;
+using Apocalypse.Model.Entity;
+using Apocalypse.Services;
+using Apocalypse.Services.Network;
+using Apocalypse.Services.Network.Channels;
+using Apocalypse.Services.Network.Service;
+using Apocalypse.Tests.Boot;
+using Xunit;
+using Zenject;
+
+namespace Apocalypse.Tests.Battle
+{
+    /// <summary>
+    /// A practice battle started from the host against the server stand-in: the player's orders through
+    /// the game's own order path (the move sequence the tap bridge builds, PlayerCommandProcessor).
+    /// </summary>
+    public class PracticeBattleTests
+    {
+        private static SingleUnitInTeamAction MoveOrder(DiContainer container, HumanUnit unit, WorldPosition target)
+        {
+            var goal = container.Resolve<NavModel>().ClampPosition(target, unit.MoveBlockerFlags);
+            return new SingleUnitInTeamAction(container.Resolve<PrototypeUnitMoveSequence.Factory>().Create(unit, goal));
+        }
+
+        [Fact]
+        public void AMoveOrderGoesToTheServerAndRunsAtItsExecutionTick()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                var container = HostSession.ToPracticeBattle(host);
+                var unit = container.Resolve<PlayerUnitManager>().GetPlayerUnits().OfType<HumanUnit>().First();
+                BattleCommandPacket relayed = null;
+                container.Resolve<NetworkChannels>().GetChannel<BattleSessionChannel>().SubscribeOnReceiveCommandPacket(x => relayed = x);
+                var start = unit.Position.Value;
+
+                container.Resolve<PlayerCommandProcessor>().AddPlayerCommand(MoveOrder(container, unit, start + new WorldPosition(2f, 0f)));
+
+                Assert.True(host.RunUntil(() => relayed != null, 1000));
+                Assert.IsAssignableFrom<BattlePlayerCommandPacket>(relayed);
+                Assert.True(relayed.ExecutionTick > relayed.SendTick);
+                var time = container.Resolve<GameTime>();
+                var executionTick = container.Resolve<TickService>().GetClientTick(relayed.ExecutionTick);
+                Assert.True(time.Tick < executionTick);
+                Assert.True(host.RunUntil(() => time.Tick >= executionTick, 3000));
+                Assert.Equal(start, unit.Position.Value);
+                Assert.True(host.RunUntil(() => unit.Position.Value.X > start.X + 0.5f, 3000));
+            }
+        }
+
+        [Fact]
+        public void ACommandForAPastTickStopsTheBattle()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                var container = HostSession.ToPracticeBattle(host);
+                var unit = container.Resolve<PlayerUnitManager>().GetPlayerUnits().OfType<HumanUnit>().First();
+                var packet = container.Resolve<PlayerCommandSerializer>().Serialize(MoveOrder(container, unit, unit.Position.Value + new WorldPosition(2f, 0f)));
+                packet.ExecutionTick = 0;
+
+                var error = Assert.Throws<InvalidOperationException>(() => container.Resolve<NetworkChannels>().GetChannel<BattleSessionChannel>().OnReceivePacket(packet));
+                Assert.StartsWith("Missed command", error.Message);
+            }
+        }
+    }
+}
