@@ -24,8 +24,7 @@ namespace Apocalypse.Tests.BattleInput
                     ((HumanUnit) view.Entity).LifeCount.Value = 0;
                 }
 
-                Assert.True(host.RunUntil(() => host.List().Contains("button NewGameButton"), 1200));
-                Assert.Contains(host.List(), x => x.StartsWith("text   caption: "));
+                Assert.True(host.RunUntil(() => host.List().Contains("button NewGameButton") && host.List().Any(x => x.StartsWith("text   caption: ")), 1200));
                 host.Execute("click NewGameButton", _ => { });
                 Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 1200));
             }
