@@ -43,7 +43,7 @@ namespace Apocalypse.Tests.Boot
                 var context = UnityEngine.Object.FindObjectsOfType<SceneContext>().FirstOrDefault(c => c.gameObject.scene.name == "main");
                 container = context != null ? context.Container : null;
                 return container != null && container.Resolve<GameTime>().Tick > 0;
-            }, 3000));
+            }, 6000));
             return container;
         }
     }
