@@ -148,22 +148,24 @@ namespace Apocalypse.Host
         /// </summary>
         public IEnumerable<string> List()
         {
-            foreach (var go in EngineHost.AllGameObjects.Where(g => g.activeInHierarchy))
+            var active = EngineHost.AllGameObjects.Where(g => g.activeInHierarchy).ToList();
+            var byName = active.ToLookup(g => g.name);
+            foreach (var go in active)
             {
                 var selectable = go.GetComponent<Selectable>();
                 if (selectable != null && selectable.interactable)
                 {
-                    yield return (selectable is InputField ? "field  " : "button ") + Name(go) + (selectable is InputField input ? " = " + input.text : "");
+                    yield return (selectable is InputField ? "field  " : "button ") + Name(go, byName) + (selectable is InputField input ? " = " + input.text : "");
                 }
                 else if (selectable == null && go.GetComponent<IPointerClickHandler>() is Behaviour handler && handler.enabled)
                 {
                     // A plain clickable area, such as the battle's next unit button.
-                    yield return "button " + Name(go);
+                    yield return "button " + Name(go, byName);
                 }
                 var text = go.GetComponent<Text>();
                 if (text != null && !string.IsNullOrEmpty(text.text))
                 {
-                    yield return "text   " + Name(go) + ": " + text.text;
+                    yield return "text   " + Name(go, byName) + ": " + text.text;
                 }
             }
         }
@@ -171,21 +173,23 @@ namespace Apocalypse.Host
         /// <summary>
         /// An object's name, led by its parent's where another active object has the same name.
         /// </summary>
-        private static string Name(GameObject go)
+        private static string Name(GameObject go, ILookup<string, GameObject> byName)
         {
             var parent = go.transform.parent;
-            return parent == null || EngineHost.AllGameObjects.Count(g => g.activeInHierarchy && g.name == go.name) == 1 ? go.name : parent.name + "/" + go.name;
+            return parent == null || byName[go.name].Count() == 1 ? go.name : parent.name + "/" + go.name;
         }
 
         private static T Find<T>(string name) where T : class
         {
-            return EngineHost.AllGameObjects
-                .Where(g => g.activeInHierarchy && (string.Equals(g.name, name, StringComparison.OrdinalIgnoreCase) || string.Equals(Name(g), name, StringComparison.OrdinalIgnoreCase)))
+            var active = EngineHost.AllGameObjects.Where(g => g.activeInHierarchy).ToList();
+            var byName = active.ToLookup(g => g.name);
+            return active
+                .Where(g => string.Equals(g.name, name, StringComparison.OrdinalIgnoreCase) || string.Equals(Name(g, byName), name, StringComparison.OrdinalIgnoreCase))
                 .Select(g => g.GetComponent<T>())
                 .FirstOrDefault(c => c != null && !(c is Selectable s && !s.interactable))
                 // Rows a list clones from one template share a name: such a button is named by the text it shows.
-                ?? EngineHost.AllGameObjects
-                .Where(g => g.activeInHierarchy && g.GetComponentsInChildren<Text>().Any(t => string.Equals(t.text, name, StringComparison.OrdinalIgnoreCase)))
+                ?? active
+                .Where(g => g.GetComponentsInChildren<Text>().Any(t => string.Equals(t.text, name, StringComparison.OrdinalIgnoreCase)))
                 .Select(g => g.GetComponent<T>())
                 .FirstOrDefault(c => c != null && !(c is Selectable s && !s.interactable));
         }

@@ -16,21 +16,6 @@ namespace Apocalypse.Tests.Views
     /// </summary>
     public class LocalisationTests
     {
-        private class StoredSettings : IPlayerSettings
-        {
-            public readonly Dictionary<PlayerSettingKey, object> Values = new Dictionary<PlayerSettingKey, object>();
-
-            public T GetOrDefault<T>(PlayerSettingKey key, T defaultValue)
-            {
-                return Values.TryGetValue(key, out var value) ? (T)value : defaultValue;
-            }
-
-            public void Set<T>(PlayerSettingKey key, T value)
-            {
-                Values[key] = value;
-            }
-        }
-
         private static LanguageData Language(SystemLanguage language, params string[] keysAndTexts)
         {
             var data = new LanguageData { Language = language, Entries = new List<LanguageData.Entry>() };

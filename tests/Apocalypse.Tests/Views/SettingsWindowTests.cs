@@ -14,21 +14,6 @@ namespace Apocalypse.Tests.Views
     /// </summary>
     public class SettingsWindowTests
     {
-        private class StoredSettings : IPlayerSettings
-        {
-            public readonly Dictionary<PlayerSettingKey, object> Values = new Dictionary<PlayerSettingKey, object>();
-
-            public T GetOrDefault<T>(PlayerSettingKey key, T defaultValue)
-            {
-                return Values.TryGetValue(key, out var value) ? (T)value : defaultValue;
-            }
-
-            public void Set<T>(PlayerSettingKey key, T value)
-            {
-                Values[key] = value;
-            }
-        }
-
         private static UIWindowView Open(IPlayerSettings settings, object data)
         {
             var container = new DiContainer();
