@@ -15,8 +15,6 @@ namespace Apocalypse.Tests.BattleInput
     /// </summary>
     public class ChangeWeaponTests
     {
-        // Passes alone and with the other host tests; run after a PvpSessionTests test that starts a battle, the
-        // practice battle gets its matchmaking packets twice, never asks for the random sync, and GameTime.Tick stays 0.
         [Fact]
         public void AChestsWeaponIsShownComparedAndTakenByTheYesButton()
         {

@@ -39,8 +39,6 @@ namespace Apocalypse.Tests.BattleInput
             }
         }
 
-        // Passes alone and with the other host tests; run after a PvpSessionTests test that starts a battle, the
-        // practice battle gets its matchmaking packets twice, never asks for the random sync, and GameTime.Tick stays 0.
         [Fact]
         public void ASkillDraggedToTheCancelAreaIsNotApplied()
         {
