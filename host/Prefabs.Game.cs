@@ -6,10 +6,12 @@ using Apocalypse.NetClient.Models.Registry;
 using Apocalypse.Bootstrap;
 using Apocalypse.Bootstrap.Game;
 using Apocalypse.Bootstrap.Global;
+using Apocalypse.Data.Spatial;
 using Apocalypse.Model.Config;
 using Apocalypse.Settings.Prefabs;
 using Apocalypse.Setup.Settings;
 using Apocalypse.View.Entity;
+using Apocalypse.View.Spatial;
 using Apocalypse.View.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -45,6 +47,15 @@ namespace Apocalypse.Host
             installer.MobAlertViewPrefab.gameObject.AddComponent<Image>();
             installer.PageViewPrefab.gameObject.AddComponent<MeshFilter>();
             installer.PageViewPrefab.gameObject.AddComponent<MeshRenderer>();
+            // A wall is a mesh on the level: a view per wall type (a door's and a window's of their own),
+            // for each subtype a blank mesh per health step (the two that must be there).
+            prefabs.BuildingPrefabs.Walls = System.Enum.GetValues(typeof(WallType)).Cast<WallType>().Select(type => new BuildingPrefabs.WallViewBinding
+            {
+                Type = type,
+                Connections = new BuildingPrefabs.ConnectionBinding[0],
+                Subtypes = System.Enum.GetValues(typeof(WallSubtype)).Cast<WallSubtype>()
+                    .Select(subtype => new BuildingPrefabs.SubtypeViewBinding { Subtype = subtype, HealthMeshStates = new[] { new Mesh(), new Mesh() }, Prefab = WallPrefab(type) }).ToArray()
+            }).ToArray();
             var ui = prefabs.UiPrefabs;
             // A unit's hud shows its name, icons and bars for every kind of unit.
             var hud = ui.UiUnitHudPrefab;
@@ -114,6 +125,16 @@ namespace Apocalypse.Host
             area.anchorMin = area.pivot = Vector2.zero;
             area.anchorMax = Vector2.one;
             area.sizeDelta = Vector2.zero;
+        }
+
+        private static WallView WallPrefab(WallType type)
+        {
+            var prefab = EngineHost.CreateAsset("Wall" + type);
+            WallView view = type == WallType.Door || type == WallType.DoorInner ? prefab.AddComponent<DoorView>()
+                : type == WallType.Window ? prefab.AddComponent<WindowView>() : prefab.AddComponent<WallView>();
+            Set(view, "MeshRenderer", prefab.AddComponent<MeshRenderer>());
+            Set(view, "VisualMesh", prefab.AddComponent<MeshFilter>());
+            return view;
         }
 
         /// <summary>

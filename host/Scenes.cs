@@ -46,7 +46,7 @@ namespace Apocalypse.Host
                 AddWindowsRoot(context.GetComponent<GameInstaller>().CanvasPrefab);
                 Prefabs.FillGame(context.GetComponent<GameInstaller>(), context.GetComponent<GamePrefabs>());
                 new GameObject("GameInit").AddComponent<GameInit>();
-            }, typeof(GameInstaller), typeof(GamePrefabs), typeof(InstanceInstaller)));
+            }, typeof(GameInstaller), typeof(GamePrefabs)));
         }
 
         private static void BuildLoading(string mqttServerAddress, string httpServerAddress)
@@ -60,6 +60,8 @@ namespace Apocalypse.Host
                 settings.CommSettings.HttpServerAddress = httpServerAddress;
                 // The assets the editor wired into the installers, kept as data under Resources.
                 settings.TileTextureRegistry = Resources.Load<TileTextureRegistry>("Registry/TileTextureRegistry");
+                // A room's light is one tint, as the installer's inline shader settings held it.
+                settings.ShaderSettings.RoomTints = new[] { Color.white };
                 var prefabs = global.AddComponent<GlobalPrefabs>();
                 prefabs.StructurePrefabs = Resources.Load<StructurePrefabs>("Prefabs/StructurePrefabs");
                 var installers = new MonoInstaller[] { global.AddComponent<GlobalInstaller>(), settings, prefabs };

@@ -14,7 +14,7 @@ namespace UnityEngine
     internal static class Engine
     {
         private const BindingFlags Declared = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-        private const int MaxPlaceholderDepth = 3;
+        private const int MaxPlaceholderDepth = 4;
         private static readonly List<GameObject> _objects = new List<GameObject>();
         private static readonly List<(Object obj, float time)> _pendingDestroy = new List<(Object, float)>();
         private static readonly Dictionary<(Type, string, int), MethodInfo> _methods = new Dictionary<(Type, string, int), MethodInfo>();

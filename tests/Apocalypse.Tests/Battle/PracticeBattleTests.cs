@@ -52,9 +52,7 @@ namespace Apocalypse.Tests.Battle
             }
         }
 
-        // Waits for walls on the practice level: its 40x40 world rect (GameViewportSizeResolver) comes out of
-        // the generator chain as 11 pages with no walls and no structures, so no goal lies behind a wall.
-        [Fact(Skip = "the practice level has no walls (level generation side)")]
+        [Fact]
         public void AUnitOrderedAcrossTheMapReachesItsGoalAroundWalls()
         {
             using (var host = HostSession.ToLobby())
@@ -62,17 +60,22 @@ namespace Apocalypse.Tests.Battle
                 var container = HostSession.ToPracticeBattle(host);
                 var unit = container.Resolve<PlayerUnitManager>().GetPlayerUnits().OfType<HumanUnit>().First();
                 var nav = container.Resolve<NavModel>();
+                var navigation = container.Resolve<NavigationSystem>();
+                var settings = container.Resolve<NavigationSettings>();
                 var start = unit.Position.Value;
-                // The nearest walkable goal across the map with a wall of the level between.
-                var goal = Enumerable.Range(0, 1600).Select(i => new WorldPosition(i % 40 - 19.5f, i / 40 - 19.5f))
+                var startNode = container.Resolve<NavigationTools>().WorldPositionToGridPos(start);
+                // Of the near goals on a node across the map with a wall of the level between, the one with
+                // the shortest way (the weight by which the game refuses an order stays under an obstacle's).
+                var goal = Enumerable.Range(0, 1600).Select(i => new WorldPosition(i % 40 - 19.375f, i / 40 - 19.375f))
                     .Where(p => WorldPosition.Distance(nav.ClampPosition(p, unit.MoveBlockerFlags), p) < 0.01f && WorldPosition.Distance(start, p) > 4f)
                     .Where(p => !nav.IsLineOfSight(start, p, unit.MoveBlockerFlags))
-                    .OrderBy(p => WorldPosition.Distance(start, p)).First();
+                    .OrderBy(p => WorldPosition.Distance(start, p)).Take(20)
+                    .OrderBy(p => navigation.GetWeightWithoutUnitField(unit, p, startNode)).First();
+                Assert.True(navigation.GetWeightWithoutUnitField(unit, goal, startNode) < settings.ObstacleWeightForHumanUnit);
 
                 container.Resolve<PlayerCommandProcessor>().AddPlayerCommand(MoveOrder(container, unit, goal));
 
-                var reach = container.Resolve<NavigationSettings>().PFUnitReachTargetDistance;
-                Assert.True(host.RunUntil(() => WorldPosition.Distance(unit.Position.Value, goal) <= reach, 4000), "at " + unit.Position.Value + " for " + goal);
+                Assert.True(host.RunUntil(() => WorldPosition.Distance(unit.Position.Value, goal) <= settings.PFUnitReachTargetDistance, 4000), "at " + unit.Position.Value + " for " + goal);
             }
         }
 
