@@ -242,6 +242,11 @@ namespace Apocalypse.Commands.UnitAction
         {
             var direction = target - position;
             var magnitude = new Fixed2X6(direction.Magnitude);
+            // As in GetNextPosition: a unit already at the target stays, with no division by zero.
+            if (!(magnitude > new Fixed2X6(0f)))
+            {
+                return position;
+            }
             var nextStep = step < magnitude ? step : magnitude;
             var koef = nextStep / magnitude;
             var fix = direction * Fixed2X6.ToFloat(koef);
