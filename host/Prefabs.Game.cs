@@ -28,10 +28,12 @@ namespace Apocalypse.Host
     {
         public static void FillGame(GameInstaller installer, GamePrefabs prefabs)
         {
-            // A unit view's body collider is on the view itself, which moves with the unit.
+            // A unit view's body collider is on the view itself, which moves with the unit, on the layer
+            // that bullets are cast against.
             foreach (BaseUnitView view in new BaseUnitView[] { installer.HumanUnitViewPrefab, installer.RobotViewPrefab, installer.DroneUnitViewPrefab, installer.CorePrefab })
             {
                 Set(view, "_bulletHitCollider", view.gameObject.AddComponent<CapsuleCollider>());
+                view.gameObject.layer = LayerMask.NameToLayer("Bullet Hits");
             }
             // A unit is picked by a tap on its body: a collider on the selection layer.
             ProjectContext.Instance.Container.Resolve<GestureSettings>().EnableEntitySelectionByClickOn3dModel = true;

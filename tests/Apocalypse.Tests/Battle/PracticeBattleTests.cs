@@ -21,7 +21,7 @@ namespace Apocalypse.Tests.Battle
     /// </summary>
     public class PracticeBattleTests
     {
-        private static SingleUnitInTeamAction MoveOrder(DiContainer container, HumanUnit unit, WorldPosition target)
+        internal static SingleUnitInTeamAction MoveOrder(DiContainer container, HumanUnit unit, WorldPosition target)
         {
             var goal = container.Resolve<NavModel>().ClampPosition(target, unit.MoveBlockerFlags);
             return new SingleUnitInTeamAction(container.Resolve<PrototypeUnitMoveSequence.Factory>().Create(unit, goal));

@@ -1,30 +1,37 @@
 using System.Linq;
+using Apocalypse.Model;
 using Apocalypse.Model.Entity;
+using Apocalypse.Services;
+using Apocalypse.Commands.UnitAction.Infrastructure;
+using Apocalypse.Tests.Battle;
 using Apocalypse.Tests.Boot;
 using Xunit;
 
 namespace Apocalypse.Tests.BattleInput
 {
     /// <summary>
-    /// The end of a practice battle started from the host: the end screen (UIEndBattleSession) shows the
-    /// result, and its button, as the editor wired it, leads back to the lobby.
+    /// A practice battle started from the host played to its end by the game's own rules: the player's
+    /// squad is sent through the bots to the farthest bot's spawn and fights on its way, until all units
+    /// of one side are dead (UIGameOver, or UIEndBattleSession when the squad won); the end screen's
+    /// button, as the editor wired it, leads back to the lobby.
     /// </summary>
     public class EndOfBattleTests
     {
-        // With a life for each unit (ExperimentalUnitLifeCount 1) the battle no longer ends on its first tick, and
-        // taking the lives away does not end it either: no test plays a practice battle to its end yet (issue 11, job 1).
-        [Fact(Skip = "no test plays a practice battle to its end yet")]
-        public void WhenThePlayersUnitsHaveNoLivesLeftTheEndScreenLeadsBackToTheLobby()
+        [Fact]
+        public void APracticeBattleFoughtToItsEndLeadsBackToTheLobby()
         {
             using (var host = HostSession.ToLobby())
             {
                 var container = HostSession.ToPracticeBattle(host);
-                foreach (var view in TapOrderTests.PlayerUnits(container))
+                var squad = container.Resolve<PlayerUnitManager>().GetPlayerUnits().OfType<HumanUnit>().ToArray();
+                var farthest = container.Resolve<World>().HumanUnits.Except(squad).OrderBy(x => WorldPosition.Distance(x.Position.Value, squad[0].Position.Value)).Last();
+                foreach (var unit in squad)
                 {
-                    ((HumanUnit) view.Entity).LifeCount.Value = 0;
+                    container.Resolve<PlayerCommandProcessor>().AddPlayerCommand(PracticeBattleTests.MoveOrder(container, unit, farthest.Position.Value));
                 }
 
-                Assert.True(host.RunUntil(() => host.List().Contains("button NewGameButton") && host.List().Any(x => x.StartsWith("text   caption: ")), 1200));
+                Assert.True(host.RunUntil(() => host.List().Contains("button NewGameButton"), 12000));
+                Assert.True(squad.All(x => x.LifeCount.Value == 0) || container.Resolve<World>().HumanUnits.Except(squad).All(x => x.LifeCount.Value == 0));
                 host.Execute("click NewGameButton", _ => { });
                 Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 1200));
             }
