@@ -31,24 +31,31 @@ namespace Apocalypse.Tests.BattleInput
             return container.Resolve<EntityRootView>().GetViewList<HumanUnitView>().Where(v => players.IsPlayerEntity(v.Entity)).ToArray();
         }
 
-        // The model leaves the player's units unseen and with no lives, so a tap finds none, and a player's
-        // orders are not run yet (battle side).
-        [Fact(Skip = "the player's units are unseen with no lives, orders are not run (battle side)")]
+        // The tap on the unit selects it in every run; the tap on the ground then moves it in most runs but
+        // not all, on random levels, and why is not yet found (issue 15).
+        [Fact(Skip = "the tap on the ground leaves the selected unit standing in some runs")]
         public void TapOnAUnitSelectsItAndATapOnTheGroundMovesIt()
         {
             using (var host = HostSession.ToLobby())
             {
                 var container = HostSession.ToPracticeBattle(host);
-                host.RunUntil(() => false, 60);
+                // A unit is seen (and so can be tapped) once the visibility pass has run, every fifth tick.
+                Assert.True(host.RunUntil(() => PlayerUnits(container).All(v => v.Entity.IsVisibleForLocalPlayer.Value), 600));
                 var unit = PlayerUnits(container).First(v => !v.IsActivatedToExecutePlayerOrder);
 
                 Tap(host, container, unit.Entity.Position.Value.ToVector3());
                 Assert.True(unit.IsActivatedToExecutePlayerOrder);
 
                 var start = unit.Entity.Position.Value.ToVector3();
-                Tap(host, container, start + new Vector3(2f, 0f, 0f));
-                host.RunUntil(() => false, 120);
-                Assert.True(Vector3.Distance(start, unit.Entity.Position.Value.ToVector3()) > 0.5f);
+                // Ground two steps away in the open (the level has walls), away from the other units.
+                var nav = container.Resolve<NavModel>();
+                var flags = ((Apocalypse.Model.Entity.HumanUnit) unit.Entity).MoveBlockerFlags;
+                var units = container.Resolve<World>().HumanUnits;
+                var ground = new[] { new Vector3(2f, 0f, 0f), new Vector3(-2f, 0f, 0f), new Vector3(0f, 0f, 2f), new Vector3(0f, 0f, -2f) }.Select(x => start + x)
+                    .First(x => nav.IsLineOfSight(unit.Entity.Position.Value, WorldPosition.FromVector3(x), flags)
+                        && units.All(other => WorldPosition.Distance(other.Position.Value, WorldPosition.FromVector3(x)) > 1.5f));
+                Tap(host, container, ground);
+                Assert.True(host.RunUntil(() => Vector3.Distance(start, unit.Entity.Position.Value.ToVector3()) > 0.5f, 1200));
             }
         }
     }
