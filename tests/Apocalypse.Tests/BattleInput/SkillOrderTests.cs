@@ -16,8 +16,7 @@ namespace Apocalypse.Tests.BattleInput
     /// </summary>
     public class SkillOrderTests
     {
-        // The order reaches the server stand-in and never comes back to be run, so no cooldown is set (battle side).
-        [Fact(Skip = "a player's orders are not run yet (battle side)")]
+        [Fact]
         public void ASkillPickedOnThePanelIsAppliedWhereTappedAndThenRefusedOnCooldown()
         {
             using (var host = HostSession.ToLobby())
@@ -32,7 +31,8 @@ namespace Apocalypse.Tests.BattleInput
                 TapOrderTests.Tap(host, container, unit.Position.Value.ToVector3());
                 Assert.Equal(unit.ActiveSkills, applied);
 
-                host.RunUntil(() => false, 60);
+                // The order runs at its execution tick, some ticks on; then the skill cools down.
+                host.RunUntil(() => !host.List().Contains("button SkillButton(Clone)"), 1200);
                 var printed = new List<string>();
                 host.Execute("click SkillButton(Clone)", printed.Add);
                 Assert.Equal(new[] { "no such button" }, printed);
