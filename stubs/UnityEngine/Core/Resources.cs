@@ -60,7 +60,8 @@ namespace UnityEngine
                 .Where(o => o && type.IsInstanceOfType(o)).ToArray();
         }
 
-        // A file may name its type with "$type" (a full type name); a component type gives a prefab carrying it.
+        // A file may name its type with "$type" (a full type name); a component type gives a prefab carrying it,
+        // on a rect transform when the file says "$ui": true.
         private static Object FromJson(JObject json, Type type, string name)
         {
             string typeName = (string)json["$type"];
@@ -91,7 +92,13 @@ namespace UnityEngine
             }
             else if (typeof(Component).IsAssignableFrom(type))
             {
-                made = new GameObject(name, true).AddComponent(type);
+                var prefab = new GameObject(name, true);
+                // A UI prefab ("$ui": true) stands on a rect transform, as the editor makes it.
+                if (json != null && json.Remove("$ui"))
+                {
+                    prefab.AddComponent<RectTransform>();
+                }
+                made = prefab.AddComponent(type);
             }
             else if (!type.IsAbstract && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
             {
