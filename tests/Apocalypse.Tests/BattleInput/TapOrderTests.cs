@@ -31,9 +31,7 @@ namespace Apocalypse.Tests.BattleInput
             return container.Resolve<EntityRootView>().GetViewList<HumanUnitView>().Where(v => players.IsPlayerEntity(v.Entity)).ToArray();
         }
 
-        // The tap on the unit selects it in every run; the tap on the ground then moves it in most runs but
-        // not all, on random levels, and why is not yet found (issue 15).
-        [Fact(Skip = "the tap on the ground leaves the selected unit standing in some runs")]
+        [Fact]
         public void TapOnAUnitSelectsItAndATapOnTheGroundMovesIt()
         {
             using (var host = HostSession.ToLobby())
@@ -47,12 +45,13 @@ namespace Apocalypse.Tests.BattleInput
                 Assert.True(unit.IsActivatedToExecutePlayerOrder);
 
                 var start = unit.Entity.Position.Value.ToVector3();
-                // Ground two steps away in the open (the level has walls), away from the other units.
+                // Free ground two steps away in the open (the level has walls), away from the other units.
                 var nav = container.Resolve<NavModel>();
                 var flags = ((Apocalypse.Model.Entity.HumanUnit) unit.Entity).MoveBlockerFlags;
                 var units = container.Resolve<World>().HumanUnits;
                 var ground = new[] { new Vector3(2f, 0f, 0f), new Vector3(-2f, 0f, 0f), new Vector3(0f, 0f, 2f), new Vector3(0f, 0f, -2f) }.Select(x => start + x)
                     .First(x => nav.IsLineOfSight(unit.Entity.Position.Value, WorldPosition.FromVector3(x), flags)
+                        && WorldPosition.Distance(nav.ClampPosition(WorldPosition.FromVector3(x), flags), WorldPosition.FromVector3(x)) < 0.2f
                         && units.All(other => WorldPosition.Distance(other.Position.Value, WorldPosition.FromVector3(x)) > 1.5f));
                 Tap(host, container, ground);
                 Assert.True(host.RunUntil(() => Vector3.Distance(start, unit.Entity.Position.Value.ToVector3()) > 0.5f, 1200));
