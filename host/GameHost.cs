@@ -21,6 +21,11 @@ namespace Apocalypse.Host
         private GameServer _server;
 
         /// <summary>
+        /// How long the server stand-in's battles last, in seconds; 0 keeps each game mode's own length.
+        /// </summary>
+        public int BattleSeconds;
+
+        /// <summary>
         /// Starts the game at its first scene; without addresses the server stand-in starts on free
         /// loopback ports. The engine stand-in prints the game's log.
         /// </summary>
@@ -30,7 +35,7 @@ namespace Apocalypse.Host
             if (mqttServerAddress == null)
             {
                 // The stand-in keeps its players beside the game's data, so a returning player is known.
-                _server = new GameServer(new GameServerSettings { MqttPort = 0, HttpPort = 0, PlayersPath = System.IO.Path.Combine(Application.persistentDataPath, "server", "players.json") });
+                _server = new GameServer(new GameServerSettings { MqttPort = 0, HttpPort = 0, PlayersPath = System.IO.Path.Combine(Application.persistentDataPath, "server", "players.json"), BattleSeconds = BattleSeconds });
                 _server.Start();
                 mqttServerAddress = _server.MqttAddress;
                 httpServerAddress = _server.HttpAddress;

@@ -18,6 +18,8 @@ namespace Apocalypse.ServerStandIn
         public int HttpPort = 8080;
         public string ConfigsPath = Path.Combine(AppContext.BaseDirectory, "data", "configs.json");
         public int ReadyTimeoutSeconds = 60;
+        // How long a battle lasts, in seconds; 0 keeps each game mode's own length.
+        public int BattleSeconds;
         // The file the registered players are kept in across restarts; none keeps them in memory only.
         public string PlayersPath;
 
@@ -53,7 +55,7 @@ namespace Apocalypse.ServerStandIn
             var players = new PlayerStore(settings.PlayersPath);
             _broker = new MqttBroker(settings.MqttPort);
             _auth = new AuthEndpoints(settings.HttpPort, players);
-            _service = new GameService(MqttAddress, LoadConfigs(settings.ConfigsPath), players, settings.ReadyTimeoutSeconds, new ConsoleLogger());
+            _service = new GameService(MqttAddress, LoadConfigs(settings.ConfigsPath), players, settings.ReadyTimeoutSeconds, settings.BattleSeconds, new ConsoleLogger());
         }
 
         public int MqttPort

@@ -43,13 +43,15 @@ namespace Apocalypse.ServerStandIn
         private readonly PlayerStore _players;
         private readonly NetworkSettings _network;
         private readonly PracticeModeSettings _practice;
+        private readonly int _battleSeconds;
         private readonly int _readyTimeoutMs;
         private readonly CommClient _client;
         private readonly Dictionary<Guid, Session> _sessions = new Dictionary<Guid, Session>();
         private readonly Random _random = new Random();
 
-        public GameService(string mqttAddress, Dictionary<string, ATransportObject> configs, PlayerStore players, int readyTimeoutSeconds, ILogger logger)
+        public GameService(string mqttAddress, Dictionary<string, ATransportObject> configs, PlayerStore players, int readyTimeoutSeconds, int battleSeconds, ILogger logger)
         {
+            _battleSeconds = battleSeconds;
             _configs = configs;
             _players = players;
             _network = (NetworkSettings) configs[typeof(NetworkSettings).FullName];
@@ -234,7 +236,7 @@ namespace Apocalypse.ServerStandIn
                     session.IsStarted = true;
                     session.ReadyTimeout.Dispose();
                     var startTick = session.Tick + TicksIn(1);
-                    session.EndTick = startTick + TicksIn(session.Mode.SecondsToPlay);
+                    session.EndTick = startTick + TicksIn(_battleSeconds > 0 ? _battleSeconds : session.Mode.SecondsToPlay);
                     Publish(Channels.ServerGameSyncChannel(gameId), new AllPlayersReadyToStartBattlePacket
                     {
                         ServerTickToStart = startTick,

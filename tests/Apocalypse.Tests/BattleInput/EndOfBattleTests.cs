@@ -2,6 +2,7 @@ using System.Linq;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.Services;
+using Apocalypse.Signals;
 using Apocalypse.Commands.UnitAction.Infrastructure;
 using Apocalypse.Tests.Battle;
 using Apocalypse.Tests.Boot;
@@ -32,6 +33,26 @@ namespace Apocalypse.Tests.BattleInput
 
                 Assert.True(host.RunUntil(() => host.List().Contains("button NewGameButton"), 12000));
                 Assert.True(squad.All(x => x.LifeCount.Value == 0) || container.Resolve<World>().HumanUnits.Except(squad).All(x => x.LifeCount.Value == 0));
+                host.Execute("click NewGameButton", _ => { });
+                Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 1200));
+            }
+        }
+
+        [Fact]
+        public void APracticeBattleThatRunsOutOfTimeShowsTheScoreAndLeadsBackToTheLobby()
+        {
+            using (var host = HostSession.ToLobby(battleSeconds: 5))
+            {
+                var container = HostSession.ToPracticeBattle(host);
+                string reason = null;
+                container.Resolve<BattleEndSignal>().Event += data => reason = data.Reason.ToString();
+
+                Assert.True(host.RunUntil(() => host.List().Contains("button NewGameButton"), 8000));
+                Assert.Equal("TimeExpired", reason);
+                var screen = host.List();
+                Assert.Contains(screen, x => x.StartsWith("text   caption: "));
+                Assert.Contains(screen, x => x.StartsWith("text   scoreKills: "));
+                Assert.Contains("text   allyPlayerRecord(Clone)/PlayerText: Tester", screen);
                 host.Execute("click NewGameButton", _ => { });
                 Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 1200));
             }

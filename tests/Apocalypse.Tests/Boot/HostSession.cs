@@ -18,10 +18,10 @@ namespace Apocalypse.Tests.Boot
     {
         public static string Scene => SceneManager.GetActiveScene().name;
 
-        public static GameHost ToLobby()
+        public static GameHost ToLobby(int battleSeconds = 0)
         {
             Environment.SetEnvironmentVariable("APOCALYPSE_DATA_PATH", Path.Combine(Path.GetTempPath(), "apocalypse-test-" + Guid.NewGuid()));
-            var host = new GameHost();
+            var host = new GameHost { BattleSeconds = battleSeconds };
             host.Start();
             Assert.True(host.RunUntil(() => Scene == "menu" || host.List().Any(x => x.StartsWith("button confirmNickname")), 3000));
             host.Execute("type enterNickname Tester", _ => { });
