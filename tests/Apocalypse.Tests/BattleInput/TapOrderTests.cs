@@ -1,8 +1,13 @@
 using System.Globalization;
 using System.Linq;
 using Apocalypse.Host;
+using Apocalypse.Commands.UnitAction.Infrastructure;
 using Apocalypse.Model;
+using Apocalypse.Model.Entity;
 using Apocalypse.Services;
+using Apocalypse.Services.Network;
+using Apocalypse.Services.Network.Channels;
+using Apocalypse.Tests.Battle;
 using Apocalypse.Tests.Boot;
 using Apocalypse.View.Entity;
 using UnityEngine;
@@ -55,6 +60,30 @@ namespace Apocalypse.Tests.BattleInput
                         && units.All(other => WorldPosition.Distance(other.Position.Value, WorldPosition.FromVector3(x)) > 1.5f));
                 Tap(host, container, ground);
                 Assert.True(host.RunUntil(() => Vector3.Distance(start, unit.Entity.Position.Value.ToVector3()) > 0.5f, 1200));
+            }
+        }
+
+        [Fact]
+        public void TapOnASeenEnemyOrdersTheSelectedUnitToAttackIt()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                var container = HostSession.ToPracticeBattle(host);
+                BattleCommandPacket relayed = null;
+                container.Resolve<NetworkChannels>().GetChannel<BattleSessionChannel>().SubscribeOnReceiveCommandPacket(x => relayed = x);
+                var players = container.Resolve<PlayerUnitManager>();
+                var views = container.Resolve<EntityRootView>().GetViewList<HumanUnitView>();
+                // The selected unit walks toward the nearest bot until a bot is seen (walls may hide them).
+                var selected = (HumanUnit) PlayerUnits(container).Single(v => v.IsActivatedToExecutePlayerOrder).Entity;
+                var nearest = views.Select(v => v.Entity).Where(x => !players.IsPlayerEntity(x)).OrderBy(x => WorldPosition.Distance(x.Position.Value, selected.Position.Value)).First();
+                container.Resolve<PlayerCommandProcessor>().AddPlayerCommand(PracticeBattleTests.MoveOrder(container, selected, nearest.Position.Value));
+                HumanUnitView enemy = null;
+                Assert.True(host.RunUntil(() => (enemy = views.FirstOrDefault(v => !players.IsPlayerEntity(v.Entity) && v.Entity.IsVisibleForLocalPlayer.Value)) != null, 4000));
+
+                Tap(host, container, enemy.Entity.Position.Value.ToVector3());
+
+                Assert.True(host.RunUntil(() => relayed is PrototypeUnitAttackCommandPacket, 1000));
+                Assert.Equal(enemy.Entity.InstanceId, ((PrototypeUnitAttackCommandPacket) relayed).TargetUnitId);
             }
         }
     }
