@@ -49,14 +49,18 @@ namespace Apocalypse.Host
             installer.MobAlertViewPrefab.gameObject.AddComponent<Image>();
             installer.PageViewPrefab.gameObject.AddComponent<MeshFilter>();
             installer.PageViewPrefab.gameObject.AddComponent<MeshRenderer>();
-            // A wall is a mesh on the level: a view per wall type (a door's and a window's of their own),
-            // for each subtype a blank mesh per health step (the two that must be there).
-            prefabs.BuildingPrefabs.Walls = System.Enum.GetValues(typeof(WallType)).Cast<WallType>().Select(type => new BuildingPrefabs.WallViewBinding
+            // A wall is a mesh on the level: a view per wall type (a door's and a window's of their own), shared
+            // by its subtypes, each with a blank mesh per health step (the two that must be there).
+            prefabs.BuildingPrefabs.Walls = System.Enum.GetValues(typeof(WallType)).Cast<WallType>().Select(type =>
             {
-                Type = type,
-                Connections = new BuildingPrefabs.ConnectionBinding[0],
-                Subtypes = System.Enum.GetValues(typeof(WallSubtype)).Cast<WallSubtype>()
-                    .Select(subtype => new BuildingPrefabs.SubtypeViewBinding { Subtype = subtype, HealthMeshStates = new[] { new Mesh(), new Mesh() }, Prefab = WallPrefab(type) }).ToArray()
+                var prefab = WallPrefab(type);
+                return new BuildingPrefabs.WallViewBinding
+                {
+                    Type = type,
+                    Connections = new BuildingPrefabs.ConnectionBinding[0],
+                    Subtypes = System.Enum.GetValues(typeof(WallSubtype)).Cast<WallSubtype>()
+                        .Select(subtype => new BuildingPrefabs.SubtypeViewBinding { Subtype = subtype, HealthMeshStates = new[] { new Mesh(), new Mesh() }, Prefab = prefab }).ToArray()
+                };
             }).ToArray();
             var ui = prefabs.UiPrefabs;
             // A unit's hud shows its name, icons and bars for every kind of unit.
