@@ -183,6 +183,11 @@ namespace Apocalypse.ServerStandIn
             session.IsMatched = true;
             var perTeam = session.Mode.PlayersInTeam;
             var seed = _random.Next();
+            // Each team starts at its own end of the level, its players side by side.
+            for (var i = 0; i < session.PlayerData.Count; i++)
+            {
+                session.PlayerData[i].StartPosition = new Coordinates { X = 3 + 14 * (i / perTeam), Y = 3 + 3 * (i % perTeam) };
+            }
             Publish(Channels.ServerGameSessionInitChannel(session.Id), new SuccessfulMatchmakingPacket
             {
                 GameId = session.Id,

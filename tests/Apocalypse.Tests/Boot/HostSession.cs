@@ -31,11 +31,16 @@ namespace Apocalypse.Tests.Boot
         }
 
         /// <summary>
-        /// Clicks the practice button and runs until the battle's ticks run; answers the battle scene's container.
+        /// Clicks a game mode's start button and runs until the battle's ticks run; answers the battle scene's container.
         /// </summary>
         public static DiContainer ToPracticeBattle(GameHost host)
         {
-            host.Execute("click practice/StartButton", _ => { });
+            return ToBattle(host, "practice/StartButton");
+        }
+
+        public static DiContainer ToBattle(GameHost host, string startButton)
+        {
+            host.Execute("click " + startButton, _ => { });
             DiContainer container = null;
             Assert.True(host.RunUntil(() =>
             {
