@@ -1,39 +1,61 @@
+using System.Collections.Generic;
 using System.Linq;
+using Apocalypse.Commands.UnitAction;
+using Apocalypse.Commands.UnitAction.Infrastructure;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
+using Apocalypse.Services.Entity;
 using Apocalypse.Services.LevelInit;
+using Apocalypse.Services.Network;
+using Apocalypse.Services.Network.Channels;
 using Apocalypse.Setup.Settings;
-using Apocalypse.Signals;
 using Apocalypse.Tests.Boot;
 using Xunit;
 
 namespace Apocalypse.Tests.BattleInput
 {
     /// <summary>
-    /// The change weapon window (UIChangeWeaponWindow) in a practice battle started from the host: a unit
-    /// at a chest that holds a weapon is offered it, with the weapons compared, and takes it by its button.
+    /// A chest in a practice battle started from the host: the order to open it sends the selected unit
+    /// there, the change weapon window (UIChangeWeaponWindow) offers its weapon compared with the unit's,
+    /// and the yes button clears the chest and arms the unit; each order comes back relayed by the server.
     /// </summary>
     public class ChangeWeaponTests
     {
         [Fact]
-        public void AChestsWeaponIsShownComparedAndTakenByTheYesButton()
+        public void AChestIsOpenedByOrderAndItsWeaponTakenByTheYesButton()
         {
             using (var host = HostSession.ToLobby())
             {
                 var container = HostSession.ToPracticeBattle(host);
+                var relayed = new List<BattleCommandPacket>();
+                container.Resolve<NetworkChannels>().GetChannel<BattleSessionChannel>().SubscribeOnReceiveCommandPacket(relayed.Add);
                 host.Execute("click NextUnitButton", _ => { });
                 var unit = (HumanUnit) TapOrderTests.PlayerUnits(container).Single(v => v.IsActivatedToExecutePlayerOrder).Entity;
-                var chest = new CropContainer(unit.Position.Value, container.Resolve<WeaponRepository>().GetById("Weapon_Shotgun_normal"), "Chest", container.Resolve<NavigationSettings>());
-                Weapon taken = null;
-                container.Resolve<ChangeWeaponSignal>().Event += data => taken = data.NewWeapon;
+                var weapon = container.Resolve<WeaponRepository>().GetById("Weapon_GrenadeGun_normal");
+                Assert.NotEqual(weapon.ConfigId, unit.Weapon.Value.ConfigId);
+                // The chest stands on a free tile two or three tiles away that the unit can reach.
+                var nav = container.Resolve<NavModel>();
+                var start = container.Resolve<NavigationTools>().WorldPositionToGridPos(unit.Position.Value);
+                var tile = Enumerable.Range(0, 49).Select(i => new TileCoordinates((int) unit.Position.Value.X + i % 7 - 3, (int) unit.Position.Value.Y + i / 7 - 3))
+                    .First(t => WorldPosition.Distance(nav.ClampPosition(t.ToWorldPosition(), unit.MoveBlockerFlags), t.ToWorldPosition()) < 0.01f
+                        && WorldPosition.Distance(unit.Position.Value, t.ToWorldPosition()) > 2f
+                        && container.Resolve<NavigationSystem>().GetWeightWithoutUnitField(unit, t.ToWorldPosition(), start) < container.Resolve<NavigationSettings>().ObstacleWeightForHumanUnit);
+                container.Resolve<EntityManager>().CreateCropContainer(tile, weapon, "Chest");
+                var chest = container.Resolve<World>().CropContainers.Single();
 
-                // What a unit's opening of a chest signals.
-                container.Resolve<CheckContainerSignal.Trigger>().Fire(new CheckContainerSignal.Data { Unit = unit, CropContainer = chest });
-                Assert.Contains("text   weaponName: Shotgun normal", host.List());
+                // The tap bridge turns every tap into a move (_isThereOnlyMoveCommands), so the order to open the
+                // chest is given as the bridge would give it.
+                container.Resolve<PlayerCommandProcessor>().AddPlayerCommand(new SingleUnitInTeamAction(container.Resolve<GotoOpenChestActionSequence.Factory>().Create(unit, chest)));
+                Assert.True(host.RunUntil(() => host.List().Contains("button yesButton"), 2000));
+                Assert.IsType<GotoOpenChestPacket>(relayed.Single());
+                Assert.Contains("text   weaponName: GrenadeGun normal", host.List());
                 Assert.Contains(host.List(), x => x.StartsWith("text   Damage/Comparsion: (+"));
 
                 host.Execute("click yesButton", _ => { });
-                Assert.Same(chest.Content, taken);
+                Assert.True(host.RunUntil(() => unit.Weapon.Value.ConfigId == weapon.ConfigId, 1000));
+                Assert.True(chest.IsEmpty);
+                Assert.Contains(relayed, x => x is ClearChestPacket);
+                Assert.Contains(relayed, x => x is ChangeUnitWeaponPacket);
                 Assert.DoesNotContain("button yesButton", host.List());
             }
         }
