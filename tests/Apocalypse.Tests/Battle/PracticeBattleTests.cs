@@ -5,6 +5,7 @@ using Apocalypse.Commands.UnitAction.Infrastructure;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.Services;
+using Apocalypse.Services.Entity;
 using Apocalypse.Services.Network;
 using Apocalypse.Services.Network.Channels;
 using Apocalypse.Services.Network.Service;
@@ -76,6 +77,35 @@ namespace Apocalypse.Tests.Battle
                 container.Resolve<PlayerCommandProcessor>().AddPlayerCommand(MoveOrder(container, unit, goal));
 
                 Assert.True(host.RunUntil(() => WorldPosition.Distance(unit.Position.Value, goal) <= settings.PFUnitReachTargetDistance, 4000), "at " + unit.Position.Value + " for " + goal);
+            }
+        }
+
+        [Fact]
+        public void ARepairOrderSendsTheUnitForMaterialsAndMendsTheWall()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                var container = HostSession.ToPracticeBattle(host);
+                var unit = container.Resolve<PlayerUnitManager>().GetPlayerUnits().OfType<HumanUnit>().First();
+                BattleCommandPacket relayed = null;
+                container.Resolve<NetworkChannels>().GetChannel<BattleSessionChannel>().SubscribeOnReceiveCommandPacket(x => relayed = x);
+                var navigation = container.Resolve<NavigationSystem>();
+                var obstacle = container.Resolve<NavigationSettings>().ObstacleWeightForHumanUnit;
+                var startNode = container.Resolve<NavigationTools>().WorldPositionToGridPos(unit.Position.Value);
+                var wall = container.Resolve<World>().Level.GetAllTiles().Where(x => x.Walls != null).SelectMany(x => x.Walls)
+                    .Where(w => navigation.GetWeightWithoutUnitField(unit, w.GetRepairPosition(unit.Position.Value), startNode) < obstacle)
+                    .OrderBy(w => WorldPosition.Distance(w.CenterPosition, unit.Position.Value)).First();
+                wall.Destroyable.ApplyDamage(40f);
+                // Building materials lie on the unit's tile.
+                container.Resolve<EntityManager>().CreateResourcePlace(new TileCoordinates((int) unit.Position.Value.X, (int) unit.Position.Value.Y),
+                    new[] { new ResourceAmount { Resource = ResourceType.BuildingMaterials, Amount = 3 } });
+
+                container.Resolve<PlayerCommandProcessor>().AddPlayerCommand(new SingleUnitInTeamAction(container.Resolve<RepairGeometryActionSequence.Factory>().Create(unit, wall)));
+
+                Assert.True(host.RunUntil(() => relayed != null, 1000));
+                Assert.Equal(wall.InstanceId, ((RepairWallPacket) relayed).Wall);
+                // Mended in game minutes, by float parts of the 40 it lacks.
+                Assert.True(host.RunUntil(() => wall.Health.Value > wall.Destroyable.Durability - 0.01f, 4000));
             }
         }
 

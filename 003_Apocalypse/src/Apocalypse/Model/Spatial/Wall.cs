@@ -88,9 +88,9 @@ namespace Apocalypse.Model.Spatial
 		public void Repair(float amount)
 		{
 			// Repair is skipped for non-positive amounts and for walls already at full durability;
-			// otherwise it is applied as negative damage.
+			// otherwise health grows by the amount, up to the durability.
 			if (amount <= 0 || Health.Value >= Data.Durability) return;
-			Destroyable.ApplyDamage(-amount);
+			Health.Value = Math.Min(Health.Value + amount, Destroyable.Durability);
 		}
 
 		private void Destroy()
