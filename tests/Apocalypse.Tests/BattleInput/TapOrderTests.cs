@@ -7,6 +7,7 @@ using Apocalypse.Model.Entity;
 using Apocalypse.Services;
 using Apocalypse.Services.Network;
 using Apocalypse.Services.Network.Channels;
+using Apocalypse.Setup.Settings;
 using Apocalypse.Tests.Battle;
 using Apocalypse.Tests.Boot;
 using Apocalypse.View.Entity;
@@ -60,6 +61,29 @@ namespace Apocalypse.Tests.BattleInput
                         && units.All(other => WorldPosition.Distance(other.Position.Value, WorldPosition.FromVector3(x)) > 1.5f));
                 Tap(host, container, ground);
                 Assert.True(host.RunUntil(() => Vector3.Distance(start, unit.Entity.Position.Value.ToVector3()) > 0.5f, 1200));
+            }
+        }
+
+        [Fact]
+        public void AUnitSentOntoAPowerupByATapPicksItUp()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                var container = HostSession.ToPracticeBattle(host);
+                host.Execute("click NextUnitButton", _ => { });
+                var unit = (HumanUnit) PlayerUnits(container).Single(v => v.IsActivatedToExecutePlayerOrder).Entity;
+                var camera = container.Resolve<Camera>();
+                var navigation = container.Resolve<NavigationSystem>();
+                var startNode = container.Resolve<NavigationTools>().WorldPositionToGridPos(unit.Position.Value);
+                var places = container.Resolve<World>().PowerupPlaces;
+                // The nearest powerup on screen that the unit can reach.
+                var place = places.Where(p => navigation.GetWeightWithoutUnitField(unit, p.Position.Value, startNode) < container.Resolve<NavigationSettings>().ObstacleWeightForHumanUnit
+                        && new Rect(0f, 0f, Screen.width, Screen.height).Contains(camera.WorldToScreenPoint(p.Position.Value.ToVector3())))
+                    .OrderBy(p => WorldPosition.Distance(p.Position.Value, unit.Position.Value)).First();
+
+                Tap(host, container, place.Position.Value.ToVector3());
+
+                Assert.True(host.RunUntil(() => !place.CanBeActivated.Value, 3000));
             }
         }
 
