@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using Apocalypse.Model.Entity;
 using Apocalypse.Model.Entity.Skill;
+using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.Signals;
 using Apocalypse.Tests.Boot;
 using UnityEngine;
@@ -36,6 +38,25 @@ namespace Apocalypse.Tests.BattleInput
                 var printed = new List<string>();
                 host.Execute("click SkillButton(Clone)", printed.Add);
                 Assert.Equal(new[] { "no such button" }, printed);
+            }
+        }
+
+        [Fact]
+        public void ASkillIsRefusedWithoutTheEnergyItCostsUntilTheEnergyRecovers()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                var container = HostSession.ToPracticeBattle(host);
+                host.Execute("click NextUnitButton", _ => { });
+                var unit = (HumanUnit) TapOrderTests.PlayerUnits(container).Single(v => v.IsActivatedToExecutePlayerOrder).Entity;
+                // The unit's skill costs the settings' default energy.
+                unit.Energy.Value = container.Resolve<GameSettings>().EnergyDefaultCostOnApplySkill - 1f;
+
+                host.Execute("frames 2", _ => { });
+                var printed = new List<string>();
+                host.Execute("click SkillButton(Clone)", printed.Add);
+                Assert.Equal(new[] { "no such button" }, printed);
+                Assert.True(host.RunUntil(() => host.List().Contains("button SkillButton(Clone)"), 1200));
             }
         }
 

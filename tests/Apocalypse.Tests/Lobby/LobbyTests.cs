@@ -126,6 +126,8 @@ namespace Apocalypse.Tests.Lobby
                 Assert.True(host.RunUntil(() => HostSession.Scene != "menu", 1500));
                 Assert.Equal(GameSessionData.Mode.Pvp2X2, Global<GameSessionData>().GameMode);
                 Assert.True(Global<GameSessionData>().TempHasActiveGameplayBots);
+                // The battle counts toward the modes that open after 2x2 battles (PlayerExperienceRequirements).
+                Assert.True(host.RunUntil(() => Global<IPlayerSettings>().GetOrDefault(PlayerSettingKey.MaxPvp2X2Battles, 0) == 1, 600));
             }
         }
 
