@@ -2,11 +2,13 @@ using System.Linq;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.Services;
+using Apocalypse.Settings;
 using Apocalypse.Signals;
 using Apocalypse.Commands.UnitAction.Infrastructure;
 using Apocalypse.Tests.Battle;
 using Apocalypse.Tests.Boot;
 using Xunit;
+using Zenject;
 
 namespace Apocalypse.Tests.BattleInput
 {
@@ -54,6 +56,28 @@ namespace Apocalypse.Tests.BattleInput
                 Assert.Contains(screen, x => x.StartsWith("text   scoreKills: "));
                 Assert.Contains("text   allyPlayerRecord(Clone)/PlayerText: Tester", screen);
                 host.Execute("click NewGameButton", _ => { });
+                Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 1200));
+            }
+        }
+
+        [Fact]
+        public void TheOptionsWindowKeepsItsSwitchesAndItsExitLeadsBackToTheLobby()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                HostSession.ToPracticeBattle(host);
+                var settings = ProjectContext.Instance.Container.Resolve<IPlayerSettings>();
+                var left = settings.GetOrDefault(PlayerSettingKey.IsPlaceUIUnitAvatarsOnLeft, false);
+                var sound = ProjectContext.Instance.Container.Resolve<SoundManager>();
+                var music = sound.IsMusicOn.Value;
+
+                foreach (var command in new[] { "click optionsButton", "click uiLeftSideUnitAvatarsToggle", "click playMusicToggle", "click exitToMenuButton" })
+                {
+                    host.Execute(command, _ => { });
+                }
+
+                Assert.Equal(!left, settings.GetOrDefault(PlayerSettingKey.IsPlaceUIUnitAvatarsOnLeft, false));
+                Assert.Equal(!music, sound.IsMusicOn.Value);
                 Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 1200));
             }
         }
