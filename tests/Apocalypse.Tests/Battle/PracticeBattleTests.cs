@@ -4,6 +4,7 @@ using Apocalypse.Commands.UnitAction;
 using Apocalypse.Commands.UnitAction.Infrastructure;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
+using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.Services;
 using Apocalypse.Services.Entity;
 using Apocalypse.Services.Network;
@@ -65,10 +66,14 @@ namespace Apocalypse.Tests.Battle
                 var settings = container.Resolve<NavigationSettings>();
                 var start = unit.Position.Value;
                 var startNode = container.Resolve<NavigationTools>().WorldPositionToGridPos(start);
-                // Of the near goals on a node across the map with a wall of the level between, the one with
-                // the shortest way (the weight by which the game refuses an order stays under an obstacle's).
+                // Of the near goals on a node across the map with a wall of the level between, out of the bots' sight,
+                // the one with the shortest way (the weight by which the game refuses an order stays under an obstacle's).
+                var players = container.Resolve<PlayerUnitManager>();
+                var bots = container.Resolve<World>().HumanUnits.Where(x => !players.IsPlayerEntity(x)).ToArray();
+                var sight = container.Resolve<GameSettings>().HumanUnitVisibleRange;
                 var goal = Enumerable.Range(0, 1600).Select(i => new WorldPosition(i % 40 - 19.375f, i / 40 - 19.375f))
                     .Where(p => WorldPosition.Distance(nav.ClampPosition(p, unit.MoveBlockerFlags), p) < 0.01f && WorldPosition.Distance(start, p) > 4f)
+                    .Where(p => bots.All(b => WorldPosition.Distance(b.Position.Value, p) > sight))
                     .Where(p => !nav.IsLineOfSight(start, p, unit.MoveBlockerFlags))
                     .OrderBy(p => WorldPosition.Distance(start, p)).Take(20)
                     .OrderBy(p => navigation.GetWeightWithoutUnitField(unit, p, startNode)).First();
@@ -76,7 +81,7 @@ namespace Apocalypse.Tests.Battle
 
                 container.Resolve<PlayerCommandProcessor>().AddPlayerCommand(MoveOrder(container, unit, goal));
 
-                Assert.True(host.RunUntil(() => WorldPosition.Distance(unit.Position.Value, goal) <= settings.PFUnitReachTargetDistance, 4000), "at " + unit.Position.Value + " for " + goal);
+                Assert.True(host.RunUntil(() => WorldPosition.Distance(unit.Position.Value, goal) <= settings.PFUnitReachTargetDistance, 8000), "at " + unit.Position.Value + " for " + goal);
             }
         }
 

@@ -129,7 +129,7 @@ namespace Apocalypse.Tests.Battle
         /// One game client: the network part of GlobalInstaller and the battle's room service, with
         /// business reports recorded instead of sent.
         /// </summary>
-        private class Client : IDisposable, IBusinessEventReporter, IProfileDataReporter
+        internal class Client : IDisposable, IBusinessEventReporter, IProfileDataReporter
         {
             private readonly DiContainer _container = new DiContainer();
             public readonly List<string> Reports = new List<string>();

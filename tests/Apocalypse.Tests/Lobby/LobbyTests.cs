@@ -5,11 +5,13 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using Apocalypse.GameMenu.Service;
 using Apocalypse.GameMenu.Service.Storage;
+using Apocalypse.GameMenu.UI;
 using Apocalypse.Host;
 using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.Services;
 using Apocalypse.ServerStandIn;
 using Apocalypse.Settings;
+using Apocalypse.Tests.Battle;
 using Apocalypse.Tests.Boot;
 using UnityEngine;
 using Xunit;
@@ -165,6 +167,38 @@ namespace Apocalypse.Tests.Lobby
 
                 Assert.Empty(errors);
                 Assert.Contains("button achievementsButton", host.List());
+            }
+        }
+
+        [Fact]
+        public void APvpStartThatAPlayerFailsEndsInTheLobbyWithANotificationNamingThem()
+        {
+            Environment.SetEnvironmentVariable("APOCALYPSE_DATA_PATH", Path.Combine(Path.GetTempPath(), "apocalypse-test-" + Guid.NewGuid()));
+            using (var server = new GameServer(new GameServerSettings { MqttPort = 0, HttpPort = 0, ReadyTimeoutSeconds = 2 }))
+            using (var host = new GameHost())
+            {
+                server.Start();
+                host.Start(server.MqttAddress, server.HttpAddress);
+                Assert.True(host.RunUntil(() => host.List().Any(x => x.StartsWith("button confirmNickname")), 3000));
+                Do(host, "type enterNickname Tester", "click confirmNickname");
+                Assert.True(host.RunUntil(() => host.List().Contains("button pvp_1v1/StartButton"), 3000));
+                // The other player of the match is a second client that never gets ready. It shares this process's
+                // engine, so once matched it stops hearing of the start and is no longer run (its verdict would load scenes here).
+                using (var other = new PvpSessionTests.Client(server))
+                {
+                    Assert.True(host.RunUntil(() => { other.Tick(); return other.Connector.Client.IsConnected; }, 1000));
+                    Do(host, "click pvp_1v1/StartButton");
+                    other.RequestMatch(LegacyGameMode.PvP1X1);
+                    Assert.True(host.RunUntil(() => { other.Tick(); return other.Match != null; }, 1000));
+                    other.StartController.Dispose();
+
+                    Assert.True(host.RunUntil(() => host.List().Contains("button UiNotificationButton(Clone)"), 3000));
+                    Do(host, "click UiNotificationButton(Clone)");
+                    var text = host.List().Single(x => x.StartsWith("text   text: Players failed to start battle: "));
+                    Assert.Contains(other.Match.Players.Single(x => x.Id == other.Connector.Client.PlayerId).Name, text);
+                    Do(host, "click closeButton");
+                    Assert.Contains("button pvp_1v1/StartButton", host.List());
+                }
             }
         }
 
