@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Apocalypse.Model;
 using Apocalypse.NetClient.Models.Data;
-using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.Services;
 using Apocalypse.Signals;
 using Apocalypse.Tests.Boot;
@@ -12,7 +11,7 @@ using Zenject;
 namespace Apocalypse.Tests.Battle
 {
     /// <summary>
-    /// A pvp battle that falls back to bots (GameStarter), started from the host: the bots of both
+    /// A battle of the 2x2 mode against bots, started from the host's lobby: the bots of both
     /// sides (ActiveGameplayBotSequence) walk to their enemies across the level, shoot them and use
     /// their skills through the order path a player's orders take.
     /// </summary>
@@ -23,10 +22,8 @@ namespace Apocalypse.Tests.Battle
         {
             using (var host = HostSession.ToLobby())
             {
-                var tutorial = ProjectContext.Instance.Container.Resolve<TutorialSettings>();
-                tutorial.IsPracticeButtonEnabled = false;
-                tutorial.TimestampsToStartPvBotsAutomatically = new[] { 1f };
-                var container = HostSession.ToBattle(host, "pvp_1v1/StartButton");
+                var container = HostSession.ToBattle(host, "pvp_2v2_bots/StartButton");
+                Assert.True(ProjectContext.Instance.Container.Resolve<GameSessionData>().TempHasActiveGameplayBots);
                 var players = container.Resolve<PlayerUnitManager>();
                 var bots = container.Resolve<World>().HumanUnits.Where(u => !players.IsPlayerEntity(u)).ToArray();
                 var start = bots.ToDictionary(u => u, u => u.Position.Value);
