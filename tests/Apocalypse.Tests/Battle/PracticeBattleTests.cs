@@ -29,6 +29,15 @@ namespace Apocalypse.Tests.Battle
             return new SingleUnitInTeamAction(container.Resolve<PrototypeUnitMoveSequence.Factory>().Create(unit, goal));
         }
 
+        /// <summary>
+        /// The unit's way to the point weighs less than an obstacle, the weight by which the game refuses an order.
+        /// </summary>
+        internal static bool IsReachable(DiContainer container, HumanUnit unit, WorldPosition point)
+        {
+            var startNode = container.Resolve<NavigationTools>().WorldPositionToGridPos(unit.Position.Value);
+            return container.Resolve<NavigationSystem>().GetWeightWithoutUnitField(unit, point, startNode) < container.Resolve<NavigationSettings>().ObstacleWeightForHumanUnit;
+        }
+
         [Fact]
         public void AMoveOrderGoesToTheServerAndRunsAtItsExecutionTick()
         {
@@ -77,7 +86,7 @@ namespace Apocalypse.Tests.Battle
                     .Where(p => !nav.IsLineOfSight(start, p, unit.MoveBlockerFlags))
                     .OrderBy(p => WorldPosition.Distance(start, p)).Take(20)
                     .OrderBy(p => navigation.GetWeightWithoutUnitField(unit, p, startNode)).First();
-                Assert.True(navigation.GetWeightWithoutUnitField(unit, goal, startNode) < settings.ObstacleWeightForHumanUnit);
+                Assert.True(IsReachable(container, unit, goal));
 
                 container.Resolve<PlayerCommandProcessor>().AddPlayerCommand(MoveOrder(container, unit, goal));
 
@@ -94,11 +103,8 @@ namespace Apocalypse.Tests.Battle
                 var unit = container.Resolve<PlayerUnitManager>().GetPlayerUnits().OfType<HumanUnit>().First();
                 BattleCommandPacket relayed = null;
                 container.Resolve<NetworkChannels>().GetChannel<BattleSessionChannel>().SubscribeOnReceiveCommandPacket(x => relayed = x);
-                var navigation = container.Resolve<NavigationSystem>();
-                var obstacle = container.Resolve<NavigationSettings>().ObstacleWeightForHumanUnit;
-                var startNode = container.Resolve<NavigationTools>().WorldPositionToGridPos(unit.Position.Value);
                 var wall = container.Resolve<World>().Level.GetAllTiles().Where(x => x.Walls != null).SelectMany(x => x.Walls)
-                    .Where(w => navigation.GetWeightWithoutUnitField(unit, w.GetRepairPosition(unit.Position.Value), startNode) < obstacle)
+                    .Where(w => IsReachable(container, unit, w.GetRepairPosition(unit.Position.Value)))
                     .OrderBy(w => WorldPosition.Distance(w.CenterPosition, unit.Position.Value)).First();
                 wall.Destroyable.ApplyDamage(40f);
                 // Building materials lie on the unit's tile.

@@ -39,10 +39,7 @@ namespace Apocalypse.Tests.BattleInput
                 host.Execute("click NextUnitButton", _ => { });
                 var unit = (HumanUnit) TapOrderTests.PlayerUnits(container).Single(v => v.IsActivatedToExecutePlayerOrder).Entity;
                 var start = unit.Position.Value;
-                var nav = container.Resolve<NavModel>();
-                var goal = new[] { new WorldPosition(2f, 0f), new WorldPosition(-2f, 0f), new WorldPosition(0f, 2f), new WorldPosition(0f, -2f) }.Select(x => start + x)
-                    .First(x => nav.IsLineOfSight(start, x, unit.MoveBlockerFlags) && WorldPosition.Distance(nav.ClampPosition(x, unit.MoveBlockerFlags), x) < 0.2f);
-                container.Resolve<PlayerCommandProcessor>().AddPlayerCommand(PracticeBattleTests.MoveOrder(container, unit, goal));
+                container.Resolve<PlayerCommandProcessor>().AddPlayerCommand(PracticeBattleTests.MoveOrder(container, unit, TapOrderTests.OpenGroundNear(container, unit)));
                 Assert.True(host.RunUntil(() => WorldPosition.Distance(unit.Position.Value, start) > 0.5f
                     && Vector3.Distance(camera.CurrentPosition, unit.Position.Value.ToVector3()) < 0.3f, 3000));
             }

@@ -8,7 +8,7 @@ using Apocalypse.Services.Entity;
 using Apocalypse.Services.LevelInit;
 using Apocalypse.Services.Network;
 using Apocalypse.Services.Network.Channels;
-using Apocalypse.Setup.Settings;
+using Apocalypse.Tests.Battle;
 using Apocalypse.Tests.Boot;
 using Xunit;
 
@@ -35,11 +35,10 @@ namespace Apocalypse.Tests.BattleInput
                 Assert.NotEqual(weapon.ConfigId, unit.Weapon.Value.ConfigId);
                 // The chest stands on a free tile two or three tiles away that the unit can reach.
                 var nav = container.Resolve<NavModel>();
-                var start = container.Resolve<NavigationTools>().WorldPositionToGridPos(unit.Position.Value);
                 var tile = Enumerable.Range(0, 49).Select(i => new TileCoordinates((int) unit.Position.Value.X + i % 7 - 3, (int) unit.Position.Value.Y + i / 7 - 3))
                     .First(t => WorldPosition.Distance(nav.ClampPosition(t.ToWorldPosition(), unit.MoveBlockerFlags), t.ToWorldPosition()) < 0.01f
                         && WorldPosition.Distance(unit.Position.Value, t.ToWorldPosition()) > 2f
-                        && container.Resolve<NavigationSystem>().GetWeightWithoutUnitField(unit, t.ToWorldPosition(), start) < container.Resolve<NavigationSettings>().ObstacleWeightForHumanUnit);
+                        && PracticeBattleTests.IsReachable(container, unit, t.ToWorldPosition()));
                 container.Resolve<EntityManager>().CreateCropContainer(tile, weapon, "Chest");
                 var chest = container.Resolve<World>().CropContainers.Single();
 

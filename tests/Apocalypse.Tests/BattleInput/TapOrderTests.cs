@@ -7,7 +7,6 @@ using Apocalypse.Model.Entity;
 using Apocalypse.Services;
 using Apocalypse.Services.Network;
 using Apocalypse.Services.Network.Channels;
-using Apocalypse.Setup.Settings;
 using Apocalypse.Tests.Battle;
 using Apocalypse.Tests.Boot;
 using Apocalypse.View.Entity;
@@ -37,6 +36,20 @@ namespace Apocalypse.Tests.BattleInput
             return container.Resolve<EntityRootView>().GetViewList<HumanUnitView>().Where(v => players.IsPlayerEntity(v.Entity)).ToArray();
         }
 
+        /// <summary>
+        /// Free ground two steps from the unit in the open (the level has walls), away from the other units.
+        /// </summary>
+        internal static WorldPosition OpenGroundNear(DiContainer container, HumanUnit unit)
+        {
+            var nav = container.Resolve<NavModel>();
+            var units = container.Resolve<World>().HumanUnits;
+            var start = unit.Position.Value;
+            return new[] { new WorldPosition(2f, 0f), new WorldPosition(-2f, 0f), new WorldPosition(0f, 2f), new WorldPosition(0f, -2f) }.Select(x => start + x)
+                .First(x => nav.IsLineOfSight(start, x, unit.MoveBlockerFlags)
+                    && WorldPosition.Distance(nav.ClampPosition(x, unit.MoveBlockerFlags), x) < 0.2f
+                    && units.All(other => WorldPosition.Distance(other.Position.Value, x) > 1.5f));
+        }
+
         [Fact]
         public void TapOnAUnitSelectsItAndATapOnTheGroundMovesIt()
         {
@@ -51,15 +64,7 @@ namespace Apocalypse.Tests.BattleInput
                 Assert.True(unit.IsActivatedToExecutePlayerOrder);
 
                 var start = unit.Entity.Position.Value.ToVector3();
-                // Free ground two steps away in the open (the level has walls), away from the other units.
-                var nav = container.Resolve<NavModel>();
-                var flags = ((Apocalypse.Model.Entity.HumanUnit) unit.Entity).MoveBlockerFlags;
-                var units = container.Resolve<World>().HumanUnits;
-                var ground = new[] { new Vector3(2f, 0f, 0f), new Vector3(-2f, 0f, 0f), new Vector3(0f, 0f, 2f), new Vector3(0f, 0f, -2f) }.Select(x => start + x)
-                    .First(x => nav.IsLineOfSight(unit.Entity.Position.Value, WorldPosition.FromVector3(x), flags)
-                        && WorldPosition.Distance(nav.ClampPosition(WorldPosition.FromVector3(x), flags), WorldPosition.FromVector3(x)) < 0.2f
-                        && units.All(other => WorldPosition.Distance(other.Position.Value, WorldPosition.FromVector3(x)) > 1.5f));
-                Tap(host, container, ground);
+                Tap(host, container, OpenGroundNear(container, (HumanUnit) unit.Entity).ToVector3());
                 Assert.True(host.RunUntil(() => Vector3.Distance(start, unit.Entity.Position.Value.ToVector3()) > 0.5f, 1200));
             }
         }
@@ -73,11 +78,9 @@ namespace Apocalypse.Tests.BattleInput
                 host.Execute("click NextUnitButton", _ => { });
                 var unit = (HumanUnit) PlayerUnits(container).Single(v => v.IsActivatedToExecutePlayerOrder).Entity;
                 var camera = container.Resolve<Camera>();
-                var navigation = container.Resolve<NavigationSystem>();
-                var startNode = container.Resolve<NavigationTools>().WorldPositionToGridPos(unit.Position.Value);
                 var places = container.Resolve<World>().PowerupPlaces;
                 // The nearest powerup on screen that the unit can reach.
-                var place = places.Where(p => navigation.GetWeightWithoutUnitField(unit, p.Position.Value, startNode) < container.Resolve<NavigationSettings>().ObstacleWeightForHumanUnit
+                var place = places.Where(p => PracticeBattleTests.IsReachable(container, unit, p.Position.Value)
                         && new Rect(0f, 0f, Screen.width, Screen.height).Contains(camera.WorldToScreenPoint(p.Position.Value.ToVector3())))
                     .OrderBy(p => WorldPosition.Distance(p.Position.Value, unit.Position.Value)).First();
 

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Apocalypse.Host;
 using Apocalypse.Model;
+using Apocalypse.ServerStandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -20,13 +21,31 @@ namespace Apocalypse.Tests.Boot
 
         public static GameHost ToLobby(int battleSeconds = 0)
         {
+            var host = NewPlayer(battleSeconds: battleSeconds);
+            Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 3000));
+            return host;
+        }
+
+        /// <summary>
+        /// A new player starts the game and gives a nickname, against the given server (started here) or
+        /// the host's own server stand-in.
+        /// </summary>
+        public static GameHost NewPlayer(GameServer server = null, int battleSeconds = 0)
+        {
             Environment.SetEnvironmentVariable("APOCALYPSE_DATA_PATH", Path.Combine(Path.GetTempPath(), "apocalypse-test-" + Guid.NewGuid()));
             var host = new GameHost { BattleSeconds = battleSeconds };
-            host.Start();
+            if (server == null)
+            {
+                host.Start();
+            }
+            else
+            {
+                server.Start();
+                host.Start(server.MqttAddress, server.HttpAddress);
+            }
             Assert.True(host.RunUntil(() => Scene == "menu" || host.List().Any(x => x.StartsWith("button confirmNickname")), 3000));
             host.Execute("type enterNickname Tester", _ => { });
             host.Execute("click confirmNickname", _ => { });
-            Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 3000));
             return host;
         }
 

@@ -173,14 +173,9 @@ namespace Apocalypse.Tests.Lobby
         [Fact]
         public void APvpStartThatAPlayerFailsEndsInTheLobbyWithANotificationNamingThem()
         {
-            Environment.SetEnvironmentVariable("APOCALYPSE_DATA_PATH", Path.Combine(Path.GetTempPath(), "apocalypse-test-" + Guid.NewGuid()));
             using (var server = new GameServer(new GameServerSettings { MqttPort = 0, HttpPort = 0, ReadyTimeoutSeconds = 2 }))
-            using (var host = new GameHost())
+            using (var host = HostSession.NewPlayer(server))
             {
-                server.Start();
-                host.Start(server.MqttAddress, server.HttpAddress);
-                Assert.True(host.RunUntil(() => host.List().Any(x => x.StartsWith("button confirmNickname")), 3000));
-                Do(host, "type enterNickname Tester", "click confirmNickname");
                 Assert.True(host.RunUntil(() => host.List().Contains("button pvp_1v1/StartButton"), 3000));
                 // The other player of the match is a second client that never gets ready. It shares this process's
                 // engine, so once matched it stops hearing of the start and is no longer run (its verdict would load scenes here).
@@ -210,14 +205,9 @@ namespace Apocalypse.Tests.Lobby
             configs["Apocalypse.NetClient.Models.Settings.TutorialSettings"]["AutoStartTutorial"] = true;
             var settings = new GameServerSettings { MqttPort = 0, HttpPort = 0, ConfigsPath = Path.Combine(Path.GetTempPath(), "apocalypse-tutorial-" + Guid.NewGuid() + ".json") };
             File.WriteAllText(settings.ConfigsPath, configs.ToJsonString());
-            Environment.SetEnvironmentVariable("APOCALYPSE_DATA_PATH", Path.Combine(Path.GetTempPath(), "apocalypse-test-" + Guid.NewGuid()));
             using (var server = new GameServer(settings))
-            using (var host = new GameHost())
+            using (var host = HostSession.NewPlayer(server))
             {
-                server.Start();
-                host.Start(server.MqttAddress, server.HttpAddress);
-                Assert.True(host.RunUntil(() => host.List().Any(x => x.StartsWith("button confirmNickname")), 3000));
-                Do(host, "type enterNickname Tester", "click confirmNickname");
                 Assert.True(host.RunUntil(() => HostSession.Scene == "menu", 3000));
 
                 Assert.DoesNotContain("button practice/StartButton", host.List());

@@ -90,7 +90,7 @@ namespace Apocalypse.Model.Spatial
 			// Repair is skipped for non-positive amounts and for walls already at full durability;
 			// otherwise health grows by the amount, up to the durability.
 			if (amount <= 0 || Health.Value >= Data.Durability) return;
-			Health.Value = Math.Min(Health.Value + amount, Destroyable.Durability);
+			Health.Value = Math.Min(Health.Value + amount, Data.Durability);
 		}
 
 		private void Destroy()
