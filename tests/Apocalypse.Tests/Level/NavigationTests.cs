@@ -73,6 +73,12 @@ namespace Apocalypse.Tests.Level
             Assert.NotEqual(onWall, free);
             Assert.Equal(free, provider.GetNearestPosition(free, UnitMoves));
             Assert.True(WorldPosition.Distance(onWall, free) <= 0.5f);
+
+            // A point far beyond the area's edge (a bot's attack spot past a level's border) comes back into the area:
+            // the battle's path grid has no cell for a destination outside it.
+            var area = page.WorldRect.ExpandFromCenter(40f, 40f);
+            var inside = provider.GetNearestPosition(new WorldPosition(area.XMax + 30f, area.YMin + 1f), UnitMoves);
+            Assert.True(area.ContainsPoint(inside) && inside.X > area.XMax - 1f, "at " + inside);
         }
 
         [Fact]
