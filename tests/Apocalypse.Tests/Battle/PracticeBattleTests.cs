@@ -38,6 +38,18 @@ namespace Apocalypse.Tests.Battle
             return container.Resolve<NavigationSystem>().GetWeightWithoutUnitField(unit, point, startNode) < container.Resolve<NavigationSettings>().ObstacleWeightForHumanUnit;
         }
 
+        /// <summary>
+        /// The unit reaches the point the short way: its way weighs no more than the grid steps to it (the level is
+        /// drawn from the session's random seed, and its walls may send a unit the long way round).
+        /// </summary>
+        internal static bool IsShortWay(DiContainer container, HumanUnit unit, WorldPosition point)
+        {
+            var tools = container.Resolve<NavigationTools>();
+            var from = tools.WorldPositionToGridPos(unit.Position.Value);
+            var to = tools.WorldPositionToGridPos(point);
+            return container.Resolve<NavigationSystem>().GetWeightWithoutUnitField(unit, point, from) <= Math.Abs(to.X - from.X) + Math.Abs(to.Y - from.Y) + 2;
+        }
+
         [Fact]
         public void AMoveOrderGoesToTheServerAndRunsAtItsExecutionTick()
         {
@@ -49,7 +61,7 @@ namespace Apocalypse.Tests.Battle
                 container.Resolve<NetworkChannels>().GetChannel<BattleSessionChannel>().SubscribeOnReceiveCommandPacket(x => relayed = x);
                 var start = unit.Position.Value;
 
-                container.Resolve<PlayerCommandProcessor>().AddPlayerCommand(MoveOrder(container, unit, start + new WorldPosition(2f, 0f)));
+                container.Resolve<PlayerCommandProcessor>().AddPlayerCommand(MoveOrder(container, unit, BattleInput.TapOrderTests.OpenGroundNear(container, unit)));
 
                 Assert.True(host.RunUntil(() => relayed != null, 1000));
                 Assert.IsAssignableFrom<BattlePlayerCommandPacket>(relayed);
@@ -59,7 +71,7 @@ namespace Apocalypse.Tests.Battle
                 Assert.True(time.Tick < executionTick);
                 Assert.True(host.RunUntil(() => time.Tick >= executionTick, 3000));
                 Assert.Equal(start, unit.Position.Value);
-                Assert.True(host.RunUntil(() => unit.Position.Value.X > start.X + 0.5f, 3000));
+                Assert.True(host.RunUntil(() => WorldPosition.Distance(start, unit.Position.Value) > 0.5f, 3000));
             }
         }
 

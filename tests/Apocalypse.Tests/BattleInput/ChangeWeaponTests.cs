@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Apocalypse.Commands.UnitAction;
@@ -34,17 +33,12 @@ namespace Apocalypse.Tests.BattleInput
                 var unit = (HumanUnit) TapOrderTests.PlayerUnits(container).Single(v => v.IsActivatedToExecutePlayerOrder).Entity;
                 var weapon = container.Resolve<WeaponRepository>().GetById("Weapon_GrenadeGun_normal");
                 Assert.NotEqual(weapon.ConfigId, unit.Weapon.Value.ConfigId);
-                // The chest stands on a free tile two or three tiles away that the unit reaches the short way: the way's
-                // weight is no more than the grid steps to it (the level is drawn from the session's random seed, and its
-                // walls may send the unit the long way round).
+                // The chest stands on a free tile two or three tiles away that the unit reaches the short way.
                 var nav = container.Resolve<NavModel>();
-                var tools = container.Resolve<NavigationTools>();
-                var from = tools.WorldPositionToGridPos(unit.Position.Value);
                 var tile = Enumerable.Range(0, 49).Select(i => new TileCoordinates((int) unit.Position.Value.X + i % 7 - 3, (int) unit.Position.Value.Y + i / 7 - 3))
                     .First(t => WorldPosition.Distance(nav.ClampPosition(t.ToWorldPosition(), unit.MoveBlockerFlags), t.ToWorldPosition()) < 0.01f
                         && WorldPosition.Distance(unit.Position.Value, t.ToWorldPosition()) > 2f
-                        && container.Resolve<NavigationSystem>().GetWeightWithoutUnitField(unit, t.ToWorldPosition(), from)
-                            <= Math.Abs(tools.WorldPositionToGridPos(t.ToWorldPosition()).X - from.X) + Math.Abs(tools.WorldPositionToGridPos(t.ToWorldPosition()).Y - from.Y) + 2);
+                        && PracticeBattleTests.IsShortWay(container, unit, t.ToWorldPosition()));
                 container.Resolve<EntityManager>().CreateCropContainer(tile, weapon, "Chest");
                 var chest = container.Resolve<World>().CropContainers.Single();
 

@@ -37,7 +37,8 @@ namespace Apocalypse.Tests.BattleInput
         }
 
         /// <summary>
-        /// Free ground two steps from the unit in the open (the level has walls), away from the other units.
+        /// Free ground two steps from the unit in the open (the level has walls), reached the short way, away from the
+        /// other units.
         /// </summary>
         internal static WorldPosition OpenGroundNear(DiContainer container, HumanUnit unit)
         {
@@ -45,7 +46,7 @@ namespace Apocalypse.Tests.BattleInput
             var units = container.Resolve<World>().HumanUnits;
             var start = unit.Position.Value;
             return new[] { new WorldPosition(2f, 0f), new WorldPosition(-2f, 0f), new WorldPosition(0f, 2f), new WorldPosition(0f, -2f) }.Select(x => start + x)
-                .First(x => nav.IsLineOfSight(start, x, unit.MoveBlockerFlags)
+                .First(x => nav.IsLineOfSight(start, x, unit.MoveBlockerFlags) && PracticeBattleTests.IsShortWay(container, unit, x)
                     && WorldPosition.Distance(nav.ClampPosition(x, unit.MoveBlockerFlags), x) < 0.2f
                     && units.All(other => WorldPosition.Distance(other.Position.Value, x) > 1.5f));
         }
