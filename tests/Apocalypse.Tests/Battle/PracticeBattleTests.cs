@@ -116,7 +116,7 @@ namespace Apocalypse.Tests.Battle
                 BattleCommandPacket relayed = null;
                 container.Resolve<NetworkChannels>().GetChannel<BattleSessionChannel>().SubscribeOnReceiveCommandPacket(x => relayed = x);
                 var wall = container.Resolve<World>().Level.GetAllTiles().Where(x => x.Walls != null).SelectMany(x => x.Walls)
-                    .Where(w => IsReachable(container, unit, w.GetRepairPosition(unit.Position.Value)))
+                    .Where(w => IsShortWay(container, unit, w.GetRepairPosition(unit.Position.Value)))
                     .OrderBy(w => WorldPosition.Distance(w.CenterPosition, unit.Position.Value)).First();
                 wall.Destroyable.ApplyDamage(40f);
                 // Building materials lie on the unit's tile.

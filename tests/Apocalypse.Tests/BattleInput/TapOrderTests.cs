@@ -80,8 +80,8 @@ namespace Apocalypse.Tests.BattleInput
                 var unit = (HumanUnit) PlayerUnits(container).Single(v => v.IsActivatedToExecutePlayerOrder).Entity;
                 var camera = container.Resolve<Camera>();
                 var places = container.Resolve<World>().PowerupPlaces;
-                // The nearest powerup on screen that the unit can reach.
-                var place = places.Where(p => PracticeBattleTests.IsReachable(container, unit, p.Position.Value)
+                // The nearest powerup on screen that the unit reaches the short way.
+                var place = places.Where(p => PracticeBattleTests.IsShortWay(container, unit, p.Position.Value)
                         && new Rect(0f, 0f, Screen.width, Screen.height).Contains(camera.WorldToScreenPoint(p.Position.Value.ToVector3())))
                     .OrderBy(p => WorldPosition.Distance(p.Position.Value, unit.Position.Value)).First();
 
