@@ -30,12 +30,20 @@ namespace Apocalypse.Tests.Battle
         }
 
         /// <summary>
+        /// The weight of the unit's way to the point, on the grid the game builds toward it.
+        /// </summary>
+        private static float WayWeight(DiContainer container, HumanUnit unit, WorldPosition point)
+        {
+            var startNode = container.Resolve<NavigationTools>().WorldPositionToGridPos(unit.Position.Value);
+            return container.Resolve<NavigationSystem>().GetWeightWithoutUnitField(unit, point, startNode);
+        }
+
+        /// <summary>
         /// The unit's way to the point weighs less than an obstacle, the weight by which the game refuses an order.
         /// </summary>
         internal static bool IsReachable(DiContainer container, HumanUnit unit, WorldPosition point)
         {
-            var startNode = container.Resolve<NavigationTools>().WorldPositionToGridPos(unit.Position.Value);
-            return container.Resolve<NavigationSystem>().GetWeightWithoutUnitField(unit, point, startNode) < container.Resolve<NavigationSettings>().ObstacleWeightForHumanUnit;
+            return WayWeight(container, unit, point) < container.Resolve<NavigationSettings>().ObstacleWeightForHumanUnit;
         }
 
         /// <summary>
@@ -47,7 +55,7 @@ namespace Apocalypse.Tests.Battle
             var tools = container.Resolve<NavigationTools>();
             var from = tools.WorldPositionToGridPos(unit.Position.Value);
             var to = tools.WorldPositionToGridPos(point);
-            return container.Resolve<NavigationSystem>().GetWeightWithoutUnitField(unit, point, from) <= Math.Abs(to.X - from.X) + Math.Abs(to.Y - from.Y) + 2;
+            return WayWeight(container, unit, point) <= Math.Abs(to.X - from.X) + Math.Abs(to.Y - from.Y) + 2;
         }
 
         [Fact]
