@@ -37,8 +37,8 @@ namespace Apocalypse.Tests.BattleInput
         }
 
         /// <summary>
-        /// Free ground two steps from the unit in the open (the level has walls), reached the short way, away from the
-        /// other units.
+        /// Free ground two steps from the unit in the open (the level has walls), away from the other units; ground the
+        /// unit reaches the short way first.
         /// </summary>
         internal static WorldPosition OpenGroundNear(DiContainer container, HumanUnit unit)
         {
@@ -46,9 +46,10 @@ namespace Apocalypse.Tests.BattleInput
             var units = container.Resolve<World>().HumanUnits;
             var start = unit.Position.Value;
             return new[] { new WorldPosition(2f, 0f), new WorldPosition(-2f, 0f), new WorldPosition(0f, 2f), new WorldPosition(0f, -2f) }.Select(x => start + x)
-                .First(x => nav.IsLineOfSight(start, x, unit.MoveBlockerFlags) && PracticeBattleTests.IsShortWay(container, unit, x)
+                .Where(x => nav.IsLineOfSight(start, x, unit.MoveBlockerFlags)
                     && WorldPosition.Distance(nav.ClampPosition(x, unit.MoveBlockerFlags), x) < 0.2f
-                    && units.All(other => WorldPosition.Distance(other.Position.Value, x) > 1.5f));
+                    && units.All(other => WorldPosition.Distance(other.Position.Value, x) > 1.5f))
+                .OrderBy(x => !PracticeBattleTests.IsShortWay(container, unit, x)).First();
         }
 
         [Fact]
@@ -80,10 +81,12 @@ namespace Apocalypse.Tests.BattleInput
                 var unit = (HumanUnit) PlayerUnits(container).Single(v => v.IsActivatedToExecutePlayerOrder).Entity;
                 var camera = container.Resolve<Camera>();
                 var places = container.Resolve<World>().PowerupPlaces;
-                // The nearest powerup on screen that the unit reaches the short way.
-                var place = places.Where(p => PracticeBattleTests.IsShortWay(container, unit, p.Position.Value)
+                // The nearest powerup on screen that the unit can reach, one it reaches the short way first (a level may
+                // have none of those on screen).
+                var place = places.Where(p => PracticeBattleTests.IsReachable(container, unit, p.Position.Value)
                         && new Rect(0f, 0f, Screen.width, Screen.height).Contains(camera.WorldToScreenPoint(p.Position.Value.ToVector3())))
-                    .OrderBy(p => WorldPosition.Distance(p.Position.Value, unit.Position.Value)).First();
+                    .OrderBy(p => !PracticeBattleTests.IsShortWay(container, unit, p.Position.Value))
+                    .ThenBy(p => WorldPosition.Distance(p.Position.Value, unit.Position.Value)).First();
 
                 Tap(host, container, place.Position.Value.ToVector3());
 
