@@ -102,7 +102,7 @@ public class PlayerExperienceRequirements : IDisposable
                 result.Add(new DisabledGameMode
                 {
                     GameMode = LegacyGameMode.PvP2X2,
-                    Reason = new DisabledGameMode.Info(DisabledGameMode.ReasonType.NumberOfPvBotsRequired, pvp2x2BattleCount),
+                    Reason = new DisabledGameMode.Info(DisabledGameMode.ReasonType.NumberOfPvBotsRequired, _tutorialSettings.RequiredPvBotsBattlesBefore2X2 - pvp2x2BattleCount),
                 });
             }
         }

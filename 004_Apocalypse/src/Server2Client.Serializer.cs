@@ -223,8 +223,8 @@ public sealed partial class PacketSerializer : TypeModel
     }
 
     /// <summary>
-    /// Writes a SkillConfig in field-number order. Fields still at their default value (AOE_NONE,
-    /// ZERO, 0f, false, null) are omitted, so readers see them as absent and keep their own
+    /// Writes a SkillConfig in field-number order. Fields still at their default value (Point,
+    /// Grenade, 0f, false, null) are omitted, so readers see them as absent and keep their own
     /// defaults. Only the exact SkillConfig type is accepted, and a subclass throws.
     /// </summary>
     private static void WriteSkillConfig(SkillConfig c, ProtoWriter d)
@@ -232,7 +232,7 @@ public sealed partial class PacketSerializer : TypeModel
         if (object.ReferenceEquals(c.GetType(), typeof(SkillConfig)))
         {
             AreaOfEffect areaOfEffect = c.AreaOfEffect;
-            // AOE_NONE is never written, so the branch writing 0 below can't be reached.
+            // Point is never written, so the branch writing 0 below can't be reached.
             if (areaOfEffect != AreaOfEffect.Point)
             {
                 ProtoWriter.WriteFieldHeader(1, WireType.Variant, d);
@@ -327,7 +327,7 @@ public sealed partial class PacketSerializer : TypeModel
                 ProtoWriter.WriteString(targetEventId, d);
             }
             SkillType type = c.Type;
-            // ZERO is omitted, and the wire numbers 1 to 15 below must match ReadSkillConfig's
+            // Grenade is omitted, and the wire numbers 1 to 15 below must match ReadSkillConfig's
             // switch exactly.
             if (type != SkillType.Grenade)
             {

@@ -17,7 +17,8 @@ namespace Apocalypse.ServerStandIn
         public int MqttPort = 1883;
         public int HttpPort = 8080;
         public string ConfigsPath = Path.Combine(AppContext.BaseDirectory, "data", "configs.json");
-        public int ReadyTimeoutSeconds = 60;
+        // Under the 30 s the game's client waits for the other players, so its verdict reaches a client still waiting.
+        public int ReadyTimeoutSeconds = 20;
         // How long a battle lasts, in seconds; 0 keeps each game mode's own length.
         public int BattleSeconds;
         // The file the registered players are kept in across restarts; none keeps them in memory only.
@@ -56,6 +57,8 @@ namespace Apocalypse.ServerStandIn
             _broker = new MqttBroker(settings.MqttPort);
             _auth = new AuthEndpoints(settings.HttpPort, players);
             _service = new GameService(MqttAddress, LoadConfigs(settings.ConfigsPath), players, settings.ReadyTimeoutSeconds, settings.BattleSeconds, new ConsoleLogger());
+            // A client that starts later must not take an ended session's init or state.
+            _service.SessionEnded += id => _broker.DropRetained(Apocalypse.NetClient.Channels.ServerGameSessionChannel(id));
         }
 
         public int MqttPort

@@ -43,6 +43,7 @@ namespace Apocalypse.ServerStandIn
         private readonly PlayerStore _players;
         private readonly NetworkSettings _network;
         private readonly PracticeModeSettings _practice;
+        private readonly GameSettings _game;
         private readonly int _battleSeconds;
         private readonly int _readyTimeoutMs;
         private readonly CommClient _client;
@@ -56,10 +57,16 @@ namespace Apocalypse.ServerStandIn
             _players = players;
             _network = (NetworkSettings) configs[typeof(NetworkSettings).FullName];
             _practice = (PracticeModeSettings) configs[typeof(PracticeModeSettings).FullName];
+            _game = (GameSettings) configs[typeof(GameSettings).FullName];
             _readyTimeoutMs = readyTimeoutSeconds * 1000;
             _client = new CommClient(mqttAddress, "server_" + Guid.NewGuid(), ServerId, new DefaultSerializer(), logger);
             _client.MessageReceived += OnMessageReceived;
         }
+
+        /// <summary>
+        /// Told of each session that ends, with its game id.
+        /// </summary>
+        public event Action<Guid> SessionEnded;
 
         public void Start()
         {
@@ -183,10 +190,12 @@ namespace Apocalypse.ServerStandIn
             session.IsMatched = true;
             var perTeam = session.Mode.PlayersInTeam;
             var seed = _random.Next();
-            // Each team starts at its own end of the level, its players side by side.
+            // Each team starts at its own end of the level, its players side by side. The level is centred on 0.
+            var halfWidth = MapWidth(session.PlayerData.Count) / 2;
             for (var i = 0; i < session.PlayerData.Count; i++)
             {
-                session.PlayerData[i].StartPosition = new Coordinates { X = 3 + 14 * (i / perTeam), Y = 3 + 3 * (i % perTeam) };
+                var x = -halfWidth + 3 + (2 * halfWidth - 6) * (i / perTeam) / (session.Mode.Teams - 1);
+                session.PlayerData[i].StartPosition = new Coordinates { X = x, Y = 3 + 3 * (i % perTeam) };
             }
             Publish(Channels.ServerGameSessionInitChannel(session.Id), new SuccessfulMatchmakingPacket
             {
@@ -205,6 +214,17 @@ namespace Apocalypse.ServerStandIn
             var tickMs = (int) Math.Round(_network.ServerTickTime * 1000);
             session.Clock = new Timer(state => OnTick(session), null, tickMs, tickMs);
             session.ReadyTimeout = new Timer(state => OnReadyTimeout(session), null, _readyTimeoutMs, Timeout.Infinite);
+        }
+
+        /// <summary>
+        /// The width of the level for this many players, picked as the game picks it from GameSettings.PvpMapSizes:
+        /// the size made for them, else the largest made for fewer, else the smallest, else the view's width.
+        /// </summary>
+        private int MapWidth(int playerCount)
+        {
+            var sizes = _game.PvpMapSizes.OrderByDescending(x => x.PlayerCount).ToList();
+            var size = sizes.FirstOrDefault(x => x.PlayerCount == playerCount) ?? sizes.FirstOrDefault(x => x.PlayerCount < playerCount) ?? sizes.LastOrDefault();
+            return size != null ? size.Width : _game.ViewWidth;
         }
 
         private void OnTick(Session session)
@@ -318,6 +338,10 @@ namespace Apocalypse.ServerStandIn
         private void EndSession(Session session)
         {
             _sessions.Remove(session.Id);
+            if (SessionEnded != null)
+            {
+                SessionEnded(session.Id);
+            }
             if (session.Clock != null)
             {
                 session.Clock.Dispose();

@@ -50,6 +50,21 @@ namespace Apocalypse.ServerStandIn
 
         public int Port { get; private set; }
 
+        /// <summary>
+        /// Forgets the retained messages of a topic and of the topics below it: a retained message
+        /// without payload takes the place of each, which the broker keeps as none.
+        /// </summary>
+        public void DropRetained(string topic)
+        {
+            foreach (var message in _server.GetRetainedMessagesAsync().GetAwaiter().GetResult())
+            {
+                if (message.Topic == topic || message.Topic.StartsWith(topic + "/"))
+                {
+                    _server.UpdateRetainedMessageAsync(new MQTTnet.MqttApplicationMessage { Topic = message.Topic, Retain = true }).GetAwaiter().GetResult();
+                }
+            }
+        }
+
         public void Start()
         {
             _server.StartAsync().GetAwaiter().GetResult();

@@ -394,7 +394,8 @@ namespace Zenject
                     _disposables.Add(disposable);
                 }
             }
-            foreach (IDisposable disposable in _disposables)
+            // What was made later may use what was made before it, so it goes first.
+            foreach (IDisposable disposable in Enumerable.Reverse(_disposables))
             {
                 Guard(disposable.Dispose);
             }

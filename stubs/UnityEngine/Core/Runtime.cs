@@ -13,6 +13,7 @@ namespace UnityEngine
         internal static bool _inFixedUpdate;
         private static float _time;
         private static float _deltaTime;
+        private static float _fixedDeltaTime = 0.02f;
 
         public static float time
         {
@@ -30,7 +31,14 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float smoothDeltaTime { get; internal set; }
         public static float fixedTime { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+
+        // The engine keeps the fixed step at 0.0001 s or more.
+        public static float fixedDeltaTime
+        {
+            get => _fixedDeltaTime;
+            set => _fixedDeltaTime = Math.Max(value, 0.0001f);
+        }
+
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
         public static int renderedFrameCount => frameCount;

@@ -16,6 +16,7 @@ using Apocalypse.Services.Network;
 using Apocalypse.Services.Network.Channels;
 using Apocalypse.Services.Network.Service;
 using Apocalypse.Signals;
+using Apocalypse.Tests.Boot;
 using Xunit;
 using Zenject;
 
@@ -49,7 +50,7 @@ namespace Apocalypse.Tests.Battle
         }
 
         [Fact]
-        public void TwoClientsStartInStepAndHearOfADrop()
+        public void TwoClientsStartInStep()
         {
             var a = Matched(out var b);
 
@@ -64,10 +65,28 @@ namespace Apocalypse.Tests.Battle
             b.Synchronizer.VerifyRandomWithCommand("Move", 40);
             Pump(() => a.Verifications >= 2 && b.Verifications >= 2);
             Assert.DoesNotContain("Desync", a.Reports.Concat(b.Reports));
+        }
 
-            b.Drop();
-            Pump(() => a.Left.Count > 0);
-            Assert.Equal(new[] { b.Connector.Client.PlayerId }, a.Left);
+        [Fact]
+        public void APlayerWhoQuitsTheBattleIsReportedToTheOther()
+        {
+            var server = new GameServer(new GameServerSettings { MqttPort = 0, HttpPort = 0 });
+            var host = HostSession.NewPlayer(server);
+            Assert.True(host.RunUntil(() => host.List().Contains("button pvp_1v1/StartButton"), 3000));
+            var other = new Client(server);
+            _clients.Add(other);
+            Assert.True(host.RunUntil(() => { other.Tick(); return other.Connector.Client.IsConnected; }, 1000));
+            host.Execute("click pvp_1v1/StartButton", _ => { });
+            other.RequestMatch(LegacyGameMode.PvP1X1);
+            Assert.True(host.RunUntil(() => { other.Tick(); return other.Match != null; }, 1000));
+            other.StartBattle(true);
+            Assert.True(host.RunUntil(() => { other.Tick(); return other.Start.HasValue; }, 3000));
+
+            // The host's quit: the engine destroys the game's contexts, and their containers dispose what they made.
+            host.Dispose();
+            Pump(() => other.Left.Count > 0);
+            Assert.Equal(other.Match.Players.Select(x => x.Id).Where(x => x != other.Connector.Client.PlayerId), other.Left);
+            server.Dispose();
         }
 
         [Fact]
@@ -108,9 +127,9 @@ namespace Apocalypse.Tests.Battle
             Pump(() => clients.All(x => x.Connector.Client.IsConnected));
             a.RequestMatch(LegacyGameMode.PvP1X1);
             b.RequestMatch(LegacyGameMode.PvP1X1);
-            Pump(() => clients.All(x => x.Match != null));
+            // The session's state of two players may come after the match.
+            Pump(() => clients.All(x => x.Match != null) && clients[1].Progress.LastOrDefault() == 2);
             Assert.Equal(a.Match.GameId, b.Match.GameId);
-            Assert.Equal(2, b.Progress.Last());
             return a;
         }
 
@@ -222,15 +241,6 @@ namespace Apocalypse.Tests.Battle
                 Connector.Tick();
                 _container.Resolve<ServerMessenger>().FixedTick();
                 _container.Resolve<MatchmakingService>().Tick();
-            }
-
-            /// <summary>
-            /// Leaves as the game does on leaving a battle: the server hears the client reset, as it
-            /// hears a dropped client's will message.
-            /// </summary>
-            public void Drop()
-            {
-                _container.Resolve<ServerMessenger>().NotifyDisconnectedClient();
             }
 
             public void Dispose()

@@ -88,11 +88,14 @@ namespace Apocalypse.Tests.Lobby
             using (var host = HostSession.ToLobby())
             {
                 Global<TutorialSettings>().RequiredPvp1X1BattlesBefore2X2 = 1;
+                Global<TutorialSettings>().RequiredPvBotsBattlesBefore2X2 = 2;
                 Do(host, "click HeroesButton");
                 Assert.Contains("text   gameModeEntry(Clone)/Label: PvP 2x2\navaialable after\n1 battles 1x1", host.List());
+                Assert.Contains("text   gameModeEntry(Clone)/Label: PvP 2x2\navaialable after\n2 battles in practice", host.List());
                 Assert.Equal("no such button", Do(host, "click PvP 2x2").Single());
 
                 Global<IPlayerSettings>().Set(PlayerSettingKey.MaxPvp1X1Battles, 1);
+                Global<IPlayerSettings>().Set(PlayerSettingKey.MaxPvp2X2Battles, 2);
                 Do(host, "click Practice", "click goBackButton", "click PvP 2x2");
                 Assert.Contains("text   caption: Select units", host.List());
             }
@@ -138,10 +141,12 @@ namespace Apocalypse.Tests.Lobby
         {
             using (var host = HostSession.ToLobby())
             {
-                var music = Global<IPlayerSettings>().GetOrDefault(PlayerSettingKey.IsMusicOn, true);
+                // The music is switched on or off at once, and the choice is stored.
+                var music = Global<SoundManager>().IsMusicOn.Value;
                 Do(host, "click SettingsButton", "click MusicToggle", "click SingleClickSkillsToggle", "click CloseButton");
 
-                Assert.Equal(!music, Global<IPlayerSettings>().GetOrDefault(PlayerSettingKey.IsMusicOn, true));
+                Assert.Equal(!music, Global<SoundManager>().IsMusicOn.Value);
+                Assert.Equal(!music, Global<IPlayerSettings>().GetOrDefault(PlayerSettingKey.IsMusicOn, music));
                 Assert.True(Global<IPlayerSettings>().GetOrDefault(PlayerSettingKey.IsSingleClickSkills, false));
                 Assert.DoesNotContain("button CloseButton", host.List());
             }

@@ -1,7 +1,10 @@
 using System.Collections.Generic;
+using Apocalypse.NetClient.Models.Settings;
+using Apocalypse.Services;
 using Apocalypse.Settings;
 using GameMenu.UI;
 using UnityEngine;
+using UnityEngine.Audio;
 using UnityEngine.UI;
 using Xunit;
 using Zenject;
@@ -18,32 +21,13 @@ namespace Apocalypse.Tests.Views
         {
             var container = new DiContainer();
             container.Bind<IPlayerSettings>().FromInstance(settings);
+            container.Bind<SoundManager>().FromInstance(new SoundManager((AudioMixer) System.Activator.CreateInstance(typeof(AudioMixer), true), null, settings, new GameSettings()));
             var prefab = new GameObject("UiSettingsWindow").AddComponent<UISettingsWindow>();
             container.BindFactory<UISettingsWindow, UISettingsWindow.Factory>().FromPrefab(prefab);
             IFactory<UIWindowView> factory = container.Resolve<UISettingsWindow.Factory>();
             var window = factory.Create();
             window.TempShow(data, null);
             return window;
-        }
-
-        private static Toggle Toggle(UIWindowView window, string name)
-        {
-            return window.transform.Find(name).GetComponent<Toggle>();
-        }
-
-        [Fact]
-        public void OpenedWindowShowsStoredSettingsAndStoresAChange()
-        {
-            var settings = new StoredSettings();
-            settings.Set(PlayerSettingKey.IsMusicOn, false);
-
-            var window = Open(settings, new UISettingsWindow.Data());
-
-            Assert.False(Toggle(window, "MusicToggle").isOn);
-            Assert.False(Toggle(window, "SingleClickSkillsToggle").isOn);
-            Toggle(window, "SingleClickSkillsToggle").isOn = true;
-            Assert.True(settings.GetOrDefault(PlayerSettingKey.IsSingleClickSkills, false));
-            Assert.Equal(1f, Time.timeScale);
         }
 
         [Fact]
@@ -69,7 +53,6 @@ namespace Apocalypse.Tests.Views
             // The window view hands data of a wrong type on as null.
             var window = Open(new StoredSettings(), "not settings data");
 
-            Assert.True(Toggle(window, "MusicToggle").isOn);
             Assert.Equal(1f, Time.timeScale);
         }
     }

@@ -1,3 +1,4 @@
+using Apocalypse.Services;
 using Apocalypse.Settings;
 using Apocalypse.Utils;
 using UniRx;
@@ -8,7 +9,8 @@ using Zenject;
 namespace GameMenu.UI {
   /// <summary>
   /// Popup with the player's settings; each toggle shows the stored value and stores a change at
-  /// once. Opened with DoPauseGame the game stands still until the window closes.
+  /// once, the music's through the sound manager, which also turns it on or off. Opened with
+  /// DoPauseGame the game stands still until the window closes.
   /// </summary>
   public class UISettingsWindow : UIWindowView<UISettingsWindow.Data> {
     public class Data {
@@ -26,15 +28,19 @@ namespace GameMenu.UI {
     [SerializeField] protected Button CloseButton;
 
     private IPlayerSettings _settings;
+    private SoundManager _soundManager;
     private float _timeScaleBeforePause = -1f;
 
     [Inject]
-    public void Construct(IPlayerSettings settings) {
+    public void Construct(IPlayerSettings settings, SoundManager soundManager) {
       _settings = settings;
+      _soundManager = soundManager;
     }
 
     public override void Show(Data data) {
-      BindToggle(MusicToggle, PlayerSettingKey.IsMusicOn, true);
+      MusicToggle.isOn = _soundManager.IsMusicOn.Value;
+      MusicToggle.OnValueChangedAsObservable().Skip(1)
+        .ProfiledSubscribe(isOn => _soundManager.IsMusicOn.Value = isOn, "UISettingsWindow.IsMusicOn").AddTo(this);
       BindToggle(SingleClickSkillsToggle, PlayerSettingKey.IsSingleClickSkills, false);
       CloseButton.SubscribeOnClick(Close).AddTo(this);
 

@@ -4,8 +4,8 @@ using Zenject;
 namespace Apocalypse.Services.Network.Channels
 {
     /// <summary>
-    /// Sends on this player's sub-topic of the game's invitations topic, sv/games/{gameId}/invitations,
-    /// and receives what the server relays on that topic.
+    /// Receive-only per game: SetGameId never sets a send topic, so SendInvitaion posts to a null
+    /// topic unless one is set elsewhere.
     /// </summary>
     public class BattleInvitationsChannel : NetworkChannel
     {
@@ -45,9 +45,9 @@ namespace Apocalypse.Services.Network.Channels
 
         public override void SetGameId(Guid gameId)
         {
-            string channelTopicBase = Apocalypse.NetClient.Channels.ServerGameSessionChannel(gameId) + "/invitations";
-            SetSendTopic(channelTopicBase);
-            SetRecvTopics(channelTopicBase);
+            // Called with no topics, so RecvTopics is empty and this channel subscribes to
+            // nothing.
+            SetRecvTopics();
         }
 
         public class Factory : Factory<BattleInvitationsChannel>
