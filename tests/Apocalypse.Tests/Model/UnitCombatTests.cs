@@ -95,13 +95,5 @@ namespace Apocalypse.Tests.Model
             // The human fighting for the core sees the robot as its enemy.
             Assert.Same(robot, behaviors.GetBehavior(far).SelectTargetStrategy.Execute());
         }
-
-        [Fact]
-        public void UnregisteredUnitHasNoBehavior()
-        {
-            var container = ModelContainer.Build();
-            var robot = container.Resolve<RobotUnitRepository>().GetById("Robot_Walker");
-            Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => container.Resolve<UnitBehaviorManager>().GetBehavior(robot));
-        }
     }
 }

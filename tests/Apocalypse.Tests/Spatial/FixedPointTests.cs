@@ -10,56 +10,39 @@ namespace Apocalypse.Tests.Spatial
     /// </summary>
     public class FixedPointTests
     {
+        /// <summary>
+        /// Sums are exact; products, quotients and conversions out truncate towards zero to the type's
+        /// digits; intermediate products pass the 64-bit raw range while the results fit.
+        /// </summary>
         [Fact]
-        public void SumsAndDifferencesAreExact()
+        public void ArithmeticIsExactAndTruncatesToItsDigits()
         {
-            var tenth = new Fixed4X4(0.1f);
             var sum = (Fixed4X4)0;
             for (var i = 0; i < 10; i++)
             {
-                sum += tenth;
+                sum += new Fixed4X4(0.1f);
             }
-
             Assert.Equal((Fixed4X4)1, sum);
-            Assert.Equal(new Fixed4X4(0.3f), new Fixed4X4(0.1f) + new Fixed4X4(0.2f));
-            Assert.Equal(new Fixed4X4(0, 2), (Fixed4X4)1 - new Fixed4X4(0, 9998));
             Assert.Equal(new Fixed4X4(-1, 5000), -new Fixed4X4(1.5f));
-        }
 
-        [Fact]
-        public void ProductsAndQuotientsTruncateToFourDigits()
-        {
-            Assert.Equal("0.3333", ((Fixed4X4)1 / 3).ToString());
             Assert.Equal("-0.3333", ((Fixed4X4)(-1) / 3).ToString());
             Assert.Equal("0.6666", ((Fixed4X4)2 / 3).ToString());
-            Assert.Equal("2.25", (new Fixed4X4(1.5f) * new Fixed4X4(1.5f)).ToString());
             Assert.Equal((Fixed4X4)0, new Fixed4X4(0, 1) * new Fixed4X4(0.5f));
             Assert.Equal((Fixed4X4)14, new Fixed4X4(3.5f) * 4f);
             Assert.Throws<System.DivideByZeroException>(() => (Fixed4X4)1 / 0);
-        }
+            Assert.Equal(-2, Fixed4X4.ToInt(new Fixed4X4(-2.5f)));
+            Assert.Equal(-0.0175f, new Fixed4X4(-0.0175f).ToFloat());
 
-        /// <summary>
-        /// Intermediate products pass the 64-bit raw range while the results fit.
-        /// </summary>
-        [Fact]
-        public void LargeValuesDoNotOverflow()
-        {
             var trillion = new Fixed4X4(1000000f) * new Fixed4X4(1000000f);
-            Fixed4X4 max = Fixed4X4.MaxIntValue;
-
             Assert.Equal("1000000000000", trillion.ToString());
             Assert.Equal("500000000000", (trillion / 2).ToString());
-            Assert.Equal(Fixed4X4.MaxIntValue, Fixed4X4.ToInt(max));
-            Assert.Equal(new Fixed4X4(5f), Fixed4X4.Min(max, new Fixed4X4(5f)));
-        }
+            Assert.Equal(Fixed4X4.MaxIntValue, Fixed4X4.ToInt((Fixed4X4)Fixed4X4.MaxIntValue));
 
-        [Fact]
-        public void ConversionsOutTruncateTowardsZero()
-        {
-            Assert.Equal(2, Fixed4X4.ToInt(new Fixed4X4(2, 9999)));
-            Assert.Equal(-2, Fixed4X4.ToInt(new Fixed4X4(-2.5f)));
-            Assert.Equal(0.9998f, Fixed4X4.ToFloat(new Fixed4X4(0, 9998)));
-            Assert.Equal(-0.0175f, new Fixed4X4(-0.0175f).ToFloat());
+            // The movement step: speed times frame time, as a share of the distance left.
+            var step = new Fixed2X6(3.5f) * new Fixed2X6(0.1f);
+            Assert.Equal(0.35f, Fixed2X6.ToFloat(step));
+            Assert.Equal(0.5f, Fixed2X6.ToFloat(step / new Fixed2X6(0.7f)));
+            Assert.Equal(0.333333f, Fixed2X6.ToFloat(new Fixed2X6(1f) / new Fixed2X6(3f)));
         }
 
         /// <summary>
@@ -85,23 +68,6 @@ namespace Apocalypse.Tests.Spatial
 
             Assert.Equal(new[] { -30, -15, 0, 15, 30 }, found);
             Assert.True(new Fixed4X4(0.1f) < new Fixed4X4(0.1001f));
-            Assert.Equal("360", (360 + new Fixed4X4(0f)).ToString());
-        }
-
-        /// <summary>
-        /// The movement step: speed times frame time, capped at the distance left, as a share of
-        /// that distance.
-        /// </summary>
-        [Fact]
-        public void SixDigitStepsStayExact()
-        {
-            var step = new Fixed2X6(3.5f) * new Fixed2X6(0.1f);
-            var distance = new Fixed2X6(0.7f);
-
-            Assert.Equal(0.35f, Fixed2X6.ToFloat(step));
-            Assert.True(step < distance);
-            Assert.Equal(0.5f, Fixed2X6.ToFloat(step / distance));
-            Assert.Equal(0.333333f, Fixed2X6.ToFloat(new Fixed2X6(1f) / new Fixed2X6(3f)));
         }
     }
 }

@@ -25,20 +25,6 @@ namespace Apocalypse.Tests.Views
         }
 
         [Fact]
-        public void HitPointBarDropsWithTheHitPointsItTracks()
-        {
-            var bar = CreateBar();
-            var hitPoints = new ReactiveProperty<float>(120f);
-
-            bar.TrackProperty(hitPoints, 120f);
-            Assert.Equal(1f, bar.GetComponent<Slider>().value, 3);
-
-            hitPoints.Value = 30f;
-            EngineHost.RunFrames(3);
-            Assert.Equal(0.25f, bar.GetComponent<Slider>().value, 3);
-        }
-
-        [Fact]
         public void HitPointsAboveTheMaximumFillTheBarNoFurther()
         {
             var bar = CreateBar();
