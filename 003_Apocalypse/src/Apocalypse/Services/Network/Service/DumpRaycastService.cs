@@ -4,6 +4,7 @@ using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.Navigation;
 using Apocalypse.NetClient.Models.Data;
+using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.Services.Network.Channels;
 using UnityEngine;
 
@@ -11,7 +12,8 @@ namespace Apocalypse.Services.Network.Service
 {
     /// <summary>
     /// Sends each bullet ray cast, with what it hit, on the dump topic while the state is being
-    /// dumped, so that the server can find where two clients' casts part.
+    /// dumped and NetworkSettings.DumpRaycasts is set, so that the server can find where two
+    /// clients' casts part.
     /// </summary>
     public class DumpRaycastService
     {
@@ -20,13 +22,15 @@ namespace Apocalypse.Services.Network.Service
 
         private readonly DumpStateService _dumpStateService;
         private readonly GameSessionData _gameSessionData;
+        private readonly NetworkSettings _networkSettings;
         private DumpStateChannel _channel;
         private int _index;
 
-        public DumpRaycastService(DumpStateService dumpStateService, GameSessionData gameSessionData)
+        public DumpRaycastService(DumpStateService dumpStateService, GameSessionData gameSessionData, NetworkSettings networkSettings)
         {
             _dumpStateService = dumpStateService;
             _gameSessionData = gameSessionData;
+            _networkSettings = networkSettings;
         }
 
         public void Initialize(DumpStateChannel channel)
@@ -60,7 +64,7 @@ namespace Apocalypse.Services.Network.Service
 
         private DumpRaycastData CreateData(Vector3 startPoint, Vector3 vector, float maxDistance, int raycastType)
         {
-            if (_channel == null || !_dumpStateService.IsDumping)
+            if (_channel == null || !_dumpStateService.IsDumping || !_networkSettings.DumpRaycasts)
             {
                 return null;
             }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
+using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.Services.Network.Channels;
 using Apocalypse.Services.Network.Service.GameState;
 using UnityEngine;
@@ -11,7 +12,8 @@ namespace Apocalypse.Services.Network.Service
 {
     /// <summary>
     /// Records the battle state after every played tick once the server opens a dumping session
-    /// for this player, and sends the states in batches on the game's dump topic. The server
+    /// for this player, for NetworkSettings.NumberOfTicksToDumpState ticks, and sends the states in
+    /// batches on the game's dump topic (the navigation grid too when DumpGrid is set). The server
     /// compares the clients' dumps and answers a mismatch with ErrorStatesAreOutOfSyncPacket.
     /// </summary>
     public class DumpStateService : IDisposable
@@ -22,22 +24,31 @@ namespace Apocalypse.Services.Network.Service
         private readonly GameTime _gameTime;
         private readonly GameSessionData _gameSessionData;
         private readonly TestSynchronizedFloatOperations _floatOperations;
+        private readonly NetworkSettings _networkSettings;
+        private readonly NavigationGridHandler _navigationGridHandler;
         private readonly List<ClientState> _states = new List<ClientState>();
         private DumpStateChannel _channel;
+        private int _ticksLeft;
 
         public DumpStateService(World world, GameTime gameTime, GameSessionData gameSessionData,
-            TestSynchronizedFloatOperations floatOperations)
+            TestSynchronizedFloatOperations floatOperations, NetworkSettings networkSettings, NavigationGridHandler navigationGridHandler)
         {
             _world = world;
             _gameTime = gameTime;
             _gameSessionData = gameSessionData;
             _floatOperations = floatOperations;
+            _networkSettings = networkSettings;
+            _navigationGridHandler = navigationGridHandler;
         }
 
         /// <summary>
-        /// True once the server has asked this player for dumps; DumpRaycastService follows it.
+        /// True from the server's ask for dumps until the session's ticks are recorded;
+        /// DumpRaycastService follows it.
         /// </summary>
-        public bool IsDumping { get; private set; }
+        public bool IsDumping
+        {
+            get { return _ticksLeft > 0; }
+        }
 
         public void Initialize(DumpStateChannel channel)
         {
@@ -67,10 +78,12 @@ namespace Apocalypse.Services.Network.Service
                 WorldEntities = entities.Select(x => x.GetSerializationData()).ToArray(),
                 Weapons = entities.OfType<Unit>().Where(x => x.Weapon.Value != null)
                     .Select(x => x.Weapon.Value.GetSerializationData()).ToArray(),
-                FloatTestData = _floatOperations.Run()
+                FloatTestData = _floatOperations.Run(),
+                NavigationGrid = _networkSettings.DumpGrid ? _navigationGridHandler.GetObstacleGrid().GetTransportData() : null
             });
+            _ticksLeft--;
 
-            if (_states.Count >= StatesPerPacket)
+            if (_states.Count >= StatesPerPacket || _ticksLeft == 0)
             {
                 _channel.SendMessage(new DumpBattleStatePacket
                 {
@@ -88,7 +101,7 @@ namespace Apocalypse.Services.Network.Service
             var start = packet as StartDumpingSessionPacket;
             if (start != null && start.PlayerId == _gameSessionData.PlayerId && start.GameId == _gameSessionData.GameId)
             {
-                IsDumping = true;
+                _ticksLeft = _networkSettings.NumberOfTicksToDumpState;
             }
 
             var outOfSync = packet as ErrorStatesAreOutOfSyncPacket;
