@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the game service over MQTT (configs, profile, matchmaking, tick clock, command relay, start sync).
+// Stand-in for the game's server: the game service over MQTT (configs, profile, matchmaking, tick clock, command relay, start sync, state dumps).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -67,7 +67,8 @@ namespace Apocalypse.ServerStandIn
             var topics = new[]
             {
                 Channels.ServerConfigChannel, Channels.ServerPlayerChannel, Channels.ServerMetricsChannel, Channels.ServerGamesChannel,
-                Channels.AddSimpleMatch(Channels.ServerBattleChannel), Channels.AddSimpleMatch(Channels.ServerSyncChannel), Channels.ClientEventsBasePath
+                Channels.AddSimpleMatch(Channels.ServerBattleChannel), Channels.AddSimpleMatch(Channels.ServerSyncChannel), Channels.ClientEventsBasePath,
+                Channels.AddSimpleMatch(Channels.ServerDumpChannel)
             };
             _client.Subscribe(topics.Select(x => new CommChannel(Channels.AddSimpleMatch(x), QosLevel.AtLeastOnce)).ToList());
         }
@@ -96,6 +97,10 @@ namespace Apocalypse.ServerStandIn
                 if (topic[0] == "cl")
                 {
                     OnPlayerGone(id);
+                }
+                else if (topic[1] == "dump")
+                {
+                    OnDump(e.Message);
                 }
                 else if (topic.Length == 4)
                 {
@@ -247,6 +252,7 @@ namespace Apocalypse.ServerStandIn
                         ServerTickToStart = startTick,
                         ServerTickToEnd = session.EndTick
                     });
+                    StartDumping(session);
                 }
             }
             else if (packet is RequestRandomSynchronizationPacket)
@@ -262,6 +268,39 @@ namespace Apocalypse.ServerStandIn
                 }
 
                 Publish(Channels.ServerGameBattleChannel(gameId), packet);
+            }
+        }
+
+        /// <summary>
+        /// With NetworkSettings.NumberOfTicksToDumpState above 0, opens a dumping session for each human player.
+        /// </summary>
+        private void StartDumping(Session session)
+        {
+            if (_network.NumberOfTicksToDumpState > 0)
+            {
+                foreach (var playerId in session.Humans)
+                {
+                    Publish(Channels.ServerGameDumpChannel(session.Id), new StartDumpingSessionPacket { PlayerId = playerId, GameId = session.Id });
+                }
+            }
+        }
+
+        /// <summary>
+        /// Logs a client's dump; the dumps are not compared.
+        /// </summary>
+        private static void OnDump(ATransportObject packet)
+        {
+            var states = packet as DumpBattleStatePacket;
+            var raycast = packet as DumpBattleRaycastPacket;
+            if (states != null)
+            {
+                Console.WriteLine("Dump from {0}: end tick {1}, {2} states", states.PlayerId, states.EndTick, states.States != null ? states.States.Length : 0);
+            }
+            else if (raycast != null)
+            {
+                var data = raycast.DumpRaycastData;
+                Console.WriteLine("Dump from {0}: raycast {1} from ({2}, {3}) along ({4}, {5}), max distance {6}", raycast.PlayerId, data.Index,
+                    data.StartPoint.X, data.StartPoint.Z, data.Vector.X, data.Vector.Z, data.MaxDistance);
             }
         }
 

@@ -1,17 +1,23 @@
 using System;
+using System.Collections.Concurrent;
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Apocalypse.Commands.UnitAction;
 using Apocalypse.Commands.UnitAction.Infrastructure;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.NetClient.Models.Settings;
+using Apocalypse.NetClient.Network;
 using Apocalypse.Services;
 using Apocalypse.Services.Entity;
 using Apocalypse.Services.Network;
 using Apocalypse.Services.Network.Channels;
 using Apocalypse.Services.Network.Service;
+using Apocalypse.ServerStandIn;
 using Apocalypse.Setup.Settings;
 using Apocalypse.Tests.Boot;
+using uPLibrary.Networking.M2Mqtt;
 using Xunit;
 using Zenject;
 
@@ -137,6 +143,41 @@ namespace Apocalypse.Tests.Battle
                 Assert.Equal(wall.InstanceId, ((RepairWallPacket) relayed).Wall);
                 // Mended in game minutes, by float parts of the 40 it lacks.
                 Assert.True(host.RunUntil(() => wall.Health.Value > wall.Destroyable.Durability - 0.01f, 4000));
+            }
+        }
+
+        [Fact]
+        public void AServerThatAsksForDumpsGetsItsTicksOfStateAndNoRaycastsWhileTheyAreOff()
+        {
+            // The server's configs with 15 ticks of state dumps (a batch and a half); raycast dumps stay off.
+            var configs = JsonNode.Parse(File.ReadAllText(new GameServerSettings().ConfigsPath));
+            configs[typeof(NetworkSettings).FullName]["NumberOfTicksToDumpState"] = 15;
+            var settings = new GameServerSettings { MqttPort = 0, HttpPort = 0, ConfigsPath = Path.Combine(Path.GetTempPath(), "apocalypse-dumps-" + Guid.NewGuid() + ".json") };
+            File.WriteAllText(settings.ConfigsPath, configs.ToJsonString());
+            using (var server = new GameServer(settings))
+            using (var host = HostSession.NewPlayer(server))
+            {
+                // What the clients send on sv/dump/{gid}/{player}, as the broker hands it to the server.
+                var dumps = new ConcurrentQueue<ATransportObject>();
+                var wire = new MqttClient("127.0.0.1", server.MqttPort);
+                wire.MqttMsgPublishReceived += (sender, e) => dumps.Enqueue(new DefaultSerializer().Deserialize<ATransportObject>(e.Message));
+                wire.Connect("dumps_" + Guid.NewGuid(), null, null, false, 0, false, null, null, true, 60);
+                wire.Subscribe(new[] { "sv/dump/+/+" }, new byte[] { 1 });
+                Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 3000));
+                var container = HostSession.ToPracticeBattle(host);
+                // The server's StartDumpingSessionPacket has come; a bullet is cast while the state is dumped.
+                Assert.True(container.Resolve<DumpStateService>().IsDumping);
+                var unit = container.Resolve<PlayerUnitManager>().GetPlayerUnits().First();
+                container.Resolve<BulletRaycaster>().RaycastBullet(unit.Position.Value.ToVector3(), new UnityEngine.Vector3(1f, 0f, 0f), 5f, true);
+
+                Func<int> states = () => dumps.OfType<DumpBattleStatePacket>().Sum(x => x.States.Length);
+                Assert.True(host.RunUntil(() => states() == 15, 1000));
+                var time = container.Resolve<GameTime>();
+                var tick = time.Tick;
+                Assert.True(host.RunUntil(() => time.Tick > tick + 20, 1000));
+                Assert.Equal(15, states());
+                Assert.Empty(dumps.OfType<DumpBattleRaycastPacket>());
+                wire.Disconnect();
             }
         }
 
