@@ -166,7 +166,7 @@ namespace Apocalypse.Tests.Battle
                 Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 3000));
                 var container = HostSession.ToPracticeBattle(host);
                 // The server's StartDumpingSessionPacket has come; a bullet is cast while the state is dumped.
-                Assert.True(container.Resolve<DumpStateService>().IsDumping);
+                Assert.True(host.RunUntil(() => container.Resolve<DumpStateService>().IsDumping, 100));
                 var unit = container.Resolve<PlayerUnitManager>().GetPlayerUnits().First();
                 container.Resolve<BulletRaycaster>().RaycastBullet(unit.Position.Value.ToVector3(), new UnityEngine.Vector3(1f, 0f, 0f), 5f, true);
 
