@@ -67,7 +67,14 @@ namespace Apocalypse.Host
             var hud = ui.UiUnitHudPrefab;
             hud.StatusIconVisiblity = hud.NameVisiblity = hud.HpBarVisiblity = hud.EnergyBarVisibility = hud.ReloadBarVisiblity =
                 UIUnitHud.DisplayType.OwnUnit | UIUnitHud.DisplayType.OwnUnitSelected | UIUnitHud.DisplayType.EnemyUnit | UIUnitHud.DisplayType.AlliedUnit;
-            ui.UiOptionsViewPrefab = EngineHost.CreateAsset("UiOptionsView").AddComponent<UIOptionsView>();
+            // The options window's switches and exit lie on the panel that it shows and hides; its options button
+            // stays beside the panel.
+            var options = EngineHost.CreateAsset("UiOptionsView").AddComponent<UIOptionsView>();
+            foreach (var field in new[] { "_playMusicToggle", "_uiLeftSideUnitAvatarsToggle", "_applySkillInSingleClick", "_autoCameraToggle", "_exitToMenuButton", "_closeButton" })
+            {
+                ((Component) Get(options, field)).transform.SetParent(((GameObject) Get(options, "_debugWindow")).transform, false);
+            }
+            ui.UiOptionsViewPrefab = options;
             ui.UiDebugViewPrefab = EngineHost.CreateAsset("UiDebugView").AddComponent<UIDebugView>();
             Child<UINextUnitButton>(ui.UiControlsPrefab.transform, "NextUnitButton");
             FillControls(ui.UiControlsPrefab.transform);

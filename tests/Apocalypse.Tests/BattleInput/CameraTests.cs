@@ -35,6 +35,7 @@ namespace Apocalypse.Tests.BattleInput
                 host.Execute(string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {2} {3}", from.x, from.y, from.x - 200f, from.y - 60f), _ => { });
                 Assert.True(Vector3.Distance(before, camera.CurrentPosition) > 1f);
 
+                host.Execute("click optionsButton", _ => { });
                 host.Execute("click autoCameraToggle", _ => { });
                 host.Execute("click NextUnitButton", _ => { });
                 var unit = (HumanUnit) TapOrderTests.PlayerUnits(container).Single(v => v.IsActivatedToExecutePlayerOrder).Entity;

@@ -70,6 +70,8 @@ namespace Apocalypse.Tests.BattleInput
                 var left = settings.GetOrDefault(PlayerSettingKey.IsPlaceUIUnitAvatarsOnLeft, false);
                 var sound = ProjectContext.Instance.Container.Resolve<SoundManager>();
                 var music = sound.IsMusicOn.Value;
+                // Closed, the window shows none of its switches.
+                Assert.Empty(host.List().Intersect(new[] { "button playMusicToggle", "button uiLeftSideUnitAvatarsToggle", "button applySkillInSingleClick", "button autoCameraToggle", "button exitToMenuButton" }));
 
                 foreach (var command in new[] { "click optionsButton", "click uiLeftSideUnitAvatarsToggle", "click playMusicToggle", "click exitToMenuButton" })
                 {
