@@ -67,6 +67,17 @@ namespace Apocalypse.Host
             var hud = ui.UiUnitHudPrefab;
             hud.StatusIconVisiblity = hud.NameVisiblity = hud.HpBarVisiblity = hud.EnergyBarVisibility = hud.ReloadBarVisiblity =
                 UIUnitHud.DisplayType.OwnUnit | UIUnitHud.DisplayType.OwnUnitSelected | UIUnitHud.DisplayType.EnemyUnit | UIUnitHud.DisplayType.AlliedUnit;
+            // The status icons among the hud's icon group: an indicator of each kind, one per state it tells apart.
+            foreach (var name in new[] { "UIDefenceBuffIndicator", "UIPowerupStateIndicator", "UIPropertyUpdatedIndicator", "UIStateEffectIndicator", "UIReloadIndicator", "UIWarmupIndicator", "UIEnergyIndicator", "UILifeCountIconIndicator", "UISpeedIndicator" })
+            {
+                var type = typeof(UIUnitHud).Assembly.GetType("Apocalypse.View.UI." + name);
+                var state = type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic).FirstOrDefault(x => x.FieldType.IsEnum);
+                foreach (var value in state == null ? new object[] { null } : System.Enum.GetValues(state.FieldType).Cast<object>())
+                {
+                    var indicator = Child(hud.IconGroup, name).AddComponent(type);
+                    state?.SetValue(indicator, value);
+                }
+            }
             // The options window's switches and exit lie on the panel that it shows and hides; its options button
             // stays beside the panel.
             var options = EngineHost.CreateAsset("UiOptionsView").AddComponent<UIOptionsView>();
@@ -77,6 +88,7 @@ namespace Apocalypse.Host
             ui.UiOptionsViewPrefab = options;
             ui.UiDebugViewPrefab = EngineHost.CreateAsset("UiDebugView").AddComponent<UIDebugView>();
             Child<UINextUnitButton>(ui.UiControlsPrefab.transform, "NextUnitButton");
+            FillCanvas(installer.CanvasPrefab.transform);
             FillControls(ui.UiControlsPrefab.transform);
             // A weapon is shown by its model (a blank one), as the weapon model bindings name it.
             var weaponModels = (List<ViewBindingConfig>) Get(Object.FindObjectOfType<LegacySettingsInstaller>().WeaponModelBindingRegistry, "Data");
@@ -122,6 +134,9 @@ namespace Apocalypse.Host
             ((UISelectPlayerEntityIcon) Get(units, "_iconPrefab")).name = "UnitIcon";
             Set((UISelectPlayerEntityIcon) Get(units, "_iconPrefab"), "_avatars", Avatars(ProjectContext.Instance.Container.Resolve<HumanUnitConfigRegistry>().Data));
             var skills = Child<UISkillPanel>(controls, "SkillPanel");
+            // Beside the skill panel, the button that cancels the chosen skill.
+            var cancelSkill = Child<TempUiActivateSkillModeButton>(controls, "CancelSkillButton");
+            EngineHost.AddPersistentListener(cancelSkill.gameObject.AddComponent<Button>().onClick, cancelSkill, "Click");
             var button = (UIActivateSkillModeButton) Get(skills, "_buttonPrefab");
             button.name = "SkillButton";
             Set(button, "_sprites", Avatars(ProjectContext.Instance.Container.Resolve<SkillConfigRegistry>().Data));
@@ -138,6 +153,26 @@ namespace Apocalypse.Host
             area.anchorMin = area.pivot = Vector2.zero;
             area.anchorMax = Vector2.one;
             area.sizeDelta = Vector2.zero;
+        }
+
+        /// <summary>
+        /// The battle canvas's own views: the message log, the time left with the squads' alive and dead markers
+        /// (each side's panel within a group that a training battle hides; a marker, cloned from its side's hidden
+        /// template, starts alive), and the kill feed.
+        /// </summary>
+        private static void FillCanvas(Transform canvas)
+        {
+            Child<UITextMessages>(canvas, "UITextMessages");
+            var timer = Child<UIBattleSessionTimer>(canvas, "UIBattleSessionTimer");
+            var counter = timer.gameObject.AddComponent<UIBattleWinCounter>();
+            counter.LeftCounterPanel.SetParent(Child(timer.transform, "LeftCounter").transform, false);
+            counter.RightCounterPanel.SetParent(Child(timer.transform, "RightCounter").transform, false);
+            foreach (var unit in new[] { counter.LeftUnit, counter.RightUnit })
+            {
+                unit.Image.sprite = unit.AliveUnit;
+                unit.gameObject.SetActive(false);
+            }
+            Child<UIFragPanel>(canvas, "UIFragPanel");
         }
 
         private static WallView WallPrefab(WallType type)

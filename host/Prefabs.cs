@@ -10,6 +10,7 @@ using Apocalypse.Services.Network;
 using Apocalypse.Setup.Registry;
 using Apocalypse.Setup.Settings;
 using Apocalypse.View.UI.Components;
+using Assets.Scripts.GameMenu.UI;
 using GameMenu;
 using GameMenu.UI;
 using UnityEngine;
@@ -88,6 +89,16 @@ namespace Apocalypse.Host
             {
                 Child(((GameObject) Get(squad, "_modelPlace")).transform, skin);
             }
+        }
+
+        /// <summary>
+        /// The loading screen: the nag view with the loading tips (a localised text of tips split by '|') and
+        /// their next button, which go when the view removes itself.
+        /// </summary>
+        public static void FillNag()
+        {
+            var nag = new GameObject("UINagView").AddComponent<UINagView>();
+            Set(Child<UIHintLabel>(nag.transform, "UIHintLabel"), "HintStringId", "Loading.Hints");
         }
 
         /// <summary>

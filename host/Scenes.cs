@@ -3,7 +3,6 @@ using Apocalypse.Bootstrap.Game;
 using Apocalypse.Bootstrap.Global;
 using Apocalypse.Bootstrap.Loading;
 using Apocalypse.Bootstrap.Menu;
-using Apocalypse.GameMenu.UI.Notifications;
 using Apocalypse.NetClient.Models.Registry;
 using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.Setup.Settings;
@@ -40,7 +39,7 @@ namespace Apocalypse.Host
                 }
                 new GameObject("MenuInit").AddComponent<MenuInit>();
             }, typeof(MenuInstaller), typeof(MenuPrefabs)));
-            EngineHost.RegisterScene("nag", () => BuildScene(context => new GameObject("UINagView").AddComponent<UINagView>()));
+            EngineHost.RegisterScene("nag", () => BuildScene(context => Prefabs.FillNag()));
             EngineHost.RegisterScene("main", () => BuildScene(context =>
             {
                 AddWindowsRoot(context.GetComponent<GameInstaller>().CanvasPrefab);
