@@ -2,11 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
+using Apocalypse.Bootstrap;
+using Apocalypse.Model.Entity;
 using Apocalypse.ServerStandIn;
+using Apocalypse.View.Entity;
+using Apocalypse.View.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Zenject;
 
 namespace Apocalypse.Host
 {
@@ -149,16 +155,20 @@ namespace Apocalypse.Host
         }
 
         /// <summary>
-        /// What a person sees: the active buttons and fields that can be used, and the texts shown.
+        /// What a person sees: the active buttons and fields that can be used, and the texts shown; in a battle
+        /// also the entity views on screen, at their screen points, and the hud bars with their fill.
         /// </summary>
         public IEnumerable<string> List()
         {
             var active = EngineHost.AllGameObjects.Where(g => g.activeInHierarchy).ToList();
             var byName = active.ToLookup(g => g.name);
+            // The battle's camera, through which a tap is cast.
+            var battle = UnityEngine.Object.FindObjectOfType<GameInstaller>();
+            var camera = battle != null ? battle.GetComponent<SceneContext>().Container.Resolve<Camera>() : null;
             foreach (var go in active)
             {
                 var selectable = go.GetComponent<Selectable>();
-                if (selectable != null && selectable.interactable)
+                if (selectable != null && selectable.enabled && selectable.interactable)
                 {
                     yield return (selectable is InputField ? "field  " : "button ") + Name(go, byName) + (selectable is InputField input ? " = " + input.text : "");
                 }
@@ -168,9 +178,25 @@ namespace Apocalypse.Host
                     yield return "button " + Name(go, byName);
                 }
                 var text = go.GetComponent<Text>();
-                if (text != null && !string.IsNullOrEmpty(text.text))
+                if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
                 {
                     yield return "text   " + Name(go, byName) + ": " + text.text;
+                }
+                var bar = go.GetComponent<UIDoubleSlider>();
+                if (bar != null)
+                {
+                    yield return "bar    " + Name(go, byName) + ": " + bar.PrimaryBar.fillAmount.ToString("0.00", CultureInfo.InvariantCulture);
+                }
+                // A unit, ally or enemy, a chest or another entity that can be selected, or a powerup; named by its
+                // entity (a powerup by its view).
+                var entity = go.GetComponent<ISelectableView>()?.Entity ?? go.GetComponent<PowerupPlaceView>()?.State;
+                if (camera != null && entity != null && (entity is HumanUnit unit ? unit.IsVisibleAndFunctional.Value : entity.IsVisibleForLocalPlayer.Value))
+                {
+                    var point = camera.WorldToScreenPoint(go.transform.position);
+                    if (point.z > 0f && new Rect(0f, 0f, Screen.width, Screen.height).Contains(point))
+                    {
+                        yield return string.Format(CultureInfo.InvariantCulture, "view   {0} at {1:0} {2:0}", entity.InstanceId ?? go.name, point.x, point.y);
+                    }
                 }
             }
         }
@@ -181,6 +207,13 @@ namespace Apocalypse.Host
         private static string Name(GameObject go, ILookup<string, GameObject> byName)
         {
             var parent = go.transform.parent;
+            // What a unit's hud shows is led by the hud's unit, as every hud has children of the same names.
+            var hud = go.GetComponentInParent<UIUnitHud>();
+            if (hud != null)
+            {
+                var unit = (GameEntity) typeof(UIUnitHud).GetField("_unit", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(hud);
+                return unit.InstanceId + "/" + (parent == hud.transform ? go.name : parent.name + "/" + go.name);
+            }
             return parent == null || byName[go.name].Count() == 1 ? go.name : parent.name + "/" + go.name;
         }
 

@@ -4,6 +4,7 @@ using Apocalypse.Host;
 using Apocalypse.Commands.UnitAction.Infrastructure;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
+using Apocalypse.NetClient.Models.Data;
 using Apocalypse.Services;
 using Apocalypse.Services.Network;
 using Apocalypse.Services.Network.Channels;
@@ -61,9 +62,14 @@ namespace Apocalypse.Tests.BattleInput
                 // A unit is seen (and so can be tapped) once the visibility pass has run, every fifth tick.
                 Assert.True(host.RunUntil(() => PlayerUnits(container).All(v => v.Entity.IsVisibleForLocalPlayer.Value), 600));
                 var unit = PlayerUnits(container).First(v => !v.IsActivatedToExecutePlayerOrder);
-
-                Tap(host, container, unit.Entity.Position.Value.ToVector3());
+                // The unit is tapped where `list` shows it, and its health bar that `list` shows drops when it is hit.
+                var view = host.List().Single(x => x.StartsWith("view   " + unit.Entity.InstanceId + " at "));
+                host.Execute("tap " + view.Substring(view.LastIndexOf(" at ") + 4), _ => { });
                 Assert.True(unit.IsActivatedToExecutePlayerOrder);
+                float Health() => float.Parse(host.List().Single(x => x.StartsWith("bar    " + unit.Entity.InstanceId + "/HealthBar: ")).Split(' ').Last(), CultureInfo.InvariantCulture);
+                var health = Health();
+                unit.Entity.ApplyDamage(Fixed4X4.ToFloat(unit.Entity.MaxHitPoints) / 2);
+                Assert.True(host.RunUntil(() => Health() < health - 0.4f, 600));
 
                 var start = unit.Entity.Position.Value.ToVector3();
                 Tap(host, container, OpenGroundNear(container, (HumanUnit) unit.Entity).ToVector3());
