@@ -58,7 +58,7 @@ namespace Apocalypse.ServerStandIn
         {
             foreach (var message in _server.GetRetainedMessagesAsync().GetAwaiter().GetResult())
             {
-                if (message.Topic == topic || message.Topic.StartsWith(topic + "/"))
+                if (MQTTnet.MqttTopicFilterComparer.Compare(message.Topic, topic + "/#") == MQTTnet.MqttTopicFilterCompareResult.IsMatch)
                 {
                     _server.UpdateRetainedMessageAsync(new MQTTnet.MqttApplicationMessage { Topic = message.Topic, Retain = true }).GetAwaiter().GetResult();
                 }
