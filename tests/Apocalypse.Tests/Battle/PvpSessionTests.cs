@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using Apocalypse.GameMenu.Service;
 using Apocalypse.GameMenu.UI;
+using Apocalypse.Host;
 using Apocalypse.NetClient;
 using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.NetClient.Network;
@@ -70,23 +71,33 @@ namespace Apocalypse.Tests.Battle
         [Fact]
         public void APlayerWhoQuitsTheBattleIsReportedToTheOther()
         {
-            var server = new GameServer(new GameServerSettings { MqttPort = 0, HttpPort = 0 });
-            var host = HostSession.NewPlayer(server);
+            using (var server = new GameServer(new GameServerSettings { MqttPort = 0, HttpPort = 0 }))
+            {
+                var host = HostSession.NewPlayer(server);
+                var other = MatchedWith(host, server);
+                _clients.Add(other);
+                other.StartBattle(true);
+                Assert.True(host.RunUntil(() => { other.Tick(); return other.Start.HasValue; }, 3000));
+
+                // The host's quit: the engine destroys the game's contexts, and their containers dispose what they made.
+                host.Dispose();
+                Pump(() => other.Left.Count > 0);
+                Assert.Equal(other.Match.Players.Select(x => x.Id).Where(x => x != other.Connector.Client.PlayerId), other.Left);
+            }
+        }
+
+        /// <summary>
+        /// A second client in this process, matched into a pvp 1x1 session with the host's player, who starts it from the lobby.
+        /// </summary>
+        internal static Client MatchedWith(GameHost host, GameServer server)
+        {
             Assert.True(host.RunUntil(() => host.List().Contains("button pvp_1v1/StartButton"), 3000));
             var other = new Client(server);
-            _clients.Add(other);
             Assert.True(host.RunUntil(() => { other.Tick(); return other.Connector.Client.IsConnected; }, 1000));
             host.Execute("click pvp_1v1/StartButton", _ => { });
             other.RequestMatch(LegacyGameMode.PvP1X1);
             Assert.True(host.RunUntil(() => { other.Tick(); return other.Match != null; }, 1000));
-            other.StartBattle(true);
-            Assert.True(host.RunUntil(() => { other.Tick(); return other.Start.HasValue; }, 3000));
-
-            // The host's quit: the engine destroys the game's contexts, and their containers dispose what they made.
-            host.Dispose();
-            Pump(() => other.Left.Count > 0);
-            Assert.Equal(other.Match.Players.Select(x => x.Id).Where(x => x != other.Connector.Client.PlayerId), other.Left);
-            server.Dispose();
+            return other;
         }
 
         [Fact]

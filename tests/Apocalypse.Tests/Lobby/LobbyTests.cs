@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using Apocalypse.GameMenu.Service;
 using Apocalypse.GameMenu.Service.Storage;
-using Apocalypse.GameMenu.UI;
 using Apocalypse.Host;
 using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.Services;
@@ -181,15 +180,10 @@ namespace Apocalypse.Tests.Lobby
             using (var server = new GameServer(new GameServerSettings { MqttPort = 0, HttpPort = 0, ReadyTimeoutSeconds = 2 }))
             using (var host = HostSession.NewPlayer(server))
             {
-                Assert.True(host.RunUntil(() => host.List().Contains("button pvp_1v1/StartButton"), 3000));
                 // The other player of the match is a second client that never gets ready. It shares this process's
                 // engine, so once matched it stops hearing of the start and is no longer run (its verdict would load scenes here).
-                using (var other = new PvpSessionTests.Client(server))
+                using (var other = PvpSessionTests.MatchedWith(host, server))
                 {
-                    Assert.True(host.RunUntil(() => { other.Tick(); return other.Connector.Client.IsConnected; }, 1000));
-                    Do(host, "click pvp_1v1/StartButton");
-                    other.RequestMatch(LegacyGameMode.PvP1X1);
-                    Assert.True(host.RunUntil(() => { other.Tick(); return other.Match != null; }, 1000));
                     other.StartController.Dispose();
 
                     Assert.True(host.RunUntil(() => host.List().Contains("button UiNotificationButton(Clone)"), 3000));
