@@ -51,6 +51,7 @@ namespace Apocalypse.Bootstrap.Core
 		/// happens on the Unity main thread rather than inside the callback.
 		/// </summary>
 		private Dictionary<string, ATransportObject> _loadedConfigs;
+		private volatile bool _isConfigRequestFailed;
 		private IEnumerator _waitAndAuthorizeCoroutine;
 		private ShowGameBlockingMessageSignal.Trigger _showGameBlockingMessageTrigger;
 		private WwwError _authError;
@@ -296,6 +297,7 @@ namespace Apocalypse.Bootstrap.Core
 				exception =>
 				{
 					_logger.Exception(exception);
+					_isConfigRequestFailed = true;
 				},
 				ConfigApiTimeout
 			);
@@ -303,6 +305,15 @@ namespace Apocalypse.Bootstrap.Core
 
 		private void OnUpdate()
 		{
+			// A failed config request is sent again from the main thread once the connector has
+			// the link back, so an outage does not resend it every frame.
+			if (_isConfigRequestFailed && _serverConnector.Client.IsConnected)
+			{
+				_isConfigRequestFailed = false;
+				LoadRemoteConfiguration(_serverConnector.Client);
+				return;
+			}
+
 			// Runs the binding pass once: it waits for the response, then exits on every later
 			// frame.
 			if (_loadedConfigs == null || IsComplete)
