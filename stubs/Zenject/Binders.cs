@@ -10,7 +10,8 @@ namespace Zenject
         Instance,
         Prefab,
         GameObject,
-        Factory
+        Factory,
+        Resolve
     }
 
     internal enum ScopeKind
@@ -154,6 +155,12 @@ namespace Zenject
         public GameObjectNameGroupNameBinder FromGameObject()
         {
             Info.Source = SourceKind.GameObject;
+            return this;
+        }
+
+        public ScopeArgBinder FromResolve()
+        {
+            Info.Source = SourceKind.Resolve;
             return this;
         }
 

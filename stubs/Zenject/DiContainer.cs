@@ -246,6 +246,10 @@ namespace Zenject
                 return info.Instance;
             }
             Type concrete = info.ConcreteType ?? entry.Contract;
+            if (info.Source == SourceKind.Resolve)
+            {
+                return Resolve(concrete);
+            }
             object instance;
             switch (info.Scope)
             {

@@ -212,10 +212,10 @@ namespace Apocalypse.Bootstrap
             ToSingleWithAllInterfaces<NavigationFieldBuilder>();
             ToSingleWithAllInterfaces<WaitForPlayerController>();
             ToSingleWithAllInterfaces<PracticeModeController>();
-            // NavigationGridHandler is bound twice with AsCached: once as itself, and once under
-            // SynchronizedTickable.
+            // NavigationGridHandler is bound once with AsCached as itself, and SynchronizedTickable
+            // resolves to that same instance.
             Container.Bind<NavigationGridHandler>().To<NavigationGridHandler>().AsCached();
-            Container.Bind<SynchronizedTickable>().To<NavigationGridHandler>().AsCached();
+            Container.Bind<SynchronizedTickable>().To<NavigationGridHandler>().FromResolve();
             ToSingleWithAllInterfaces<NativeWavefrontMarkingAlgorithm>();
             ToSingleWithAllInterfaces<UnusedNavigationGridDetector>();
 
