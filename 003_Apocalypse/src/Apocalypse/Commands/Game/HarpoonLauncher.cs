@@ -66,12 +66,11 @@ namespace Apocalypse.Commands.Game
                 }
                 float actualDist = effect.Speed * _gameTime.ConstantTickTime;
                 actualDist = Mathf.Min(actualDist, distance);
-                WorldPosition travelVect = effect.Forward * actualDist;
+                WorldPosition travelVect = (effect.Actor.Position.Value - effect.HookPosition.Value) * (actualDist / distance);
                 WorldPosition lastPosition = effect.HookPosition.Value;
-                // On the way back the hook moves against Forward. This reaches the actor only if
-                // the actor still sits on the forward line, which the launch-point check above
-                // keeps true.
-                WorldPosition newPosition = effect.HookPosition.Value - travelVect;
+                // On the way back the hook moves straight toward the actor's current position, so
+                // it reaches the actor even if the actor has drifted slightly off the forward line.
+                WorldPosition newPosition = effect.HookPosition.Value + travelVect;
                 TryHookSomething(effect, lastPosition, newPosition);
             }
         }
