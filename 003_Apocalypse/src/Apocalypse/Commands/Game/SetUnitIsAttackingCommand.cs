@@ -77,10 +77,9 @@ namespace Apocalypse.Commands.Game
             if (statusData.NotifiedIsAttacking != isAttackingInTick)
             {
                 // Because a mismatch never moves NotifiedChangeAttackStateTick, the difference
-                // grows each tick; if it passes 2 without being exactly 2, the change is never
-                // applied.
+                // grows each tick; once it reaches 2 or more, the change is applied.
                 int diff = tick - statusData.NotifiedChangeAttackStateTick;
-                if (diff == _ticksToUpdateIsAttackingState)
+                if (diff >= _ticksToUpdateIsAttackingState)
                 {
                     unit.IsAttacking = isAttackingInTick;
                     statusData.IsAttackingChangedTick = tick;
