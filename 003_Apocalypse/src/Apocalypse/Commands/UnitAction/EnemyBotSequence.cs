@@ -89,7 +89,7 @@ namespace Apocalypse.Commands.UnitAction {
 				var availableTargetsArray = availableTargets.OrderBy(x => _playerUnitManager.IsPlayerEntity(x)).ToArray();
 
 				_unitToAttack = availableTargetsArray.Length == 0 ? null :
-						availableTargetsArray.Length == 1 ? availableTargetsArray[0] : availableTargetsArray[_botIndex];
+						availableTargetsArray.Length == 1 ? availableTargetsArray[0] : availableTargetsArray[Math.Max(_botIndex, 0) % availableTargetsArray.Length];
 
 				if (_unitToAttack == null) {
 					return;
