@@ -268,8 +268,8 @@ namespace Apocalypse.Commands.UnitAction
         }
 
         /// <summary>
-        /// With two or more candidates, _botIndex spreads bots across different units. It needs
-        /// fewer bots than candidates, otherwise the index runs past the end of the array.
+        /// With two or more candidates, _botIndex spreads bots across different units, wrapping
+        /// around when there are more bots than candidates.
         /// </summary>
         private HumanUnit TryFindLiveFriendlyUnit()
         {
@@ -279,7 +279,7 @@ namespace Apocalypse.Commands.UnitAction
             
             return unitsCandidates.Length == 0 
                 ? null : unitsCandidates.Length == 1 
-                    ? unitsCandidates[0] : unitsCandidates[_botIndex];
+                    ? unitsCandidates[0] : unitsCandidates[_botIndex % unitsCandidates.Length];
         }
 
         /// <summary>
@@ -297,7 +297,7 @@ namespace Apocalypse.Commands.UnitAction
 
             return unitsCandidates.Length == 0 
                 ? null : unitsCandidates.Length == 1 
-                    ? unitsCandidates[0] : unitsCandidates[_botIndex];
+                    ? unitsCandidates[0] : unitsCandidates[_botIndex % unitsCandidates.Length];
         }
 
         public class Factory : IFactory<FriendlyBotAttackingLogic>
