@@ -102,7 +102,7 @@ namespace Apocalypse.Commands.UnitAction
             
             return unitsCandidates.Length == 0 
                 ? null : unitsCandidates.Length == 1 
-                    ? unitsCandidates[0] : unitsCandidates[_botIndex];
+                    ? unitsCandidates[0] : unitsCandidates[_botIndex % unitsCandidates.Length];
         }
 
         private HumanUnit TryFindEnemyUnitInRange(float range)
@@ -116,7 +116,7 @@ namespace Apocalypse.Commands.UnitAction
 
             return unitsCandidates.Length == 0 
                 ? null : unitsCandidates.Length == 1 
-                    ? unitsCandidates[0] : unitsCandidates[_botIndex];
+                    ? unitsCandidates[0] : unitsCandidates[_botIndex % unitsCandidates.Length];
         }
 
         private void UpdateActionSequence(WorldPosition targetDesitnation)
