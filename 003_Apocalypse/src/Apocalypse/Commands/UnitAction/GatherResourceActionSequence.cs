@@ -132,6 +132,9 @@ namespace Apocalypse.Commands.UnitAction {
 		}
 
 		private void SetupMovement(Unit unit, WorldPosition worldPosition) {
+			if (_oldSelfGuardedMovement != null) {
+				_oldSelfGuardedMovement.Dispose();
+			}
 			_oldSelfGuardedMovement = _moveUnitFactory.Create(unit, worldPosition, true);
 		}
 
