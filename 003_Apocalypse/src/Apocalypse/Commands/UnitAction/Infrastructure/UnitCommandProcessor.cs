@@ -1,6 +1,7 @@
 namespace Apocalypse.Commands.UnitAction.Infrastructure
 {
 	using System;
+	using System.Collections.Generic;
 	using System.Linq;
 	using Model.Entity;
 	using Zenject;
@@ -9,11 +10,29 @@ namespace Apocalypse.Commands.UnitAction.Infrastructure
 	{
 		private readonly IFactory<Unit, UnitAutopilotSequence> _autopilotFactory;
 		private readonly CommandProcessor _commandProcessor;
+		private readonly HashSet<TeamActionGameCommand> _autopilotOnCompleteCommands = new HashSet<TeamActionGameCommand>();
 
 		public UnitCommandProcessor(CommandProcessor commandProcessor, UnitAutopilotSequence.Factory autopilotFactory)
 		{
 			_commandProcessor = commandProcessor;
 			_autopilotFactory = autopilotFactory;
+			_commandProcessor.CommandComplete += c =>
+			{
+				var completed = c as TeamActionGameCommand;
+				if (completed != null && _autopilotOnCompleteCommands.Remove(completed))
+				{
+					OnEndCommand(completed);
+				}
+			};
+			// An aborted order gets no autopilot; it is only forgotten.
+			_commandProcessor.CommandAborted += c =>
+			{
+				var aborted = c as TeamActionGameCommand;
+				if (aborted != null)
+				{
+					_autopilotOnCompleteCommands.Remove(aborted);
+				}
+			};
 		}
 
 		public void AddTeamAction(TeamAction teamAction)
@@ -35,8 +54,8 @@ namespace Apocalypse.Commands.UnitAction.Infrastructure
 		}
 
 		/// <summary>
-		/// The completion handler is subscribed only when the command was accepted, and it fires
-		/// only for this command instance.
+		/// The command is tracked for completion only when it was accepted, and the completion
+		/// handler acts only for tracked command instances.
 		/// </summary>
 		private void AddTeamGameCommand(TeamActionGameCommand command, bool enableAutopilotOnComplete = true)
 		{
@@ -46,13 +65,7 @@ namespace Apocalypse.Commands.UnitAction.Infrastructure
 				_commandProcessor.AddCommand(command);
 				if (enableAutopilotOnComplete)
 				{
-					_commandProcessor.CommandComplete += c =>
-					{
-						if (c == command)
-						{
-							OnEndCommand(command);
-						}
-					};
+					_autopilotOnCompleteCommands.Add(command);
 				}
 			}
 		}
@@ -65,6 +78,20 @@ namespace Apocalypse.Commands.UnitAction.Infrastructure
 		private bool ResolveConflicts(TeamActionGameCommand command)
 		{
 			var priorities = command.UnitPriorities.ToArray();
+			if (!command.IsAppliableWithPartOfUnits)
+			{
+				foreach (var unitPriority in priorities)
+				{
+					var unit = unitPriority.Key;
+					var newPriority = unitPriority.Value + command.StartupPriority;
+					if (_commandProcessor.GetCommands<TeamActionGameCommand>((c) =>
+						    c.UnitPriorities.ContainsKey(unit) &&
+						    c.UnitPriorities[unit] >= newPriority).Any())
+					{
+						return false;
+					}
+				}
+			}
 			foreach (var unitPriority in priorities)
 			{
 				var affectedUnit = unitPriority.Key;
@@ -106,8 +133,8 @@ namespace Apocalypse.Commands.UnitAction.Infrastructure
 						}
 						else
 						{
-							// Orders already cancelled for earlier units in this loop stay
-							// cancelled even though the new order is rejected.
+							// The check above rejects such an order before any running order
+							// is cancelled.
 							return false;
 						}
 					}
@@ -128,8 +155,8 @@ namespace Apocalypse.Commands.UnitAction.Infrastructure
 				{
 					var unitAutopilotSequence = _autopilotFactory.Create(humanUnit);
 					var singleUnitInTeamAction = new SingleUnitInTeamAction(unitAutopilotSequence);
-					// The autopilot order resolves conflicts like any other; it also subscribes
-					// its own completion handler, so autopilot replaces itself when it ends.
+					// The autopilot order resolves conflicts like any other and is tracked for
+					// completion too, so autopilot replaces itself when it ends.
 					AddTeamGameCommand(new TeamActionGameCommand(singleUnitInTeamAction));
 				}
 			}
