@@ -49,8 +49,8 @@ namespace Apocalypse.Commands.UnitAction
 		private UnitAttackAction _robotAttackAction;
 
 		/// <summary>
-		/// Zero means no timer running. It is set once and never reset in the shown code, so time
-		/// spent in sight later still counts.
+		/// Zero means no timer running. It is reset to zero whenever the target is back within
+		/// visible range.
 		/// </summary>
 		private long _startTimeToBreakAttack;
 
@@ -119,6 +119,10 @@ namespace Apocalypse.Commands.UnitAction
 					{
 						return ActionStatus.Aborted;
 					}
+				}
+				else
+				{
+					_startTimeToBreakAttack = 0;
 				}
 
 				if (Unit.Weapon.Value.IsInRange(navUnitPos, navTargetPost) && _navModel.IsLineOfSight(Unit.Position.Value, 
