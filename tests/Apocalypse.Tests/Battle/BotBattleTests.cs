@@ -1,9 +1,9 @@
-using System.Collections.Generic;
+using System;
 using System.Linq;
 using Apocalypse.Model;
+using Apocalypse.Model.Entity.Skill;
 using Apocalypse.NetClient.Models.Data;
 using Apocalypse.Services;
-using Apocalypse.Signals;
 using Apocalypse.Tests.Boot;
 using Xunit;
 using Zenject;
@@ -28,12 +28,15 @@ namespace Apocalypse.Tests.Battle
                 var bots = container.Resolve<World>().HumanUnits.Where(u => !players.IsPlayerEntity(u)).ToArray();
                 var start = bots.ToDictionary(u => u, u => u.Position.Value);
                 var hitPoints = bots.Sum(u => Fixed4X4.ToFloat(u.HitPoints.Value));
-                var skills = new List<string>();
-                container.Resolve<UnitStartApplySkillSignal>().Event += data => skills.Add(data.Unit.InstanceId);
+                // A cast under fire is interrupted, so the bots' skill use is seen where the cast starts.
+                var cast = false;
+                foreach (var skill in bots.SelectMany(u => u.AllSkillsIncludeTransformable))
+                {
+                    skill.State.Subscribe(state => cast |= state == UnitSkill.SkillState.Casting);
+                }
 
-                Assert.True(host.RunUntil(() => skills.Intersect(bots.Select(u => u.InstanceId)).Any(), 20000));
+                Assert.True(host.RunUntil(() => cast && bots.Sum(u => Fixed4X4.ToFloat(u.HitPoints.Value)) < hitPoints, 20000));
                 Assert.Contains(bots, u => WorldPosition.Distance(start[u], u.Position.Value) > 2f);
-                Assert.True(bots.Sum(u => Fixed4X4.ToFloat(u.HitPoints.Value)) < hitPoints);
             }
         }
     }

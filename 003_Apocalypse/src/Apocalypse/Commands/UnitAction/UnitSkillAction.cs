@@ -109,6 +109,7 @@ namespace Apocalypse.Commands.UnitAction {
 				// check leaves every cooldown unchanged.
 				ApplyCooldown(Skill.ConfigCooldownSeconds);
 				_isStarted = true;
+				_isGettingHitSignal.Event += IsGettingHit;
 				Skill.State.Value = UnitSkill.SkillState.Casting;
 				PlayCastEffect();
 			}
@@ -128,10 +129,12 @@ namespace Apocalypse.Commands.UnitAction {
 		/// the cast skill gets its own cooldown.
 		/// </summary>
 		private void ApplyCooldown(float cooldownSeconds) {
-			var humanUnit = (HumanUnit)Unit;
-			foreach (var skill in humanUnit.AllSkillsIncludeTransformable) {
-				if (skill != Skill) {
-					skill.SetCooldown(_gameSettings.SkillGlobalCooldownAfterUse, _gameTime);
+			var humanUnit = Unit as HumanUnit;
+			if (humanUnit != null) {
+				foreach (var skill in humanUnit.AllSkillsIncludeTransformable) {
+					if (skill != Skill) {
+						skill.SetCooldown(_gameSettings.SkillGlobalCooldownAfterUse, _gameTime);
+					}
 				}
 			}
 			Skill.SetCooldown(cooldownSeconds, _gameTime);
