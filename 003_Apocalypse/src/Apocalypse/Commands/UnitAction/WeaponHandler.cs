@@ -129,9 +129,8 @@ namespace Apocalypse.Commands.UnitAction
 		{
 			var weapon = unit.Weapon.Value;
 			var diff = target.Position.Value - unit.Position.Value;
-			// The range passed on is the target distance times AttackDistance, not AttackDistance
-			// alone.
-			var distance = diff.Magnitude * weapon.AttackDistance.Value;
+			// The range passed on is the weapon's AttackDistance.
+			var distance = weapon.AttackDistance.Value;
 			_weaponRangeShooter.Shoot (unit, weapon, diff.ToVector3(), distance);
 			weapon.OnAttack.OnNext (target.Position.Value);
 			weapon.State.OnNext (Weapon.WeaponState.Attack);
