@@ -233,8 +233,8 @@ namespace Apocalypse.Data.Spatial
 			}
 
 			// find new size
-			int newWidth = right;
-			int newHeight = bottom;
+			int newWidth = Math.Max(0, right);
+			int newHeight = Math.Max(0, bottom);
 
 			// copy into new array
 
@@ -249,7 +249,7 @@ namespace Apocalypse.Data.Spatial
 			}
 
 			// reassign
-			Origin = new IntVector2(left, top);
+			Origin = Origin + new IntVector2(left, top);
 			Size = new IntVector2(newWidth, newHeight);
 			Cells = newCells;
 
