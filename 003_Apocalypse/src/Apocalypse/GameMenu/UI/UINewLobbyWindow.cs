@@ -185,8 +185,9 @@ namespace Apocalypse.GameMenu.UI
         private void OnGameModeSelected(LegacyGameMode gameMode)
         {
             _gameSessionSetup.LegacyGameMode = gameMode;
-            // Unit ids come from the widgets in slot order, which can include empty slots.
+            // Unit ids come from the widgets in slot order; empty slots are skipped.
             _gameSessionSetup.Units = GetSelectedCharacters()
+                .Where(unit => unit != null)
                 .Select(unit => unit.Id).ToArray();
             _menuStartGameSignalTrigger.Fire(_gameSessionSetup);
             
