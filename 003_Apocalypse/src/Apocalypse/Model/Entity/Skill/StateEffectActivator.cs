@@ -19,6 +19,7 @@ namespace Apocalypse.Model.Entity.Skill {
 				// OrderBy is stable, so among equal priorities the effect added earlier stays last
 				// and remains applied.
 				effects = effects.OrderBy(x => x.Priority).ToList();
+				_activeEffects[key] = effects;
 				PropertyModificator newLatestEffect = effects[effects.Count - 1];
 				// Apply or cancel runs only when the top effect changes, so a lower-priority
 				// addition never disturbs the applied one.
