@@ -33,8 +33,8 @@ namespace Apocalypse.Model.Entity.Skill
 			// Time scales with distance: radius 10, distance 5 and edge time 2 s give 1 s, so the
 			// speed is 5 per second.
 			var time = TimeToReachCenterFromBound*distanceRatio;
-			// A target exactly at the center gives zero over zero, so the speed is NaN.
-			var speed = distance/time;
+			// Speed is constant (radius over edge time), so a target at the center still gets a finite speed.
+			var speed = skillRange/TimeToReachCenterFromBound;
 
 			var data = new AddVacuumEffectSignal.Data
 			{
