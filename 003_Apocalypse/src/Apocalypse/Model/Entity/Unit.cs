@@ -98,8 +98,8 @@ namespace Apocalypse.Model.Entity
 		public bool IsReloading { get; set; }
 
 		/// <summary>
-		/// Needs Weapon.Value set, and RigidBody or Transform depending on IsRigidbodyEnabled, or
-		/// this throws. Damage is written as the same value for both ends of the range.
+		/// Needs RigidBody or Transform depending on IsRigidbodyEnabled, or this throws. Without a
+		/// weapon no weapon id is written. Damage is written as the same value for both ends of the range.
 		/// </summary>
 		protected override GameEntityData FillBaseSerializationData(GameEntityData data)
 		{
@@ -118,7 +118,8 @@ namespace Apocalypse.Model.Entity
 			unitData.IsFunctional = IsFunctional.Value;
 			unitData.IsMoving = IsMoving.Value;
 			unitData.LastAttackTick = LastAttackTick.Value;
-			unitData.WeaponInstanceId = Weapon.Value.InstanceId;
+			if (Weapon.Value != null)
+				unitData.WeaponInstanceId = Weapon.Value.InstanceId;
 			// Radius is written from VisibleRange, not from Radius.
 			unitData.Radius = VisibleRange.Value;
 			unitData.TempRigidbodyData = IsRigidbodyEnabled ?
