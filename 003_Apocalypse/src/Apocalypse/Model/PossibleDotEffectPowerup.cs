@@ -53,7 +53,7 @@ namespace Apocalypse.Model
         public override void Extend(float duration)
         {
             if(_periodTimeTicks != 0)
-                _periodTimeTicks += (int) (Duration / _gameTime.ConstantTickTime);
+                _totalTimeTicks += (int) (duration / _gameTime.ConstantTickTime);
             base.Extend(duration);
         }
 
