@@ -221,8 +221,8 @@ namespace Apocalypse.Model {
             // the last step reach past the edge, and the clamp pulls it back onto the border.
             // Points on the centre lines come out more than once, e.g. j = 0 returns each position
             // twice.
-            for (float j = 0; j < SizeX / 2 / stepSize + stepSize; j += stepSize) {
-                for (float k = 0; k < SizeY / 2 / stepSize + stepSize; k += stepSize) {
+            for (float j = 0; j < SizeX / 2 + stepSize; j += stepSize) {
+                for (float k = 0; k < SizeY / 2 + stepSize; k += stepSize) {
                     var pos = new WorldPosition(Mathf.Clamp(CenterX + j, XMin, XMax),
                         Mathf.Clamp(CenterY + k, YMin, YMax));
                     yield return pos;
@@ -248,8 +248,8 @@ namespace Apocalypse.Model {
             if (stepSize == 0) {
                 yield break;
             }
-            for (float j = 0; j < SizeX / 2 / stepSize + stepSize; j += stepSize) {
-                for (float k = 0; k < SizeY / 2 / stepSize + stepSize; k += stepSize) {
+            for (float j = 0; j < SizeX / 2 + stepSize; j += stepSize) {
+                for (float k = 0; k < SizeY / 2 + stepSize; k += stepSize) {
                     WorldPosition pos;
 
                     pos = new WorldPosition(Mathf.Clamp(CenterX + j, XMin, XMax), Mathf.Clamp(CenterY + k, YMin, YMax));
@@ -459,9 +459,8 @@ namespace Apocalypse.Model {
             if (SizeX < range.Radius * 2 || SizeY < range.Radius * 2) {
                 return false;
             }
-            // Expand with negative values only moves the min edges, so the test region stays
-            // anchored at the max side.
-            return Expand(-range.Radius * 2, - range.Radius * 2).ContainsPoint(range.Center);
+            // The test region is shrunk by the radius on every side.
+            return ExpandFromCenter(-range.Radius * 2).ContainsPoint(range.Center);
         }
 
 
