@@ -162,7 +162,10 @@ namespace Apocalypse.Services
                 else if (_unitAlianceManager.GetAliance(view.Entity) != Aliance.SimpleFriendlyHuman)
                 {
                     // attack to enemy opponent case
-                    var moveAttackSequence = _unitAttackSequence.Create(GetActiveUnit().Entity, (Unit)view.Entity);
+                    var attackerUnit = GetActiveUnit();
+                    if (attackerUnit == null)
+                        return;
+                    var moveAttackSequence = _unitAttackSequence.Create(attackerUnit.Entity, (Unit)view.Entity);
                     var playerAction = new SingleUnitInTeamAction(moveAttackSequence);
                     _playerCommandProcessor.AddPlayerCommand(playerAction);
                     _hintActionTrigger.Fire(playerAction);
