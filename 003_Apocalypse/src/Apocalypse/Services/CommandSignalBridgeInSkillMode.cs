@@ -343,7 +343,7 @@ namespace Apocalypse.Services
       // the cast radius.
       var t = fallBackDirection.magnitude;
       
-      while (true)
+      while (fallBack != Vector3.zero)
       {
         var newPoint = point + fallBack * t;
         var newDelta = newPoint - unitPosition;
