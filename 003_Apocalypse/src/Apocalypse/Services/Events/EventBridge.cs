@@ -99,10 +99,13 @@ namespace Apocalypse.Services.Events
 			{
 				AddWeapon(unit, weapon);
 			}
-			unit.Weapon
+			unit.Weapon.Skip(1)
 				.ProfiledSubscribe(newWeapon =>
 								   {
-									   AddWeapon(unit, newWeapon);
+									   if (newWeapon != null)
+									   {
+										   AddWeapon(unit, newWeapon);
+									   }
 								   }, "EventBridge.unit.Weapon")
 				.AddTo(unitDisposables);
 		}
@@ -137,6 +140,7 @@ namespace Apocalypse.Services.Events
 			// Shots are reported at the shooter's position and only while the shooter is hidden
 			// from the local player.
 			weapon.OnAttack
+			      .TakeUntil(unit.Weapon.Skip(1))
 			      .ObserveOnUpdate()
 			      .Where(_ => !unit.IsVisibleForLocalPlayer.Value)
 			      .ProfiledSubscribe(target =>
@@ -147,6 +151,7 @@ namespace Apocalypse.Services.Events
 			// Null ticks are filtered out before the hop to the update loop.
 			weapon.StartReloadWeaponTick
 			      .Where(reloadTime => reloadTime != null)
+			      .TakeUntil(unit.Weapon.Skip(1))
 			      .ObserveOnUpdate()
 			      .Where(_ => !unit.IsVisibleForLocalPlayer.Value)
 			      .ProfiledSubscribe(reloadTime =>
