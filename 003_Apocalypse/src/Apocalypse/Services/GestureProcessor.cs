@@ -207,7 +207,6 @@ namespace Apocalypse.Services
                     && Time.unscaledTime - _releaseTapTime < _settings.DoubleTapTime
                     && ValidateTapPrecision(inputPoint, _doubleTapPoint))
                 {
-                    _doubleTapClicks = 0;
                     if (pointedObject != null)
                     {
                         var entity = pointedObject.GetComponent<ISelectableView>().Entity;
@@ -242,6 +241,8 @@ namespace Apocalypse.Services
                 {
                     FireActionTrigger(_tapSignal, new TapSignal.Param{ IsTapedOnUnit = _isEntityPointedOnTap , Position = GetWorldPoint(inputPoint)});
                 }
+                if (_doubleTapClicks == 2)
+                    _doubleTapClicks = 0;
                 // Ending the drag after the tap check lets a release report both a tap and a drag
                 // end; with no drag in progress this call does nothing.
                 OnDrag(inputPoint,false);
