@@ -74,6 +74,11 @@ namespace Apocalypse.Services
 
         private void OnLoadScores(bool isSucessful, int score)
         {
+            if (!isSucessful)
+            {
+                GameLog.Write(GameLog.Category.Social, "OnLoadScores: " + isSucessful);
+                return;
+            }
             GameLog.Write(GameLog.Category.Social, "OnLoadScores: " + isSucessful + ". Score: " + ToSting(_leaderboard.localUserScore));
 
             var userScore = _leaderboard.localUserScore;
