@@ -29,8 +29,8 @@ namespace Apocalypse.Services.LevelGen.Generators
         private System.Random _random;
 
         /// <summary>
-        /// Builds one house sized to the region, stores it on the page even when the builder
-        /// returns null, and stamps floors and walls only for a non-null house. Grass is added
+        /// Builds one house sized to the region, stores it on the page only when the builder
+        /// returns a house, and stamps floors and walls only for a non-null house. Grass is added
         /// afterwards so it can skip house floor cells. Always returns true.
         /// </summary>
         public bool GenerateRegion(LevelData levelData, PageData page, WorldRect region, Action<LevelData, PageData, IGenerator, WorldRect> nextGenerator)
@@ -45,7 +45,8 @@ namespace Apocalypse.Services.LevelGen.Generators
 		        , new WorldPosition(region.SizeX, region.SizeY).ToIntVector2()
 				, !_levelGeneratorContext.DebugNoRooms);
 
-	        page.Houses.Add(house);
+	        if(house != null)
+		        page.Houses.Add(house);
 	        // Offset of the page origin from the region origin. For example, a page at (0,0) and a
 	        // region at (10,5) give (-10,-5).
 	        var pageToRegionOffset = new WorldPosition(page.WorldRect.XMin - region.XMin, page.WorldRect.YMin - region.YMin);
@@ -76,8 +77,8 @@ namespace Apocalypse.Services.LevelGen.Generators
 	    }
 
         /// <summary>
-        /// Decorates every house on the page, including ones added by earlier regions. A null house
-        /// added by GenerateRegion would reach DecorateHouse.
+        /// Decorates every house on the page, including ones added by earlier regions. GenerateRegion
+        /// adds no null house, so none reaches DecorateHouse.
         /// </summary>
         public void DecorateRegion(LevelData levelData, PageData page, WorldRect region)
         {
