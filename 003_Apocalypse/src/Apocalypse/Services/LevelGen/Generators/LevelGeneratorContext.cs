@@ -234,7 +234,8 @@ namespace Apocalypse.Services.LevelGen.Generators
 					_worldRect = _gameViewportSizeResolver.GetWorldRect();
 					break;
 				case WorldGeneratorType.Instance:
-					_worldRect = _customChunkRegistry.GetById(_seed).WorldRect;
+					var instanceChunk = _customChunkRegistry.GetById(_seed);
+					_worldRect = instanceChunk != null ? instanceChunk.WorldRect : _gameViewportSizeResolver.GetWorldRect();
 					break;
 				case WorldGeneratorType.TestChunk:
 					// The test chunk rect is grown by 6 around its centre.
