@@ -77,7 +77,7 @@ namespace Apocalypse.Services.LevelGen.Generators
             // The corner square gets the cross edge type last so it overrides the vertical and
             // horizontal strips where they meet.
             asphalt.EdgeType = EdgeType.Cross;
-            page.SetCellFloorRect(0, 0, roadSize, roadSize, asphalt);
+            page.SetCellFloorRect(roadPavemenSize, roadPavemenSize, roadSize, roadSize, asphalt);
 
 
             // The inner area starts after both pavement strips and the road, e.g. pavement 2 and
