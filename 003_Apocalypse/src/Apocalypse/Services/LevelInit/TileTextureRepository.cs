@@ -26,7 +26,7 @@ namespace Apocalypse.Services.LevelInit {
       new[] { EdgeType.Top, EdgeType.Left, EdgeType.Bottom, EdgeType.Right },
       new[] { EdgeType.TopLeft, EdgeType.BottomLeft, EdgeType.BottomRight, EdgeType.TopRight },
       new[] { EdgeType.Horizontal, EdgeType.Vertical },
-      new[] { EdgeType.TopLeftIn, EdgeType.BottomLeftIn, EdgeType.BottomRightIn, EdgeType.BottomRight },
+      new[] { EdgeType.TopLeftIn, EdgeType.BottomLeftIn, EdgeType.BottomRightIn, EdgeType.TopRightIn },
     };
 
     [Inject]
@@ -39,7 +39,8 @@ namespace Apocalypse.Services.LevelInit {
     public Material[] Materials => _registry.Materials;
 
     public int CountTextureVariations(SurfaceData surface) {
-      return CountTextureVariations(surface.Texture, surface.EdgeType);
+      var textureData = GetTextureConfig(surface.Texture, surface.EdgeType, surface.Decor);
+      return textureData == null ? 0 : textureData.Textures.Length;
     }
 
     public int CountTextureVariations(TextureType type, EdgeType edgeType) {
