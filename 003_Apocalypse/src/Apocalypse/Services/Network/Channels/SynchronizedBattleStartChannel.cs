@@ -16,14 +16,17 @@ namespace Apocalypse.Services.Network.Channels
         
         public void SubscribeOnReceive(Action<SynchronizeBattleStartPacket> onReceiveSessionPacket)
         {
-            // Replaces any earlier handler. Removing that handler leaves null, so a later packet
-            // throws.
+            // Replaces any earlier handler. Removing that handler restores the empty default.
             _onReceivePacket = onReceiveSessionPacket;
         }
 
         public void UnsubscribeOnReceive(Action<SynchronizeBattleStartPacket> onReceiveSessionPacket)
         {
             _onReceivePacket -= onReceiveSessionPacket;
+            if (_onReceivePacket == null)
+            {
+                _onReceivePacket = x => { };
+            }
         }
 
         public void Send(SynchronizeBattleStartPacket packet)
