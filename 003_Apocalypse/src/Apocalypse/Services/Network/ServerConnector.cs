@@ -86,6 +86,10 @@ namespace Apocalypse.Services.Network
                 OnConnectionEstablished(this);
                 _wasConnectedPrevTick = true;
             }
+            else if (_wasConnectedPrevTick && !Client.IsConnected)
+            {
+                _wasConnectedPrevTick = false;
+            }
 
             KeepConnectionActive();
         }
