@@ -17,6 +17,7 @@ namespace Apocalypse.Services.Network
         private ICommClient _client;
         private readonly Dictionary<string, Action<NetworkPacket>> _callbacksOnReceive = new Dictionary<string, Action<NetworkPacket>>();
         private readonly Dictionary<string, Queue<NetworkPacket>> _messagesFromServer = new Dictionary<string, Queue<NetworkPacket>>();
+        private readonly object _sync = new object();
 
         public ServerMessenger(LogSettings logSettings)
         {
@@ -52,6 +53,7 @@ namespace Apocalypse.Services.Network
         {
             var commChannels = new List<CommChannel>();
 
+            lock (_sync)
             for (int i = 0; i < topics.Length; i++)
             {
                 var topic = topics[i];
@@ -68,8 +70,15 @@ namespace Apocalypse.Services.Network
 
         public void Unsubscribe(IEnumerable<string> topics)
         {
-            _client.Unsubscribe(topics.ToList());
-            _messagesFromServer.Clear();
+            var topicList = topics.ToList();
+            _client.Unsubscribe(topicList);
+            lock (_sync)
+            {
+                foreach (var topic in topicList)
+                {
+                    _messagesFromServer.Remove(topic);
+                }
+            }
         }
 
         public void NotifyDisconnectedClient()
@@ -114,17 +123,24 @@ namespace Apocalypse.Services.Network
             }
             if (networkPacket is TickPacket || networkPacket is BattleCommandPacket)
             {
-                _callbacksOnReceive[topic].Invoke((NetworkPacket) networkPacket);    
+                Action<NetworkPacket> callback;
+                lock (_sync)
+                {
+                    callback = _callbacksOnReceive[topic];
+                }
+                callback.Invoke((NetworkPacket) networkPacket);    
                 return;
             }
 
-            if (!_messagesFromServer.ContainsKey(topic))
+            Queue<NetworkPacket> queue;
+            lock (_sync)
             {
-                Debug.LogError("received message with no subscription. topic: " + topic + " . Message " + networkPacket);
-                return;
+                if (!_messagesFromServer.TryGetValue(topic, out queue))
+                {
+                    Debug.LogError("received message with no subscription. topic: " + topic + " . Message " + networkPacket);
+                    return;
+                }
             }
-
-            var queue = _messagesFromServer[topic];
             lock (queue)
             {
                 queue.Enqueue((NetworkPacket)networkPacket);
@@ -137,6 +153,7 @@ namespace Apocalypse.Services.Network
             if (_messagesFromServer.Count < 1)
                 return;
 
+            lock (_sync)
             foreach (var pair in _messagesFromServer)
             {
                 var queue = pair.Value;
