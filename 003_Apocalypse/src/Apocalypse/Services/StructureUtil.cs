@@ -134,9 +134,9 @@ namespace Apocalypse.Services
                     return false;
                 }
 
-                // The predicate gets the structure being placed, not the other one, so a true
-                // result skips every overlap check.
-                if (validateStructurePredicate != null && validateStructurePredicate(structure))
+                // The predicate gets the other structure, so a true result skips the overlap
+                // check against that structure only.
+                if (validateStructurePredicate != null && validateStructurePredicate(otherStructure))
                 {
                     return false;
                 }
@@ -195,7 +195,7 @@ namespace Apocalypse.Services
                         return false;
                     }
 
-                    if (validateStructurePredicate != null && validateStructurePredicate(structure))
+                    if (validateStructurePredicate != null && validateStructurePredicate(otherStructure))
                     {
                         return false;
                     }
