@@ -51,6 +51,9 @@ namespace Apocalypse.View.Effects
             _model = model;
             ResourceId = resourceId;
 
+            // A deactivation timeout left over from an earlier use must not hide this one.
+            StopAllCoroutines();
+
             // Any subscription from an earlier use is dropped so the pooled marker follows only
             // the new model.
             if (_disposable != null)
