@@ -88,6 +88,7 @@ namespace Apocalypse.View.Lightning
 
             _mesh = _mesh ?? new Mesh();
             _mesh.Clear();
+            Destroy(_mesh);
 
             _mesh = MeshGenerator.TileWithSubdivs(0, solution, meshHeight, meshWidth).ToMesh();
             _mesh.RecalculateNormals();
