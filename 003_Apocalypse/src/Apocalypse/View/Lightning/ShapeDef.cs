@@ -35,9 +35,9 @@ namespace Apocalypse.View.Lightning
             var yRotation = rotation.eulerAngles.y;
 
             // Offset turns with the object's yaw, so a box offset follows rotation.
-            var offset = Quaternion.AngleAxis(yRotation, Vector3.up) * Offset;
+            var offset = Quaternion.AngleAxis(yRotation, Vector3.up) * new Vector3(Offset.x, 0f, Offset.y);
 
-            return rect.Rotate(yRotation).Offset(position.x + offset.x, position.z + offset.y);
+            return rect.Rotate(yRotation).Offset(position.x + offset.x, position.z + offset.z);
         }
 
         private WorldRange GetCricleShape(Vector3 position, Quaternion rotation)
