@@ -218,7 +218,7 @@ namespace Apocalypse.View.Lightning
             for (var i = 0; i < mesh.vertexCount; i++)
             {
                 var point = localToWorld(vertices[i]);
-                var normal = localToWorld(normals[i]).normalized;
+                var normal = (localToWorld(vertices[i] + normals[i]) - point).normalized;
                 
                 var color = GetAvgColorForVertex(point, normal);
                 color.a = 1;
