@@ -69,6 +69,8 @@ namespace Apocalypse.View.Spatial
                 var lavameshes = transform.GetComponentsInChildren<MeshFilter>();
                 foreach (var mesh in lavameshes)
                 {
+                    // The mesh is shared with every structure of this skin, so a copy is recoloured.
+                    mesh.sharedMesh = Instantiate(mesh.sharedMesh);
                     VertexLightning.ApplyColorToMesh(mesh.sharedMesh, HueShift);
                 }
             }
