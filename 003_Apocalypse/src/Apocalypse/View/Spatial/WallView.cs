@@ -46,7 +46,9 @@ namespace Apocalypse.View.Spatial
             var mesh = WallMeshGenerator.GetMeshForWall(Wall.Data, healthPercent);
             VisualMesh.sharedMesh = mesh;
 
-            MeshRenderer.sharedMaterials[0] = WallMeshGenerator.GetSharedMaterial(Wall.Data.Type) ?? MeshRenderer.sharedMaterials[0];
+            var materials = MeshRenderer.sharedMaterials;
+            materials[0] = WallMeshGenerator.GetSharedMaterial(Wall.Data.Type) ?? materials[0];
+            MeshRenderer.sharedMaterials = materials;
 
             // A mesh with a single submesh keeps only the first material slot.
             if (mesh.subMeshCount == 1)
