@@ -420,7 +420,8 @@ namespace Apocalypse.View.UI
             // Each entity gets one subject at a time. Hits that land within GrouppingTime seconds
             // are buffered, so three heals of 10, 15 and 5 inside one window show as a single
             // "+30".
-            subj
+            IDisposable subscription = null;
+            subscription = subj
                 .Buffer(TimeSpan.FromSeconds(_settings.GrouppingTime), Scheduler.MainThread)
                 .Where(damages => damages.Count > 0)
                 .ProfiledSubscribe(damages =>
@@ -444,9 +445,9 @@ namespace Apocalypse.View.UI
 
                         // Removing the entry after the first non-empty batch means the next hit
                         // builds a fresh subject and a fresh buffer window. The old subscription
-                        // stays alive until this component is destroyed and keeps emitting empty
-                        // buffers, which the Where filter drops.
+                        // is disposed, which ends its buffer timer.
                         _hpSubscriptions.Remove(enity);
+                        subscription.Dispose();
                         ProcessHPChange(enity, direction, totalHpChange, isCrit);
                     },
                     $"{nameof(TextPopupManager)}.{nameof(WrapChangeHitpoints)}")
