@@ -223,7 +223,7 @@ namespace Apocalypse.View.UI.Tween
             Color startColor = image.color;
 
             return TweenAnimation.TweenFloat(startColor.a, alpha, flashDuration, easing)
-                .Concat(TweenAnimation.TweenFloat(alpha, 0, duration - flashDuration))
+                .Concat(Observable.Defer(() => TweenAnimation.TweenFloat(alpha, 0, duration - flashDuration)))
                 .ProfiledSubscribe(a => { image.color = new Color(startColor.r, startColor.g, startColor.b, a); },
                     "Image.TweenFlash");
         }
