@@ -252,12 +252,18 @@ namespace Apocalypse.View.UI
             if (transitionDuration <= 0.0f)
             {
                 PrimaryBar.color = primary;
-                SecondaryBar.color = secondary;
+                if (SecondaryBar != null)
+                {
+                    SecondaryBar.color = secondary;
+                }
             }
             else
             {
                 PrimaryBar.TweenColor(primary, transitionDuration).AddTo(_colorAnimations);
-                SecondaryBar.TweenColor(secondary, transitionDuration).AddTo(_colorAnimations);
+                if (SecondaryBar != null)
+                {
+                    SecondaryBar.TweenColor(secondary, transitionDuration).AddTo(_colorAnimations);
+                }
             }
 
         }
