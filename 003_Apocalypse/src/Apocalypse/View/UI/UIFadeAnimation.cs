@@ -31,10 +31,14 @@ namespace Apocalypse.View.UI
             if (!Mathf.Approximately(delta, 0.0f))
             {
                 _canvasGroup.alpha = Mathf.Lerp(_canvasGroup.alpha, _targetAlpha, Time.smoothDeltaTime * FadeSpeed);
-                // Deactivates the object once alpha reaches zero, which also stops these updates
-                // until Show is called.
-                gameObject.SetActive(_canvasGroup.alpha > 0f);
             }
+            else
+            {
+                _canvasGroup.alpha = _targetAlpha;
+            }
+            // Deactivates the object once alpha reaches zero, which also stops these updates
+            // until Show is called.
+            gameObject.SetActive(_canvasGroup.alpha > 0f);
         }
 
         public void Show(bool immediate = false)
