@@ -128,6 +128,8 @@ namespace Apocalypse.View.UI
 
             if (entity as CoreUnit != null)
             {
+                _activatedUnitSprite = _coreSprite;
+                _deactivatedUnitSprite = _coreSprite;
                 _image.sprite = _coreSprite;
             }
             else
@@ -147,7 +149,7 @@ namespace Apocalypse.View.UI
 
         public void Activate(bool isToActivate)
         {
-            // Core units never set the two unit sprites, so for them this assigns null sprites.
+            // Core units set both unit sprites to the core sprite, so for them the sprite stays the same.
             _avatarContent.localScale = isToActivate
                 ? Vector3.one * _scaleAvatarOnSelected
                 : Vector3.one;
