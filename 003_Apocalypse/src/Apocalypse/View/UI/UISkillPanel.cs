@@ -289,6 +289,7 @@ namespace Apocalypse.View.UI
             }
             HideButtons();
             
+            _activeUnit = null;
             if (entity is HumanUnit unit)
             {
                 CreateSkillButtons(unit);
