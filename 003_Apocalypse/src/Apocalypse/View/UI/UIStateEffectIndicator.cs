@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Apocalypse.Model.Entity.Skill;
 using Apocalypse.Signals;
 using UnityEngine;
@@ -11,9 +12,9 @@ namespace Apocalypse.View.UI
         private EntityStateEffectRemovedSignal _stateEffectRemoved;
         [SerializeField] private AffectedProperty _property;
         /// <summary>
-        /// Holds the last matching effect added; removal only hides when that exact effect goes.
+        /// Matching effects still active; the marker hides once none remain.
         /// </summary>
-        private PropertyModificator _trackedEffect;
+        private readonly List<PropertyModificator> _activeEffects = new List<PropertyModificator>();
 
         [Inject]
         public void Inject(EntityStateEffectAddedSignal stateEffectAdded,
@@ -28,7 +29,7 @@ namespace Apocalypse.View.UI
         private void StateEffectRemovedOnEvent(StateEffectStorage.Data data)
         {
             // No unit check is needed because the effect reference already belongs to this unit.
-            if (data.Effect == _trackedEffect)
+            if (_activeEffects.Remove(data.Effect) && _activeEffects.Count == 0)
             {
                 Hide();
             }
@@ -40,9 +41,8 @@ namespace Apocalypse.View.UI
             {
                 if (data.Effect.Property == _property)
                 {
-                    // A newer matching effect replaces the tracked one, so removing the older
-                    // effect no longer hides the marker.
-                    _trackedEffect = data.Effect;
+                    // Each matching effect is counted; the marker stays until the last one goes.
+                    _activeEffects.Add(data.Effect);
                     Show();
                 }
             }
@@ -55,7 +55,7 @@ namespace Apocalypse.View.UI
             _stateEffectRemoved.Event -= StateEffectRemovedOnEvent;
             _stateEffectRemoved = null;
             _stateEffectAdded = null;
-            _trackedEffect = null;
+            _activeEffects.Clear();
         }
     }
 }
