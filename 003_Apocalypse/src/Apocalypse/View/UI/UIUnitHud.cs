@@ -248,13 +248,13 @@ namespace Apocalypse.View.UI
         }
 
         /// <summary>
-        /// Only the selection handler is removed here; the hit handler stays on the signal and
-        /// returns early while _unit is null.
+        /// The selection and hit handlers are both removed from their signals here.
         /// </summary>
         protected override void Cleanup()
         {
             base.Cleanup();
             _onUnitSelectedSignal.Event -= OnUnitSelectedSignalOnEvent;
+            _isGettingHitSignal.Event -= IsGettingHitSignalOnEvent;
             _unit = null;
             _gettingHitAnimation.Dispose();
         }
