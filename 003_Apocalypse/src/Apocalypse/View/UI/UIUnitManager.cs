@@ -188,8 +188,8 @@ namespace Apocalypse.View.UI
             unit.IsVisibleForLocalPlayer.ObserveOnUpdate()
                 .ProfiledSubscribe(x => popup.gameObject.SetActive(x && unit.IsFunctional.Value), "UIUnitManager.UnitIsVisibleForLocalPlayer")
                 .AddTo(disposables);
-            // Any change of IsFunctional hides the popup, whatever the new value.
-            unit.IsFunctional.ObserveOnUpdate().ProfiledSubscribe(x => popup.gameObject.SetActive(false), "UIUnitManager.UnitIsFunctional").AddTo(disposables);
+            // The popup shows only while the unit is both functional and visible.
+            unit.IsFunctional.ObserveOnUpdate().ProfiledSubscribe(x => popup.gameObject.SetActive(x && unit.IsVisibleForLocalPlayer.Value), "UIUnitManager.UnitIsFunctional").AddTo(disposables);
 
             _unitSubscriptions[unit] = new UnitData
             {
@@ -258,8 +258,8 @@ namespace Apocalypse.View.UI
                 }
                 if (data.UnitHud != null)
                 {
-                    // Destroys the HUD component, not its game object.
-                    Object.Destroy(data.UnitHud);
+                    // Destroys the HUD's game object along with its component.
+                    Object.Destroy(data.UnitHud.gameObject);
                 }
                 _unitSubscriptions.Remove(unit);
             }
