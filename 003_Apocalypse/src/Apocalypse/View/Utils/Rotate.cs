@@ -20,8 +20,6 @@ namespace Apocalypse.View.Utils
 
 		void OnUpdate()
 		{
-			// Forces timeScale back to 1 every frame, for the whole game.
-			Time.timeScale = 1f; 
 			// With _sinTimeFactor at 0 the speed is constant in degrees per second; otherwise it
 			// swings back and forth as sin(time * factor).
 			var dr = _rotateSpeed * Time.deltaTime * (Mathf.Approximately(_sinTimeFactor, 0f) ? 1 : Mathf.Sin(Time.time * _sinTimeFactor));
