@@ -55,6 +55,25 @@ namespace Apocalypse.Tests.Lobby
         }
 
         [Fact]
+        public void ASavedSquadWithAUnitNoLongerInTheGameStillStartsABattleFromTheLobby()
+        {
+            using (HostSession.ToLobby())
+            {
+                Global<IPlayerSettings>().Set(PlayerSettingKey.DefaultUnitsInSquad, new[] { "Unit_Retired", "Unit_Rifleman" });
+            }
+
+            // Returning, the lobby is filled from the saved squad, which stops loading at the unknown unit.
+            using (var host = new GameHost())
+            {
+                host.Start();
+                Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 3000));
+                Do(host, "click practice/StartButton");
+                Assert.True(host.RunUntil(() => HostSession.Scene != "menu", 1500));
+                Assert.Equal(GameSessionData.Mode.Practice, Global<GameSessionData>().GameMode);
+            }
+        }
+
+        [Fact]
         public void ModificationIsFittedAndUpgradePaidAndKeptAndASecondUpgradeIsRefused()
         {
             using (var host = HostSession.ToLobby())
