@@ -2,6 +2,7 @@ using System.Linq;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.Services;
+using Apocalypse.Services.Network.Service;
 using Apocalypse.Settings;
 using Apocalypse.Signals;
 using Apocalypse.Commands.UnitAction.Infrastructure;
@@ -57,6 +58,23 @@ namespace Apocalypse.Tests.BattleInput
                 Assert.Contains("text   allyPlayerRecord(Clone)/PlayerText: Tester", screen);
                 host.Execute("click NewGameButton", _ => { });
                 Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 1200));
+            }
+        }
+
+        [Fact]
+        public void APlayerWithAGooglePlayTokenSeesTheEndScreenThoughTheLeaderboardFailsToLoad()
+        {
+            using (var host = HostSession.ToLobby(battleSeconds: 5))
+            {
+                // The stored profile carries a token; the engine's signed-out leaderboard answers its load with a failure.
+                var identifier = ProjectContext.Instance.Container.Resolve<IPlayerIdentifier>();
+                identifier.Profile.GooglePlayToken = "google-play-token";
+                identifier.Update(identifier.Profile);
+                var ticks = HostSession.ToPracticeBattle(host).Resolve<TickService>();
+
+                // The battle's time runs out on its last tick; the end screen follows three seconds later.
+                Assert.True(host.RunUntil(() => ticks.GetTicksToPlayUntilEndSession() is 0 or 1, 8000));
+                Assert.True(host.RunUntil(() => host.List().Contains("button NewGameButton"), 600));
             }
         }
 
