@@ -8,6 +8,7 @@ using Apocalypse.NetClient.Models.Data;
 using Apocalypse.Services;
 using Apocalypse.Services.Network;
 using Apocalypse.Services.Network.Channels;
+using Apocalypse.Signals;
 using Apocalypse.Tests.Battle;
 using Apocalypse.Tests.Boot;
 using Apocalypse.View.Entity;
@@ -74,6 +75,27 @@ namespace Apocalypse.Tests.BattleInput
                 var start = unit.Entity.Position.Value.ToVector3();
                 Tap(host, container, OpenGroundNear(container, (HumanUnit) unit.Entity).ToVector3());
                 Assert.True(host.RunUntil(() => Vector3.Distance(start, unit.Entity.Position.Value.ToVector3()) > 0.5f, 1200));
+            }
+        }
+
+        [Fact]
+        public void ADoubleTapOnTheGroundFiresATapForItsFirstPressOnly()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                var container = HostSession.ToPracticeBattle(host);
+                var taps = 0;
+                var doubleTaps = 0;
+                container.Resolve<TapSignal>().Event += _ => taps++;
+                container.Resolve<DoubleTapSignal>().Event += _ => doubleTaps++;
+                // Both presses at one screen point, the second within the shipped GestureSettings.DoubleTapTime.
+                var ground = container.Resolve<Camera>().WorldToScreenPoint(OpenGroundNear(container, (HumanUnit) PlayerUnits(container).First().Entity).ToVector3());
+                var tap = string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", ground.x, ground.y);
+                host.Execute(tap, _ => { });
+                host.Execute(tap, _ => { });
+
+                Assert.Equal(1, doubleTaps);
+                Assert.Equal(1, taps);
             }
         }
 
