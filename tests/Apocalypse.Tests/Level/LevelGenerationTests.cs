@@ -48,6 +48,17 @@ namespace Apocalypse.Tests.Level
         }
 
         [Fact]
+        public void AChunkSeedTheRegistryDoesNotKnowGetsTheViewportRect()
+        {
+            // A seed that is not a number names a custom chunk; with no such chunk the level takes the viewport's rect.
+            var container = LevelContainer.Build("NoSuchChunk");
+            var context = container.Resolve<LevelGeneratorContext>();
+
+            Assert.Equal(WorldGeneratorType.Instance, context.SeedType);
+            Assert.Equal(container.Resolve<GameViewportSizeResolver>().GetWorldRect(), context.WorldRect);
+        }
+
+        [Fact]
         public void GeneratedHousesAreClosedAndJoined()
         {
             var level = Generate("11");
