@@ -147,6 +147,28 @@ namespace Apocalypse.Tests.Battle
         }
 
         [Fact]
+        public void AWallDestroyedNearAUnitLightensItsWayOnTheNextTicks()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                var container = HostSession.ToPracticeBattle(host);
+                var unit = container.Resolve<PlayerUnitManager>().GetPlayerUnits().OfType<HumanUnit>().First();
+                var wall = container.Resolve<World>().Level.GetAllTiles().Where(x => x.Walls != null).SelectMany(x => x.Walls)
+                    .Where(w => !w.Data.IsDoor && !w.Data.IsWindow).OrderBy(w => WorldPosition.Distance(w.CenterPosition, unit.Position.Value)).First();
+                // The weight of the wall's middle on the unit's way to the wall's near side: it lies on the wall.
+                var node = container.Resolve<NavigationTools>().WorldPositionToGridPos(wall.CenterPosition);
+                Func<float> weight = () => container.Resolve<NavigationSystem>().GetWeightWithoutUnitField(unit, wall.GetRepairPosition(unit.Position.Value), node);
+                var before = weight();
+                Assert.True(before >= container.Resolve<NavigationSettings>().ObstacleWeightForHumanUnit);
+
+                wall.Destroyable.ApplyDamage(wall.Health.Value);
+
+                // The grid the way is read from is the one the ticks recalculate.
+                Assert.True(host.RunUntil(() => weight() < before, 60), "still " + before);
+            }
+        }
+
+        [Fact]
         public void AServerThatAsksForDumpsGetsItsTicksOfStateAndNoRaycastsWhileTheyAreOff()
         {
             // The server's configs with 15 ticks of state dumps (a batch and a half); raycast dumps stay off.
