@@ -1,9 +1,13 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using Apocalypse.Commands.UnitAction;
+using Apocalypse.Data;
+using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.Model.Entity.Skill;
 using Apocalypse.NetClient.Models.Settings;
+using Apocalypse.Services;
 using Apocalypse.Signals;
 using Apocalypse.Tests.Boot;
 using UnityEngine;
@@ -38,6 +42,34 @@ namespace Apocalypse.Tests.BattleInput
                 var printed = new List<string>();
                 host.Execute("click SkillButton(Clone)", printed.Add);
                 Assert.Equal(new[] { "no such button" }, printed);
+            }
+        }
+
+        [Fact]
+        public void ASkillWithACastTimeIsInterruptedWhenItsUnitIsHitWhileCasting()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                var container = HostSession.ToPracticeBattle(host);
+                var applied = new List<UnitSkill>();
+                container.Resolve<UnitStartApplySkillSignal>().Event += data => applied.Add(data.Skill);
+                host.Execute("click NextUnitButton", _ => { });
+                var unit = TapOrderTests.PlayerUnits(container).Single(v => v.IsActivatedToExecutePlayerOrder).Entity;
+                var skill = unit.ActiveSkills.Single();
+                Assert.True(skill.CastTimeSeconds > 0f);
+
+                host.Execute("click SkillButton(Clone)", _ => { });
+                TapOrderTests.Tap(host, container, unit.Position.Value.ToVector3());
+                Assert.True(host.RunUntil(() => skill.State.Value == UnitSkill.SkillState.Casting, 1200));
+                // A bot hits the caster during the cast.
+                var players = container.Resolve<PlayerUnitManager>();
+                var bot = container.Resolve<World>().HumanUnits.First(u => !players.IsPlayerEntity(u));
+                container.Resolve<HitController>().Hit(bot, unit, new IntRange(10, 10), new HitSettings { IgnorDodge = true, NoPushLogic = true });
+
+                // The cast ends on the next tick without the skill applied.
+                Assert.True(host.RunUntil(() => skill.State.Value != UnitSkill.SkillState.Casting, 1200));
+                Assert.Equal(UnitSkill.SkillState.Idle, skill.State.Value);
+                Assert.Empty(applied);
             }
         }
 
