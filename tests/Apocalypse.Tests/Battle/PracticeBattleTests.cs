@@ -7,6 +7,7 @@ using Apocalypse.Commands.UnitAction;
 using Apocalypse.Commands.UnitAction.Infrastructure;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
+using Apocalypse.NetClient.Models.Data;
 using Apocalypse.NetClient.Models.Settings;
 using Apocalypse.NetClient.Network;
 using Apocalypse.Services;
@@ -199,6 +200,50 @@ namespace Apocalypse.Tests.Battle
                 Assert.True(host.RunUntil(() => time.Tick > tick + 20, 1000));
                 Assert.Equal(15, states());
                 Assert.Empty(dumps.OfType<DumpBattleRaycastPacket>());
+                wire.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void AShotAtABotIsARayOfTheWeaponsAttackDistance()
+        {
+            // The server's configs with the ray casts dumped all through the test.
+            var configs = JsonNode.Parse(File.ReadAllText(new GameServerSettings().ConfigsPath));
+            configs[typeof(NetworkSettings).FullName]["NumberOfTicksToDumpState"] = 100000;
+            configs[typeof(NetworkSettings).FullName]["DumpRaycasts"] = true;
+            var settings = new GameServerSettings { MqttPort = 0, HttpPort = 0, ConfigsPath = Path.Combine(Path.GetTempPath(), "apocalypse-rays-" + Guid.NewGuid() + ".json") };
+            File.WriteAllText(settings.ConfigsPath, configs.ToJsonString());
+            using (var server = new GameServer(settings))
+            using (var host = HostSession.NewPlayer(server))
+            {
+                var rays = new ConcurrentQueue<DumpRaycastData>();
+                var wire = new MqttClient("127.0.0.1", server.MqttPort);
+                wire.MqttMsgPublishReceived += (sender, e) =>
+                {
+                    if (new DefaultSerializer().Deserialize<ATransportObject>(e.Message) is DumpBattleRaycastPacket packet)
+                    {
+                        rays.Enqueue(packet.DumpRaycastData);
+                    }
+                };
+                wire.Connect("rays_" + Guid.NewGuid(), null, null, false, 0, false, null, null, true, 60);
+                wire.Subscribe(new[] { "sv/dump/+/+" }, new byte[] { 1 });
+                Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 3000));
+                var container = HostSession.ToPracticeBattle(host);
+                // Dumping, and a tick played (the game's commands take hits from their first tick on).
+                var time = container.Resolve<GameTime>();
+                var tick = time.Tick;
+                Assert.True(host.RunUntil(() => container.Resolve<DumpStateService>().IsDumping && time.Tick > tick, 100));
+                var unit = container.Resolve<PlayerUnitManager>().GetPlayerUnits().OfType<HumanUnit>().First();
+                var bot = container.Resolve<World>().HumanUnits.Where(u => !container.Resolve<PlayerUnitManager>().IsPlayerEntity(u))
+                    .OrderBy(u => WorldPosition.Distance(u.Position.Value, unit.Position.Value)).First();
+                var vector = (bot.Position.Value - unit.Position.Value).ToVector3();
+
+                container.Resolve<WeaponHandler>().Attack(unit, bot);
+
+                // The bullet's casts along the line to the bot, the first with the whole range.
+                Func<DumpRaycastData[]> shot = () => rays.Where(x => x.Vector.Equals(new Float3(vector.x, vector.y, vector.z))).ToArray();
+                Assert.True(host.RunUntil(() => shot().Any(x => x.RaycastTypeIndex == 1), 1000));
+                Assert.Equal(unit.Weapon.Value.AttackDistance.Value, shot().Max(x => x.MaxDistance));
                 wire.Disconnect();
             }
         }
