@@ -83,7 +83,7 @@ namespace Apocalypse.Services.Events
 
 		private IEnumerable<EventGroup> CheckExpiredGroups(IEnumerable<EventGroup> groups, float currentTime)
 		{
-			return groups.Where(group => group.IsAlive(currentTime));
+			return groups.Where(group => group.IsExpired(currentTime));
 		}
 
 		private void DestroyEventGroup(EventGroup eventGroup)

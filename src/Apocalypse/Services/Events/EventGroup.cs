@@ -67,7 +67,7 @@ namespace Apocalypse.Services.Events
 			return center;
 		}
 
-		public bool IsAlive(float time)
+		public bool IsExpired(float time)
 		{
 			return time >= Deathtime;
 		}
