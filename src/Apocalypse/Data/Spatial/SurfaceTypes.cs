@@ -119,13 +119,12 @@ namespace Apocalypse.Data.Spatial
 
 		public static bool IsRoad(this int cell)
 		{
-			// Surface type codes 1 and 2 in the packed cell mean road and house.
-			return GetSurfaceType(cell) == 1;
+			return GetSurfaceType(cell) == SurfaceRegion.CellSurfaces.Road;
 		}
 
 		public static bool IsHouse(this int cell)
 		{
-			return GetSurfaceType(cell) == 2;
+			return GetSurfaceType(cell) == SurfaceRegion.CellSurfaces.House;
 		}
 	}
 }
