@@ -20,15 +20,15 @@ using ProtoBuf.Meta;
                     {
                         if (c == null)
                         {
-                            var hetero = new global::Apocalypse.NetClient.Api.Metrics.MetricsData();
-                            global::ProtoBuf.ProtoReader.NoteObject(hetero, d);
-                            c = hetero;
+                            var created = new global::Apocalypse.NetClient.Api.Metrics.MetricsData();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, d);
+                            c = created;
                         }
-                        var combine = c.Reports;
-                        var prop =combine;
-                        if (combine == null)
+                        var list = c.Reports;
+                        var propertyValue =list;
+                        if (list == null)
                         {
-                            combine = new global::System.Collections.Generic.List<global::Apocalypse.NetClient.Api.Metrics.MetricsReport>();
+                            list = new global::System.Collections.Generic.List<global::Apocalypse.NetClient.Api.Metrics.MetricsReport>();
                         }
                         // This is the number of the repeated field, kept so TryReadFieldHeader
                         // stops at the first header of any other field.
@@ -41,7 +41,7 @@ using ProtoBuf.Meta;
                         // c.Reports is set by then.
                         do
                         {
-                            var r0 = combine;
+                            var r0 = list;
                             token = global::ProtoBuf.ProtoReader.StartSubItem(d);
                             // Each element is read with a null seed, so every report is a fresh
                             // object and none is merged into an earlier one.
@@ -52,10 +52,10 @@ using ProtoBuf.Meta;
                         // A list that already existed was filled in place, so the setter runs only
                         // when this case had to create the list. The comparison is by reference,
                         // so an Equals override on the list type cannot affect it.
-                        prop = (object)prop == (object)combine ? null : combine;
-                        if ((object)prop != null)
+                        propertyValue = (object)propertyValue == (object)list ? null : list;
+                        if ((object)propertyValue != null)
                         {
-                            c.Reports = prop;
+                            c.Reports = propertyValue;
                         }
 }continue;
 
@@ -63,15 +63,15 @@ using ProtoBuf.Meta;
                     {
                         if (c == null)
                         {
-                            var hetero0 = new global::Apocalypse.NetClient.Api.Metrics.MetricsData();
-                            global::ProtoBuf.ProtoReader.NoteObject(hetero0, d);
-                            c = hetero0;
+                            var created0 = new global::Apocalypse.NetClient.Api.Metrics.MetricsData();
+                            global::ProtoBuf.ProtoReader.NoteObject(created0, d);
+                            c = created0;
                         }
-                        var combine0 = c.GlobalTags;
-                        var prop0 =combine0;
-                        if (combine0 == null)
+                        var list0 = c.GlobalTags;
+                        var propertyValue0 =list0;
+                        if (list0 == null)
                         {
-                            combine0 = new global::System.Collections.Generic.Dictionary<string, string>();
+                            list0 = new global::System.Collections.Generic.Dictionary<string, string>();
                         }
                         var baseFieldNumber0 = d.FieldNumber;
                         SubItemToken token0;
@@ -81,17 +81,17 @@ using ProtoBuf.Meta;
                             // Dictionary throws on a duplicate key. A key repeated in the message,
                             // or one already in GlobalTags, makes the read fail instead of
                             // overwriting.
-                            var r0 = combine0;
+                            var r0 = list0;
                             var r1 = new global::System.Collections.Generic.KeyValuePair<string, string>();
                             token0 = global::ProtoBuf.ProtoReader.StartSubItem(d);
                             var r2 = (global::System.Collections.Generic.KeyValuePair<string, string>) PacketSerializer.ReadKeyValuePair((global::System.Collections.Generic.KeyValuePair<string, string>)r1, d);
                             global::ProtoBuf.ProtoReader.EndSubItem(token0, d);
                             ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<string, string>>)r0).Add(r2);
                         } while (d.TryReadFieldHeader(baseFieldNumber0));
-                        prop0 = (object)prop0 == (object)combine0 ? null : combine0;
-                        if ((object)prop0 != null)
+                        propertyValue0 = (object)propertyValue0 == (object)list0 ? null : list0;
+                        if ((object)propertyValue0 != null)
                         {
-                            c.GlobalTags = prop0;
+                            c.GlobalTags = propertyValue0;
                         }
 }continue;
 
@@ -100,9 +100,9 @@ using ProtoBuf.Meta;
                 default:
                         if (c == null)
                         {
-                            var hetero = new global::Apocalypse.NetClient.Api.Metrics.MetricsData();
-                            global::ProtoBuf.ProtoReader.NoteObject(hetero, d);
-                            c = hetero;
+                            var created = new global::Apocalypse.NetClient.Api.Metrics.MetricsData();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, d);
+                            c = created;
                         }
                         d.SkipField();
                         continue;
@@ -112,9 +112,9 @@ using ProtoBuf.Meta;
             // An empty body still produces an instance, so the method never returns null.
             if (c == null)
             {
-                var hetero0 = new global::Apocalypse.NetClient.Api.Metrics.MetricsData();
-                global::ProtoBuf.ProtoReader.NoteObject(hetero0, d);
-                c = hetero0;
+                var created0 = new global::Apocalypse.NetClient.Api.Metrics.MetricsData();
+                global::ProtoBuf.ProtoReader.NoteObject(created0, d);
+                c = created0;
             }
             return c;
         }
@@ -138,9 +138,9 @@ using ProtoBuf.Meta;
                 default:
                         if (c == null)
                         {
-                            var hetero = new global::Apocalypse.NetClient.Api.Client.ClientResetEvent();
-                            global::ProtoBuf.ProtoReader.NoteObject(hetero, d);
-                            c = hetero;
+                            var created = new global::Apocalypse.NetClient.Api.Client.ClientResetEvent();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, d);
+                            c = created;
                         }
                         d.SkipField();
                         continue;
@@ -149,9 +149,9 @@ using ProtoBuf.Meta;
             }
             if (c == null)
             {
-                var hetero0 = new global::Apocalypse.NetClient.Api.Client.ClientResetEvent();
-                global::ProtoBuf.ProtoReader.NoteObject(hetero0, d);
-                c = hetero0;
+                var created0 = new global::Apocalypse.NetClient.Api.Client.ClientResetEvent();
+                global::ProtoBuf.ProtoReader.NoteObject(created0, d);
+                c = created0;
             }
             return c;
         }
@@ -253,9 +253,9 @@ using ProtoBuf.Meta;
                         {
                             // A message that has neither field 100 nor field 101 comes back as a
                             // plain ALeaderboardMessage, not as one of the subtypes.
-                            var hetero = new global::Apocalypse.NetClient.Api.Leaderboard.ALeaderboardMessage();
-                            global::ProtoBuf.ProtoReader.NoteObject(hetero, d);
-                            c = hetero;
+                            var created = new global::Apocalypse.NetClient.Api.Leaderboard.ALeaderboardMessage();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, d);
+                            c = created;
                         }
                         d.SkipField();
                         continue;
@@ -264,9 +264,9 @@ using ProtoBuf.Meta;
             }
             if (c == null)
             {
-                var hetero0 = new global::Apocalypse.NetClient.Api.Leaderboard.ALeaderboardMessage();
-                global::ProtoBuf.ProtoReader.NoteObject(hetero0, d);
-                c = hetero0;
+                var created0 = new global::Apocalypse.NetClient.Api.Leaderboard.ALeaderboardMessage();
+                global::ProtoBuf.ProtoReader.NoteObject(created0, d);
+                c = created0;
             }
             return c;
         }
@@ -335,9 +335,9 @@ using ProtoBuf.Meta;
                     {
                         if (c == null)
                         {
-                            var hetero = new global::Apocalypse.NetClient.Api.Leaderboard.GetLeaderboardRequest();
-                            global::ProtoBuf.ProtoReader.NoteObject(hetero, d);
-                            c = hetero;
+                            var created = new global::Apocalypse.NetClient.Api.Leaderboard.GetLeaderboardRequest();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, d);
+                            c = created;
                         }
                         val = (uint)d.ReadUInt32();
                         c.MessageId = val;
@@ -347,9 +347,9 @@ using ProtoBuf.Meta;
                     {
                         if (c == null)
                         {
-                            var hetero = new global::Apocalypse.NetClient.Api.Leaderboard.GetLeaderboardRequest();
-                            global::ProtoBuf.ProtoReader.NoteObject(hetero, d);
-                            c = hetero;
+                            var created = new global::Apocalypse.NetClient.Api.Leaderboard.GetLeaderboardRequest();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, d);
+                            c = created;
                         }
                         // The wire number is mapped case by case rather than cast. The C# values
                         // of LeaderboardType can change without changing the wire format, but a
@@ -378,9 +378,9 @@ using ProtoBuf.Meta;
                     {
                         if (c == null)
                         {
-                            var hetero = new global::Apocalypse.NetClient.Api.Leaderboard.GetLeaderboardRequest();
-                            global::ProtoBuf.ProtoReader.NoteObject(hetero, d);
-                            c = hetero;
+                            var created = new global::Apocalypse.NetClient.Api.Leaderboard.GetLeaderboardRequest();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, d);
+                            c = created;
                         }
                         val1 = (int)d.ReadInt32();
                         c.Size = val1;
@@ -389,9 +389,9 @@ using ProtoBuf.Meta;
                 default:
                         if (c == null)
                         {
-                            var hetero = new global::Apocalypse.NetClient.Api.Leaderboard.GetLeaderboardRequest();
-                            global::ProtoBuf.ProtoReader.NoteObject(hetero, d);
-                            c = hetero;
+                            var created = new global::Apocalypse.NetClient.Api.Leaderboard.GetLeaderboardRequest();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, d);
+                            c = created;
                         }
                         d.SkipField();
                         continue;
@@ -400,9 +400,9 @@ using ProtoBuf.Meta;
             }
             if (c == null)
             {
-                var hetero0 = new global::Apocalypse.NetClient.Api.Leaderboard.GetLeaderboardRequest();
-                global::ProtoBuf.ProtoReader.NoteObject(hetero0, d);
-                c = hetero0;
+                var created0 = new global::Apocalypse.NetClient.Api.Leaderboard.GetLeaderboardRequest();
+                global::ProtoBuf.ProtoReader.NoteObject(created0, d);
+                c = created0;
             }
             return c;
         }
@@ -464,9 +464,9 @@ using ProtoBuf.Meta;
                 default:
                         if (c == null)
                         {
-                            var hetero = new global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardResponse();
-                            global::ProtoBuf.ProtoReader.NoteObject(hetero, d);
-                            c = hetero;
+                            var created = new global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardResponse();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, d);
+                            c = created;
                         }
                         d.SkipField();
                         continue;
@@ -475,9 +475,9 @@ using ProtoBuf.Meta;
             }
             if (c == null)
             {
-                var hetero0 = new global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardResponse();
-                global::ProtoBuf.ProtoReader.NoteObject(hetero0, d);
-                c = hetero0;
+                var created0 = new global::Apocalypse.NetClient.Api.Leaderboard.LeaderboardResponse();
+                global::ProtoBuf.ProtoReader.NoteObject(created0, d);
+                c = created0;
             }
             return c;
         }
@@ -568,9 +568,9 @@ using ProtoBuf.Meta;
                 default:
                         if (c == null)
                         {
-                            var hetero = new global::Apocalypse.NetClient.Api.Player.AddScoreRequest();
-                            global::ProtoBuf.ProtoReader.NoteObject(hetero, d);
-                            c = hetero;
+                            var created = new global::Apocalypse.NetClient.Api.Player.AddScoreRequest();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, d);
+                            c = created;
                         }
                         d.SkipField();
                         continue;
@@ -579,9 +579,9 @@ using ProtoBuf.Meta;
             }
             if (c == null)
             {
-                var hetero0 = new global::Apocalypse.NetClient.Api.Player.AddScoreRequest();
-                global::ProtoBuf.ProtoReader.NoteObject(hetero0, d);
-                c = hetero0;
+                var created0 = new global::Apocalypse.NetClient.Api.Player.AddScoreRequest();
+                global::ProtoBuf.ProtoReader.NoteObject(created0, d);
+                c = created0;
             }
             return c;
         }
@@ -643,9 +643,9 @@ using ProtoBuf.Meta;
                     {
                         if (c == null)
                         {
-                            var hetero = new global::Apocalypse.NetClient.Models.Config.ActivateTriggers();
-                            global::ProtoBuf.ProtoReader.NoteObject(hetero, d);
-                            c = hetero;
+                            var created = new global::Apocalypse.NetClient.Models.Config.ActivateTriggers();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, d);
+                            c = created;
                         }
                         // The mask is cast straight from the wire int with no value check, so any
                         // combination of bits is accepted. This differs from the enum fields,
@@ -658,9 +658,9 @@ using ProtoBuf.Meta;
                     {
                         if (c == null)
                         {
-                            var hetero = new global::Apocalypse.NetClient.Models.Config.ActivateTriggers();
-                            global::ProtoBuf.ProtoReader.NoteObject(hetero, d);
-                            c = hetero;
+                            var created = new global::Apocalypse.NetClient.Models.Config.ActivateTriggers();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, d);
+                            c = created;
                         }
                         val0 = (float)d.ReadSingle();
                         c.ActivateInRadius = val0;
@@ -670,9 +670,9 @@ using ProtoBuf.Meta;
                     {
                         if (c == null)
                         {
-                            var hetero = new global::Apocalypse.NetClient.Models.Config.ActivateTriggers();
-                            global::ProtoBuf.ProtoReader.NoteObject(hetero, d);
-                            c = hetero;
+                            var created = new global::Apocalypse.NetClient.Models.Config.ActivateTriggers();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, d);
+                            c = created;
                         }
                         val1 = (int)d.ReadInt32();
                         c.TicksToActivate = val1;
@@ -682,9 +682,9 @@ using ProtoBuf.Meta;
                     {
                         if (c == null)
                         {
-                            var hetero = new global::Apocalypse.NetClient.Models.Config.ActivateTriggers();
-                            global::ProtoBuf.ProtoReader.NoteObject(hetero, d);
-                            c = hetero;
+                            var created = new global::Apocalypse.NetClient.Models.Config.ActivateTriggers();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, d);
+                            c = created;
                         }
                         val1 = (int)d.ReadInt32();
                         c.TicksToStartCheckingTriggers = val1;
@@ -693,9 +693,9 @@ using ProtoBuf.Meta;
                 default:
                         if (c == null)
                         {
-                            var hetero = new global::Apocalypse.NetClient.Models.Config.ActivateTriggers();
-                            global::ProtoBuf.ProtoReader.NoteObject(hetero, d);
-                            c = hetero;
+                            var created = new global::Apocalypse.NetClient.Models.Config.ActivateTriggers();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, d);
+                            c = created;
                         }
                         d.SkipField();
                         continue;
@@ -704,9 +704,9 @@ using ProtoBuf.Meta;
             }
             if (c == null)
             {
-                var hetero0 = new global::Apocalypse.NetClient.Models.Config.ActivateTriggers();
-                global::ProtoBuf.ProtoReader.NoteObject(hetero0, d);
-                c = hetero0;
+                var created0 = new global::Apocalypse.NetClient.Models.Config.ActivateTriggers();
+                global::ProtoBuf.ProtoReader.NoteObject(created0, d);
+                c = created0;
             }
             return c;
         }
