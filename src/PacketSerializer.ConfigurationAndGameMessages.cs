@@ -96,9 +96,9 @@ public sealed partial class PacketSerializer : TypeModel
                     global::ProtoBuf.ProtoWriter.WriteFieldHeader(100, global::ProtoBuf.WireType.String, dest);
                     // The sub-item token must be passed to EndSubItem on the same writer. That
                     // call fills in the length that was reserved here.
-                    global::ProtoBuf.SubItemToken seninttok0 = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+                    global::ProtoBuf.SubItemToken token0 = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
                     WriteConfigurationRequest(tmp0, dest);
-                    global::ProtoBuf.ProtoWriter.EndSubItem(seninttok0, dest);
+                    global::ProtoBuf.ProtoWriter.EndSubItem(token0, dest);
                 }
                 else
                 {
@@ -106,9 +106,9 @@ public sealed partial class PacketSerializer : TypeModel
                     if ((tmp1 = (obj as global::Apocalypse.NetClient.Api.Configuration.ConfigurationResponse)) != default(global::Apocalypse.NetClient.Api.Configuration.ConfigurationResponse))
                     {
                         global::ProtoBuf.ProtoWriter.WriteFieldHeader(101, global::ProtoBuf.WireType.String, dest);
-                        global::ProtoBuf.SubItemToken seninttok0 = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+                        global::ProtoBuf.SubItemToken token0 = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
                         WriteConfigurationResponse(tmp1, dest);
-                        global::ProtoBuf.ProtoWriter.EndSubItem(seninttok0, dest);
+                        global::ProtoBuf.ProtoWriter.EndSubItem(token0, dest);
                     }
                     else
                     {
@@ -145,9 +145,9 @@ public sealed partial class PacketSerializer : TypeModel
                             }
                             // The nested reader only sees the bytes inside this sub-item.
                             // EndSubItem then checks that they were all consumed.
-                            var seninttok0 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token0 = global::ProtoBuf.ProtoReader.StartSubItem(source);
                             var tmp3 = ReadConfigurationRequest((global::Apocalypse.NetClient.Api.Configuration.ConfigurationRequest)obj, source);
-                            global::ProtoBuf.ProtoReader.EndSubItem(seninttok0, source);
+                            global::ProtoBuf.ProtoReader.EndSubItem(token0, source);
                             // The sub-reader may return a new instance, so obj is replaced with
                             // whatever it returned.
                             obj = tmp3;
@@ -162,9 +162,9 @@ public sealed partial class PacketSerializer : TypeModel
                                 global::ProtoBuf.ProtoReader.NoteObject(tmp2, source);
                                 obj = (global::Apocalypse.NetClient.Api.Configuration.AConfigurationMessage)global::ProtoBuf.ProtoReader.Merge(tmp0, tmp1, tmp2);
                             }
-                            var seninttok1 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token1 = global::ProtoBuf.ProtoReader.StartSubItem(source);
                             var tmp4 = ReadConfigurationResponse((global::Apocalypse.NetClient.Api.Configuration.ConfigurationResponse)obj, source);
-                            global::ProtoBuf.ProtoReader.EndSubItem(seninttok1, source);
+                            global::ProtoBuf.ProtoReader.EndSubItem(token1, source);
                             obj = tmp4;
                             break;
                         default:
@@ -307,9 +307,9 @@ public sealed partial class PacketSerializer : TypeModel
                     global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
                     // Unlike the other sub-items, the instance is passed to StartSubItem here
                     // instead of null.
-                    global::ProtoBuf.SubItemToken seninttok0 = global::ProtoBuf.ProtoWriter.StartSubItem(obj.Config, dest);
+                    global::ProtoBuf.SubItemToken token0 = global::ProtoBuf.ProtoWriter.StartSubItem(obj.Config, dest);
                     WriteATransportObject(obj.Config, dest);
-                    global::ProtoBuf.ProtoWriter.EndSubItem(seninttok0, dest);
+                    global::ProtoBuf.ProtoWriter.EndSubItem(token0, dest);
                 }
                 // Each dictionary entry is written as a separate field 3 holding a key/value
                 // sub-item. The order follows the dictionary's enumeration.
@@ -320,9 +320,9 @@ public sealed partial class PacketSerializer : TypeModel
                         foreach (var item in tmp10)
                         {
                             global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, dest);
-                            global::ProtoBuf.SubItemToken seninttok1 = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+                            global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
                             WriteKeyValuePair(item, dest);
-                            global::ProtoBuf.ProtoWriter.EndSubItem(seninttok1, dest);
+                            global::ProtoBuf.ProtoWriter.EndSubItem(token1, dest);
                         }
                 }
             }
@@ -353,9 +353,9 @@ public sealed partial class PacketSerializer : TypeModel
                             // The existing Config is handed to the reader so it can be filled in.
                             // It is replaced only if the read returns a non-null value.
                             var tmp11 = obj.Config;
-                            var seninttok0 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token0 = global::ProtoBuf.ProtoReader.StartSubItem(source);
                             var tmp12 = ReadATransportObject(tmp11, source);
-                            global::ProtoBuf.ProtoReader.EndSubItem(seninttok0, source);
+                            global::ProtoBuf.ProtoReader.EndSubItem(token0, source);
                             var tmp13 = tmp12;
                             if (tmp13 != default(global::Apocalypse.NetClient.Network.ATransportObject)) obj.Config = tmp13;
                             break;
@@ -381,9 +381,9 @@ public sealed partial class PacketSerializer : TypeModel
                                 // only from the nested read.
                                 tmp16 = default(global::System.Collections.Generic.KeyValuePair<string, global::Apocalypse.NetClient.Network.ATransportObject>);
                                 var tmp17 = tmp16;
-                                var seninttok1 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                                var token1 = global::ProtoBuf.ProtoReader.StartSubItem(source);
                                 var tmp19 = ReadKeyValuePair(tmp17, source);
-                                global::ProtoBuf.ProtoReader.EndSubItem(seninttok1, source);
+                                global::ProtoBuf.ProtoReader.EndSubItem(token1, source);
                                 var tmp18 = tmp19;
                                 // Dictionary.Add throws on a key already present, whether it was
                                 // repeated in the stream or already in an existing dictionary. It
@@ -425,9 +425,9 @@ public sealed partial class PacketSerializer : TypeModel
                 if ((tmp0 = (obj as global::Apocalypse.NetClient.Api.Game.GameModesRequest)) != default(global::Apocalypse.NetClient.Api.Game.GameModesRequest))
                 {
                     global::ProtoBuf.ProtoWriter.WriteFieldHeader(100, global::ProtoBuf.WireType.String, dest);
-                    global::ProtoBuf.SubItemToken seninttok0 = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+                    global::ProtoBuf.SubItemToken token0 = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
                     WriteGameModesRequest(tmp0, dest);
-                    global::ProtoBuf.ProtoWriter.EndSubItem(seninttok0, dest);
+                    global::ProtoBuf.ProtoWriter.EndSubItem(token0, dest);
                 }
                 else
                 {
@@ -435,9 +435,9 @@ public sealed partial class PacketSerializer : TypeModel
                     if ((tmp1 = (obj as global::Apocalypse.NetClient.Api.Game.GameModesResponse)) != default(global::Apocalypse.NetClient.Api.Game.GameModesResponse))
                     {
                         global::ProtoBuf.ProtoWriter.WriteFieldHeader(101, global::ProtoBuf.WireType.String, dest);
-                        global::ProtoBuf.SubItemToken seninttok0 = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+                        global::ProtoBuf.SubItemToken token0 = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
                         WriteGameModesResponse(tmp1, dest);
-                        global::ProtoBuf.ProtoWriter.EndSubItem(seninttok0, dest);
+                        global::ProtoBuf.ProtoWriter.EndSubItem(token0, dest);
                     }
                     else
                     {
@@ -445,9 +445,9 @@ public sealed partial class PacketSerializer : TypeModel
                         if ((tmp2 = (obj as global::Apocalypse.NetClient.Api.Game.FindGameRequest)) != default(global::Apocalypse.NetClient.Api.Game.FindGameRequest))
                         {
                             global::ProtoBuf.ProtoWriter.WriteFieldHeader(102, global::ProtoBuf.WireType.String, dest);
-                            global::ProtoBuf.SubItemToken seninttok0 = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+                            global::ProtoBuf.SubItemToken token0 = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
                             WriteFindGameRequest(tmp2, dest);
-                            global::ProtoBuf.ProtoWriter.EndSubItem(seninttok0, dest);
+                            global::ProtoBuf.ProtoWriter.EndSubItem(token0, dest);
                         }
                         else
                         {
@@ -455,9 +455,9 @@ public sealed partial class PacketSerializer : TypeModel
                             if ((tmp3 = (obj as global::Apocalypse.NetClient.Api.Game.GameSessionResponse)) != default(global::Apocalypse.NetClient.Api.Game.GameSessionResponse))
                             {
                                 global::ProtoBuf.ProtoWriter.WriteFieldHeader(103, global::ProtoBuf.WireType.String, dest);
-                                global::ProtoBuf.SubItemToken seninttok0 = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+                                global::ProtoBuf.SubItemToken token0 = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
                                 WriteGameSessionResponse(tmp3, dest);
-                                global::ProtoBuf.ProtoWriter.EndSubItem(seninttok0, dest);
+                                global::ProtoBuf.ProtoWriter.EndSubItem(token0, dest);
                             }
                             else
                             {
@@ -494,9 +494,9 @@ public sealed partial class PacketSerializer : TypeModel
                             }
                             // The nested read is limited to the sub-item's length, so a short or
                             // overlong inner message fails at EndSubItem.
-                            var seninttok0 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token0 = global::ProtoBuf.ProtoReader.StartSubItem(source);
                             var tmp3 = ReadGameModesRequest((global::Apocalypse.NetClient.Api.Game.GameModesRequest)obj, source);
-                            global::ProtoBuf.ProtoReader.EndSubItem(seninttok0, source);
+                            global::ProtoBuf.ProtoReader.EndSubItem(token0, source);
                             obj = tmp3;
                             break;
                         case 101:
@@ -509,9 +509,9 @@ public sealed partial class PacketSerializer : TypeModel
                                 global::ProtoBuf.ProtoReader.NoteObject(tmp2, source);
                                 obj = (global::Apocalypse.NetClient.Api.Game.AGameMessage)global::ProtoBuf.ProtoReader.Merge(tmp0, tmp1, tmp2);
                             }
-                            var seninttok1 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token1 = global::ProtoBuf.ProtoReader.StartSubItem(source);
                             var tmp4 = ReadGameModesResponse((global::Apocalypse.NetClient.Api.Game.GameModesResponse)obj, source);
-                            global::ProtoBuf.ProtoReader.EndSubItem(seninttok1, source);
+                            global::ProtoBuf.ProtoReader.EndSubItem(token1, source);
                             obj = tmp4;
                             break;
                         case 102:
@@ -524,9 +524,9 @@ public sealed partial class PacketSerializer : TypeModel
                                 global::ProtoBuf.ProtoReader.NoteObject(tmp2, source);
                                 obj = (global::Apocalypse.NetClient.Api.Game.AGameMessage)global::ProtoBuf.ProtoReader.Merge(tmp0, tmp1, tmp2);
                             }
-                            var seninttok2 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token2 = global::ProtoBuf.ProtoReader.StartSubItem(source);
                             var tmp5 = ReadFindGameRequest((global::Apocalypse.NetClient.Api.Game.FindGameRequest)obj, source);
-                            global::ProtoBuf.ProtoReader.EndSubItem(seninttok2, source);
+                            global::ProtoBuf.ProtoReader.EndSubItem(token2, source);
                             obj = tmp5;
                             break;
                         case 103:
@@ -539,9 +539,9 @@ public sealed partial class PacketSerializer : TypeModel
                                 global::ProtoBuf.ProtoReader.NoteObject(tmp2, source);
                                 obj = (global::Apocalypse.NetClient.Api.Game.AGameMessage)global::ProtoBuf.ProtoReader.Merge(tmp0, tmp1, tmp2);
                             }
-                            var seninttok3 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token3 = global::ProtoBuf.ProtoReader.StartSubItem(source);
                             var tmp6 = ReadGameSessionResponse((global::Apocalypse.NetClient.Api.Game.GameSessionResponse)obj, source);
-                            global::ProtoBuf.ProtoReader.EndSubItem(seninttok3, source);
+                            global::ProtoBuf.ProtoReader.EndSubItem(token3, source);
                             obj = tmp6;
                             break;
                         default:
@@ -633,9 +633,9 @@ public sealed partial class PacketSerializer : TypeModel
                             global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
                             // Each item is written through WriteATransportObject, so it is
                             // serialized as the transport base type.
-                            global::ProtoBuf.SubItemToken seninttok0 = global::ProtoBuf.ProtoWriter.StartSubItem(item, dest);
+                            global::ProtoBuf.SubItemToken token0 = global::ProtoBuf.ProtoWriter.StartSubItem(item, dest);
                             WriteATransportObject(item, dest);
-                            global::ProtoBuf.ProtoWriter.EndSubItem(seninttok0, dest);
+                            global::ProtoBuf.ProtoWriter.EndSubItem(token0, dest);
                         }
                 }
             }
@@ -673,13 +673,13 @@ public sealed partial class PacketSerializer : TypeModel
                             do
                             {
                                 var tmp13 = tmp11;
-                                var seninttok1 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                                var token1 = global::ProtoBuf.ProtoReader.StartSubItem(source);
                                 // Each entry is read with a null starting object and cast to
                                 // GameMode. A transport object of any other type throws
                                 // InvalidCastException, and a null result is added to the list as
                                 // null.
                                 var tmp12 = (global::Apocalypse.NetClient.Models.Game.GameMode)ReadATransportObject(null, source);
-                                global::ProtoBuf.ProtoReader.EndSubItem(seninttok1, source);
+                                global::ProtoBuf.ProtoReader.EndSubItem(token1, source);
                                 tmp13.Add(tmp12);
                             } while (source.TryReadFieldHeader(lastField11));
                             // The list is assigned back only when it was created here.
