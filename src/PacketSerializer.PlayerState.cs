@@ -93,10 +93,10 @@ using Apocalypse.Services.Network;
 						// UnitId unchanged.
 						if(s != null) {ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, d);ProtoBuf.ProtoWriter.WriteString(s, d);}
 						{
-						var of = c.ModifiableEntities;
-						if(of != null)
+						var list = c.ModifiableEntities;
+						if(list != null)
 						{
-						foreach (var item in of)
+						foreach (var item in list)
 						{
 						if(item != null)
 						{ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, d);
@@ -217,10 +217,10 @@ using Apocalypse.Services.Network;
 						if(i2 != /* 0 */ default(int)) {ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, d);ProtoBuf.ProtoWriter.WriteInt32(i2, d); }
 						
 						{
-						var of = c.Modificators;
-						if(of != null)
+						var list = c.Modificators;
+						if(list != null)
 						{
-						foreach (var item in of)
+						foreach (var item in list)
 						{
 						if(item != null)
 						{ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.String, d);
@@ -381,10 +381,10 @@ using Apocalypse.Services.Network;
 						TypeModel.ThrowUnexpectedSubtype(typeof(Apocalypse.Services.Network.PlayerModifications), ((object)c).GetType());
 						}
 						{
-						var of = c.ModifiableUnits;
-						if(of != null)
+						var list = c.ModifiableUnits;
+						if(list != null)
 						{
-						foreach (var item in of)
+						foreach (var item in list)
 						{
 						if(item != null)
 						{ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, d);
@@ -486,18 +486,18 @@ using Apocalypse.Services.Network;
 						TypeModel.ThrowUnexpectedSubtype(typeof(Apocalypse.Services.Network.PlayerState), ((object)c).GetType());
 						}
 						{
-						var of = c.PlayerResources;
+						var value = c.PlayerResources;
 						// The StartSubItem/EndSubItem pair writes the length prefix; the nested
 						// write must sit between them.
-						if(of != null) {ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, d); ProtoBuf.SubItemToken tok =  ProtoBuf.ProtoWriter.StartSubItem(of, d); WritePlayerResources(of, d); ProtoBuf.ProtoWriter.EndSubItem(tok, d);}
+						if(value != null) {ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, d); ProtoBuf.SubItemToken tok =  ProtoBuf.ProtoWriter.StartSubItem(value, d); WritePlayerResources(value, d); ProtoBuf.ProtoWriter.EndSubItem(tok, d);}
 						}
 						{
-						var of = c.Inventory;
-						if(of != null) {ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, d); ProtoBuf.SubItemToken tok =  ProtoBuf.ProtoWriter.StartSubItem(of, d); WriteInventory(of, d); ProtoBuf.ProtoWriter.EndSubItem(tok, d);}
+						var value = c.Inventory;
+						if(value != null) {ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, d); ProtoBuf.SubItemToken tok =  ProtoBuf.ProtoWriter.StartSubItem(value, d); WriteInventory(value, d); ProtoBuf.ProtoWriter.EndSubItem(tok, d);}
 						}
 						{
-						var of = c.PlayerModifications;
-						if(of != null) {ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.String, d); ProtoBuf.SubItemToken tok =  ProtoBuf.ProtoWriter.StartSubItem(of, d); WritePlayerModifications(of, d); ProtoBuf.ProtoWriter.EndSubItem(tok, d);}
+						var value = c.PlayerModifications;
+						if(value != null) {ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.String, d); ProtoBuf.SubItemToken tok =  ProtoBuf.ProtoWriter.StartSubItem(value, d); WritePlayerModifications(value, d); ProtoBuf.ProtoWriter.EndSubItem(tok, d);}
 						}
 					}
 					/// <summary>
