@@ -142,7 +142,7 @@ namespace Zenject
             bool wasSuspended = Engine.Suspended;
             try
             {
-                GameObject clone = (GameObject)Object.Instantiate(source, GetParent(group), false);
+                GameObject clone = Object.Instantiate(source, GetParent(group), false);
                 if (name != null)
                 {
                     clone.name = name;

@@ -46,14 +46,12 @@ namespace Apocalypse.Commands
 
         private void OnChangeWeaponSignal(ChangeWeaponSignal.Data data)
         {
-            // The unit is cast to Model.Entity.Unit; data carrying any other unit type throws
-            // InvalidCastException.
-            _playerCommandProcessor.AddGameCommand(_changeUnitWeaponFactory.Create((Model.Entity.Unit)data.Unit, data.NewWeapon));
+            _playerCommandProcessor.AddGameCommand(_changeUnitWeaponFactory.Create(data.Unit, data.NewWeapon));
         }
 
         private void OnClearContainerSignal(ClearContainerSignal.Data data)
         {
-            _playerCommandProcessor.AddGameCommand(_closeCropContainerFactory.Create((Model.Entity.Unit)data.Unit, data.CropContainer));
+            _playerCommandProcessor.AddGameCommand(_closeCropContainerFactory.Create(data.Unit, data.CropContainer));
         }
     }
 }

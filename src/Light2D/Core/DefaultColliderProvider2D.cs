@@ -64,7 +64,7 @@ namespace Light2D.Core
             var hit = ProfiledPhysics.Raycast2D("DefaultColliderProvider2D.GetRaycastPoint", positionFrom, positionTo - positionFrom, distance, (int)layer, float.NegativeInfinity, float.PositiveInfinity);
 
             // On a miss the target point is returned, so the ray runs its full length.
-            return hit ? (Vector2)hit.point : positionTo;
+            return hit ? hit.point : positionTo;
         }
 
         public void AddCollider(ICasterCollider casterCollider)

@@ -301,8 +301,8 @@ namespace Apocalypse.Data.Spatial
 		public CellRegion[] Split(float fract, Plane splitPlane)
 		{
 			IntVector2 splitSize = new IntVector2(
-				                       splitPlane == Plane.Horizontal ? 0 : Mathf.RoundToInt((float)Width * Mathf.Clamp01(1f - fract)),
-				                       splitPlane == Plane.Vertical ? 0 : Mathf.RoundToInt((float)Height * Mathf.Clamp01(1f - fract)));
+				                       splitPlane == Plane.Horizontal ? 0 : Mathf.RoundToInt(Width * Mathf.Clamp01(1f - fract)),
+				                       splitPlane == Plane.Vertical ? 0 : Mathf.RoundToInt(Height * Mathf.Clamp01(1f - fract)));
 
 			IntVector2 size1 = new IntVector2(splitPlane == Plane.Horizontal ? Width : splitSize.X, splitPlane == Plane.Vertical ? Height : splitSize.Y);
 			IntVector2 size2 = new IntVector2(splitPlane == Plane.Horizontal ? Width : Width - size1.X, splitPlane == Plane.Vertical ? Height : Height - size1.Y);

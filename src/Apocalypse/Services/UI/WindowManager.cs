@@ -58,7 +58,7 @@ namespace Apocalypse.Services.UI
             // TempShowLastModalWindow.
             _tempLastActiveWindowData = new TempWindowData
             {
-                WindowData = (object)windowData,
+                WindowData = windowData,
                 OnGoBack = onGoBackAction
             };
 

@@ -35,13 +35,13 @@ namespace Apocalypse.View.Entity
         {
             // The skin can be either the old or the new type, so both are looked up and each one
             // found is returned to the loader.
-            var skin = ((IComponentSkin)_skin).GetComponent<HumanUnitSkin>();
+            var skin = _skin.GetComponent<HumanUnitSkin>();
             if (skin != null)
             {
                 _resourceSkinLoader.FreeSkin(skin);
             }
 
-            var skin2 = ((IComponentSkin)_skin).GetComponent<HumanUnitSkin2>();
+            var skin2 = _skin.GetComponent<HumanUnitSkin2>();
             if (skin2 != null)
             {
                 _resourceSkinLoader.FreeSkin(skin2);

@@ -38,7 +38,7 @@ namespace Apocalypse.View.Entity
             _disposables.Dispose();
 
             // Only the old skin type is returned to the loader.
-            var skin = ((IComponentSkin)_skin).GetComponent<HumanUnitSkin>();
+            var skin = _skin.GetComponent<HumanUnitSkin>();
             if (skin != null)
             {
                 _resourceSkinLoader.FreeSkin(skin);
@@ -51,7 +51,7 @@ namespace Apocalypse.View.Entity
         {
             Entity = null;
             _disposables.Dispose();
-            var skin = ((IComponentSkin)_skin).GetComponent<HumanUnitSkin>();
+            var skin = _skin.GetComponent<HumanUnitSkin>();
             if (skin != null)
             {
                 _resourceSkinLoader.FreeSkin(skin);

@@ -96,7 +96,7 @@ namespace Apocalypse.View.Utils
 					skinResource = _playerSkins[unit.SkinId];
 				}
 
-				return Create(skinResource, (Unit)unit);
+				return Create(skinResource, unit);
 			}
 
 			public ISkinResource<Unit> Create(RobotUnit unit)
@@ -104,13 +104,13 @@ namespace Apocalypse.View.Utils
 				var defaultRobotSkin = "MeatFoodSkin";
 				// Both a null and an empty Skin fall back to the default robot skin.
 				var model = string.IsNullOrEmpty(unit.Skin) ? defaultRobotSkin : unit.Skin;
-				return Create(model, (Unit)unit);
+				return Create(model, unit);
 			}
 
 			public ISkinResource<Unit> Create(CoreUnit unit)
 			{
 				var model = "CoreSkin";
-				return Create(model, (Unit)unit);
+				return Create(model, unit);
 			}
 
 			public ISkinResource<TModel> Create<TModel>(TModel unit) where TModel : Unit

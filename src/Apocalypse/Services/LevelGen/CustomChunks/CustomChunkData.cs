@@ -381,7 +381,7 @@ namespace Apocalypse.Services.LevelGen.CustomChunks
                 // Each cell's orientation is rotated together with its position, so oriented floor
                 // tiles keep facing the same way relative to the map.
                 surface.Orientation =  surface.Orientation.Rotate(deg);
-                newCells[(int) (newIdx.Y * newSize.X) + newIdx.X] = surface;
+                newCells[(newIdx.Y * newSize.X) + newIdx.X] = surface;
                 UnityEngine.Debug.LogFormat("Tile transpose: {0} => {1} x,y {2},{3} => {4},{5}", oldWp, newWp, this._sizeX, i%oldSize.X, Mathf.FloorToInt(i / (float) oldSize.X), newIdx.X, newIdx.Y);
 
             }
