@@ -248,8 +248,7 @@ namespace Apocalypse.Model
             float occupierWeight = _gridHandler.GetOccupierWeightAt(grid, unit, unitPos, node);
             float nodeWeight = grid.GetNodeAt(node.X, node.Y).Weight;
             // The result is the node's weight with this unit's own occupier weight subtracted.
-            float og = nodeWeight - occupierWeight;
-            return og;
+            return nodeWeight - occupierWeight;
         }
 
         public float[] GetDistances(Game.GameEntity actor, List<Game.GameEntity> targets)

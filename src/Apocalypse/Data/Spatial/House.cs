@@ -78,14 +78,13 @@ namespace Apocalypse.Data.Spatial
 		{
 			// The point is clamped to a local tile first, so points outside the house test an edge
 			// tile.
-			var point2 = WorldToTile(point);
-			return Region.IsFlagSet(point2.X, point2.Y, (int)House.CellFlags.Floor);
+			var tile = WorldToTile(point);
+			return Region.IsFlagSet(tile.X, tile.Y, (int)House.CellFlags.Floor);
 		}
 
 		public IntVector2 WorldToTile(WorldPosition point)
 		{
-			var point2 = WorldRect.ClampToLocalTile(point);
-			return point2;
+			return WorldRect.ClampToLocalTile(point);
 		}
 	}
 

@@ -242,8 +242,8 @@ namespace Apocalypse.GameMenu.UI.Notifications
             {
                 _coreEntry = Instantiate(_unitEntry);
                 _coreEntry.transform.SetParent(_unitList.transform, false);
-                var the = GetEntryText(_coreEntry);
-                the.text = "Core";
+                var coreEntryText = GetEntryText(_coreEntry);
+                coreEntryText.text = "Core";
             }
 
             // The template is destroyed only after all copies are made; a second call would
