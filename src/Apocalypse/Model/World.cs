@@ -94,7 +94,7 @@ namespace Apocalypse.Model
         {
             // Compared as squared distances so no square root is taken per place. Example: a
             // visible range of 10 gives a limit of 100, and a place 6 away gives 36.
-            var witnRange = _gameSettings.HumanUnitVisibleRange * _gameSettings.HumanUnitVisibleRange;
+            var maxDistanceSqr = _gameSettings.HumanUnitVisibleRange * _gameSettings.HumanUnitVisibleRange;
             IHaveResources best = null;
             for (int index = 0; index < AllResourcePlaces.Count; index++)
             {
@@ -103,7 +103,7 @@ namespace Apocalypse.Model
 
                 // Squared distances run the same way as plain ones, so the comparison holds
                 // without a root. A place exactly on the limit is still taken.
-                if (distance > witnRange)
+                if (distance > maxDistanceSqr)
                 {
                     continue;
                 }
@@ -119,7 +119,7 @@ namespace Apocalypse.Model
                         // be at least as close to replace it. The result is the nearest visible
                         // holder of the resource, not the first one found. On ties, the place
                         // later in the list wins.
-                        witnRange = distance;
+                        maxDistanceSqr = distance;
                         best = found;
                     }
                 }

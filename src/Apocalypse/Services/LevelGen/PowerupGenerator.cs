@@ -60,10 +60,10 @@ namespace Apocalypse.Services.LevelGen
 			int powerupCount = 0;
 			// Region area in whole pages, rounded; a region the size of one page gives 1, and one
 			// smaller than half a page can round to 0, which allows no powerups.
-			var epilepsize = Mathf.RoundToInt(region.SizeX * region.SizeY / (_levelGeneratorContext.PageWidth * _levelGeneratorContext.PageHeight));
+			var areaInPages = Mathf.RoundToInt(region.SizeX * region.SizeY / (_levelGeneratorContext.PageWidth * _levelGeneratorContext.PageHeight));
 			// Each candidate point is removed once it has been drawn, so the loop ends when points
 			// run out or the per-page cap scaled by region area is reached.
-			while (points.Count > 0 && powerupCount < _levelGeneratorContext.MaxPowerupPerPage * epilepsize)
+			while (points.Count > 0 && powerupCount < _levelGeneratorContext.MaxPowerupPerPage * areaInPages)
 			{
 				int index = random.Next(0, points.Count);
 				var point = points[index];
