@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using Apocalypse.Commands.UnitAction;
 using Apocalypse.Commands.UnitAction.Infrastructure;
+using Apocalypse.Host;
 using Apocalypse.Model;
 using Apocalypse.Model.Entity;
 using Apocalypse.NetClient.Models.Data;
@@ -169,24 +170,37 @@ namespace Apocalypse.Tests.Battle
             }
         }
 
-        [Fact]
-        public void AServerThatAsksForDumpsGetsItsTicksOfStateAndNoRaycastsWhileTheyAreOff()
+        /// <summary>
+        /// Runs test with a player in the lobby of a server whose configs dump ticks of state, and raycasts when
+        /// asked; dumps gets what the clients send on sv/dump/{gid}/{player}, as the broker hands it to the server.
+        /// </summary>
+        private static void WithDumpingServer(int ticks, bool raycasts, Action<GameHost, ConcurrentQueue<ATransportObject>> test)
         {
-            // The server's configs with 15 ticks of state dumps (a batch and a half); raycast dumps stay off.
             var configs = JsonNode.Parse(File.ReadAllText(new GameServerSettings().ConfigsPath));
-            configs[typeof(NetworkSettings).FullName]["NumberOfTicksToDumpState"] = 15;
+            configs[typeof(NetworkSettings).FullName]["NumberOfTicksToDumpState"] = ticks;
+            configs[typeof(NetworkSettings).FullName]["DumpRaycasts"] = raycasts;
             var settings = new GameServerSettings { MqttPort = 0, HttpPort = 0, ConfigsPath = Path.Combine(Path.GetTempPath(), "apocalypse-dumps-" + Guid.NewGuid() + ".json") };
             File.WriteAllText(settings.ConfigsPath, configs.ToJsonString());
             using (var server = new GameServer(settings))
             using (var host = HostSession.NewPlayer(server))
             {
-                // What the clients send on sv/dump/{gid}/{player}, as the broker hands it to the server.
                 var dumps = new ConcurrentQueue<ATransportObject>();
                 var wire = new MqttClient("127.0.0.1", server.MqttPort);
                 wire.MqttMsgPublishReceived += (sender, e) => dumps.Enqueue(new DefaultSerializer().Deserialize<ATransportObject>(e.Message));
                 wire.Connect("dumps_" + Guid.NewGuid(), null, null, false, 0, false, null, null, true, 60);
                 wire.Subscribe(new[] { "sv/dump/+/+" }, new byte[] { 1 });
                 Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 3000));
+                test(host, dumps);
+                wire.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void AServerThatAsksForDumpsGetsItsTicksOfStateAndNoRaycastsWhileTheyAreOff()
+        {
+            // 15 ticks of state dumps (a batch and a half); raycast dumps stay off.
+            WithDumpingServer(15, false, (host, dumps) =>
+            {
                 var container = HostSession.ToPracticeBattle(host);
                 // The server's StartDumpingSessionPacket has come; a bullet is cast while the state is dumped.
                 Assert.True(host.RunUntil(() => container.Resolve<DumpStateService>().IsDumping, 100));
@@ -200,34 +214,15 @@ namespace Apocalypse.Tests.Battle
                 Assert.True(host.RunUntil(() => time.Tick > tick + 20, 1000));
                 Assert.Equal(15, states());
                 Assert.Empty(dumps.OfType<DumpBattleRaycastPacket>());
-                wire.Disconnect();
-            }
+            });
         }
 
         [Fact]
         public void AShotAtABotIsARayOfTheWeaponsAttackDistance()
         {
-            // The server's configs with the ray casts dumped all through the test.
-            var configs = JsonNode.Parse(File.ReadAllText(new GameServerSettings().ConfigsPath));
-            configs[typeof(NetworkSettings).FullName]["NumberOfTicksToDumpState"] = 100000;
-            configs[typeof(NetworkSettings).FullName]["DumpRaycasts"] = true;
-            var settings = new GameServerSettings { MqttPort = 0, HttpPort = 0, ConfigsPath = Path.Combine(Path.GetTempPath(), "apocalypse-rays-" + Guid.NewGuid() + ".json") };
-            File.WriteAllText(settings.ConfigsPath, configs.ToJsonString());
-            using (var server = new GameServer(settings))
-            using (var host = HostSession.NewPlayer(server))
+            // The ray casts dumped all through the test.
+            WithDumpingServer(100000, true, (host, dumps) =>
             {
-                var rays = new ConcurrentQueue<DumpRaycastData>();
-                var wire = new MqttClient("127.0.0.1", server.MqttPort);
-                wire.MqttMsgPublishReceived += (sender, e) =>
-                {
-                    if (new DefaultSerializer().Deserialize<ATransportObject>(e.Message) is DumpBattleRaycastPacket packet)
-                    {
-                        rays.Enqueue(packet.DumpRaycastData);
-                    }
-                };
-                wire.Connect("rays_" + Guid.NewGuid(), null, null, false, 0, false, null, null, true, 60);
-                wire.Subscribe(new[] { "sv/dump/+/+" }, new byte[] { 1 });
-                Assert.True(host.RunUntil(() => host.List().Contains("button practice/StartButton"), 3000));
                 var container = HostSession.ToPracticeBattle(host);
                 // Dumping, and a tick played (the game's commands take hits from their first tick on).
                 var time = container.Resolve<GameTime>();
@@ -241,11 +236,11 @@ namespace Apocalypse.Tests.Battle
                 container.Resolve<WeaponHandler>().Attack(unit, bot);
 
                 // The bullet's casts along the line to the bot, the first with the whole range.
-                Func<DumpRaycastData[]> shot = () => rays.Where(x => x.Vector.Equals(new Float3(vector.x, vector.y, vector.z))).ToArray();
+                Func<DumpRaycastData[]> shot = () => dumps.OfType<DumpBattleRaycastPacket>().Select(x => x.DumpRaycastData)
+                    .Where(x => x.Vector.Equals(new Float3(vector.x, vector.y, vector.z))).ToArray();
                 Assert.True(host.RunUntil(() => shot().Any(x => x.RaycastTypeIndex == 1), 1000));
                 Assert.Equal(unit.Weapon.Value.AttackDistance.Value, shot().Max(x => x.MaxDistance));
-                wire.Disconnect();
-            }
+            });
         }
 
         [Fact]
