@@ -40,7 +40,7 @@ namespace Apocalypse.Tests.Battle
         /// <summary>
         /// The weight of the unit's way to the point, on the grid the game builds toward it.
         /// </summary>
-        private static float WayWeight(DiContainer container, HumanUnit unit, WorldPosition point)
+        internal static float WayWeight(DiContainer container, HumanUnit unit, WorldPosition point)
         {
             var startNode = container.Resolve<NavigationTools>().WorldPositionToGridPos(unit.Position.Value);
             return container.Resolve<NavigationSystem>().GetWeightWithoutUnitField(unit, point, startNode);

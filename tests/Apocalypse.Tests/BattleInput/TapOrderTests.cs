@@ -109,12 +109,12 @@ namespace Apocalypse.Tests.BattleInput
                 var unit = (HumanUnit) PlayerUnits(container).Single(v => v.IsActivatedToExecutePlayerOrder).Entity;
                 var camera = container.Resolve<Camera>();
                 var places = container.Resolve<World>().PowerupPlaces;
-                // The nearest powerup on screen that the unit can reach, one it reaches the short way first (a level may
-                // have none of those on screen).
+                // The powerup on screen with the lightest way that the unit can reach, one it reaches the short way first (a
+                // level may have none of those on screen).
                 var place = places.Where(p => PracticeBattleTests.IsReachable(container, unit, p.Position.Value)
                         && new Rect(0f, 0f, Screen.width, Screen.height).Contains(camera.WorldToScreenPoint(p.Position.Value.ToVector3())))
                     .OrderBy(p => !PracticeBattleTests.IsShortWay(container, unit, p.Position.Value))
-                    .ThenBy(p => WorldPosition.Distance(p.Position.Value, unit.Position.Value)).First();
+                    .ThenBy(p => PracticeBattleTests.WayWeight(container, unit, p.Position.Value)).First();
 
                 Tap(host, container, place.Position.Value.ToVector3());
 
