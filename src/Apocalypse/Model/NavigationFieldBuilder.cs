@@ -125,18 +125,19 @@ namespace Apocalypse.Model
         }
 
         /// <summary>
-        /// The order matters: occupiers and the target are added on top of the wavefront weights,
-        /// and obstacle repelling comes last. Each step adds to the current weights.
+        /// The order matters: the target is marked before occupiers, so an occupier of the target
+        /// cell adds no repelling field there, and obstacle repelling comes last. Each step adds to
+        /// the current weights.
         /// </summary>
         public NavigationGrid BuildPathGrid(NavigationGrid globalGrid, GridPos target, bool ignoreObstacleRepelling, NavigationGrid gridToReuse)
         {
             var wavefrontGrid = _baseMarkingAlgorithm.MarkPathToTarget(globalGrid, target.X, target.Y, _settings.PFStepWeight);
             var pathGrid = CreateGrid(gridToReuse, wavefrontGrid);
             var nodes = globalGrid.GetNodes();
+            AddTarget(pathGrid, target);
             // Occupiers are read from the global grid, but their weights are written into the path
             // grid.
             AddOccupiers(pathGrid, nodes);
-            AddTarget(pathGrid, target);
             if (!ignoreObstacleRepelling)
                 AddRepellingFields(pathGrid, nodes);
             return pathGrid;

@@ -170,6 +170,31 @@ namespace Apocalypse.Tests.Battle
             }
         }
 
+        [Fact]
+        public void AUnitThatWalksOffTheCellAnotherIsSentToLeavesNoFieldOnItsWay()
+        {
+            using (var host = HostSession.ToLobby())
+            {
+                // The installer's settings here give the occupiers' repelling field no weight; the editor would give one.
+                ProjectContext.Instance.Container.Resolve<NavigationSettings>().PFUnitOccupierRepellingField.InitialValue = 1f;
+                var container = HostSession.ToPracticeBattle(host);
+                var units = container.Resolve<PlayerUnitManager>().GetPlayerUnits().OfType<HumanUnit>().ToList();
+                var handler = container.Resolve<NavigationGridHandler>();
+                var target = container.Resolve<NavigationTools>().WorldPositionToGridPos(units[1].Position.Value);
+                Assert.Same(units[1], handler.GetOccupier(target.X, target.Y));
+                Func<float[]> weights = () => handler.GetGridFor(units[0], target).GetNodes().Cast<NavigationNode>().Select(n => n.Weight).ToArray();
+
+                // The first unit is sent to the cell the second stands on; the second walks off it.
+                handler.MarkPath(units[0], target);
+                units[1].OccupyGridPosition(container.Resolve<NavModel>(), false);
+                var left = weights();
+
+                // The grid then weighs as one built for the empty cell.
+                handler.MarkPath(units[0], target);
+                Assert.True(weights().Zip(left, (a, b) => Math.Abs(a - b)).Max() < 1e-3f);
+            }
+        }
+
         /// <summary>
         /// Runs test with a player in the lobby of a server whose configs dump ticks of state, and raycasts when
         /// asked; dumps gets what the clients send on sv/dump/{gid}/{player}, as the broker hands it to the server.
