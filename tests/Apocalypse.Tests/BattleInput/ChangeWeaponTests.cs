@@ -8,8 +8,10 @@ using Apocalypse.Services.Entity;
 using Apocalypse.Services.LevelInit;
 using Apocalypse.Services.Network;
 using Apocalypse.Services.Network.Channels;
+using Apocalypse.Signals;
 using Apocalypse.Tests.Battle;
 using Apocalypse.Tests.Boot;
+using Apocalypse.View.Effects;
 using Xunit;
 
 namespace Apocalypse.Tests.BattleInput
@@ -17,7 +19,8 @@ namespace Apocalypse.Tests.BattleInput
     /// <summary>
     /// A chest in a practice battle started from the host: the order to open it sends the selected unit
     /// there, the change weapon window (UIChangeWeaponWindow) offers its weapon compared with the unit's,
-    /// and the yes button clears the chest and arms the unit; each order comes back relayed by the server.
+    /// and the yes button clears the chest and arms the unit, whose range ring follows each change of weapon;
+    /// each order comes back relayed by the server.
     /// </summary>
     public class ChangeWeaponTests
     {
@@ -56,6 +59,16 @@ namespace Apocalypse.Tests.BattleInput
                 Assert.Contains(relayed, x => x is ClearChestPacket);
                 Assert.Contains(relayed, x => x is ChangeUnitWeaponPacket);
                 Assert.DoesNotContain("button yesButton", host.List());
+
+                // The selected unit's range ring follows each later change of its weapon too.
+                var range = UnityEngine.Object.FindObjectOfType<UxUnitAttackRange>();
+                Assert.Equal(2f * weapon.AttackDistance.Value, range.transform.localScale.x, 3);
+                // A weapon in a second chest, taken as the yes button takes it.
+                var shotgun = container.Resolve<WeaponRepository>().GetById("Weapon_Shotgun_normal");
+                container.Resolve<EntityManager>().CreateCropContainer(tile, shotgun, "Chest");
+                container.Resolve<ChangeWeaponSignal.Trigger>().Fire(new ChangeWeaponSignal.Data { Unit = unit, NewWeapon = shotgun });
+                Assert.True(host.RunUntil(() => unit.Weapon.Value.ConfigId == shotgun.ConfigId, 1000));
+                Assert.Equal(2f * shotgun.AttackDistance.Value, range.transform.localScale.x, 3);
             }
         }
     }

@@ -110,17 +110,16 @@ namespace Apocalypse.View.UI
                 return;
             }
 
-            // Each weapon emission disposes the previous subscription before rebinding. The first
-            // emission can arrive before this assignment, when the field still holds the older
-            // subscription.
+            // The previous unit's subscription is disposed before the new unit's is made; each of
+            // its weapon emissions rebinds the range.
+            if (_weaponSubscriber != null)
+            {
+                _weaponSubscriber.Dispose();
+            }
+
             _weaponSubscriber = ((Unit) entity).Weapon
                 .ProfiledSubscribe(x =>
                 {
-                    if (_weaponSubscriber != null)
-                    {
-                        _weaponSubscriber.Dispose();
-                    }
-
                     BindAttackRangeVisualizer(x);
 
                     EnableWeaponRangeVisualizer(true);
