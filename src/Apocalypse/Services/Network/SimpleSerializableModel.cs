@@ -3,7 +3,7 @@ using ProtoBuf;
 
 namespace Apocalypse.Services.Network {
     /// <summary>
-    /// These subtype tags are numbered separately from the base's includes, which lets 100–105
+    /// These subtype tags are numbered separately from the base's includes, which lets 100–104
     /// repeat here without clashing.
     /// </summary>
     [Serializable]
@@ -13,7 +13,6 @@ namespace Apocalypse.Services.Network {
     [ProtoInclude(102, typeof(Modification))]
     [ProtoInclude(103, typeof(Armor))]
     [ProtoInclude(104, typeof(EntityUpgrade))]
-    [ProtoInclude(105, typeof(PowerupTransportData))]
     public abstract class SimpleSerializableModel : SerializableModelData, ISerializableModel<SerializableModelData> {
         /// <summary>
         /// Returns the model itself, so serializing it sends this very object rather than a copy.
