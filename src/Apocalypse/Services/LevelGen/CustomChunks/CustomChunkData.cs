@@ -341,10 +341,10 @@ namespace Apocalypse.Services.LevelGen.CustomChunks
 
             page.Structures.ForEach(structure =>
             {
-                // Structures from the page are shifted in place and shared by reference with the
-                // page.
-                structure.Origin = structure.Origin - pageOrigin;
-                this._structures.Add(structure);
+                // Each structure is copied before it is shifted, so the page keeps its own.
+                var copy = structure.Clone();
+                copy.Origin = structure.Origin - pageOrigin;
+                this._structures.Add(copy);
             });
         }
 
